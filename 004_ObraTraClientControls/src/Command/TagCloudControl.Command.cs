@@ -1,0 +1,9 @@
+namespace ObraTra.Client.Controls.Command
+{
+    /// <summary>
+    /// Handles the TagSelected notification. Details of the selected tag arrive in
+    /// TagSelectedEventArgs.
+    /// </summary>
+    public delegate void TagSelectedEventHandler(object sender, TagSelectedEventArgs e);
+
+}

@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Controls;
+using ObraTra.Client.API;
+
+namespace ObraTra.Client.Framework
+{
+    /// <summary>
+    /// Feeds a live maximum into the parent range animation. The parent must implement
+    /// IAnimationTagValueRange before values arrive.
+    /// </summary>
+    public class AnimateMax : Control, ITagValueUpdateSubscriber, IRamlResourceItem
+    {
+        private IAnimationTagValueRange m_TargetAnimation;
+        private double m_PreviousValue = 0;
+
+        public AnimateMax()
+        {
+        }
+
+        public void InitializeRamlResource(DisplaySettings displaySettings, FrameworkElement parent)
+        {
+            m_TargetAnimation = parent as IAnimationTagValueRange;
+        }
+
+        public void OnValueChanged(List<ObraTraDataItem> dataItems)
+        {
+            ObraTraDataItem defaultDataItem = CommonClientAPIUtilities.GetDataItemForDefaultProperty(dataItems);
+            double parsedValue;
+            m_TargetAnimation.IsTagMaxValid = ObraTraDataItem.ParseTagValue(defaultDataItem, out parsedValue);
+            // Only changed, parsable values are pushed. Because m_PreviousValue starts at 0, an
+            // initial value of exactly 0 is never forwarded, but the validity flag is still
+            // updated on every value.
+            if (parsedValue != m_PreviousValue && m_TargetAnimation.IsTagMaxValid)
+            {
+                m_PreviousValue = parsedValue;
+                m_TargetAnimation.SetTagMaxValue(parsedValue);
+            }
+        }
+
+        public bool IsRequireConnection
+        {
+            get { return true; }
+        }
+    }
+
+}

@@ -1,0 +1,74 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+using ObraTra.Client.API;
+using ObraTra.Client.Util;
+using ObraTra.Client.Toolkit;
+using System.Windows.Markup;
+
+namespace ObraTra.Client.Framework
+{
+    public class RamlResourceManager
+    {
+        public RamlResourceManager()
+        {
+        }
+
+        public void Initialize(DisplaySettings displaySettings, Panel contentPanel)
+        {
+            AddResourceItems(displaySettings, contentPanel);
+        }
+        /// <summary>
+        /// Walks the panel's children depth-first, initialising each resource item found in a
+        /// child's resources and each child that is itself a resource item.
+        /// </summary>
+        private void AddResourceItems(DisplaySettings displaySettings, Panel container)
+        {
+            for (int i = 0; i < container.Children.Count; i++)
+            {
+                FrameworkElement child = container.Children[i] as FrameworkElement;
+                if (child != null)
+                {
+                    if (child.Resources != null)
+                    {
+                        foreach (var suffix in new[] { "_command",
+                                                       "_at", "_ac", "_av", "_af", "_afMin", "_afMax",
+                                                       "_aw", "_awMin", "_awMax", "_ah", "_ahMin", "_ahMax",
+                                                       "_ahp", "_ahpMin", "_ahpMax", "_avp", "_avpMin", "_avpMax",
+                                                       "_ar", "_arMin", "_arMax" })
+                        {
+                            // Resources are looked up by the child's name plus each suffix, e.g. a
+                            // child named "Tank1" is checked for "Tank1_command" and
+                            // "Tank1_afMin".
+                            var res = child.Resources[child.Name + suffix] as IRamlResourceItem;
+                            if (res != null)
+                            {
+                                // Items found in resources are initialised with the child as their
+                                // element; a child that is itself an item gets its parent instead.
+                                res.InitializeRamlResource(displaySettings, child);
+                            }
+                            Panel panel = res as Panel;
+                            if (panel != null)
+                            {
+                                // A resource that is also a panel is searched in the same way, so
+                                // its nested items get initialised too.
+                                AddResourceItems(displaySettings, panel);
+                            }
+                        }
+                    }
+                    var tmc = child as IRamlResourceItem;
+                    if (tmc != null)
+                    {
+                        tmc.InitializeRamlResource(displaySettings, child.Parent as FrameworkElement);
+                    }
+                    var panelGrandchild = child as Panel;
+                    if (panelGrandchild != null)
+                    {
+                        AddResourceItems(displaySettings, panelGrandchild);
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using ObraTra.Client.Framework;
+using ObraTra.Framework.Data.API;
+
+namespace ObraTra.Client.Trend {
+    public class ListView {
+        /// <summary>
+        /// Holds no state, and the constructor does nothing.
+        /// </summary>
+        public ListView() {}
+    }
+}
