@@ -42,38 +42,6 @@ namespace ObraTra.Client.Util.HistorianWebService {
         /// <summary>
         /// Initializes a new instance of the <see cref="HistorianWebServiceSoapClient"/> class.
         /// </summary>
-        public HistorianWebServiceSoapClient() {
-        }
-        
-        /// <summary>
-        /// Initializes a new instance of the <see cref="HistorianWebServiceSoapClient"/> class.
-        /// </summary>
-        /// <param name="endpointConfigurationName">The endpoint configuration.</param>
-        public HistorianWebServiceSoapClient(string endpointConfigurationName) : 
-                base(endpointConfigurationName) {
-        }
-        
-        /// <summary>
-        /// Initializes a new instance of the <see cref="HistorianWebServiceSoapClient"/> class.
-        /// </summary>
-        /// <param name="endpointConfigurationName">The endpoint configuration.</param>
-        /// <param name="remoteAddress">The remote address.</param>
-        public HistorianWebServiceSoapClient(string endpointConfigurationName, string remoteAddress) : 
-                base(endpointConfigurationName, remoteAddress) {
-        }
-        
-        /// <summary>
-        /// Initializes a new instance of the <see cref="HistorianWebServiceSoapClient"/> class.
-        /// </summary>
-        /// <param name="endpointConfigurationName">The endpoint configuration.</param>
-        /// <param name="remoteAddress">The remote address.</param>
-        public HistorianWebServiceSoapClient(string endpointConfigurationName, System.ServiceModel.EndpointAddress remoteAddress) : 
-                base(endpointConfigurationName, remoteAddress) {
-        }
-        
-        /// <summary>
-        /// Initializes a new instance of the <see cref="HistorianWebServiceSoapClient"/> class.
-        /// </summary>
         /// <param name="binding">The binding.</param>
         /// <param name="remoteAddress">The remote address.</param>
         public HistorianWebServiceSoapClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 

@@ -71,21 +71,6 @@ namespace ObraTra.Client.Util.LDWebService {
         
         private System.Threading.SendOrPostCallback onCloseCompletedDelegate;
 
-        public RocketLiveDataServiceSoapClient() {
-        }
-        
-        public RocketLiveDataServiceSoapClient(string endpointConfigurationName) : 
-                base(endpointConfigurationName) {
-        }
-        
-        public RocketLiveDataServiceSoapClient(string endpointConfigurationName, string remoteAddress) : 
-                base(endpointConfigurationName, remoteAddress) {
-        }
-        
-        public RocketLiveDataServiceSoapClient(string endpointConfigurationName, System.ServiceModel.EndpointAddress remoteAddress) : 
-                base(endpointConfigurationName, remoteAddress) {
-        }
-        
         public RocketLiveDataServiceSoapClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 
                 base(binding, remoteAddress) {
         }

@@ -11,8 +11,6 @@ namespace ObraTra.Client.Util.VPAdminWebService {
     
     
     /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
     public partial class ObraTraAdminWebServiceSoapClient : System.ServiceModel.ClientBase<ObraTra.Client.Util.VPAdminWebService.ObraTraAdminWebServiceSoap>, ObraTra.Client.Util.VPAdminWebService.ObraTraAdminWebServiceSoap {
         
         private object[] OnEndGetDisplays(System.IAsyncResult result) {

@@ -45,9 +45,9 @@ namespace ObraTra.Client.Util.VPAdminWebService {
         }
         
         private void OnGetClientConnectionsCompleted(object state) {
-            // When cb is null the completion is dropped without notice. Any error from the call is
+            // When GetClientConnectionsCompleted has no handler the completion is dropped without notice. Any error from the call is
             // then lost, because nothing else in this path rethrows it.
-            if ((this.cb != null)) {
+            if ((this.GetClientConnectionsCompleted != null)) {
                 // InvokeAsync passes an InvokeAsyncCompletedEventArgs as the state, so this cast
                 // holds only while this method is used as the completion callback of the
                 // InvokeAsync call below. Posting any other state object to it would throw an
@@ -56,7 +56,7 @@ namespace ObraTra.Client.Util.VPAdminWebService {
                 // Error, Cancelled and UserState are copied through as they are. When e.Error is
                 // set, e.Results may not hold the two values built in OnEndGetClientConnections,
                 // so handlers should check Error before reading the results.
-                this.cb(this, new GetClientConnectionsCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
+                this.GetClientConnectionsCompleted(this, new GetClientConnectionsCompletedEventArgs(e.Results, e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -107,14 +107,14 @@ namespace ObraTra.Client.Util.VPAdminWebService {
         }
         
         private void OnOpenCompleted(object state) {
-            // When cc is null nothing is raised, and an open failure in e.Error goes unseen.
-            if ((this.cc != null)) {
+            // When OpenCompleted has no handler nothing is raised, and an open failure in e.Error goes unseen.
+            if ((this.OpenCompleted != null)) {
                 // This cast depends on this method being the completion callback passed to
                 // InvokeAsync in OpenAsync(object).
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
                 // Plain AsyncCompletedEventArgs is enough here because open carries no result
                 // values, only error, cancellation and user state.
-                this.cc(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.OpenCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -151,12 +151,12 @@ namespace ObraTra.Client.Util.VPAdminWebService {
         }
         
         private void OnCloseCompleted(object state) {
-            // When cd is null no completion is raised, and a close error is lost.
-            if ((this.cd != null)) {
+            // When CloseCompleted has no handler no completion is raised, and a close error is lost.
+            if ((this.CloseCompleted != null)) {
                 // The cast holds only while this method is the completion callback given to
                 // InvokeAsync in CloseAsync(object).
                 InvokeAsyncCompletedEventArgs e = ((InvokeAsyncCompletedEventArgs)(state));
-                this.cd(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
+                this.CloseCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(e.Error, e.Cancelled, e.UserState));
             }
         }
         
@@ -473,29 +473,29 @@ namespace ObraTra.Client.Util.VPAdminWebService {
                 return _result;
             }
             
-            public System.IAsyncResult BeginGetFENVOLINAdminSecurity(ObraTra.Client.Util.VPAdminWebService.GetFENVOLINAdminSecurityRequest request, System.AsyncCallback callback, object asyncState) {
+            public System.IAsyncResult BeginGetFTVPAdminSecurity(ObraTra.Client.Util.VPAdminWebService.GetFTVPAdminSecurityRequest request, System.AsyncCallback callback, object asyncState) {
                 object[] _args = new object[1];
                 _args[0] = request;
-                System.IAsyncResult _result = base.BeginInvoke("GetFENVOLINAdminSecurity", _args, callback, asyncState);
+                System.IAsyncResult _result = base.BeginInvoke("GetFTVPAdminSecurity", _args, callback, asyncState);
                 return _result;
             }
             
-            public ObraTra.Client.Util.VPAdminWebService.GetFENVOLINAdminSecurityResponse EndGetFENVOLINAdminSecurity(System.IAsyncResult result) {
+            public ObraTra.Client.Util.VPAdminWebService.GetFTVPAdminSecurityResponse EndGetFTVPAdminSecurity(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                ObraTra.Client.Util.VPAdminWebService.GetFENVOLINAdminSecurityResponse _result = ((ObraTra.Client.Util.VPAdminWebService.GetFENVOLINAdminSecurityResponse)(base.EndInvoke("GetFENVOLINAdminSecurity", _args, result)));
+                ObraTra.Client.Util.VPAdminWebService.GetFTVPAdminSecurityResponse _result = ((ObraTra.Client.Util.VPAdminWebService.GetFTVPAdminSecurityResponse)(base.EndInvoke("GetFTVPAdminSecurity", _args, result)));
                 return _result;
             }
             
-            public System.IAsyncResult BeginSetFENVOLINAdminSecurity(ObraTra.Client.Util.VPAdminWebService.SetFENVOLINAdminSecurityRequest request, System.AsyncCallback callback, object asyncState) {
+            public System.IAsyncResult BeginSetFTVPAdminSecurity(ObraTra.Client.Util.VPAdminWebService.SetFTVPAdminSecurityRequest request, System.AsyncCallback callback, object asyncState) {
                 object[] _args = new object[1];
                 _args[0] = request;
-                System.IAsyncResult _result = base.BeginInvoke("SetFENVOLINAdminSecurity", _args, callback, asyncState);
+                System.IAsyncResult _result = base.BeginInvoke("SetFTVPAdminSecurity", _args, callback, asyncState);
                 return _result;
             }
             
-            public ObraTra.Client.Util.VPAdminWebService.SetFENVOLINAdminSecurityResponse EndSetFENVOLINAdminSecurity(System.IAsyncResult result) {
+            public ObraTra.Client.Util.VPAdminWebService.SetFTVPAdminSecurityResponse EndSetFTVPAdminSecurity(System.IAsyncResult result) {
                 object[] _args = new object[0];
-                ObraTra.Client.Util.VPAdminWebService.SetFENVOLINAdminSecurityResponse _result = ((ObraTra.Client.Util.VPAdminWebService.SetFENVOLINAdminSecurityResponse)(base.EndInvoke("SetFENVOLINAdminSecurity", _args, result)));
+                ObraTra.Client.Util.VPAdminWebService.SetFTVPAdminSecurityResponse _result = ((ObraTra.Client.Util.VPAdminWebService.SetFTVPAdminSecurityResponse)(base.EndInvoke("SetFTVPAdminSecurity", _args, result)));
                 return _result;
             }
             

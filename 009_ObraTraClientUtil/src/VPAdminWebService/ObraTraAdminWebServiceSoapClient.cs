@@ -216,21 +216,6 @@ namespace ObraTra.Client.Util.VPAdminWebService {
 
         private System.Threading.SendOrPostCallback onCloseCompletedDelegate;
         
-        public ObraTraAdminWebServiceSoapClient() {
-        }
-        
-        public ObraTraAdminWebServiceSoapClient(string endpointConfigurationName) : 
-                base(endpointConfigurationName) {
-        }
-        
-        public ObraTraAdminWebServiceSoapClient(string endpointConfigurationName, string remoteAddress) : 
-                base(endpointConfigurationName, remoteAddress) {
-        }
-        
-        public ObraTraAdminWebServiceSoapClient(string endpointConfigurationName, System.ServiceModel.EndpointAddress remoteAddress) : 
-                base(endpointConfigurationName, remoteAddress) {
-        }
-        
         public ObraTraAdminWebServiceSoapClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 
                 base(binding, remoteAddress) {
         }
