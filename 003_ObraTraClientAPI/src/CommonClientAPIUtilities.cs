@@ -15,6 +15,11 @@ namespace ObraTra.Client.API
 		/// </summary>
 		public const string VALUE_PROPERTY_NAME = "Value";
 
+		/// <summary>
+		/// Quality code of a usable tag value.
+		/// </summary>
+		public const int OPC_QUALITY_GOOD = (int)OpcQuality.Good;
+
 		#endregion // Constants
 
 		/// <summary>

@@ -3,7 +3,6 @@ using System.Xml.Linq;
 using System.Collections;
 using System.Collections.Generic;
 using System.Text;
-using System.Windows.Browser;
 using System.Globalization;
 using System.Reflection;
 using System.Resources;
@@ -3379,7 +3378,7 @@ namespace ObraTra.Client.StringServer
             if (stringObject == null)
             {
                 // No context attribute found.
-                String strErrorMessage = String.Format(CultureInfo.CurrentCulture, ResourceStrings.IDS_REQUESTED_CONTEXT_NOT_FOUND_IN_STRINGS_FILE, strDisplayPath);
+                String strErrorMessage = String.Format(CultureInfo.CurrentCulture, ResourceStrings.IDS_REQUESTED_CONTEXT_NOT_FOUND_IN_STRINGS_FILE, "Strings", strDisplayPath);
                 TraceAndDiagnosticsHelper.LogMessage(strErrorMessage, RNADiagSeverity.Error);                
                 return StringServiceStatusCode.AreaPathNotFoundInStringsFile;
             }

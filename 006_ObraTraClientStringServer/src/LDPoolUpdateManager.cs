@@ -798,7 +798,7 @@ namespace ObraTra.Client.StringServer
                     strbColloectionDescription.ToString(),
                     e.Message);
                 TraceAndDiagnosticsHelper.LogMessage(strMessage, RNADiagSeverity.Error);
-                return StringServiceStatusCode.LiveDataPoolStartCollectionFailed;
+                return StringServiceStatusCode.LiveDataPoolStopCollectionFailed;
             }
 
             return StringServiceStatusCode.Success;
@@ -825,10 +825,10 @@ namespace ObraTra.Client.StringServer
             try
             {
                 IAsyncResult ar = liveDataService.BeginAddDataItemsToCollectionEx(request, null, null);
-                AddDataItemsToCollectionResponse response = liveDataService.EndAddDataItemsToCollection(ar);
+                AddDataItemsToCollectionExResponse response = liveDataService.EndAddDataItemsToCollectionEx(ar);
                 if ((null != response) && (null != response.Body))
                 {
-                    var result = response.Body.AddDataItemsToCollectionResult;
+                    var result = response.Body.AddDataItemsToCollectionExResult;
                     if (HRESULT.LDP_E_COLLECTION_NOT_INITIALIZED == result)
                     {
                         bCollectionDefined = false;
