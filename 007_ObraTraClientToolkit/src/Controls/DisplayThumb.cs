@@ -109,7 +109,9 @@ namespace ObraTra.Client.Toolkit.Controls
                 _displayThumbImage.ImageFailed += (a, b) =>
                                             {
                                                 var blankImage = new BitmapImage();
-                                                blankImage.SetSource(Application.GetResourceStream(new Uri("ObraTra.Client.Toolkit;Component/Resources/blank.jpg", UriKind.Relative)).Stream);
+                                                blankImage.BeginInit();
+                                                blankImage.StreamSource = Application.GetResourceStream(new Uri("ObraTra.Client.Toolkit;Component/Resources/blank.jpg", UriKind.Relative)).Stream;
+                                                blankImage.EndInit();
                                                 _displayThumbImage.Source = blankImage;
                                             };
 

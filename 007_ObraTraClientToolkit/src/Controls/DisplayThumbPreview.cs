@@ -39,6 +39,8 @@ namespace ObraTra.Client.Toolkit.Controls
         internal FrameworkElement _bottomPolygon;
         internal FrameworkElement _leftPolygon;
 
+        private EventHandler<ExceptionEventArgs> _previewImageFailed;
+
         #endregion
 
         #region - Initialization -
@@ -58,8 +60,11 @@ namespace ObraTra.Client.Toolkit.Controls
             var _sourceUri = Display.Thumbnail ?? Display.Preview ?? Display.Source;
             Uri imageUri = new Uri(_sourceUri, UriKind.RelativeOrAbsolute);
             // ApplyTemplate above must have found the PreviewImageBrush part, otherwise this line
-            // dereferences null.
-            _previewImageBrush.ImageSource = new BitmapImage(new Uri(Application.Current.Host.Source, imageUri));
+            // dereferences null. WPF reports a failed picture on the image, not on the brush.
+            var previewImage = new BitmapImage(new Uri(Application.Current.Host.Source, imageUri));
+            previewImage.DownloadFailed += _previewImageFailed;
+            previewImage.DecodeFailed += _previewImageFailed;
+            _previewImageBrush.ImageSource = previewImage;
         }
 
         #endregion
@@ -134,10 +139,12 @@ namespace ObraTra.Client.Toolkit.Controls
 
                 // Swaps a blank resource image into the brush when the preview picture fails, so
                 // the rectangle is never left empty.
-                _previewImageBrush.ImageFailed += (a, b) =>
+                _previewImageFailed = (a, b) =>
                 {
                     var blankImage = new BitmapImage();
-                    blankImage.SetSource(Application.GetResourceStream(new Uri("ObraTra.Client.Toolkit;Component/Resources/blank.jpg", UriKind.Relative)).Stream);
+                    blankImage.BeginInit();
+                    blankImage.StreamSource = Application.GetResourceStream(new Uri("ObraTra.Client.Toolkit;Component/Resources/blank.jpg", UriKind.Relative)).Stream;
+                    blankImage.EndInit();
                     _previewImageBrush.ImageSource = blankImage;
                 };
             }
@@ -181,7 +188,8 @@ namespace ObraTra.Client.Toolkit.Controls
                     break;
             }
 
-            _animateShow.Begin();
+            // In WPF a storyboard resolves its target names in the template it is begun with.
+            _animateShow.Begin(this, Template);
         }
 
         public void Hide()

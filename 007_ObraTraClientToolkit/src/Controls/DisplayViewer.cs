@@ -230,7 +230,8 @@ namespace ObraTra.Client.Toolkit.Controls
         private void Animate()
         {
             this._displayPanelAnimate.To = this.Offset;
-            this._rootStoryBoard.Begin();
+            // In WPF a storyboard resolves its target names in the template it is begun with.
+            this._rootStoryBoard.Begin(this, this.Template);
         }
 
         private int lastDisplayIndex = 0;
@@ -532,7 +533,7 @@ namespace ObraTra.Client.Toolkit.Controls
                     break;
             }
             this._viewerAnimate.To = opening;
-            this._viewerStoryBoard.Begin();
+            this._viewerStoryBoard.Begin(this, this.Template);
         }
         #endregion
 

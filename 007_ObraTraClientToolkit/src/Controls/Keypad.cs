@@ -9,7 +9,6 @@ using System.Windows.Media;
 using System.Windows.Input;
 using System.Windows.Shapes;
 using System.Windows.Media.Animation;
-using System.Windows.Browser;
 
 #region Toolkit Dependencies
 using ObraTra.Client.Toolkit.Utilities;
@@ -18,6 +17,7 @@ using ObraTra.Client.Toolkit.Utilities;
 #region System Dependencies
 using System.Globalization;
 using System.ComponentModel.DataAnnotations;
+using ValidationResult = System.ComponentModel.DataAnnotations.ValidationResult;
 
 #endregion
 
@@ -51,8 +51,9 @@ namespace ObraTra.Client.Toolkit.Controls
         #region |	Properties	|
 
         public static readonly DependencyProperty TitleProperty = DependencyProperty.Register("Title", typeof(string), typeof(Keypad), new PropertyMetadata("Keypad"));
-        public static readonly DependencyProperty MinimumProperty = DependencyProperty.Register("Minimum", typeof(double), typeof(Keypad), null);
-        public static readonly DependencyProperty MaximumProperty = DependencyProperty.Register("Maximum", typeof(double), typeof(Keypad), null);
+        // NaN is "no bound" to KeypadValidation, so a keypad without limits takes any number.
+        public static readonly DependencyProperty MinimumProperty = DependencyProperty.Register("Minimum", typeof(double), typeof(Keypad), new PropertyMetadata(double.NaN));
+        public static readonly DependencyProperty MaximumProperty = DependencyProperty.Register("Maximum", typeof(double), typeof(Keypad), new PropertyMetadata(double.NaN));
         public static readonly DependencyProperty LeftProperty = DependencyProperty.Register("Left", typeof(double), typeof(Keypad), new PropertyMetadata(OnLeftPropertyChanged));
         public static readonly DependencyProperty TopProperty = DependencyProperty.Register("Top", typeof(double), typeof(Keypad), new PropertyMetadata(OnTopPropertyChanged));
         public static readonly DependencyProperty ModalBackgroundProperty = DependencyProperty.Register("ModalBackground", typeof(Brush), typeof(Keypad), null);
@@ -489,7 +490,9 @@ namespace ObraTra.Client.Toolkit.Controls
                 // The canvas gets a very low Z-index, which is presumably meant to place it below
                 // its siblings in the host panel.
                 _canvas.SetValue(Canvas.ZIndexProperty, ZIndex);
-                _popUp = new Popup() { Child = _canvas, IsOpen = true };
+                // A WPF popup is a window of its own: it is laid over the top-left corner of the
+                // panel (or of the main page), and its transparent parts let the mouse through.
+                _popUp = new Popup() { Child = _canvas, PlacementTarget = Display ?? Application.Current.RootVisual, Placement = PlacementMode.Relative, AllowsTransparency = true, IsOpen = true };
                 _popUp.Closed += PopUp_Closed;
                 AttachControl();
             }
@@ -681,7 +684,7 @@ namespace ObraTra.Client.Toolkit.Controls
         private void Keypad_KeyDown(object sender, KeyEventArgs e)
         {
             Key key = e.Key;
-            ProcessKeyPressed(ref key, e.PlatformKeyCode, "Pressed");
+            ProcessKeyPressed(ref key, "Pressed");
         }
 
         // Keys act on release only. KeyDown just shows the pressed state, so holding a key down
@@ -689,7 +692,7 @@ namespace ObraTra.Client.Toolkit.Controls
         private void Keypad_KeyUp(object sender, KeyEventArgs e)
         {
             Key key = e.Key;
-            if (ProcessKeyPressed(ref key, e.PlatformKeyCode, "Normal"))
+            if (ProcessKeyPressed(ref key, "Normal"))
             {
                 HandleKey(key);
             }
@@ -734,7 +737,7 @@ namespace ObraTra.Client.Toolkit.Controls
 
         // Return whether the key will be handled by the keypad
 
-        private bool ProcessKeyPressed(ref Key key, int platformKey, String state)
+        private bool ProcessKeyPressed(ref Key key, String state)
         {
             bool keyHandled = true;
             switch (key)
@@ -817,15 +820,15 @@ namespace ObraTra.Client.Toolkit.Controls
 
             if (!keyHandled)
             {
-                //Handle the OEM_MINUS(Subtract) key and OEM_PLUS(Add) key for PC, the Key value is intead of 255
-                if (key == Key.Unknown && (platformKey == 187 || platformKey == 189))
+                //Handle the OEM_MINUS(Subtract) key and OEM_PLUS(Add) key for PC
+                if (key == Key.OemPlus || key == Key.OemMinus)
                 {
                     VisualStateHelper.GoToState(m_keySign, state, false);
-                    key = (platformKey == 187 ? Key.Add : Key.Subtract);
+                    key = (key == Key.OemPlus ? Key.Add : Key.Subtract);
                     keyHandled = true;
                 }
-                //Handle the OEM_Period(Decimal) key for PC, the Key value is intead of 255
-                if (key == Key.Unknown && platformKey == 190 && !IsDecimalFixed)
+                //Handle the OEM_Period(Decimal) key for PC
+                if (key == Key.OemPeriod && !IsDecimalFixed)
                 {
                     VisualStateHelper.GoToState(m_keyDecimal, state, false);
                     key = Key.Decimal;

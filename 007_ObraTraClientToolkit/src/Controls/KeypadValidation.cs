@@ -7,10 +7,10 @@ using System.Windows.Media.Animation;
 using System.Windows.Resources;
 using ObraTra.Client.Toolkit.Utilities;
 using System.Windows.Threading;
-using System.Windows.Browser;
 using System.Windows.Automation;
 using System.Windows.Automation.Peers;
 using System.ComponentModel.DataAnnotations;
+using ValidationResult = System.ComponentModel.DataAnnotations.ValidationResult;
 using System.Diagnostics.CodeAnalysis;
 namespace ObraTra.Client.Toolkit.Controls
 {

@@ -11,6 +11,7 @@ using ObraTra.Client.Toolkit.Utilities;
 using System.Windows.Input;
 using System.Globalization;
 using System.ComponentModel.DataAnnotations;
+using ValidationResult = System.ComponentModel.DataAnnotations.ValidationResult;
 
 namespace ObraTra.Client.Toolkit.Controls
 {
@@ -41,24 +42,25 @@ namespace ObraTra.Client.Toolkit.Controls
                 new PropertyMetadata("Scratchpad"));
 
         /// <summary>
-        /// Identifies the Minimum dependency property.
+        /// Identifies the Minimum dependency property. NaN, the default, is "no bound" to
+        /// ScratchpadValidation.
         /// </summary>
         public static readonly DependencyProperty MinimumProperty =
             DependencyProperty.Register(
                 "Minimum",
                 typeof(double),
                 typeof(Scratchpad),
-                null);
+                new PropertyMetadata(double.NaN));
 
         /// <summary>
-        /// Identifies the Maximum dependency property.
+        /// Identifies the Maximum dependency property. NaN, the default, is "no bound".
         /// </summary>
         public static readonly DependencyProperty MaximumProperty =
             DependencyProperty.Register(
                 "Maximum",
                 typeof(double),
                 typeof(Scratchpad),
-                null);
+                new PropertyMetadata(double.NaN));
 
         /// <summary>
         /// Identifies the Left dependency property.
@@ -390,10 +392,15 @@ namespace ObraTra.Client.Toolkit.Controls
                 _canvas.SetValue(Canvas.ZIndexProperty, ZIndex);
 
                 // The popup opens at once, but it stays empty until Show adds the modal rectangle
-                // and the scratchpad to the canvas.
+                // and the scratchpad to the canvas. A WPF popup is a window of its own: it is laid
+                // over the top-left corner of the display panel (or of the main page), and its
+                // transparent parts let the mouse through.
                 _popUp = new Popup
                 {
                     Child = _canvas,
+                    PlacementTarget = Display ?? Application.Current.RootVisual,
+                    Placement = PlacementMode.Relative,
+                    AllowsTransparency = true,
                     IsOpen = true
                 };
 
@@ -617,7 +624,10 @@ namespace ObraTra.Client.Toolkit.Controls
 
         private void ValidateMaskInput()
         {
-            var txtBinding = m_maskInput.GetBindingExpression(System.Windows.Controls.PasswordBox.PasswordProperty);
+            // WPF's PasswordBox.Password cannot be bound, so the template binds Tag, which takes
+            // the password here before it is pushed to its source.
+            m_maskInput.SetCurrentValue(FrameworkElement.TagProperty, m_maskInput.Password);
+            var txtBinding = m_maskInput.GetBindingExpression(FrameworkElement.TagProperty);
             txtBinding.UpdateSource();
         }
 
@@ -644,9 +654,8 @@ namespace ObraTra.Client.Toolkit.Controls
                 }
                 else
                 {
-                    // Keys 20 to 29 are D0 to D9 and keys 68 to 77 are NumPad0 to NumPad9 in the
-                    // Silverlight Key enum.
-                    if (((20 <= (int)key && (int)key <= 29) || (68 <= (int)key && (int)key <= 77)) == false)
+                    // Only the digit rows D0 to D9 and NumPad0 to NumPad9 pass.
+                    if (((Key.D0 <= key && key <= Key.D9) || (Key.NumPad0 <= key && key <= Key.NumPad9)) == false)
                     {
                         e.Handled = true;
                         return;
@@ -712,7 +721,7 @@ namespace ObraTra.Client.Toolkit.Controls
             if (IsNumericScratchPad)
             {
                 // Check for '-' key pressed
-                if (key == Key.Subtract || (key == Key.Unknown && e.PlatformKeyCode == 189))
+                if (key == Key.Subtract || key == Key.OemMinus)
                 {
                     string minus = Convert.ToString("-", CultureInfo.CurrentCulture);
                     // The sign toggles only when there is a value other than a lone "0".
@@ -744,7 +753,7 @@ namespace ObraTra.Client.Toolkit.Controls
                 else
                 {
                     //only allow keys 0-9
-                    if (((20 <= (int)key && (int)key <= 29) || (68 <= (int)key && (int)key <= 77)) == false)
+                    if (((Key.D0 <= key && key <= Key.D9) || (Key.NumPad0 <= key && key <= Key.NumPad9)) == false)
                     {
                         e.Handled = true;
                     }
@@ -1015,11 +1024,11 @@ namespace ObraTra.Client.Toolkit.Controls
                 // Other digits will be allowed via Input_KeyUp
                 if (InitialKeyStroke != Key.None)
                 {
-                    // Seeds the input with the digit of the opening key, e.g. NumPad7 (75) gives
-                    // 75 - 68 = 7.
-                    if ((20 <= (int)InitialKeyStroke && (int)InitialKeyStroke <= 29) || (68 <= (int)InitialKeyStroke && (int)InitialKeyStroke <= 77))
+                    // Seeds the input with the digit of the opening key, e.g. NumPad7 gives
+                    // NumPad7 - NumPad0 = 7.
+                    if ((Key.D0 <= InitialKeyStroke && InitialKeyStroke <= Key.D9) || (Key.NumPad0 <= InitialKeyStroke && InitialKeyStroke <= Key.NumPad9))
                     {
-                        int key = ((20 <= (int)InitialKeyStroke && (int)InitialKeyStroke <= 29) ? ((int)InitialKeyStroke - 20) : ((int)InitialKeyStroke - 68));
+                        int key = ((Key.D0 <= InitialKeyStroke && InitialKeyStroke <= Key.D9) ? (InitialKeyStroke - Key.D0) : (InitialKeyStroke - Key.NumPad0));
                         m_input.Text = key.ToString();
                         m_input.SelectionStart = m_input.Text.Length;
                     }

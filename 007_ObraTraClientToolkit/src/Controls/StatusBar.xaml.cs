@@ -108,17 +108,18 @@ namespace ObraTra.Client.Toolkit.Controls
     private void ItemLoaded(object sender, RoutedEventArgs e)
     {
       FrameworkElement element = sender as FrameworkElement;
-      Storyboard sb = element.FindName("StoryBoardError") as Storyboard;
+      // WPF keeps the item's storyboard as a resource and runs it on the item.
+      Storyboard sb = element.TryFindResource("StoryBoardError") as Storyboard;
 
       Status status = (Status)element.DataContext;
       if (status.Type == MessageType.Error)
       {
         // Only error items start the flashing storyboard; it is stopped for the other types.
-        sb.Begin();
+        sb.Begin(element, true);
       }
       else
       {
-        sb.Stop();
+        sb.Stop(element);
       }
     }
 
@@ -170,15 +171,15 @@ namespace ObraTra.Client.Toolkit.Controls
     {
       m_statusList.Insert(0, new Status(type, message, details));
     }
-    public void WriteInfoMessage(string message, object details)
+    public void WriteInfoMessage(string message, object details = null)
     {
       WriteMessage(MessageType.Information, message, details);
     }
-    public void WriteWarningMessage(string message, object details)
+    public void WriteWarningMessage(string message, object details = null)
     {
       WriteMessage(MessageType.Warning, message, details);
     }
-    public void WriteErrorMessage(string message, object details)
+    public void WriteErrorMessage(string message, object details = null)
     {
       WriteMessage(MessageType.Error, message, details);
     }
@@ -189,8 +190,8 @@ namespace ObraTra.Client.Toolkit.Controls
     private void ItemSelected(object sender, MouseButtonEventArgs e)
     {
       FrameworkElement element = sender as FrameworkElement;
-      Storyboard sb = element.FindName("StoryBoardError") as Storyboard;
-      sb.Stop();
+      Storyboard sb = element.TryFindResource("StoryBoardError") as Storyboard;
+      sb.Stop(element);
       // Stops the flashing and unhooks the load handler, so the animation does not restart when
       // the item is loaded again.
       element.Loaded -= new RoutedEventHandler(ItemLoaded);

@@ -602,8 +602,13 @@ namespace ObraTra.Client.Toolkit.Controls {
                 _contexts[_defaultCanvas] = c;
                 // Places the shared canvas well below other elements in the z-order.
                 _defaultCanvas.SetValue(Canvas.ZIndexProperty, ZIndex);
+                // A WPF popup is a window of its own: it is laid over the top-left corner of the
+                // main page, and its transparent parts let the mouse through.
                 c.Popup = new Popup {
                     Child = _defaultCanvas,
+                    PlacementTarget = Application.Current.RootVisual,
+                    Placement = PlacementMode.Relative,
+                    AllowsTransparency = true,
                     IsOpen = true
                 };
                 Application.Current.Host.Content.Resized += Content_Resized;
@@ -919,7 +924,7 @@ namespace ObraTra.Client.Toolkit.Controls {
             }
             _context.ModalWindow.Remove(this);
             _context.ModalWindow.Add(this);
-            TabNavigation = KeyboardNavigationMode.Cycle;
+            KeyboardNavigation.SetTabNavigation(this, KeyboardNavigationMode.Cycle);
             Visibility = Visibility.Visible;
             // Focus Modal Window
             if(!Focus()) {
@@ -1173,12 +1178,10 @@ namespace ObraTra.Client.Toolkit.Controls {
                 }
                 return;
             }
-            ChangeVisualStateActive(true);
-            ChangeVisualStateMaximized(true);
-            OnAfterApplyTemplate();
-            ChangeVisualStateOpen(true);
             // The Open and Closed storyboards drive the life cycle. If the template has no Closed
-            // storyboard, OnCloseComplete never runs and Close never finishes.
+            // storyboard, OnCloseComplete never runs and Close never finishes. A WPF storyboard
+            // hands its Completed handlers to the clock it starts, so they are attached before
+            // the Open state is entered.
             Storyboard sb = Utilities.GetStoryBoard(_elementRoot, "WindowStates", "Closed");
             if(sb != null) {
                 sb.Completed += OnCloseComplete;
@@ -1187,6 +1190,10 @@ namespace ObraTra.Client.Toolkit.Controls {
             if(sb != null) {
                 sb.Completed += OnOpenComplete;
             }
+            ChangeVisualStateActive(true);
+            ChangeVisualStateMaximized(true);
+            OnAfterApplyTemplate();
+            ChangeVisualStateOpen(true);
         }
 
         private T GetTemplateChild<T>(string childName, bool required, ref string errors) where T : class {

@@ -5,6 +5,7 @@ namespace ObraTra.Client.Toolkit.Utilities
   using System;
   using System.Windows;
   using System.Windows.Controls.Primitives;
+  using ObraTra.Client.Toolkit.Controls;
 
   #endregion
 

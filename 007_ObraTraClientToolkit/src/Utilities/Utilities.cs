@@ -43,7 +43,7 @@ namespace ObraTra.Client.Toolkit.Utilities
 
         internal static FrameworkElement GetKeyboardFocusedElement()
         {
-            return FocusManager.GetFocusedElement() as FrameworkElement;
+            return Keyboard.FocusedElement as FrameworkElement;
         }
 
         /// <summary>
