@@ -187,7 +187,7 @@ namespace ObraTra.Client.Framework
         {
             get
             {
-                return (int)AnimationApplyOrder.Color;  
+                return (int)AnimateUtils.AnimateSequence.Color;  
             }
         }
 

@@ -269,7 +269,7 @@ namespace ObraTra.Client.Framework
             this.m_Animations.Sort();
             foreach (IAnimate animate in this.m_Animations)
             {
-                if (animate.ApplyAnimationOrder == (int)AnimationApplyOrder.Fill)
+                if (animate.ApplyAnimationOrder == (int)AnimateUtils.AnimateSequence.Fill)
                 {
                     if (animate is AnimateFill || animate is AnimateFillByTransform)
                     {
@@ -279,7 +279,7 @@ namespace ObraTra.Client.Framework
                         continue;
                     }                   
                 }
-                if(animate.ApplyAnimationOrder == (int)AnimationApplyOrder.Touch)
+                if(animate.ApplyAnimationOrder == (int)AnimateUtils.AnimateSequence.Touch)
                 {
                     this.m_TouchAnimation = animate;
                 }

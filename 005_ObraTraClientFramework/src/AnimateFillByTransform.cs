@@ -5,7 +5,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
 using ObraTra.Client.Util;
-using ObraTra.Phoenix.Core;
 
 using ObraTra.Client.API;
 using ObraTra.Client.Toolkit;

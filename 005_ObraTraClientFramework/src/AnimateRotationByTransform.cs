@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using ObraTra.Client.API;
-using ObraTra.Client.Toolkit.Util;
 using System.Windows.Shapes;
 
 namespace ObraTra.Client.Framework

@@ -8,8 +8,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
 using System.Windows.Resources;
-using System.Windows.Controls.DataVisualization.Charting;
-using ObraTra.Client.Framework.Hotspot;
 using System.Collections.Generic;
 using System.Globalization;
 using System.ServiceModel;
@@ -373,7 +371,7 @@ namespace ObraTra.Client.Framework
 
         public int ApplyAnimationOrder
         {
-            get { return (int)AnimationPriority.AnimationTouch; }
+            get { return (int)AnimateUtils.AnimateSequence.Touch; }
         }
 
         #endregion

@@ -57,7 +57,7 @@ namespace ObraTra.Client.Framework
         /// </summary>
         internal static void SetMinMax(ObraTraDataItem item, IAnimationTagValueRange rangeObject)
         {
-            if ((item.Quality == (int)OPCDataQuality.nqGood) && (item.PropertyBag != null))
+            if ((item.Quality == (int)OpcQuality.Good) && (item.PropertyBag != null))
             {
                 foreach (var propertyItem in item.PropertyBag)
                 {

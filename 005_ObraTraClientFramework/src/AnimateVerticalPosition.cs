@@ -7,8 +7,6 @@ using System.Windows.Media;
 using System.Windows.Media.Animation;
 using System.Windows.Shapes;
 using System.Windows.Resources;
-using System.Windows.Controls.DataVisualization.Charting;
-using ObraTra.Client.Framework.Hotspot;
 using System.Collections.Generic;
 using System.ServiceModel;
 using ObraTra.Client.API;
@@ -236,7 +234,7 @@ namespace ObraTra.Client.Framework
 
         public int ApplyAnimationOrder
         {
-            get { return (int)AnimationPriority.AnimationPosition; }
+            get { return (int)AnimateUtils.AnimateSequence.VerticalPosition; }
         }
 
         public void ApplyAnimation()

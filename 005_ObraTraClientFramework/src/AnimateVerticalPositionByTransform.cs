@@ -16,7 +16,7 @@ namespace ObraTra.Client.Framework
     /// MatrixTransform on its geometry. Only Path targets are moved; any other target is left
     /// untouched.
     /// </summary>
-    public class AnimateVerticalPositionByTransform : Panel, IAnimationTagValueRange
+    public class AnimateVerticalPositionByTransform : Panel, IAnimationTagValueRange, IAnimate
     {
         #region Private data.
 

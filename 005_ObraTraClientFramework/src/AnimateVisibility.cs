@@ -165,9 +165,10 @@ namespace ObraTra.Client.Framework
         public void OnValueChanged(List<ObraTraDataItem> dataItems)
         {
             var dataItem = CommonClientAPIUtilities.GetDataItemForDefaultProperty(dataItems);
-            // The ref argument keeps the previous value when parsing fails. Validity is reported
-            // separately.
-            IsTagValueValid = ObraTraDataItem.ParseBoolTagValue(dataItem, ref m_ParsedTagValue);
+            // The previous value is kept when parsing fails. Validity is reported separately.
+            bool parsedTagValue;
+            IsTagValueValid = ObraTraDataItem.ParseBoolTagValue(dataItem, out parsedTagValue);
+            if (IsTagValueValid) m_ParsedTagValue = parsedTagValue;
         }
 
 

@@ -14,7 +14,7 @@ namespace ObraTra.Client.Framework
     /// Scales a shape's width around an anchor from a tag value. For a group, it builds child
     /// animations and drives them with the group's anchor so the whole group shrinks as one.
     /// </summary>
-    public class AnimateWidth : Panel, IAnimationTagValueRange
+    public class AnimateWidth : Panel, IAnimationTagValueRange, IAnimate
     {
         #region Enumerations
 

@@ -10,13 +10,15 @@ namespace ObraTra.Client.Framework
     {
         #region PublicEnum
         /// <summary>
-        /// How the fill is drawn for this entry: shaded, left as the original fill, or solid.
+        /// How the fill is drawn for this entry: shaded, left as the original fill, solid, or
+        /// inherited from the group.
         /// </summary>
         public enum FillStyle
         {
             Shaded,
             Original,
-            Solid
+            Solid,
+            Inherit
         }
         #endregion
 

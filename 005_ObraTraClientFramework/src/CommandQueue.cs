@@ -68,7 +68,8 @@ namespace ObraTra.Client.Framework
         public CommandQueue(Display display)
         {
             this.m_Display = display;
-            this.m_CurrentArea = display.AreaName;
+            // A command from outside any display runs in the page's area.
+            this.m_CurrentArea = null != display ? display.AreaName : FrameworkUtils.GetArea();
             foreach (var d in DisplayManager.Current.AllDisplays())
             {
                 var cmd = VPCommmand.CreateDisplayCommand(d, this.m_CurrentArea);
@@ -114,7 +115,8 @@ namespace ObraTra.Client.Framework
         public void Enqueue(string command, Display display)
         {
             if (string.IsNullOrEmpty(command)) return;
-            if (0 <= command.IndexOf('#'))
+            // Without a display there are no parameters to substitute: the text is taken as it is.
+            if (null != display && 0 <= command.IndexOf('#'))
             {
                 if (string.IsNullOrEmpty(display.ParameterFileName) || display.ParameterTable != null)
                 {
@@ -318,9 +320,21 @@ namespace ObraTra.Client.Framework
                 Display display = cmd.Display;
                 display.OnDisplayChecked -= this.OnDisplayCheckedFromURL;
                 display.OnException -= this.CheckDisplay_OnException;
-                if (display.IsMissing)
+                // When the page's undocked display cannot be shown, the info panel tells so in its
+                // place; other displays report it in a dialog.
+                if (display.IsMissing && Docking.None == display.Docking)
+                {
+                    DisplayManager.Current.ShowNotFound(display.AreaName, display.DisplayName);
+                    this.ProcessOnDisplayAction(display, VPCommandStatus.Failed);
+                }
+                else if (display.IsMissing)
                 {
                     this.OnDisplayException(display, new RamlNotFoundException(display.DisplayName, display.AreaName));
+                }
+                else if (!display.IsViewAuthorized && Docking.None == display.Docking)
+                {
+                    DisplayManager.Current.ShowForbidden(display.DisplayName, display.AreaName);
+                    this.ProcessOnDisplayAction(display, VPCommandStatus.Failed);
                 }
                 else if (!display.IsViewAuthorized)
                 {
@@ -488,6 +502,7 @@ namespace ObraTra.Client.Framework
             CommandProcessor.Reset();
             CommandProcessor.ContentOnScreen();
             DisplayManager.Current.StartTimer();//all timers MUST be started from the MAIN display
+            DisplayManager.Current.StartAutoRefreshTimer();
             if (!DisplayManager.Current.IsObraTraServerAPanelView)
             {
                 DisplayManager.Current.StartHistorianTimer();
@@ -710,7 +725,8 @@ namespace ObraTra.Client.Framework
             {
                 if (DisplayManager.Current.DisplayArea != null)
                 {
-                    Grid findGrid = DisplayManager.Current.DisplayArea.FindName("ModalWait") as Grid;
+                    // Looked up among the children: WPF's FindName does not see names set at run time.
+                    Grid findGrid = DisplayManager.Current.DisplayArea.Children.OfType<Grid>().FirstOrDefault(g => g.Name == "ModalWait");
                     if (showWait)
                     {
                         if (findGrid == null)
@@ -735,15 +751,16 @@ namespace ObraTra.Client.Framework
         }
         
         /// <summary>
-        /// All Execute commands are joined with ';' and sent to m_Display in one call. Display
-        /// handling then resumes in CompleteDisplayProcessing when OnProcessExecuteCompleted fires,
-        /// or directly if there was nothing to execute.
+        /// All Execute commands are joined with ';' and sent in one call, through the display of the
+        /// first of them. Display handling then resumes in CompleteDisplayProcessing when
+        /// OnProcessExecuteCompleted fires, or directly if there was nothing to execute.
         /// </summary>
         private void CompleteQueueProcessing()
         {
             DisplayManager.Current.OnProcessExecuteCompleted += CompleteDisplayProcessing;
             ToggleDisplayWait(true);
             string execCommands = string.Empty;
+            Display execDisplay = null;
             Queue<VPCommmand> previousCommands = this.m_Queue;
             this.m_Queue = new Queue<VPCommmand>();
             foreach (var previousCommand in previousCommands)
@@ -752,6 +769,7 @@ namespace ObraTra.Client.Framework
                 {
                     if (previousCommand.Display != null)
                     {
+                        if (null == execDisplay) execDisplay = previousCommand.Display;
                         execCommands = execCommands + previousCommand.RawCommand + ";";
                     }
                     else
@@ -769,7 +787,7 @@ namespace ObraTra.Client.Framework
             {
                 try
                 {
-                    m_Display.Execute(execCommands);
+                    execDisplay.Execute(execCommands);
                 }
                 catch (Exception ex)
                 {
@@ -944,7 +962,7 @@ namespace ObraTra.Client.Framework
                 else if (!cmd.Display.IsViewAuthorized)
                 {
                     cmd.Status = VPCommandStatus.Failed;
-                    ShowDialogMessage(new DisplayNotViewAuthorized(sender.DisplayName, sender.AreaName).ToString(), MessageType.Alert);
+                    ShowDialogMessage(new DisplayNotViewAuthorized(sender.DisplayName, sender.AreaName).ToString(), MessageType.Forbidden);
                 }
                 else
                 {
@@ -1042,7 +1060,7 @@ namespace ObraTra.Client.Framework
         {
             if (DisplayManager.Current.DisplayRoot.Dispatcher.CheckAccess())
             {
-                DialogBox sme = new DialogBox((object)message, type, DialogBoxButtons.OK);
+                DialogBox sme = new DialogBox((object)message, type, DialogBoxButtons.Ok);
                 sme.IsResizable = false;
                 sme.CenterOnScreen();
                 sme.ShowModal();

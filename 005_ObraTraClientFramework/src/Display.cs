@@ -4,10 +4,10 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Reflection;
-using System.Runtime.InteropServices.Automation;
 using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using System.Text;
@@ -651,6 +651,7 @@ namespace ObraTra.Client.Framework
             try
             {
                 HttpWebRequest request = WebRequest.Create(new Uri(ramlPath)) as HttpWebRequest;
+                request.CookieContainer = DisplayManager.Cookies;
                 request.BeginGetResponse(new AsyncCallback(DownloadCallback), request);
             }
             catch (Exception ex)
@@ -670,6 +671,16 @@ namespace ObraTra.Client.Framework
             catch (WebException whe)
             {
                 response = whe.Response as HttpWebResponse;
+
+                // No response at all (e.g. the connection was refused) is reported as it is.
+                if (null == response)
+                {
+                    if (OnException != null)
+                    {
+                        OnException(this, whe);
+                    }
+                    return;
+                }
 
                 // Only a 404 on the compressed file triggers the retry with the plain extension. A
                 // 404 on the plain file reports the display as not found, and other errors
@@ -702,13 +713,22 @@ namespace ObraTra.Client.Framework
                 }
             }
             
+            // The response is read into memory once, as Silverlight did, so that both the screen
+            // and the strings file can be read from it.
+            MemoryStream responseContent = new MemoryStream();
+            using (Stream responseStream = response.GetResponseStream())
+            {
+                responseStream.CopyTo(responseContent);
+            }
+            responseContent.Position = 0;
+
             // When reading fails, GetXamlContent returns the exception message as content. A null
             // result means an empty stream, which has already been reported.
-            string xamlContent = GetXamlContent(request, response);
+            string xamlContent = GetXamlContent(request, responseContent);
             if (xamlContent == null) return;
 
             m_downloadedXaml = xamlContent;
-            StringsContent   = GetStringsContent(request, response);
+            StringsContent   = GetStringsContent(request, responseContent);
 
             // Only execute this raml if there is an event handler
             // from the code behind
@@ -737,7 +757,7 @@ namespace ObraTra.Client.Framework
             {
                 // A failed load disables InitializeScreen for this pass. Any retry is scheduled
                 // for the next dispatcher tick.
-                m_downloadedContent = XamlReader.Load(m_downloadedXaml) as Panel;
+                m_downloadedContent = XamlReader.Parse(m_downloadedXaml) as Panel;
                 Background = m_downloadedContent.Background;
             }
             catch (Exception)
@@ -811,7 +831,7 @@ namespace ObraTra.Client.Framework
             string strErrorMessage = "";
             try
             {
-                m_downloadedContent = XamlReader.Load(m_downloadedXaml) as Panel; 
+                m_downloadedContent = XamlReader.Parse(m_downloadedXaml) as Panel; 
                 
             }
             catch (Exception ex)
@@ -890,7 +910,7 @@ namespace ObraTra.Client.Framework
             }
         }
 
-        private string GetXamlContent(HttpWebRequest request, HttpWebResponse response)
+        private string GetXamlContent(HttpWebRequest request, MemoryStream responseContent)
         {
             // Compressed
             Stream contentStream = null;
@@ -898,16 +918,16 @@ namespace ObraTra.Client.Framework
             {
                 if (request.RequestUri.ToString().EndsWith(".ramlz", StringComparison.Ordinal))
                 {
-                    StreamResourceInfo info = new StreamResourceInfo(response.GetResponseStream(), null);
+                    StreamResourceInfo info = new StreamResourceInfo(responseContent, null);
                     // A .ramlz file is a zip package. The screen is the entry named after the
                     // URL-encoded display name with the .xamle extension.
-                    StreamResourceInfo xmlFile = Application.GetResourceStream(info, new Uri(HttpUtility.UrlEncode(m_displayName) + ".xamle", UriKind.Relative));
+                    StreamResourceInfo xmlFile = GetResourceStream(info, new Uri(HttpUtility.UrlEncode(m_displayName) + ".xamle", UriKind.Relative));
 
                     contentStream = xmlFile.Stream;
                 }
                 else
                 {
-                    contentStream = response.GetResponseStream();
+                    contentStream = responseContent;
                 }
 
                 if (contentStream == null || contentStream.Length == 0)
@@ -939,7 +959,7 @@ namespace ObraTra.Client.Framework
             }
         }
 
-        private string GetStringsContent(HttpWebRequest request, HttpWebResponse response)
+        private string GetStringsContent(HttpWebRequest request, MemoryStream responseContent)
         {
             // Compressed
             Stream contentStream = null;
@@ -947,10 +967,10 @@ namespace ObraTra.Client.Framework
             {
                 if (request.RequestUri.ToString().EndsWith(".ramlz", StringComparison.Ordinal))
                 {
-                    StreamResourceInfo info = new StreamResourceInfo(response.GetResponseStream(), null);
+                    StreamResourceInfo info = new StreamResourceInfo(responseContent, null);
                     // The strings file is optional. A missing entry or a plain download gives
                     // null.
-                    StreamResourceInfo xmlFile = Application.GetResourceStream(info, new Uri(HttpUtility.UrlEncode(m_displayName) + ".strn", UriKind.Relative));
+                    StreamResourceInfo xmlFile = GetResourceStream(info, new Uri(HttpUtility.UrlEncode(m_displayName) + ".strn", UriKind.Relative));
 
                     if (xmlFile != null)
                     {
@@ -975,6 +995,30 @@ namespace ObraTra.Client.Framework
             }
 
             return null;
+        }
+
+        /// <summary>
+        /// Silverlight's Application.GetResourceStream(zip, uri): the entry of a zip package named
+        /// by the relative address, or null when the package has no such entry.
+        /// </summary>
+        private static StreamResourceInfo GetResourceStream(StreamResourceInfo zipPackageStreamResourceInfo, Uri uriResource)
+        {
+            zipPackageStreamResourceInfo.Stream.Position = 0;
+            using (ZipArchive package = new ZipArchive(zipPackageStreamResourceInfo.Stream, ZipArchiveMode.Read, true))
+            {
+                ZipArchiveEntry entry = package.GetEntry(uriResource.OriginalString);
+                if (null == entry)
+                {
+                    return null;
+                }
+                MemoryStream entryContent = new MemoryStream();
+                using (Stream entryStream = entry.Open())
+                {
+                    entryStream.CopyTo(entryContent);
+                }
+                entryContent.Position = 0;
+                return new StreamResourceInfo(entryContent, null);
+            }
         }
 
         #region Resize Graphical Elements
@@ -1140,10 +1184,11 @@ namespace ObraTra.Client.Framework
                 if (2048 < display.AbsoluteUri.Length)
                 {
                     throw new UriFormatException(
-                        String.Format(ObraTra.Client.Util.Resource.MaxUrlErrorMsg, 2048));
+                        String.Format(Resource.MaxUrlErrorMsg, 2048));
                 }
 
                 HttpWebRequest request = WebRequest.Create(display) as HttpWebRequest;
+                request.CookieContainer = DisplayManager.Cookies;
 
                 request.BeginGetResponse(new AsyncCallback(CheckDisplayCompletedCallback), request);
             }
@@ -1483,7 +1528,7 @@ namespace ObraTra.Client.Framework
             DockingDisplay popup = new DockingDisplay();
             m_containerPanel.Children.Add(popup);            
 
-            m_containerPanel.SetValue(FrameworkElement.NameProperty, Guid.NewGuid().ToString() + m_downloadedContent.Name + "_DockDisplayContainerPanel");
+            m_containerPanel.SetValue(FrameworkElement.NameProperty, "_" + Guid.NewGuid().ToString("N") + m_downloadedContent.Name + "_DockDisplayContainerPanel");
             m_containerPanel.SetValue(Canvas.TopProperty, 0.0);
             m_containerPanel.SetValue(Canvas.LeftProperty, 0.0);
 
@@ -1591,7 +1636,7 @@ namespace ObraTra.Client.Framework
 
                 m_containerPanel.Width = width + borderThickness.Left + borderThickness.Right;
                 m_containerPanel.Height = height + borderThickness.Top + borderThickness.Bottom;
-                m_containerPanel.SetValue(FrameworkElement.NameProperty, Guid.NewGuid().ToString() + m_downloadedContent.Name + "_PopupDisplayContainerPanel");
+                m_containerPanel.SetValue(FrameworkElement.NameProperty, "_" + Guid.NewGuid().ToString("N") + m_downloadedContent.Name + "_PopupDisplayContainerPanel");
 
                 // This keeps at least PopupMargin (20) pixels of the popup's top-left corner
                 // inside the container so it can still be reached.
@@ -1632,7 +1677,7 @@ namespace ObraTra.Client.Framework
             }
             else
             {
-                m_containerPanel.SetValue(FrameworkElement.NameProperty, Guid.NewGuid().ToString() + m_downloadedContent.Name + "_MainDisplayContainerPanel");
+                m_containerPanel.SetValue(FrameworkElement.NameProperty, "_" + Guid.NewGuid().ToString("N") + m_downloadedContent.Name + "_MainDisplayContainerPanel");
                 m_containerPanel.SetValue(Canvas.TopProperty, 0.0);
                 m_containerPanel.SetValue(Canvas.LeftProperty, 0.0);
                 m_containerPanel.Width = m_downloadedContent.Width;

@@ -299,6 +299,8 @@ namespace ObraTra.Client.Framework
                 IHisTagValueUpdateSubscriber subscriber = enumerator.Current.Value;
                 try
                 {
+                    // An empty list is the subscribers' bad-quality notice.
+                    subscriber.OnValueChanged(new List<PenDataItem>());
                 }
                 catch (Exception e)
                 {
@@ -637,7 +639,7 @@ namespace ObraTra.Client.Framework
                 Trace.WriteLine("GetRunningViewApplication( ): Comms error cannot disconnect from wcf service, exception message: " + e.ToString());
             }
         }
-        void GetRunningViewApplicationCompleted(object stateObj, GetRunningViewApplicationCompletedEventArgs ea)
+        void GetRunningViewApplicationCompleted(object stateObj, ObraTra.Client.Util.VPAdminWebService.GetRunningViewApplicationCompletedEventArgs ea)
         {
             HistoricalStatusEvent pHisStatus = new HistoricalStatusEvent();
             if (ea.Error != null)
@@ -706,6 +708,16 @@ namespace ObraTra.Client.Framework
             get { return g_BaseURL; }
         }
 
+        /// <summary>
+        /// The page's cookies. In the browser every request of the page, web requests and SOAP calls
+        /// alike, carried the page's cookies, so the server kept one session; here one container is
+        /// shared by all of them. The start may put the session cookie in it.
+        /// </summary>
+        public static CookieContainer Cookies
+        {
+            get { return g_Cookies; }
+        }
+
         public ScaleTransform CtrlScale
         {
             get;
@@ -724,7 +736,7 @@ namespace ObraTra.Client.Framework
             set;
         }
 
-        public StatusBar StatusBar
+        public ObraTra.Client.Toolkit.Controls.StatusBar StatusBar
         {
             get;
             set;
@@ -933,6 +945,7 @@ namespace ObraTra.Client.Framework
             {
                 uri = new Uri(string.Format(CultureInfo.InvariantCulture, "{0}/{1}VPWebHandler.ashx?op=getclientlicense&isReadOnlyActivation=true&SessionID={2}&ClientID={3}", m_host, m_vDir, SessionID, ObraTraClientID));
                 webRequest = WebRequest.Create(uri) as HttpWebRequest;
+                webRequest.CookieContainer = Cookies;
 
                 webRequest.BeginGetResponse(new AsyncCallback(GetClientLicenseCallback), webRequest);
             }
@@ -1047,6 +1060,7 @@ namespace ObraTra.Client.Framework
                 }
           
                 HttpWebRequest webRequest = WebRequest.Create(uri) as HttpWebRequest;
+                webRequest.CookieContainer = Cookies;
 
                 webRequest.BeginGetResponse(new AsyncCallback(ReturnClientLicenseCallback), webRequest);
             }
@@ -1063,6 +1077,87 @@ namespace ObraTra.Client.Framework
             InfoPanel.Visibility = Visibility.Visible;
             InfoPanel.ShowCookiesAreDisabled();
         }
+        /// <summary>
+        /// The display named in the page address is missing: the info panel takes its place.
+        /// </summary>
+        public void ShowNotFound(string areaName, string displayName)
+        {
+            if (!DisplayRoot.Dispatcher.CheckAccess())
+            {
+                DisplayRoot.Dispatcher.BeginInvoke(new Action<string, string>(ShowNotFound), areaName, displayName);
+                return;
+            }
+            DisplayRoot.Visibility = Visibility.Collapsed;
+            ResetScale();
+            InfoPanel.Visibility = Visibility.Visible;
+            InfoPanel.ShowNotFound(areaName, displayName);
+        }
+
+        /// <summary>
+        /// The user may not view the display named in the page address: the info panel takes its
+        /// place.
+        /// </summary>
+        public void ShowForbidden(string displayName, string areaName)
+        {
+            if (!DisplayRoot.Dispatcher.CheckAccess())
+            {
+                DisplayRoot.Dispatcher.BeginInvoke(new Action<string, string>(ShowForbidden), displayName, areaName);
+                return;
+            }
+            DisplayRoot.Visibility = Visibility.Collapsed;
+            ResetScale();
+            InfoPanel.Visibility = Visibility.Visible;
+            InfoPanel.ShowForbidden(displayName, areaName);
+        }
+
+        /// <summary>
+        /// The answer to a licence request (raised on the UI thread). Without a licence the displays
+        /// stop and the info panel tells why; a login request means the session has expired.
+        /// </summary>
+        private void LicenseResult(object sender, TryGetClientLicenseEventArgs e)
+        {
+            LicensingStatusCode statusCode = (LicensingStatusCode)e.StatusCode;
+            if (LicensingStatusCode.Success == statusCode || LicensingStatusCode.LicenseAlreadyAssignedForThisSessionAndClientID == statusCode)
+            {
+                return;
+            }
+            if (LicensingStatusCode.LoginRequired == statusCode)
+            {
+                SessionHasExpired();
+                return;
+            }
+            StopAllPollingLoops();
+            DisplayRoot.Visibility = Visibility.Collapsed;
+            HideDisplayRoot();
+            ResetScale();
+            InfoPanel.Visibility = Visibility.Visible;
+            if (LicensingStatusCode.ApplicationNotRunning == statusCode)
+            {
+                InfoPanel.ShowApplicationNotFound();
+            }
+            else
+            {
+                InfoPanel.ShowNoLicense(LicensingStatusCode.LicenseAllInUse == statusCode);
+            }
+        }
+
+        /// <summary>
+        /// A licence request that failed (raised on the UI thread): no licence, so the displays stop
+        /// and the error screen shows the reason.
+        /// </summary>
+        private void LicenseException(DisplayManager sender, Exception ex)
+        {
+            DisplayManagerException displayManagerException = ex as DisplayManagerException;
+            string message = ex.Message;
+            if (null != displayManagerException && displayManagerException.DisplayExtendedInformation && null != ex.InnerException)
+            {
+                message = ex.InnerException.Message;
+            }
+            StopAllPollingLoops();
+            ShowErrorScreen(message, Resource.UnableToGetLicenseHeading, null);
+            HideDisplayRoot();
+        }
+
         public void SessionHasExpired()
         {
             //security violation so stop polling, we've also possibly made a connection
@@ -1092,6 +1187,24 @@ namespace ObraTra.Client.Framework
             {
                 m_displays.Add(newDisplay);
                 m_stringManager.AddDisplay(CurrentLanguageID, newDisplay);
+            }
+            RunDisplayCommand(newDisplay, true);
+        }
+
+        /// <summary>
+        /// Runs a display's own startup or shutdown command, once the command batch that shows or
+        /// removes the display is done.
+        /// </summary>
+        private void RunDisplayCommand(Display display, bool startup)
+        {
+            if (null == display.DisplaySettings)
+            {
+                return;
+            }
+            string command = startup ? display.DisplaySettings.StartupCommand : display.DisplaySettings.ShutdownCommand;
+            if (!String.IsNullOrEmpty(command))
+            {
+                DisplayRoot.Dispatcher.BeginInvoke(new Action<string, object>(CommandProcessor.ExecuteCmd), command, display);
             }
         }
         public void ParseParameterContent(Display newDisplay)
@@ -1202,6 +1315,7 @@ namespace ObraTra.Client.Framework
                 m_stringManager.RemoveDisplay(CurrentLanguageID, display);
                 display.Dispose();
             }
+            RunDisplayCommand(display, false);
         }
 
         public Display GetDisplayByChild(object child)
@@ -1468,6 +1582,7 @@ namespace ObraTra.Client.Framework
             ldBinding.SendTimeout = TimeSpan.FromSeconds(10);
             ldBinding.ReceiveTimeout = TimeSpan.FromSeconds(5);
             m_ldClient = new RocketLiveDataServiceSoapClient(ldBinding, ldEndPoint);
+            m_ldClient.CookieContainer = Cookies;
             m_ldClient.GetDataExCompleted += new EventHandler<GetDataExCompletedEventArgs>(LiveDataGetDataExCallbackHandler);
             m_ldClient.WriteValuesCompleted += new EventHandler<WriteValuesCompletedEventArgs>(LiveDataWriteValuesCallbackHandler);
             m_ldClient.GetWriteCompletionStatusCompleted += new EventHandler<GetWriteCompletionStatusCompletedEventArgs>(GetWriteCompletionStatusCallbackHandler);
@@ -1481,6 +1596,7 @@ namespace ObraTra.Client.Framework
             hisBinding.SendTimeout = TimeSpan.FromSeconds(15);
             hisBinding.ReceiveTimeout = TimeSpan.FromSeconds(15);
             m_hisClient = new HistorianWebServiceSoapClient(hisBinding, hisEndPoint);
+            m_hisClient.CookieContainer = Cookies;
             m_hisClient.GetRealTimeDataCompleted += new EventHandler<GetRealTimeDataCompletedEventArgs>(GetFTHRealTimeDataCallbackHandler);
             m_hisClient.HistoricalRequestCompleted += new EventHandler<HistoricalRequestCompletedEventArgs>(HistoricalRequestCompleted);
             m_hisClient.GetHistoricalDataCompleted += new EventHandler<GetHistoricalDataCompletedEventArgs>(GetHistoricalDataCompleted);
@@ -1495,7 +1611,8 @@ namespace ObraTra.Client.Framework
             admBinding.SendTimeout = TimeSpan.FromSeconds(15);
             admBinding.ReceiveTimeout = TimeSpan.FromSeconds(15);
             m_admClient = new ObraTraAdminWebServiceSoapClient(admBinding, admEndPoint);
-            m_admClient.GetRunningViewApplicationCompleted += new EventHandler<GetRunningViewApplicationCompletedEventArgs>(GetRunningViewApplicationCompleted);
+            m_admClient.CookieContainer = Cookies;
+            m_admClient.GetRunningViewApplicationCompleted += new EventHandler<ObraTra.Client.Util.VPAdminWebService.GetRunningViewApplicationCompletedEventArgs>(GetRunningViewApplicationCompleted);
 
             m_FTHRealTimetimer.Interval = TimeSpan.FromMilliseconds(m_timerInterval);
             m_FTHRealTimetimer.Tick += new EventHandler(TimerFTHRealTimeCallbackHandler);
@@ -1503,6 +1620,8 @@ namespace ObraTra.Client.Framework
             m_timer.Tick += new EventHandler(TimerCallbackHandler);
             m_getWriteCompletionStatusTimer.Interval = TimeSpan.FromMilliseconds(m_timerInterval);
             m_getWriteCompletionStatusTimer.Tick += new EventHandler(GetWriteCompletionStatusTimerCallbackHandler);
+            OnTryGetLicenseCompleted += LicenseResult;
+            OnGetLicenseException += LicenseException;
             if (autoRefreshInterval.HasValue)
             {
                 m_autoRefreshTimer = new DispatcherTimer();
@@ -1640,21 +1759,32 @@ namespace ObraTra.Client.Framework
             set { m_nWebRequestCommandTimeout = value; }
 
         }
+        /// <summary>
+        /// Persisted settings: Silverlight kept them in the site's isolated storage settings; here
+        /// each key is a file in the user's isolated storage.
+        /// </summary>
         public static string GetProperty(string key)
         {
-            try
+            using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForAssembly())
             {
-                return IsolatedStorageSettings.SiteSettings[key] as string;
-            }
-            catch (KeyNotFoundException)
-            {
-                return null;
+                if (!store.FileExists(key))
+                {
+                    return null;
+                }
+                using (StreamReader reader = new StreamReader(store.OpenFile(key, FileMode.Open)))
+                {
+                    return reader.ReadToEnd();
+                }
             }
         }
 
         public static void SetProperty(string key, string value)
         {
-            IsolatedStorageSettings.SiteSettings[key] = value;
+            using (IsolatedStorageFile store = IsolatedStorageFile.GetUserStoreForAssembly())
+            using (StreamWriter writer = new StreamWriter(store.CreateFile(key)))
+            {
+                writer.Write(value);
+            }
         }
         private DispatcherTimer m_autoRefreshTimer = null;
 
@@ -1663,6 +1793,7 @@ namespace ObraTra.Client.Framework
         ObraTraAdminPingWebServiceSoapClient m_pingService;
         ObraTraStringServiceSoapClient m_commandService;
         static string g_BaseURL;
+        static readonly CookieContainer g_Cookies = new CookieContainer();
 
         const string VPBASE_OBRATRA_ASPX_MATCH = "/obratra.aspx?";
 
@@ -1702,7 +1833,7 @@ namespace ObraTra.Client.Framework
                 DateTime liveTime = liveDataBaseTime.AddMilliseconds(itm.TS);
                 if (allGoodQuality)
                 {
-                    if (itm.Q != (int)VPDataQuality.Good)
+                    if (itm.Q != (int)OpcQuality.Good)
                     {
                         allGoodQuality = false;
                     }
@@ -1792,7 +1923,7 @@ namespace ObraTra.Client.Framework
                     ObraTraDataItem vpDataItem = new ObraTraDataItem();
                     vpDataItem.ItemName = pair.Key;
                     vpDataItem.PropertyName = null;
-                    vpDataItem.Quality = (int)VPDataQuality.Unknown;
+                    vpDataItem.Quality = (int)OpcQuality.Bad;
                     vpDataItem.Value = null;
                     List<ObraTraDataItem> listObraTraDataItems = new List<ObraTraDataItem>();
                     listObraTraDataItems.Add(vpDataItem);
@@ -2705,6 +2836,7 @@ namespace ObraTra.Client.Framework
 
                 // The very first call we make goes through here so we create it on-the-fly for now.
                 m_pingService = new ObraTraAdminPingWebServiceSoapClient(httpBinding, endPoint);
+                m_pingService.CookieContainer = Cookies;
                 m_pingService.ResetSessionTimeoutCompleted += new EventHandler<ResetSessionTimeoutCompletedEventArgs>(ResetSessionInactivityTimeoutCallbackHandler);
                 return m_pingService;
             }
@@ -2738,6 +2870,7 @@ namespace ObraTra.Client.Framework
 
                 // The very first call we make goes through here so we create it on-the-fly for now.
                 m_commandService = new ObraTraStringServiceSoapClient(httpBinding, endPoint);
+                m_commandService.CookieContainer = Cookies;
                 m_commandService.ExecuteCompleted += new EventHandler<ExecuteCompletedEventArgs>(ExecuteCallbackHandler);
                 return m_commandService;
             }

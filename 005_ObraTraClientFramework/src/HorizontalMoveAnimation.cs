@@ -13,7 +13,7 @@ namespace ObraTra.Client.Framework
     /// out to one child animation per leaf element and Path, while a single element is moved
     /// through a MatrixTransform it owns.
     /// </summary>
-    public class AnimateHorizontalPosition : Panel, IAnimationTagValueRange, IRamlResourceItem, IComparable<IAnimate>
+    public class AnimateHorizontalPosition : Panel, IAnimationTagValueRange, IAnimate, IRamlResourceItem, IComparable<IAnimate>
     {
         private FrameworkElement m_TargetCtrl;
         private double m_ParsedTagValue;
@@ -298,7 +298,7 @@ namespace ObraTra.Client.Framework
     /// Moves a Path by changing its geometry's transform rather than the element's RenderTransform.
     /// This is used for Paths inside animated groups.
     /// </summary>
-    public class AnimateHorizontalPositionByTransform : Panel, IAnimationTagValueRange, IRamlResourceItem, IComparable<IAnimate>
+    public class AnimateHorizontalPositionByTransform : Panel, IAnimationTagValueRange, IAnimate, IRamlResourceItem, IComparable<IAnimate>
     {
         private FrameworkElement m_TargetCtrl;
         private double m_ParsedTagValue;

@@ -239,6 +239,8 @@ namespace ObraTra.Client.Framework
 						pingServiceBinding,
 						pingServiceEndPointAddress );
 
+				g_PingService.CookieContainer = DisplayManager.Cookies;
+
 				// The handler is attached once per proxy; replacing the proxy drops the old
 				// handler with it.
 				g_PingService.GetCurrentStatusCompleted += new EventHandler<GetCurrentStatusCompletedEventArgs>(

@@ -152,9 +152,16 @@ namespace ObraTra.Client.Framework
 						callInfo.callType = CallType.Shutdown;
 						m_operationQueue.AddShutdownOperation(callInfo);
 						// Waits up to 5 * 1000 = 5000 ms for the worker to reach the Shutdown
-						// entry. The result is not checked, so the statics below are cleared even
-						// if the worker is still running a call.
+						// entry. The statics below are cleared even if the worker is still running
+						// a call.
 						bool bShutdownSucceeded = m_operationThread.Join(MAXIMUM_SHUTDOWN_RETRY_COUNT * 1000);
+
+						// The service is disposed once the worker has stopped using it; this stops its
+						// live-data polling and local message loading.
+						if (bShutdownSucceeded)
+						{
+							((System.IDisposable)m_iStringService).Dispose();
+						}
 
 						// Destroy the static variables when the last LocalStringServiceProxy instance is disposed
 						m_operationThread = null;
@@ -258,12 +265,62 @@ namespace ObraTra.Client.Framework
 			remove { EMV_SubscribeImmediateAsyncCompletedCallbackEvent -= value; }
 		}
 
+		/// <summary>
+		/// Panel view has no string server to parse the parameters, so the answer comes from the
+		/// display's own parameter table: the /T list, or the /P file, downloaded first when it is
+		/// not loaded yet. Like the web service's answer, it is raised on the UI thread.
+		/// </summary>
 		public void ParseParameter(
 			long nLocaleID,
 			string strDisplayPath,
 			string strParameters,
 			Display display)
 		{
+			if (display.ParameterTable == null && !string.IsNullOrEmpty(display.ParameterFileName))
+			{
+				new ParameterFileProcessor(display,
+					delegate(System.Exception ex) { ParseParameterCompleted(display, ex); },
+					delegate() { ParseParameterCompleted(display, null); }).StartDownload();
+			}
+			else
+			{
+				ParseParameterCompleted(display, null);
+			}
+		}
+
+		private void ParseParameterCompleted(Display display, System.Exception error)
+		{
+			if (!DisplayManager.IsUIThread)
+			{
+				DisplayManager.Current.DisplayRoot.Dispatcher.BeginInvoke(new System.Action<Display, System.Exception>(ParseParameterCompleted), display, error);
+				return;
+			}
+
+			ArrayOfInt nIndexs = new ArrayOfInt();
+			ArrayOfString strTagNames = new ArrayOfString();
+			if (display.ParameterTable != null)
+			{
+				foreach (System.Collections.Generic.KeyValuePair<int, string> parameter in display.ParameterTable)
+				{
+					nIndexs.Add(parameter.Key);
+					strTagNames.Add(parameter.Value);
+				}
+			}
+
+			CallStatus callStatus = null;
+			if (error != null)
+			{
+				callStatus = new CallStatus();
+				callStatus.Error = error;
+			}
+
+			if (EMV_ParseParameterAsyncCompletedCallbackEvent != null)
+			{
+				EMV_ParseParameterAsyncCompletedCallbackEvent(
+					callStatus,
+					error == null ? SSSC.Success : (SSSC?)null,
+					new EMV_ParseParameterCompletedEventArgs(new object[] { nIndexs, strTagNames, SSSC.Success }, error, false, display));
+			}
 		}
 
 		public event EMV_ParseParameterAsyncCompletedCallback EMV_ParseParameterAsyncCompletedEvent
@@ -353,7 +410,7 @@ namespace ObraTra.Client.Framework
 				iStringService = m_iStringService;
 			}
 
-			SSSC stringServiceStatusCode = iStringService.EMV_SubscribeImmediate(
+			SSSC stringServiceStatusCode = (SSSC)iStringService.EMV_SubscribeImmediate(
 				emvSubscribeImmediateAsyncCallInfo.strClientCultureName,
 				emvSubscribeImmediateAsyncCallInfo.nLocaleID,
 				emvSubscribeImmediateAsyncCallInfo.strDisplayPath,
@@ -392,7 +449,7 @@ namespace ObraTra.Client.Framework
 			}
 
 			Client.StringServer.DisplayStringIDStatusCode[] displayStringIDStatusCodes = null;
-			SSSC stringServiceStatusCode = iStringService.EMV_SubscribeDeferred(
+			SSSC stringServiceStatusCode = (SSSC)iStringService.EMV_SubscribeDeferred(
 				out displayStringIDStatusCodes,
 				emvSubscribeDeferredAsyncCallInfo.strClientCultureName,
 				emvSubscribeDeferredAsyncCallInfo.nLocaleID,
@@ -431,7 +488,7 @@ namespace ObraTra.Client.Framework
 			}
 
 			Client.StringServer.DisplayStringIDResult[] displayStringIDResults = null;
-			SSSC stringServiceStatusCode = iStringService.EMV_Update(
+			SSSC stringServiceStatusCode = (SSSC)iStringService.EMV_Update(
 				out displayStringIDResults,
 				emvUpdateAsyncCallInfo.strClientCultureName,
 				emvUpdateAsyncCallInfo.nLocaleID,
@@ -530,7 +587,7 @@ namespace ObraTra.Client.Framework
 			// Both out values are passed to subscribers as they are, whatever status code is
 			// returned.
 			int nServiceExceptionNumber = 0;
-			SSSC stringServiceStatusCode = iStringService.GetLocalMessage(
+			SSSC stringServiceStatusCode = (SSSC)iStringService.GetLocalMessage(
 				out strLocalMessageText,
 				out nServiceExceptionNumber,
 				getLocalMessageAsyncCallInfo.strClientCultureName,

@@ -190,6 +190,7 @@ namespace ObraTra.Client.Framework
 			try
 			{
 				HttpWebRequest request = (HttpWebRequest)WebRequest.Create( new Uri( url ) );
+				request.CookieContainer = DisplayManager.Cookies;
 				request.BeginGetResponse( DownloadCallback, request );
 			}
 			catch( Exception e )
@@ -267,10 +268,10 @@ namespace ObraTra.Client.Framework
 				}
 			}
 
-			for( int i = 0; i < cleanedParams.Count; ++i )
+			for( int i = cleanedParams.Count - 1; i >= 0; --i )
 			{
-				// Replaced in ascending order, so "%1" also matches the start of "%10" when there
-				// are ten or more parameters.
+				// Replaced in descending order, so "%10" is replaced before "%1" can match its
+				// start when there are ten or more parameters.
 				m_Content = m_Content.Replace( string.Format( CultureInfo.CurrentCulture, "%{0}", i + 1 ), cleanedParams[i] );
 			}
 		}
@@ -382,6 +383,7 @@ namespace ObraTra.Client.Framework
 			try
 			{
 				HttpWebRequest request = (HttpWebRequest)WebRequest.Create( fullParameterUriPath );
+				request.CookieContainer = DisplayManager.Cookies;
 				request.BeginGetResponse( ParameterFileDownloadCallback, request );
 			}
 			catch( Exception e )

@@ -192,22 +192,6 @@ namespace ObraTra.Client.Framework.ObraTraPingService {
 
         private System.Threading.SendOrPostCallback onCloseCompletedDelegate;
 
-        public ObraTraAdminPingWebServiceSoapClient() {
-        }
-
-        public ObraTraAdminPingWebServiceSoapClient(string endpointConfigurationName)
-            :
-                base(endpointConfigurationName) {
-        }
-        
-        public ObraTraAdminPingWebServiceSoapClient(string endpointConfigurationName, string remoteAddress) : 
-                base(endpointConfigurationName, remoteAddress) {
-        }
-        
-        public ObraTraAdminPingWebServiceSoapClient(string endpointConfigurationName, EndpointAddress remoteAddress) : 
-                base(endpointConfigurationName, remoteAddress) {
-        }
-        
         public ObraTraAdminPingWebServiceSoapClient(Binding binding, EndpointAddress remoteAddress) : 
                 base(binding, remoteAddress) {
         }

@@ -139,6 +139,7 @@ namespace ObraTra.Client.Framework
                     // SetWebRequestCommandTimeout.
                     binding.SendTimeout = TimeSpan.FromSeconds(m_WebRequestCommandTimeout);
                     m_stringWebServiceProxy = new ObraTraStringServiceSoapClient(binding, httpEndpointAddress);
+                    m_stringWebServiceProxy.CookieContainer = DisplayManager.Cookies;
 
                     // Completion handlers are attached only to the newly built client, so each
                     // cached client raises each result exactly once into this object.

@@ -7,12 +7,7 @@ using System.Globalization;
 using ObraTra.Client.Toolkit;
 using System.Windows.Markup;
 using System.ComponentModel;
-using ObraTra.Client.Framework.KV;
-using ObraTra.Client.Framework.Animation;
-using ObraTra.Client.Framework.ToolBox;
 using System.Windows.Browser;
-using ObraTra.Client.Framework.Parser;
-using ObraTra.Client.Framework.DataSource;
 using ObraTra.Client.API;
 using ObraTra.Client.StringServer;
 

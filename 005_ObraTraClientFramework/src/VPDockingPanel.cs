@@ -480,7 +480,7 @@ namespace ObraTra.Client.Framework
                 // takes that place.
                 newDisplay.Shrink(oldDisplay.Width / newDisplay.Width, oldDisplay.Height / newDisplay.Height);
             }
-            newDisplay.ContainerPanel.SetValue(FrameworkElement.NameProperty, oldDisplay.ContainerPanel.GetValue(FrameworkElement.NameProperty).ToString() + "*" + m_ID);
+            newDisplay.ContainerPanel.SetValue(FrameworkElement.NameProperty, oldDisplay.ContainerPanel.GetValue(FrameworkElement.NameProperty).ToString() + "_" + m_ID);
             newDisplay.Detach();
 
             UIElement child;
@@ -517,7 +517,7 @@ namespace ObraTra.Client.Framework
                 {
                     // Only the cross axis is matched to the old display. The main-axis length of
                     // the new display is kept.
-                    newDisplay.Shrink(newDisplay.Width / oldDisplay.Width, 1);
+                    newDisplay.Shrink(oldDisplay.Width / newDisplay.Width, 1);
                 }
                 else
                 {
@@ -530,7 +530,7 @@ namespace ObraTra.Client.Framework
                 reverse = newDisplay.Width > oldDisplay.Width;
                 if (newDisplay.DisplaySettings.EnableScaling)
                 {
-                    newDisplay.Shrink(1, newDisplay.Height / oldDisplay.Height);
+                    newDisplay.Shrink(1, oldDisplay.Height / newDisplay.Height);
                 }
                 else
                 {

@@ -59,21 +59,6 @@ namespace ObraTra.Client.Framework.ObraTraStringService {
         
         private System.Threading.SendOrPostCallback onCloseCompletedDelegate;
         
-        public ObraTraStringServiceSoapClient() {
-        }
-        
-        public ObraTraStringServiceSoapClient(string endpointConfigurationName) : 
-                base(endpointConfigurationName) {
-        }
-        
-        public ObraTraStringServiceSoapClient(string endpointConfigurationName, string remoteAddress) : 
-                base(endpointConfigurationName, remoteAddress) {
-        }
-        
-        public ObraTraStringServiceSoapClient(string endpointConfigurationName, System.ServiceModel.EndpointAddress remoteAddress) : 
-                base(endpointConfigurationName, remoteAddress) {
-        }
-        
         public ObraTraStringServiceSoapClient(System.ServiceModel.Channels.Binding binding, System.ServiceModel.EndpointAddress remoteAddress) : 
                 base(binding, remoteAddress) {
         }

@@ -570,4 +570,381 @@ namespace ObraTra.Client.Framework.ObraTraStringService {
             this.strBaseAreaPath = strBaseAreaPath;
         }
     }
+
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [global::System.Diagnostics.DebuggerStepThroughAttribute()]
+    [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+    [global::System.Runtime.Serialization.DataContractAttribute(Namespace="http://tempuri.org/")]
+    public class EMV_SubscribeImmediateResponseBody {
+        
+        [global::System.Runtime.Serialization.DataMemberAttribute(Order=0)]
+        public ObraTra.Client.Framework.ObraTraStringService.SSSC EMV_SubscribeImmediateResult;
+        
+        public EMV_SubscribeImmediateResponseBody() {
+        }
+        
+        public EMV_SubscribeImmediateResponseBody(ObraTra.Client.Framework.ObraTraStringService.SSSC EMV_SubscribeImmediateResult) {
+            this.EMV_SubscribeImmediateResult = EMV_SubscribeImmediateResult;
+        }
+    }
+
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [global::System.Diagnostics.DebuggerStepThroughAttribute()]
+    [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+    [global::System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class EMV_ParseParameterRequest {
+        
+        [global::System.ServiceModel.MessageBodyMemberAttribute(Name="EMV_ParseParameter", Namespace="http://tempuri.org/", Order=0)]
+        public ObraTra.Client.Framework.ObraTraStringService.EMV_ParseParameterRequestBody Body;
+        
+        public EMV_ParseParameterRequest() {
+        }
+        
+        public EMV_ParseParameterRequest(ObraTra.Client.Framework.ObraTraStringService.EMV_ParseParameterRequestBody Body) {
+            this.Body = Body;
+        }
+    }
+
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [global::System.Diagnostics.DebuggerStepThroughAttribute()]
+    [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+    [global::System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class EMV_ParseParameterResponse {
+        
+        [global::System.ServiceModel.MessageBodyMemberAttribute(Name="EMV_ParseParameterResponse", Namespace="http://tempuri.org/", Order=0)]
+        public ObraTra.Client.Framework.ObraTraStringService.EMV_ParseParameterResponseBody Body;
+        
+        public EMV_ParseParameterResponse() {
+        }
+        
+        public EMV_ParseParameterResponse(ObraTra.Client.Framework.ObraTraStringService.EMV_ParseParameterResponseBody Body) {
+            this.Body = Body;
+        }
+    }
+
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [global::System.Diagnostics.DebuggerStepThroughAttribute()]
+    [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+    [global::System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class EMV_UpdateRequest {
+        
+        [global::System.ServiceModel.MessageBodyMemberAttribute(Name="EMV_Update", Namespace="http://tempuri.org/", Order=0)]
+        public ObraTra.Client.Framework.ObraTraStringService.EMV_UpdateRequestBody Body;
+        
+        public EMV_UpdateRequest() {
+        }
+        
+        public EMV_UpdateRequest(ObraTra.Client.Framework.ObraTraStringService.EMV_UpdateRequestBody Body) {
+            this.Body = Body;
+        }
+    }
+
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [global::System.Diagnostics.DebuggerStepThroughAttribute()]
+    [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+    [global::System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class ExecuteRequest {
+        
+        [global::System.ServiceModel.MessageBodyMemberAttribute(Name="Execute", Namespace="http://tempuri.org/", Order=0)]
+        public ObraTra.Client.Framework.ObraTraStringService.ExecuteRequestBody Body;
+        
+        public ExecuteRequest() {
+        }
+        
+        public ExecuteRequest(ObraTra.Client.Framework.ObraTraStringService.ExecuteRequestBody Body) {
+            this.Body = Body;
+        }
+    }
+
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [global::System.Diagnostics.DebuggerStepThroughAttribute()]
+    [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+    [global::System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class ExecuteResponse {
+        
+        [global::System.ServiceModel.MessageBodyMemberAttribute(Name="ExecuteResponse", Namespace="http://tempuri.org/", Order=0)]
+        public ObraTra.Client.Framework.ObraTraStringService.ExecuteResponseBody Body;
+        
+        public ExecuteResponse() {
+        }
+        
+        public ExecuteResponse(ObraTra.Client.Framework.ObraTraStringService.ExecuteResponseBody Body) {
+            this.Body = Body;
+        }
+    }
+
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [global::System.Diagnostics.DebuggerStepThroughAttribute()]
+    [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+    [global::System.Runtime.Serialization.DataContractAttribute(Namespace="http://tempuri.org/")]
+    public class ExecuteResponseBody {
+        
+        [global::System.Runtime.Serialization.DataMemberAttribute(Order=0)]
+        public ObraTra.Client.Framework.ObraTraStringService.SSSC ExecuteResult;
+        
+        public ExecuteResponseBody() {
+        }
+        
+        public ExecuteResponseBody(ObraTra.Client.Framework.ObraTraStringService.SSSC ExecuteResult) {
+            this.ExecuteResult = ExecuteResult;
+        }
+    }
+
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [global::System.Diagnostics.DebuggerStepThroughAttribute()]
+    [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+    [global::System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class DataBrowseDirectoryUrlRequest {
+        
+        [global::System.ServiceModel.MessageBodyMemberAttribute(Name="DataBrowseDirectoryUrl", Namespace="http://tempuri.org/", Order=0)]
+        public ObraTra.Client.Framework.ObraTraStringService.DataBrowseDirectoryUrlRequestBody Body;
+        
+        public DataBrowseDirectoryUrlRequest() {
+        }
+        
+        public DataBrowseDirectoryUrlRequest(ObraTra.Client.Framework.ObraTraStringService.DataBrowseDirectoryUrlRequestBody Body) {
+            this.Body = Body;
+        }
+    }
+
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [global::System.Diagnostics.DebuggerStepThroughAttribute()]
+    [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+    [global::System.Runtime.Serialization.DataContractAttribute(Namespace="http://tempuri.org/")]
+    public class DataBrowseDirectoryUrlRequestBody {
+        
+        [global::System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public string strRNAApplicationURL;
+        
+        public DataBrowseDirectoryUrlRequestBody() {
+        }
+        
+        public DataBrowseDirectoryUrlRequestBody(string strRNAApplicationURL) {
+            this.strRNAApplicationURL = strRNAApplicationURL;
+        }
+    }
+
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [global::System.Diagnostics.DebuggerStepThroughAttribute()]
+    [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+    [global::System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public class DataBrowseDirectoryUrlResponse {
+        
+        [global::System.ServiceModel.MessageBodyMemberAttribute(Name="DataBrowseDirectoryUrlResponse", Namespace="http://tempuri.org/", Order=0)]
+        public ObraTra.Client.Framework.ObraTraStringService.DataBrowseDirectoryUrlResponseBody Body;
+        
+        public DataBrowseDirectoryUrlResponse() {
+        }
+        
+        public DataBrowseDirectoryUrlResponse(ObraTra.Client.Framework.ObraTraStringService.DataBrowseDirectoryUrlResponseBody Body) {
+            this.Body = Body;
+        }
+    }
+
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [global::System.Diagnostics.DebuggerStepThroughAttribute()]
+    [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+    [global::System.Runtime.Serialization.DataContractAttribute(Namespace="http://tempuri.org/")]
+    public class DataBrowseDirectoryUrlResponseBody {
+        
+        [global::System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=0)]
+        public string DataBrowseDirectoryUrlResult;
+        
+        public DataBrowseDirectoryUrlResponseBody() {
+        }
+        
+        public DataBrowseDirectoryUrlResponseBody(string DataBrowseDirectoryUrlResult) {
+            this.DataBrowseDirectoryUrlResult = DataBrowseDirectoryUrlResult;
+        }
+    }
+
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    [global::System.Runtime.Serialization.CollectionDataContractAttribute(Name="ArrayOfInt", Namespace="http://tempuri.org/", ItemName="int")]
+    public class ArrayOfInt : System.Collections.ObjectModel.ObservableCollection<int> {
+    }
+
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    [global::System.Runtime.Serialization.CollectionDataContractAttribute(Name="ArrayOfString", Namespace="http://tempuri.org/", ItemName="string")]
+    public class ArrayOfString : System.Collections.ObjectModel.ObservableCollection<string> {
+    }
+
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
+    [global::System.Runtime.Serialization.CollectionDataContractAttribute(Name="ArrayOfShort", Namespace="http://tempuri.org/", ItemName="short")]
+    public class ArrayOfShort : System.Collections.ObjectModel.ObservableCollection<short> {
+    }
+
+    [global::System.Diagnostics.DebuggerStepThroughAttribute()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    public class EMV_SubscribeImmediateCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        private object[] results;
+        
+        public EMV_SubscribeImmediateCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
+        public ObraTra.Client.Framework.ObraTraStringService.SSSC Result {
+            get {
+                base.RaiseExceptionIfNecessary();
+                return ((ObraTra.Client.Framework.ObraTraStringService.SSSC)(this.results[0]));
+            }
+        }
+    }
+
+    [global::System.Diagnostics.DebuggerStepThroughAttribute()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    public class EMV_SubscribeDeferredCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        private object[] results;
+        
+        public EMV_SubscribeDeferredCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
+        public System.Collections.ObjectModel.ObservableCollection<ObraTra.Client.Framework.ObraTraStringService.SC> statusCodes {
+            get {
+                base.RaiseExceptionIfNecessary();
+                return ((System.Collections.ObjectModel.ObservableCollection<ObraTra.Client.Framework.ObraTraStringService.SC>)(this.results[0]));
+            }
+        }
+        
+        public ObraTra.Client.Framework.ObraTraStringService.SSSC Result {
+            get {
+                base.RaiseExceptionIfNecessary();
+                return ((ObraTra.Client.Framework.ObraTraStringService.SSSC)(this.results[1]));
+            }
+        }
+    }
+
+    [global::System.Diagnostics.DebuggerStepThroughAttribute()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    public class EMV_ParseParameterCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        private object[] results;
+        
+        public EMV_ParseParameterCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
+        public ObraTra.Client.Framework.ObraTraStringService.ArrayOfInt nIndexs {
+            get {
+                base.RaiseExceptionIfNecessary();
+                return ((ObraTra.Client.Framework.ObraTraStringService.ArrayOfInt)(this.results[0]));
+            }
+        }
+        
+        public ObraTra.Client.Framework.ObraTraStringService.ArrayOfString strTagNames {
+            get {
+                base.RaiseExceptionIfNecessary();
+                return ((ObraTra.Client.Framework.ObraTraStringService.ArrayOfString)(this.results[1]));
+            }
+        }
+        
+        public ObraTra.Client.Framework.ObraTraStringService.SSSC Result {
+            get {
+                base.RaiseExceptionIfNecessary();
+                return ((ObraTra.Client.Framework.ObraTraStringService.SSSC)(this.results[2]));
+            }
+        }
+    }
+
+    [global::System.Diagnostics.DebuggerStepThroughAttribute()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    public class EMV_UpdateCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        private object[] results;
+        
+        public EMV_UpdateCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
+        public System.Collections.ObjectModel.ObservableCollection<ObraTra.Client.Framework.ObraTraStringService.SIDR> values {
+            get {
+                base.RaiseExceptionIfNecessary();
+                return ((System.Collections.ObjectModel.ObservableCollection<ObraTra.Client.Framework.ObraTraStringService.SIDR>)(this.results[0]));
+            }
+        }
+        
+        public ObraTra.Client.Framework.ObraTraStringService.SSSC Result {
+            get {
+                base.RaiseExceptionIfNecessary();
+                return ((ObraTra.Client.Framework.ObraTraStringService.SSSC)(this.results[1]));
+            }
+        }
+    }
+
+    [global::System.Diagnostics.DebuggerStepThroughAttribute()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    public class GetLocalMessageCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        private object[] results;
+        
+        public GetLocalMessageCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
+        public string strLocalMessage {
+            get {
+                base.RaiseExceptionIfNecessary();
+                return ((string)(this.results[0]));
+            }
+        }
+        
+        public int nTriggerReturned {
+            get {
+                base.RaiseExceptionIfNecessary();
+                return ((int)(this.results[1]));
+            }
+        }
+        
+        public ObraTra.Client.Framework.ObraTraStringService.SSSC Result {
+            get {
+                base.RaiseExceptionIfNecessary();
+                return ((ObraTra.Client.Framework.ObraTraStringService.SSSC)(this.results[2]));
+            }
+        }
+    }
+
+    [global::System.Diagnostics.DebuggerStepThroughAttribute()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    public class ExecuteCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        private object[] results;
+        
+        public ExecuteCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
+        public ObraTra.Client.Framework.ObraTraStringService.SSSC Result {
+            get {
+                base.RaiseExceptionIfNecessary();
+                return ((ObraTra.Client.Framework.ObraTraStringService.SSSC)(this.results[0]));
+            }
+        }
+    }
+
+    [global::System.Diagnostics.DebuggerStepThroughAttribute()]
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    public class DataBrowseDirectoryUrlCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        private object[] results;
+        
+        public DataBrowseDirectoryUrlCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
+        public string Result {
+            get {
+                base.RaiseExceptionIfNecessary();
+                return ((string)(this.results[0]));
+            }
+        }
+    }
 }
