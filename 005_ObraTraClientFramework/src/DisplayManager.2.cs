@@ -709,13 +709,11 @@ namespace ObraTra.Client.Framework
         }
 
         /// <summary>
-        /// The page's cookies. In the browser every request of the page, web requests and SOAP calls
-        /// alike, carried the page's cookies, so the server kept one session; here one container is
-        /// shared by all of them. The start may put the session cookie in it.
+        /// The page's cookies, shared by every request and SOAP client of the page.
         /// </summary>
         public static CookieContainer Cookies
         {
-            get { return g_Cookies; }
+            get { return ObraTraHelperClient.Cookies; }
         }
 
         public ScaleTransform CtrlScale
@@ -1793,7 +1791,6 @@ namespace ObraTra.Client.Framework
         ObraTraAdminPingWebServiceSoapClient m_pingService;
         ObraTraStringServiceSoapClient m_commandService;
         static string g_BaseURL;
-        static readonly CookieContainer g_Cookies = new CookieContainer();
 
         const string VPBASE_OBRATRA_ASPX_MATCH = "/obratra.aspx?";
 

@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Globalization;
 using System.IO;
 using System.ServiceModel;
+using System.ServiceModel.Channels;
 using System.Text;
 using System.Threading;
 using System.Windows;
@@ -646,12 +647,14 @@ namespace ObraTra.Client.StringServer
             binding.OpenTimeout = TimeSpan.FromSeconds(5.0);
             binding.SendTimeout = TimeSpan.FromSeconds(m_WebRequestCommandTimeout);
             binding.ReceiveTimeout = TimeSpan.FromSeconds(5.0);
+            binding.AllowCookies = true;
 
             // Function to invoke the service
             try
             {
                 ChannelFactory<RocketLiveDataServiceSoap> objLiveDataService = new ChannelFactory<RocketLiveDataServiceSoap>(binding, address);
                 m_liveDataService = objLiveDataService.CreateChannel();
+                ((IClientChannel)m_liveDataService).GetProperty<IHttpCookieContainerManager>().CookieContainer = ObraTraHelperClient.Cookies;
             }
             catch (Exception e)
             {

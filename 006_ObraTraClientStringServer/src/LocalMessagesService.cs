@@ -367,6 +367,7 @@ namespace ObraTra.Client.StringServer
             try
             {
                 HttpWebRequest request = (HttpWebRequest)HttpWebRequest.Create(new Uri(strURL));
+                request.CookieContainer = ObraTraHelperClient.Cookies;
                 LocalMessagesFileDownloadClientInformation clientInfo = new LocalMessagesFileDownloadClientInformation();
                 clientInfo.WebRequest = request;
                 clientInfo.LocaleID = nLocaleId;

@@ -256,6 +256,7 @@ namespace ObraTra.Client.StringServer
             try
             {
                 HttpWebRequest request = (HttpWebRequest)HttpWebRequest.Create(new Uri(builder.ToString()));
+                request.CookieContainer = ObraTraHelperClient.Cookies;
                 using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
                 {
                     using (StreamReader reader = new StreamReader(response.GetResponseStream()))

@@ -1,4 +1,5 @@
 using System;
+using System.Net;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 
@@ -11,6 +12,17 @@ namespace ObraTra.Util
     {
         private const string HeaderName = "VPHeader";
         private const string HeaderNamespace = "http://tempuri.org/";
+        private static readonly CookieContainer cookies = new CookieContainer();
+
+        /// <summary>
+        /// The page's cookies. In the browser every request of the page, web requests and SOAP
+        /// calls alike, carried them, so the server kept one session; here every request and client
+        /// shares this one container.
+        /// </summary>
+        public static CookieContainer Cookies
+        {
+            get { return cookies; }
+        }
 
         /// <summary>
         /// A page served over https gets transport security. Cookies are kept, as the browser kept
