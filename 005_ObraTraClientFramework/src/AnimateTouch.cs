@@ -327,6 +327,8 @@ namespace ObraTra.Client.Framework
 
             // The box is added last, after the other children, so it draws on top of the target.
             parentCtrl.Children.Add(m_BoundingBox);
+            // WPF's FindName sees only registered names; AnimateVisibility finds the box by name.
+            parentCtrl.RegisterName(m_BoundingBox.Name, m_BoundingBox);
         }
         #endregion
 

@@ -652,6 +652,8 @@ namespace ObraTra.Client.Framework
             {
                 HttpWebRequest request = WebRequest.Create(new Uri(ramlPath)) as HttpWebRequest;
                 request.CookieContainer = DisplayManager.Cookies;
+                // The body is read before the callback, as Silverlight's buffering did; .NET streams it.
+                request.AllowReadStreamBuffering = true;
                 request.BeginGetResponse(new AsyncCallback(DownloadCallback), request);
             }
             catch (Exception ex)
@@ -999,12 +1001,22 @@ namespace ObraTra.Client.Framework
 
         /// <summary>
         /// Silverlight's Application.GetResourceStream(zip, uri): the entry of a zip package named
-        /// by the relative address, or null when the package has no such entry.
+        /// by the relative address, or null when the package has no such entry or is no zip
+        /// package (e.g. an HTML page served in its place).
         /// </summary>
         private static StreamResourceInfo GetResourceStream(StreamResourceInfo zipPackageStreamResourceInfo, Uri uriResource)
         {
             zipPackageStreamResourceInfo.Stream.Position = 0;
-            using (ZipArchive package = new ZipArchive(zipPackageStreamResourceInfo.Stream, ZipArchiveMode.Read, true))
+            ZipArchive zipPackage;
+            try
+            {
+                zipPackage = new ZipArchive(zipPackageStreamResourceInfo.Stream, ZipArchiveMode.Read, true);
+            }
+            catch (InvalidDataException)
+            {
+                return null;
+            }
+            using (ZipArchive package = zipPackage)
             {
                 ZipArchiveEntry entry = package.GetEntry(uriResource.OriginalString);
                 if (null == entry)

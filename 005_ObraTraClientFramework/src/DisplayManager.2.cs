@@ -1014,9 +1014,9 @@ namespace ObraTra.Client.Framework
             }
             catch (WebException we)
             {
-                // Only UnknownError is reported, as too many connections. Other web failures raise
-                // no event.
-                if (WebExceptionStatus.UnknownError == we.Status)
+                // Reported as too many connections. The browser's stack gave every failure but a
+                // cancel as UnknownError; .NET names the cause (ProtocolError, ConnectFailure...).
+                if (WebExceptionStatus.RequestCanceled != we.Status)
                 {
                     if (null != OnGetLicenseException)
                     {

@@ -191,6 +191,8 @@ namespace ObraTra.Client.Framework
 			{
 				HttpWebRequest request = (HttpWebRequest)WebRequest.Create( new Uri( url ) );
 				request.CookieContainer = DisplayManager.Cookies;
+				// The body is read before the callback, as Silverlight's buffering did; .NET streams it.
+				request.AllowReadStreamBuffering = true;
 				request.BeginGetResponse( DownloadCallback, request );
 			}
 			catch( Exception e )
@@ -384,6 +386,7 @@ namespace ObraTra.Client.Framework
 			{
 				HttpWebRequest request = (HttpWebRequest)WebRequest.Create( fullParameterUriPath );
 				request.CookieContainer = DisplayManager.Cookies;
+				request.AllowReadStreamBuffering = true;
 				request.BeginGetResponse( ParameterFileDownloadCallback, request );
 			}
 			catch( Exception e )

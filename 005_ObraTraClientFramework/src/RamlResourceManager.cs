@@ -1,7 +1,9 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Ink;
+using System.Windows.Media;
 using System.Windows.Media.Animation;
+using System.Windows.Shapes;
 using ObraTra.Client.API;
 using ObraTra.Client.Util;
 using ObraTra.Client.Toolkit;
@@ -17,7 +19,50 @@ namespace ObraTra.Client.Framework
 
         public void Initialize(DisplaySettings displaySettings, Panel contentPanel)
         {
+            ThawShapes(contentPanel);
             AddResourceItems(displaySettings, contentPanel);
+        }
+        /// <summary>
+        /// Silverlight read path markup into a PathGeometry with no Transform, and a colour name
+        /// into a brush of its own; the animations rely on that (they add a MatrixTransform where
+        /// there is none and change it, read the figures, and set brush colours). WPF reads path
+        /// markup into a frozen StreamGeometry, gives every geometry the frozen identity transform
+        /// and shares a frozen brush per colour name, so each shape is given Silverlight's form.
+        /// </summary>
+        private static void ThawShapes(DependencyObject element)
+        {
+            var shape = element as Shape;
+            if (shape != null)
+            {
+                if (shape.Fill != null && shape.Fill.IsFrozen)
+                {
+                    shape.Fill = shape.Fill.Clone();
+                }
+                if (shape.Stroke != null && shape.Stroke.IsFrozen)
+                {
+                    shape.Stroke = shape.Stroke.Clone();
+                }
+            }
+            var path = element as Path;
+            if (path != null && path.Data != null)
+            {
+                if (path.Data is StreamGeometry)
+                {
+                    path.Data = PathGeometry.CreateFromGeometry(path.Data);
+                }
+                if (!path.Data.IsFrozen && path.Data.Transform == Transform.Identity)
+                {
+                    path.Data.Transform = null;
+                }
+            }
+            foreach (var child in LogicalTreeHelper.GetChildren(element))
+            {
+                var childObject = child as DependencyObject;
+                if (childObject != null)
+                {
+                    ThawShapes(childObject);
+                }
+            }
         }
         /// <summary>
         /// Walks the panel's children depth-first, initialising each resource item found in a

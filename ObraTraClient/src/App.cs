@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Browser;
@@ -20,6 +21,8 @@ namespace ObraTra.Client
     {
         // How DisplayManager asks the browser to load the page again (ReloadCurrentDisplayInternal).
         private const string LOCATION_COMMAND = "window.location.href='";
+        // What every address of the page holds (DisplayManager's page check).
+        private const string PAGE_MATCH = "/ObraTra.aspx?";
 
         private DisplayManager m_displayManager;
         private IDictionary<string, string> m_initParams;
@@ -53,7 +56,7 @@ namespace ObraTra.Client
 
         protected override void OnExit(ExitEventArgs e)
         {
-            if (null != m_displayManager)
+            if (null != m_displayManager && !m_shuttingDown)
             {
                 Stop();
             }
@@ -104,6 +107,7 @@ namespace ObraTra.Client
         {
             m_shuttingDown = true;
             m_displayManager.StopAllPollingLoops();
+            m_displayManager.StopGetWriteCompletionStatusTimer();
             m_displayManager.TryReturnClientLicense(true);
             m_displayManager.Dispose();
         }
@@ -111,6 +115,13 @@ namespace ObraTra.Client
         private void Restart(Uri pageUri)
         {
             Stop();
+            // An address other than the page (the server's error page, ShowErrorScreen) leaves the
+            // page: the web browser shows it and the runtime stays stopped.
+            if (0 > pageUri.AbsoluteUri.IndexOf(PAGE_MATCH, StringComparison.OrdinalIgnoreCase))
+            {
+                Process.Start(new ProcessStartInfo(pageUri.AbsoluteUri) { UseShellExecute = true });
+                return;
+            }
             CommandProcessor.Reset();
             VPDockingPanel.Root = null;
             HtmlPage.Initialize(pageUri, Alert, Navigate, Eval);
