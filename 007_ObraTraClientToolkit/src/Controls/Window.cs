@@ -615,6 +615,8 @@ namespace ObraTra.Client.Toolkit.Controls {
                 AttachApplicationRoot();
             }
             else {
+                // A page reload puts a new main page in the window; the popup is laid over it.
+                _contexts[_defaultCanvas].Popup.PlacementTarget = Application.Current.RootVisual;
                 if(!_contexts[_defaultCanvas].Popup.IsOpen) {
                     _contexts[_defaultCanvas].Popup.IsOpen = true;
                 }
