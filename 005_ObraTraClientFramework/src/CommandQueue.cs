@@ -320,9 +320,9 @@ namespace ObraTra.Client.Framework
                 Display display = cmd.Display;
                 display.OnDisplayChecked -= this.OnDisplayCheckedFromURL;
                 display.OnException -= this.CheckDisplay_OnException;
-                // When the page's undocked display cannot be shown, the info panel tells so in its
-                // place; other displays report it in a dialog.
-                if (display.IsMissing && Docking.None == display.Docking)
+                // When the page's main display (undocked, not a popup) cannot be shown, the info
+                // panel tells so in its place; other displays report it in a dialog.
+                if (display.IsMissing && Docking.None == display.Docking && !display.IsPopup)
                 {
                     DisplayManager.Current.ShowNotFound(display.AreaName, display.DisplayName);
                     this.ProcessOnDisplayAction(display, VPCommandStatus.Failed);
@@ -331,7 +331,7 @@ namespace ObraTra.Client.Framework
                 {
                     this.OnDisplayException(display, new RamlNotFoundException(display.DisplayName, display.AreaName));
                 }
-                else if (!display.IsViewAuthorized && Docking.None == display.Docking)
+                else if (!display.IsViewAuthorized && Docking.None == display.Docking && !display.IsPopup)
                 {
                     DisplayManager.Current.ShowForbidden(display.DisplayName, display.AreaName);
                     this.ProcessOnDisplayAction(display, VPCommandStatus.Failed);

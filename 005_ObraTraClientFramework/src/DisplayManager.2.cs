@@ -616,7 +616,7 @@ namespace ObraTra.Client.Framework
         {
             try
             {
-                using (new OperationContextScope(m_hisClient.InnerChannel))
+                using (new OperationContextScope(m_admClient.InnerChannel))
                 {
                     if (!string.IsNullOrEmpty(SessionID))
                     {

@@ -93,6 +93,11 @@ namespace ObraTra.Client.StringServer
             return nSleepTime;
         } // ReadSleepTimeBetweenRetriesWaitingForPendingUpdatesToComplete
 
+        public static int ReadKeepUnaccessedCacheEntriesAlive()
+        {
+            return Ageing.DEFAULT_KEEP_UNACCESSED_CACHE_ENTRIES_ALIVE;
+        } // ReadKeepUnaccessedCacheEntriesAlive
+
         private class Ageing
         {
             public const string KEEP_UNACCESSED_CACHE_ENTRIES_ALIVE = "Keep unaccessed cache entries alive";

@@ -152,6 +152,27 @@ namespace ObraTra.Client.StringServer
         }
 
         /// <summary>
+        /// Removes and disposes (stopping their collections) the display tables whose last access
+        /// is at least timeToKeepAlive old. The out flag is true when no table is left.
+        /// </summary>
+        public void AgeTable(TimeSpan timeToKeepAlive, out bool bDisplayPathTableEmptyAfterAgeing)
+        {
+            List<string> agedKeys = new List<string>();
+            foreach (KeyValuePair<string, DisplayStringIDTable> pair in m_Table)
+            {
+                if (pair.Value.LastAccessedTime + timeToKeepAlive <= DateTime.Now)
+                    agedKeys.Add(pair.Key);
+            }
+
+            foreach (string key in agedKeys)
+            {
+                m_Table[key].Dispose();
+                m_Table.Remove(key);
+            }
+            bDisplayPathTableEmptyAfterAgeing = 0 == m_Table.Count;
+        }
+
+        /// <summary>
         /// Used to check if there is valid cached strings file information for
         /// the specified display path
         /// </summary>

@@ -638,7 +638,7 @@ namespace ObraTra.Client.StringServer
                     @"{0}/{1}LDServer/Service.asmx",
                     ObraTraServerComputersHostName,
                     ObraTraVirtualDirectoryName));
-            BasicHttpBinding binding = new BasicHttpBinding();
+            BasicHttpBinding binding = ObraTraHelperClient.GetBasicHttpBinding(address.Uri.Scheme);
             // Both limits are int.MaxValue. In buffered transfer mode the buffer size must match
             // the maximum message size, and keeping both at the maximum lets large data batches
             // through.

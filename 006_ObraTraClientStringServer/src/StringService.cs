@@ -5,6 +5,7 @@ using System.IO;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading;
 using ObraTra.Util;
 
 namespace ObraTra.Client.StringServer
@@ -24,6 +25,8 @@ namespace ObraTra.Client.StringServer
         private object m_synchronizationObject = new object();
         private object m_displayInformationSynchronizationObject = new object();
         private bool m_bDisposed;
+        // Ages out the tables of displays no longer asked for (ConfigurationSettings' keep-alive).
+        private Timer m_ageingTimer;
 
         public StringService(string strObraTraServerComputersHostName, string strObraTraVirtualDirectoryName)
         {
@@ -32,6 +35,17 @@ namespace ObraTra.Client.StringServer
             LDPoolUpdateManager.ObraTraVirtualDirectoryName = strObraTraVirtualDirectoryName;
             m_StringsLocaleIDTable = new StringsLocaleIDTable();
             m_StringsFileContents = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            TimeSpan keepAlive = TimeSpan.FromSeconds(ConfigurationSettings.ReadKeepUnaccessedCacheEntriesAlive());
+            m_ageingTimer = new Timer(AgeTables, keepAlive, keepAlive, keepAlive);
+        }
+
+        private void AgeTables(object keepAlive)
+        {
+            lock (m_synchronizationObject)
+            {
+                if (!m_bDisposed)
+                    m_StringsLocaleIDTable.AgeTable((TimeSpan)keepAlive);
+            }
         }
 
         /// <summary>
@@ -45,6 +59,7 @@ namespace ObraTra.Client.StringServer
                 if (m_bDisposed)
                     return;
 
+                m_ageingTimer.Dispose();
                 m_StringsLocaleIDTable.Update(true);
                 m_StringsLocaleIDTable.Dispose();
                 m_bDisposed = true;

@@ -138,6 +138,29 @@ namespace ObraTra.Client.StringServer
         }
 
         //---------------------------------------------------------------------
+        // Ages out the display tables not accessed for timeToKeepAlive; a
+        // locale left with none is removed and disposed.
+        //---------------------------------------------------------------------
+        public void AgeTable(TimeSpan timeToKeepAlive)
+        {
+            List<long> listLocaleIDs = new List<long>();
+
+            bool bEmpty;
+            foreach (KeyValuePair<long, DisplayPathTable> kvp in m_Table)
+            {
+                kvp.Value.AgeTable(timeToKeepAlive, out bEmpty);
+                if (bEmpty)
+                    listLocaleIDs.Add(kvp.Key);
+            }
+
+            foreach (long LocaleID in listLocaleIDs)
+            {
+                m_Table[LocaleID].Dispose();
+                m_Table.Remove(LocaleID);
+            }
+        }
+
+        //---------------------------------------------------------------------
         // Checks if a display path is being used.
         //---------------------------------------------------------------------
         public bool IsDisplayPathInUse(string strDisplayPath)

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Net.Http;
+using System.Threading.Tasks;
 using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Browser;
@@ -58,16 +60,18 @@ namespace ObraTra.Client
         {
             if (null != m_displayManager && !m_shuttingDown)
             {
-                Stop();
+                Stop(true);
             }
             base.OnExit(e);
         }
 
         /// <summary>
-        /// The page load: a new main page and a display runtime on the page address.
+        /// The page load: the page itself (its cookies, the server session, go with every request
+        /// after it, as the browser's did), then a new main page and a display runtime on its address.
         /// </summary>
-        private void Start()
+        private async void Start()
         {
+            await LoadPage(HtmlPage.Document.DocumentUri);
             IDictionary<string, string> query = HtmlPage.Document.QueryString;
             MainPage page = new MainPage();
             MainWindow.Content = page;
@@ -98,30 +102,58 @@ namespace ObraTra.Client
             {
                 CommandProcessor.ProcessCommandsFromURL(commands, FrameworkUtils.GetArea());
             }
+            else if (!string.IsNullOrEmpty(GetString(m_initParams, "startupMacro")))
+            {
+                CommandProcessor.ProcessStartupMacro(GetString(m_initParams, "startupMacro"), FrameworkUtils.GetArea(), null);
+            }
         }
 
         /// <summary>
-        /// The page unload: polling stops, the client licence goes back and the runtime is disposed.
+        /// Loads the page through the runtime's cookie container. A page that can't be had leaves
+        /// the runtime to report the server as it finds it.
         /// </summary>
-        private void Stop()
+        private static async Task LoadPage(Uri pageUri)
+        {
+            using (HttpClient client = new HttpClient(new HttpClientHandler { CookieContainer = ObraTraHelperClient.Cookies }))
+            {
+                try
+                {
+                    (await client.GetAsync(pageUri)).Dispose();
+                }
+                catch (Exception exc)
+                {
+                    ObraTra.Util.Trace.WriteLine("The page could not be loaded: " + exc.Message);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The page unload: polling stops and the runtime is disposed; the client licence goes back
+        /// when the program leaves the page (ends, or goes to another address).
+        /// </summary>
+        private void Stop(bool leavesPage)
         {
             m_shuttingDown = true;
             m_displayManager.StopAllPollingLoops();
             m_displayManager.StopGetWriteCompletionStatusTimer();
-            m_displayManager.TryReturnClientLicense(true);
+            if (leavesPage)
+            {
+                m_displayManager.TryReturnClientLicense(true);
+            }
             m_displayManager.Dispose();
         }
 
         private void Restart(Uri pageUri)
         {
-            Stop();
             // An address other than the page (the server's error page, ShowErrorScreen) leaves the
             // page: the web browser shows it and the runtime stays stopped.
             if (0 > pageUri.AbsoluteUri.IndexOf(PAGE_MATCH, StringComparison.OrdinalIgnoreCase))
             {
+                Stop(true);
                 Process.Start(new ProcessStartInfo(pageUri.AbsoluteUri) { UseShellExecute = true });
                 return;
             }
+            Stop(false);
             CommandProcessor.Reset();
             VPDockingPanel.Root = null;
             HtmlPage.Initialize(pageUri, Alert, Navigate, Eval);
@@ -213,15 +245,14 @@ namespace ObraTra.Client
             return null != display && display.FTHRealTimeConnections.Remove(connectionName);
         }
 
-        // No setting of the page turns tracing on.
         public bool IsTracingOn
         {
-            get { return false; }
+            get { return null != m_initParams && string.Equals(GetString(m_initParams, "tracing"), "true", StringComparison.OrdinalIgnoreCase); }
         }
 
         public bool IsTracingWrittenToFile
         {
-            get { return false; }
+            get { return null != m_initParams && string.Equals(GetString(m_initParams, "traceToFile"), "true", StringComparison.OrdinalIgnoreCase); }
         }
 
         #endregion

@@ -56,6 +56,10 @@ namespace ObraTra.Client.StringServer.Tests
             "</StringTokens></String>" +
             "<String object=\"Label2\" property=\"Text\" state=\"1\" evaluate=\"Deferred\"><StringTokens>" +
             "<EVToken type=\"Numeric\" length=\"6\" decimals=\"1\" fill=\"SPACEFILL\"><Tag name=\"{Flow}\"/></EVToken>" +
+            "</StringTokens></String>" +
+            "<String object=\"Label3\" property=\"Text\" state=\"2\" evaluate=\"Deferred\"><StringTokens>" +
+            "<EVToken type=\"Numeric\" length=\"6\" decimals=\"1\" fill=\"ZEROFILL\"><Tag name=\"{Flow}\"/></EVToken>" +
+            "<EVToken type=\"Numeric\" length=\"1\" decimals=\"0\" fill=\"ZEROFILL\"><Tag name=\"{Flow}\"/></EVToken>" +
             "</StringTokens></String></Locale></Strings>";
 
         private readonly LoopbackServer m_server;
@@ -130,6 +134,21 @@ namespace ObraTra.Client.StringServer.Tests
                 DisplayStringIDResult flow = UpdateUntilGood(service, "en-US", 2).Single(v => v.displayStringID.strObjectName == "Label2");
                 Assert.Equal(new[] { "  -7.5" }, flow.strEmbeddedVariableStringValues);
                 Assert.Contains(m_server.Requests, r => r.StartsWith("AddDataItemsToCollectionEx ") && r.Contains("{Flow}"));
+            }
+        }
+
+        // A negative value zero-filled keeps its sign in front; one too long for its field shows stars.
+        [Fact]
+        public void ZeroFillKeepsTheSignInFrontAndTooLongValuesShowStars()
+        {
+            using (StringWindowsService service = StartService())
+            {
+                Assert.Equal(StringServiceStatusCode.Success, service.EMV_SubscribeImmediate("en-US", 1033, "Area1/Pump", "/P Pumps"));
+                DisplayStringIDStatusCode[] codes;
+                service.EMV_SubscribeDeferred(out codes, "en-US", 1033, "Area1/Pump", "/P Pumps", new[] { new DisplayStringID(true, "Label3", "Text", 2) });
+
+                DisplayStringIDResult flow = UpdateUntilGood(service, "en-US", 2).Single(v => v.displayStringID.strObjectName == "Label3");
+                Assert.Equal(new[] { "-007.5", "*" }, flow.strEmbeddedVariableStringValues);
             }
         }
 

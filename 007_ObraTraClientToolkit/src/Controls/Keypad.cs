@@ -519,7 +519,8 @@ namespace ObraTra.Client.Toolkit.Controls
         private void InitializeDragPart()
         {
             MouseHelper handler = new MouseHelper(m_drag);
-            handler.RelativeTo = Display;
+            // The mouse is measured on the popup's canvas, as the position in the handler is.
+            handler.RelativeTo = _canvas;
             handler.MouseDragMove += (s, e) =>
             {
                 // Drag movement is clamped to the canvas, so the part of the mouse movement
@@ -529,12 +530,6 @@ namespace ObraTra.Client.Toolkit.Controls
                         _canvas.ActualHeight);
                 var cp = e.GetPosition(_canvas);
                 Point pp = e.PreviousPosition;
-
-                //Screen converted point when keypad is the root visual
-                if (!(_canvas.Parent is Popup))
-                {
-                    pp = Application.Current.RootVisual.TransformToVisual(_canvas).Transform(pp);
-                }
 
                 Left += (Math.Min(target.Width, Math.Max(cp.X, 0)))
                     - (Math.Min(target.Width, Math.Max(pp.X, 0)));

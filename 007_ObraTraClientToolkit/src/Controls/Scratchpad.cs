@@ -821,8 +821,8 @@ namespace ObraTra.Client.Toolkit.Controls
         private void InitializeDragPart()
         {
             var dragHelper = new MouseHelper(m_drag);
-            // Drag positions are taken relative to the display panel, which may be null.
-            dragHelper.RelativeTo = Display; //use display panel
+            // Drag positions are taken on the popup's canvas, as the position in the handler is.
+            dragHelper.RelativeTo = _canvas;
 
             dragHelper.MouseDragMove +=
                 (s, e) =>
@@ -830,13 +830,6 @@ namespace ObraTra.Client.Toolkit.Controls
                     Size parentSize = new Size(_canvas.ActualWidth, _canvas.ActualHeight);
                     Point pos = e.GetPosition(_canvas);
                     Point prev = e.PreviousPosition;
-
-                    // When the canvas is not hosted in a popup, the previous position is converted
-                    // from root coordinates into canvas space.
-                    if (!(_canvas.Parent is System.Windows.Controls.Primitives.Popup))
-                    {
-                        prev = Application.Current.RootVisual.TransformToVisual(_canvas).Transform(prev);
-                    }
 
                     // Both points are clamped to the canvas before taking the difference, so
                     // dragging outside it stops moving the panel.

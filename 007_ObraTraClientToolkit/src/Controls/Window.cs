@@ -650,6 +650,8 @@ namespace ObraTra.Client.Toolkit.Controls {
 
         private void InitializeDragPart() {
             dragHelper = new MouseHelper(_elementDrag);
+            // The mouse is measured on the canvas, as the position in the handler is.
+            dragHelper.RelativeTo = _canvas;
             dragHelper.MouseDoubleClick += (s, e) => {
                 if(IsResizable) {
                     IsMaximized = !IsMaximized;
