@@ -158,6 +158,7 @@ namespace ObraTra.Client.Alarm
             m_alarmClient = new WebServiceSoapClient(binding,
                 new EndpointAddress(String.Format(CultureInfo.InvariantCulture,
                 "{0}/{1}AlarmServer/Service.asmx", schemeAndServerName, path)));
+            m_alarmClient.CookieContainer = ObraTra.Util.ObraTraHelperClient.Cookies;
             m_alarmClient.GetUpdatesCompleted += new EventHandler<GetUpdatesCompletedEventArgs>(OnGetUpdatesCompleted);
         }
 
@@ -325,7 +326,8 @@ namespace ObraTra.Client.Alarm
                     ReportProgress(string.Empty);
                 }
             }
-            m_alarmCount.Text = Resource.ResourceManager.GetString("statusEventsInView") + " " + m_presentedItems.Count;
+            m_alarmCount.Text = string.Format(CultureInfo.InvariantCulture,
+                Resource.ResourceManager.GetString("statusEventsInView"), m_presentedItems.Count);
         }
 
         void ReportProgress(string msg)
@@ -415,11 +417,11 @@ namespace ObraTra.Client.Alarm
                                 foreach (AlarmSummaryItem item in m_presentedItems)
                                 {
                                     // The item is inserted before the first presented item that
-                                    // sorts after it. Only a Compare result of exactly 1 counts as
-                                    // "after". With sorting off, ordering uses LastUpdateTime
-                                    // instead. If no item qualifies, the item goes to the top.
-                                    if ((m_sortSettings.IsEnabled && Compare(item, m_items[j]) == 1) ||
-                                        (!m_sortSettings.IsEnabled && item.LastUpdateTime > m_items[j].LastUpdateTime))
+                                    // sorts after it. With sorting off, that is the first older
+                                    // item (newest first). If no item qualifies, the item goes to
+                                    // the end.
+                                    if ((m_sortSettings.IsEnabled && Compare(item, m_items[j]) > 0) ||
+                                        (!m_sortSettings.IsEnabled && item.LastUpdateTime < m_items[j].LastUpdateTime))
                                     {
                                         lastItem = item;
                                         break;
@@ -431,7 +433,7 @@ namespace ObraTra.Client.Alarm
                                 }
                                 else
                                 {
-                                    m_presentedItems.Insert(0, m_items[j]);
+                                    m_presentedItems.Add(m_items[j]);
                                 }
                             }
                         }
@@ -532,7 +534,7 @@ namespace ObraTra.Client.Alarm
                     AlarmSummaryItem lastItem = null;
                     foreach (AlarmSummaryItem item in m_presentedItems)
                     {
-                        if (Compare(item, newItem) == 1)
+                        if (Compare(item, newItem) > 0)
                         {
                             lastItem = item;
                             break;
@@ -544,7 +546,7 @@ namespace ObraTra.Client.Alarm
                     }
                     else
                     {
-                        m_presentedItems.Insert(0, newItem);
+                        m_presentedItems.Add(newItem);
                     }
                 }
             }
@@ -698,11 +700,11 @@ namespace ObraTra.Client.Alarm
                 }
             }
             m_dataGrid.ItemsSource = m_presentedItems;
-            m_filterStatusText.Text = string.Format(CultureInfo.InvariantCulture, "{0}: {1}",
+            m_filterStatusText.Text = string.Format(CultureInfo.InvariantCulture,
                 Resource.ResourceManager.GetString("statusFilterApplied"),
                 m_currentFilter != null ? m_currentFilter.Title : "none");
             m_filterStatusCancel.Visibility = m_currentFilter == null ? Visibility.Collapsed : Visibility.Visible;
-            m_alarmCount.Text = string.Format(CultureInfo.InvariantCulture, "{0} {1}",
+            m_alarmCount.Text = string.Format(CultureInfo.InvariantCulture,
                 Resource.ResourceManager.GetString("statusEventsInView"), m_presentedItems.Count);
         }
 
@@ -871,7 +873,7 @@ namespace ObraTra.Client.Alarm
         {
             if (InModalState)
                 return;
-            DataGridFrozenGrid grid = sender as DataGridFrozenGrid;
+            Grid grid = sender as Grid;
             if (grid != null)
             {
                 // Index 3 is HoverRectangle in the row template's child order. Reordering the
@@ -886,7 +888,7 @@ namespace ObraTra.Client.Alarm
 
         void DataGridFrozenGrid_MouseLeave(object sender, MouseEventArgs e)
         {
-            Rectangle highlightRect = (sender as DataGridFrozenGrid).Children[3] as Rectangle;
+            Rectangle highlightRect = (sender as Grid).Children[3] as Rectangle;
             if (highlightRect != null)
             {
                 highlightRect.Opacity = 0;
@@ -898,7 +900,7 @@ namespace ObraTra.Client.Alarm
             // Only one detail dialog is open at a time. Clicks are ignored while it is showing.
             if (InModalState || m_alarmDetailDialog.Visibility == Visibility.Visible)
                 return;
-            DataGridFrozenGrid grid = sender as DataGridFrozenGrid;
+            Grid grid = sender as Grid;
             if (grid != null)
             {
                 // Index 4 is SelectionRectangle in the row template.

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Collections.Generic;
 using System.Windows.Media;
-using System.Windows.Browser;
 
 namespace ObraTra.Client.Alarm
 {

@@ -66,7 +66,7 @@ namespace ObraTra.Client.Alarm {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Unacknowledged Events.
+        ///   Looks up a localized string similar to Acknowledged Events.
         /// </summary>
         public static string filterActiveAcked {
             get {
