@@ -36,13 +36,12 @@ namespace ObraTra.Client.Alarm
       // buttons.
       m_filtersPanel.Children.Add(CreateMenuItem(Resource.ResourceManager.GetString("filterAdd"), false, false));
 
-      // Measures ActualWidth of the titles; entries that are not yet laid out may report zero
-      // here.
-      AlignMenuItems();
-
       Visibility = Visibility.Visible;
       // Forces layout so the menu has its real size before it is placed at leftTop.
       UpdateLayout();
+
+      // Measures ActualWidth of the titles, which the layout above has given them.
+      AlignMenuItems();
       SetValue(Canvas.TopProperty, leftTop.Y);
       SetValue(Canvas.LeftProperty, leftTop.X);
     }
