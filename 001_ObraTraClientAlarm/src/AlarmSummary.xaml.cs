@@ -158,7 +158,8 @@ namespace ObraTra.Client.Alarm
             m_alarmClient = new WebServiceSoapClient(binding,
                 new EndpointAddress(String.Format(CultureInfo.InvariantCulture,
                 "{0}/{1}AlarmServer/Service.asmx", schemeAndServerName, path)));
-            m_alarmClient.CookieContainer = ObraTra.Util.ObraTraHelperClient.Cookies;
+            m_alarmClient.InnerChannel.GetProperty<System.ServiceModel.Channels.IHttpCookieContainerManager>().CookieContainer =
+                ObraTra.Util.ObraTraHelperClient.Cookies;
             m_alarmClient.GetUpdatesCompleted += new EventHandler<GetUpdatesCompletedEventArgs>(OnGetUpdatesCompleted);
         }
 

@@ -46,7 +46,7 @@ namespace ObraTra.Client.Alarm.Tests
             binding.MaxBufferSize = int.MaxValue;
             using WebServiceSoapClient client = new WebServiceSoapClient(binding,
                 new EndpointAddress(server.Url.TrimEnd('/') + "/vp/AlarmServer/Service.asmx"));
-            client.CookieContainer = ObraTraHelperClient.Cookies;
+            client.InnerChannel.GetProperty<System.ServiceModel.Channels.IHttpCookieContainerManager>().CookieContainer = ObraTraHelperClient.Cookies;
             TaskCompletionSource<GetUpdatesCompletedEventArgs> done = new TaskCompletionSource<GetUpdatesCompletedEventArgs>();
             client.GetUpdatesCompleted += (s, e) => done.TrySetResult(e);
             using (new OperationContextScope(client.InnerChannel))
