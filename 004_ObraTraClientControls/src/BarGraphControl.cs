@@ -155,7 +155,7 @@ namespace ObraTra.Client.Controls
             m_wireframeElement = (Rectangle)GetTemplateChild(PART_WIREFRAME_ELEMENT);
             UpdateTemplateProperties();
             HandleAppearing();
-            EnableWireframe(WireframeSource.ObjectWireframe);
+            EnableWireframe(WireframeSource.ObjectConnectionWireframe);
         }
 
         /// <summary>
@@ -487,7 +487,7 @@ namespace ObraTra.Client.Controls
                 return;
             }
 
-            if (wireframeSource == WireframeSource.ObjectWireframe)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 m_objectWireframe = false;
             }
@@ -518,7 +518,7 @@ namespace ObraTra.Client.Controls
             // set returns early.
             bool current = IsWireframed();
 
-            if (wireframeSource == WireframeSource.ObjectWireframe)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 if (m_objectWireframe)
                 {
@@ -585,7 +585,7 @@ namespace ObraTra.Client.Controls
             double doubleValue = 0;
             // A reading counts only when its quality is good and its value is non-null. Anything
             // else, including a missing data item, puts the widget into object wireframe.
-            if (null != dataItem && dataItem.Quality == OPCQuality.OPC_QUALITY_GOOD
+            if (null != dataItem && dataItem.Quality == CommonClientAPIUtilities.OPC_QUALITY_GOOD
                 && null != dataItem.Value)
             {
                 // Booleans map to 0 or 1, so a digital tag fills the bar only when MinValue and
@@ -610,12 +610,12 @@ namespace ObraTra.Client.Controls
             {
                 // The wireframe is cleared before the value is set, so the redraw happens with the
                 // normal visuals already restored.
-                DisableWireframe(WireframeSource.ObjectWireframe);
+                DisableWireframe(WireframeSource.ObjectConnectionWireframe);
                 this.Value = doubleValue;
             }
             else
             {
-                EnableWireframe(WireframeSource.ObjectWireframe);
+                EnableWireframe(WireframeSource.ObjectConnectionWireframe);
             }
         }
 

@@ -18,7 +18,7 @@ using ObraTra.Client.Framework.ObraTraStringService;
 using System.Runtime.CompilerServices;
 using ObraTra.Util;
 using System.ComponentModel.DataAnnotations;
-using ObraTra.API.Models;
+using ValidationResult = System.ComponentModel.DataAnnotations.ValidationResult;
 
 namespace ObraTra.Client.Controls
 {
@@ -459,7 +459,7 @@ namespace ObraTra.Client.Controls
 
                     // operationID is fetched but not used afterwards.
                     string operationID = DisplayManager.GetOperationInstanceID();
-                    m_displayManager.StatusBar.AddStatusItem(new ObraTra.Client.Toolkit.Controls.Status(MessageType.Info, this.Name + ": About to call Command Web Service: " + m_cmdline.Text, null));
+                    m_displayManager.StatusBar.AddStatusItem(new ObraTra.Client.Toolkit.Controls.Status(MessageType.Information, this.Name + ": About to call Command Web Service: " + m_cmdline.Text, null));
 
                     try
                     {

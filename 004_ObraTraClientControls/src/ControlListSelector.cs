@@ -228,7 +228,7 @@ namespace ObraTra.Client.Controls
             ObraTraDataItem dataItem = CommonClientAPIUtilities.GetDataItemForDefaultProperty(dataItems);
             // Only good-quality values change the state; other qualities leave the last state
             // showing.
-            if ((dataItem != null) && (dataItem.Quality == EnumQualityCode.QUALITY_GOOD))
+            if ((dataItem != null) && (dataItem.Quality == CommonClientAPIUtilities.OPC_QUALITY_GOOD))
             {
                 try
                 {

@@ -7,10 +7,7 @@ using System.Windows.Controls.Primitives;
 
 using ObraTra.Client.API;
 using ObraTra.Client.Framework;
-using ObraTra.Client.Framework.Application;
-using ObraTra.Client.Framework.Association;
 using ObraTra.Client.Util;
-using ObraTra.Client.Toolkit.Util;
 
 
 namespace ObraTra.Client.Controls
@@ -284,7 +281,7 @@ namespace ObraTra.Client.Controls
             ObraTraDataItem item = CommonClientAPIUtilities.GetDataItemForProperty(dataItems, ConnectionName);
             // A bad-quality or null value is ignored here and the previous value stays on screen;
             // NumericControl overrides this to clear it instead.
-            if (item != null && item.Quality == ObraTraDataQuality.ObraTraQualityGood && item.Value != null)
+            if (item != null && item.Quality == CommonClientAPIUtilities.OPC_QUALITY_GOOD && item.Value != null)
             {
                 DisplayValue = item.Value.ToString();
             }
@@ -365,7 +362,7 @@ namespace ObraTra.Client.Controls
             // Save the current state of wiredframe in this control
             bool previousWireframeState = IsWireframed();
 
-            if (wireframeSource == WireframeSource.ObjectWireframing)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 // A source that is already set returns early, so repeated calls never re-run
                 // EnableWireFrame.
@@ -376,7 +373,7 @@ namespace ObraTra.Client.Controls
 
                 m_objectWireframe = true;
             }
-            else if (wireframeSource == WireframeSource.ObjectAnimationWireframing)
+            else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
             {
                 if (m_objectAnimationWireframe)
                 {
@@ -385,7 +382,7 @@ namespace ObraTra.Client.Controls
 
                 m_objectAnimationWireframe = true;
             }
-            else if (wireframeSource == WireframeSource.GroupAnimationWireframing)
+            else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
             {
                 if (m_groupAnimationWireframe)
                 {
@@ -415,15 +412,15 @@ namespace ObraTra.Client.Controls
                 return;
             }
 
-            if (wireframeSource == WireframeSource.ObjectWireframing)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 m_objectWireframe = false;
             }
-            else if (wireframeSource == WireframeSource.ObjectAnimationWireframing)
+            else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
             {
                 m_objectAnimationWireframe = false;
             }
-            else if (wireframeSource == WireframeSource.GroupAnimationWireframing)
+            else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
             {
                 m_groupAnimationWireframe = false;
             }

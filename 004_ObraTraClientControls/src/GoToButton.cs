@@ -7,7 +7,6 @@ using System.Windows.Controls;
 using ObraTra.Client.API;
 using ObraTra.Client.Framework;
 using ObraTra.Util;
-using ObraTra.Client.Framework.SecurityModel;
 
 namespace ObraTra.Client.Controls
 {

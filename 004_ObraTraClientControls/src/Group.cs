@@ -220,7 +220,7 @@ namespace ObraTra.Client.Controls
                         }
                     }
 
-                    EnableWireFrame(child, WireframeSource.Group);
+                    EnableWireFrame(child, WireframeSource.GroupAnimationWireframe);
 
                     ICompoundControl childCC = child as ICompoundControl;
                     if (childCC != null && childCC.IsGroup)
@@ -258,11 +258,11 @@ namespace ObraTra.Client.Controls
                                 // The group wireframe is cleared before the tag values are
                                 // checked, so a child with invalid data gets the data-driven
                                 // wireframe on its own.
-                                DisableWireFrame(child, WireframeSource.Group);
+                                DisableWireFrame(child, WireframeSource.GroupAnimationWireframe);
 
                                 if (!ac.IsAllTagValueValid())
                                 {
-                                    EnableWireFrame(child, WireframeSource.Scada);
+                                    EnableWireFrame(child, WireframeSource.ObjectAnimationWireframe);
                                     if (childCC != null && childCC.IsGroup)
                                     {
                                         // A nested group with invalid data is wireframed as a
@@ -275,7 +275,7 @@ namespace ObraTra.Client.Controls
                                 else
                                 {
                                     // Fix bug Id=108142: After a screen touch, wires are still black
-                                    DisableWireFrame(child, WireframeSource.Scada);
+                                    DisableWireFrame(child, WireframeSource.ObjectAnimationWireframe);
 
                                     if (childCC != null && childCC.IsGroup)
                                     {
@@ -289,7 +289,7 @@ namespace ObraTra.Client.Controls
                             // Children with no animation are simply shown again. Children that are
                             // not FrameworkElements, or any child when display is null, are
                             // skipped.
-                            DisableWireFrame(child, WireframeSource.Group);
+                            DisableWireFrame(child, WireframeSource.GroupAnimationWireframe);
 
                             if (childCC != null && childCC.IsGroup)
                             {

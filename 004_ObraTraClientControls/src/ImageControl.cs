@@ -150,7 +150,6 @@ namespace ObraTra.Client.Controls
             // Handlers are attached on every template application. If the template were applied
             // twice, each event would run its handler twice.
             m_rootImage.ImageFailed += new EventHandler<ExceptionRoutedEventArgs>(RootImageDownloadFailed);
-            m_rootImage.ImageOpened += new EventHandler<RoutedEventArgs>(RootImageDownloadOpened);
         }
 
         /// <summary>
@@ -195,8 +194,9 @@ namespace ObraTra.Client.Controls
                             imageUrl = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0}/Raml/{1}/images/{2}.png", strHost, strArea, Source);
                         }
                         
-                        BitmapImage source = new BitmapImage();
-                        source.UriSource = new Uri(imageUrl, UriKind.Absolute);
+                        // WPF reports the end of the download on the bitmap.
+                        BitmapImage source = new BitmapImage(new Uri(imageUrl, UriKind.Absolute));
+                        source.DownloadCompleted += new EventHandler(RootImageDownloadOpened);
 
                         m_rootImage.Source = source;
                     }
@@ -223,9 +223,9 @@ namespace ObraTra.Client.Controls
                         m_rootImage.Stretch = System.Windows.Media.Stretch.None;
 
                         // While the new bitmap has no pixel size yet, a zero clip hides it so it
-                        // never flashes at the wrong offset. The ImageOpened handler lays it out
+                        // never flashes at the wrong offset. The DownloadCompleted handler lays it out
                         // once the size is known.
-                        if (sourceChanged)
+                        if (sourceChanged && ((BitmapImage)m_rootImage.Source).IsDownloading)
                         {
                             rg.Rect = new Rect(0, 0, 0, 0);
                             m_rootImage.Clip = rg;
@@ -258,7 +258,7 @@ namespace ObraTra.Client.Controls
             }
         }
 
-        void RootImageDownloadOpened(object sender, RoutedEventArgs e)
+        void RootImageDownloadOpened(object sender, EventArgs e)
         {
             // Added this event handler to ensure that the offset and clipping region
             // are correct after image has been fully downloaded.
@@ -407,21 +407,21 @@ namespace ObraTra.Client.Controls
             // transitions between none and some redraw the control.
             bool wasWireframed = IsWireframed();
 
-            if (wireframeSource == WireframeSource.Object)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 if (m_objectWireframe)
                     return;
 
                 m_objectWireframe = true;
             }
-            else if (wireframeSource == WireframeSource.ObjectAnimation)
+            else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
             {
                 if (m_objectAnimationWireframe)
                     return;
 
                 m_objectAnimationWireframe = true;
             }
-            else if (wireframeSource == WireframeSource.GroupAnimation)
+            else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
             {
                 if (m_groupAnimationWireframe)
                     return;
@@ -446,15 +446,15 @@ namespace ObraTra.Client.Controls
             if (!wasWireframed)
                 return;
 
-            if (wireframeSource == WireframeSource.Object)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 m_objectWireframe = false;
             }
-            else if (wireframeSource == WireframeSource.ObjectAnimation)
+            else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
             {
                 m_objectAnimationWireframe = false;
             }
-            else if (wireframeSource == WireframeSource.GroupAnimation)
+            else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
             {
                 m_groupAnimationWireframe = false;
             }

@@ -16,6 +16,7 @@ using ObraTra.Client.Framework;
 using ObraTra.Client.Util;
 using ObraTra.Client.Toolkit;
 using ObraTra.Client.StringServer;
+using ObraTraStringService = ObraTra.Client.Framework.ObraTraStringService;
 
 namespace ObraTra.Client.Controls
 {
@@ -678,7 +679,7 @@ namespace ObraTra.Client.Controls
                         // These values were resolved from the cache, so they are applied here
                         // right away. Other statuses get their values later through
                         // OnValueChanged.
-                        if (deferStatuses[i] == StringManager.RequestDeferredStringStatus.AlreadyNotifiedValueFromCache)
+                        if (deferStatuses[i] == StringManager.RequestDeferredStringStatus.InitialStringReturned)
                         {
                             // Fire the value changed event
                             OnValueChanged(sids[i].PN, sids[i].S, optToken[i]);
@@ -701,7 +702,7 @@ namespace ObraTra.Client.Controls
             // The state is captured before the change, so the visual state switches only when
             // wireframing goes from off to on.
             bool wireframed = IsWireframed();
-            if (wireframeSource == WireframeSource.ObjectWireframe)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 // The source is already set, so there is nothing to do.
                 if (m_objectWireframe)
@@ -740,7 +741,7 @@ namespace ObraTra.Client.Controls
             if (!wireframed)
                 return;
 
-            if (wireframeSource == WireframeSource.ObjectWireframe)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 m_objectWireframe = false;
             }

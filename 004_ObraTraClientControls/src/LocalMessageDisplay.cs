@@ -466,7 +466,7 @@ namespace ObraTra.Client.Controls
       {
         // if we have got a valid display value
         // disable the wireframe from object wireframing
-        DisableWireframe(WireframeSource.Object);
+        DisableWireframe(WireframeSource.ObjectConnectionWireframe);
 
         if (m_textElement != null)
         {
@@ -476,7 +476,7 @@ namespace ObraTra.Client.Controls
       }
       else
         // Enable wireframe if we dont have valid display value
-        EnableWireframe(WireframeSource.Object);
+        EnableWireframe(WireframeSource.ObjectConnectionWireframe);
 
     }
 
@@ -519,7 +519,7 @@ namespace ObraTra.Client.Controls
             DisplayValue = null;
 
         }
-        else if (statusCode == SSSC.SSSC_NONE)
+        else if (statusCode == SSSC.Success)
         {
             if (!string.IsNullOrEmpty(strLocalMessage))
             {
@@ -545,7 +545,7 @@ namespace ObraTra.Client.Controls
                 }
             }
         }
-        else if (statusCode == SSSC.SSSC_INVALIDTRIG)
+        else if (statusCode == SSSC.LocalMessageNotFound)
         {
             ShowInvalidDisplayValue();
         }
@@ -595,7 +595,7 @@ namespace ObraTra.Client.Controls
       {
         for (int i = 0; i < statuses.Length; i++)
         {
-          if (statuses[i] == ObraTra.Client.Framework.StringManager.RequestDeferredStringStatus.Complete)
+          if (statuses[i] == ObraTra.Client.Framework.StringManager.RequestDeferredStringStatus.InitialStringReturned)
           {
             OnValueChanged(sids[i].PN, sids[i].S, values[i]);
           }
@@ -618,11 +618,11 @@ namespace ObraTra.Client.Controls
       if (!oldIsWireframed)
         return;
 
-      if (wireframeSource == WireframeSource.Object)
+      if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
         m_objectWireframe = false;
-      else if (wireframeSource == WireframeSource.ObjectAnimation)
+      else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
         m_objectAnimationWireframe = false;
-      else if (wireframeSource == WireframeSource.GroupAnimation)
+      else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
         m_groupAnimationWireframe = false;
 
       bool bisWireframed = IsWireframed();
@@ -645,11 +645,11 @@ namespace ObraTra.Client.Controls
     {
       bool oldIsWireframed = IsWireframed();
 
-      if (wireframeSource == WireframeSource.Object && m_objectWireframe == false)
+      if (wireframeSource == WireframeSource.ObjectConnectionWireframe && m_objectWireframe == false)
         m_objectWireframe = true;
-      else if (wireframeSource == WireframeSource.ObjectAnimation && m_objectAnimationWireframe == false)
+      else if (wireframeSource == WireframeSource.ObjectAnimationWireframe && m_objectAnimationWireframe == false)
         m_objectAnimationWireframe = true;
-      else if (wireframeSource == WireframeSource.GroupAnimation && m_groupAnimationWireframe == false)
+      else if (wireframeSource == WireframeSource.GroupAnimationWireframe && m_groupAnimationWireframe == false)
         m_groupAnimationWireframe = true;
 
       bool bisWireframed = IsWireframed();

@@ -229,7 +229,7 @@ namespace ObraTra.Client.Controls
             }
 
             // Enable the parent display of this control as a wireframing source
-            EnableWireframe(WireframeSource.Display);
+            EnableWireframe(WireframeSource.ObjectConnectionWireframe);
         }
 
         private void InitializeStateArrays()
@@ -429,15 +429,15 @@ namespace ObraTra.Client.Controls
                 StringManager.RequestDeferredStringStatus[] status = null;
                 String[] strings = null;
 
-                // Strings that are already available come back as COMPLETE and are applied at once
+                // Strings that are already available come back as InitialStringReturned and are applied at once
                 // through the string-update handler. Any others are expected to arrive later
                 // through the same handler.
-                stringManager.RequestDeferredStrings(displayManager.CurrentLanguageID, parentDisplay, embeddedSID, ref status, ref strings);
+                stringManager.RequestDeferredStrings(displayManager.CurrentLanguageID, parentDisplay, embeddedSID, out status, out strings);
                 if( null != status && null != strings)
                 {
                     for( int item = 0; item < status.Length; item++)
                     {
-                        if( status[item] == StringManager.RequestDeferredStringStatus.COMPLETE)
+                        if( status[item] == StringManager.RequestDeferredStringStatus.InitialStringReturned)
                         {
                             // The request holds a single SID, so the status and string arrays are
                             // assumed to line up with embeddedSID by position.
@@ -663,15 +663,15 @@ namespace ObraTra.Client.Controls
                 return;
             }
 
-            if (wireframeSource == WireframeSource.Display)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 m_objectWireframe = false;
             }
-            else if (wireframeSource == WireframeSource.ObjectAnimation)
+            else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
             {
                 m_objectAnimationWireframe = false;
             }
-            else if (wireframeSource == WireframeSource.GroupAnimation)
+            else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
             {
                 m_groupAnimationWireframe = false;
             }
@@ -691,7 +691,7 @@ namespace ObraTra.Client.Controls
         {
             bool wasWireframed = IsWireframed();
 
-            if (wireframeSource == WireframeSource.Display)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 if (m_objectWireframe)
                 {
@@ -701,7 +701,7 @@ namespace ObraTra.Client.Controls
 
                 m_objectWireframe = true;
             }
-            else if (wireframeSource == WireframeSource.ObjectAnimation)
+            else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
             {
                 if (m_objectAnimationWireframe)
                 {
@@ -711,7 +711,7 @@ namespace ObraTra.Client.Controls
 
                 m_objectAnimationWireframe = true;
             }
-            else if (wireframeSource == WireframeSource.GroupAnimation)
+            else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
             {
                 if (m_groupAnimationWireframe)
                 {
@@ -775,9 +775,9 @@ namespace ObraTra.Client.Controls
             int intValue = 0;
             // Bad quality, a missing item or a null value switches to the wireframe instead of the
             // error state.
-            if (dataItem != null && dataItem.Quality == (int)QualityStates.GOOD && dataItem.Value != null)
+            if (dataItem != null && dataItem.Quality == CommonClientAPIUtilities.OPC_QUALITY_GOOD && dataItem.Value != null)
             {
-                DisableWireframe(WireframeSource.Display);
+                DisableWireframe(WireframeSource.ObjectConnectionWireframe);
 
                 try
                 {
@@ -823,12 +823,12 @@ namespace ObraTra.Client.Controls
                 }
                 catch (Exception)
                 {
-                    EnableWireframe(WireframeSource.Display);
+                    EnableWireframe(WireframeSource.ObjectConnectionWireframe);
                 }
             }
             else
             {
-                EnableWireframe(WireframeSource.Display);
+                EnableWireframe(WireframeSource.ObjectConnectionWireframe);
             }
 
         }

@@ -9,8 +9,6 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 using ObraTra.Client.API;
 using ObraTra.Client.Framework;
-using ObraTra.Client.Framework.SecurityModel;
-using ObraTra.Client.Framework.StateAbstractionLayer;
 using ObraTra.Client.Util;
 using ObraTra.Util;
 using LDWebService = ObraTra.Client.Util.LDWebService;
@@ -330,19 +328,19 @@ namespace ObraTra.Client.Controls
             bool oldValue = IsWireframed();
 
             // Flag and override any other state
-            if (wireframeSource == WireframeSource.Object)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 if (m_objectWireframe)
                     return;
                 m_objectWireframe = true;
             }
-            else if (wireframeSource == WireframeSource.ObjectAnimation)
+            else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
             {
                 if (m_objectAnimationWireframe)
                     return;
                 m_objectAnimationWireframe = true;
             }
-            else if (wireframeSource == WireframeSource.GroupAnimation)
+            else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
             {
                 if (m_groupAnimationWireframe)
                     return;
@@ -366,15 +364,15 @@ namespace ObraTra.Client.Controls
                 return;
 
             // Remove the overridding state
-            if (wireframeSource == WireframeSource.Object)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 m_objectWireframe = false;
             }
-            else if (wireframeSource == WireframeSource.ObjectAnimation)
+            else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
             {
                 m_objectAnimationWireframe = false;
             }
-            else if (wireframeSource == WireframeSource.GroupAnimation)
+            else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
             {
                 m_groupAnimationWireframe = false;
             }

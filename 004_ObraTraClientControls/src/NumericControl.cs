@@ -11,9 +11,6 @@ using System.Windows.Automation.Peers;
 using ObraTra.Client.API;
 using ObraTra.Client.Util;
 using ObraTra.Client.Framework;
-using ObraTra.Client.Framework.Application;
-using ObraTra.Client.Framework.Association;
-using ObraTra.Client.Toolkit.Util;
 using System.Globalization;
 
 namespace ObraTra.Client.Controls
@@ -84,7 +81,7 @@ namespace ObraTra.Client.Controls
 
             if (!string.IsNullOrEmpty(DisplayValue))
             {
-                DisableWireframe(WireframeSource.ObjectWireframing);
+                DisableWireframe(WireframeSource.ObjectConnectionWireframe);
                 try
                 {
                     formattedDisplayValue = FormatCultureDisplayValue();
@@ -98,7 +95,7 @@ namespace ObraTra.Client.Controls
             }
             else
             {
-                EnableWireframe(WireframeSource.ObjectWireframing);
+                EnableWireframe(WireframeSource.ObjectConnectionWireframe);
             }
         }
 
@@ -522,7 +519,7 @@ namespace ObraTra.Client.Controls
             if (WallPaper) return;
 
             ObraTraDataItem item = CommonClientAPIUtilities.GetDataItemForProperty(dataItems, ConnectionName);
-            if (item != null && item.Quality == ObraTraDataQuality.ObraTraQualityGood && item.Value != null)
+            if (item != null && item.Quality == CommonClientAPIUtilities.OPC_QUALITY_GOOD && item.Value != null)
             {
                 HandleTagItem(item);
             }

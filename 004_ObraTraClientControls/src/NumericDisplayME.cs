@@ -427,7 +427,7 @@ namespace ObraTra.Client.Controls
             {
                 // Any non-null value, even asterisks, clears only the Object wireframe source;
                 // animation sources keep their own flags.
-                DisableWireframe(WireframeSource.Object);
+                DisableWireframe(WireframeSource.ObjectConnectionWireframe);
 
                 if (this.m_textElement != null)
                 {
@@ -476,7 +476,7 @@ namespace ObraTra.Client.Controls
             }
             else
             {
-                EnableWireframe(WireframeSource.Object);
+                EnableWireframe(WireframeSource.ObjectConnectionWireframe);
             }
         }
 
@@ -497,15 +497,15 @@ namespace ObraTra.Client.Controls
                 return; // Object is not wireframed
             }
 
-            if (wireframeSource == WireframeSource.Object)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 this.m_objectWireframe = false;
             }
-            else if (wireframeSource == WireframeSource.ObjectAnimation)
+            else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
             {
                 this.m_objectAnimationWireframe = false;
             }
-            else if (wireframeSource == WireframeSource.GroupAnimation)
+            else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
             {
                 this.m_groupAnimationWireframe = false;
             }
@@ -535,7 +535,7 @@ namespace ObraTra.Client.Controls
         {
             bool prevWireframe = IsWireframed();
 
-            if (wireframeSource == WireframeSource.Object)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 if (this.m_objectWireframe)
                 {
@@ -543,7 +543,7 @@ namespace ObraTra.Client.Controls
                 }
                 this.m_objectWireframe = true;
             }
-            else if (wireframeSource == WireframeSource.ObjectAnimation)
+            else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
             {
                 if (this.m_objectAnimationWireframe)
                 {
@@ -551,7 +551,7 @@ namespace ObraTra.Client.Controls
                 }
                 this.m_objectAnimationWireframe = true;
             }
-            else if (wireframeSource == WireframeSource.GroupAnimation)
+            else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
             {
                 if (this.m_groupAnimationWireframe)
                 {

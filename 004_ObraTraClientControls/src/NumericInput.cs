@@ -1,6 +1,7 @@
 using ObraTra.Client.Controls.NumericString.AutomationPeers;
 using System;
 using System.ComponentModel.DataAnnotations;
+using ValidationResult = System.ComponentModel.DataAnnotations.ValidationResult;
 using System.Windows;
 using System.Windows.Automation.Peers;
 using System.Windows.Data;
@@ -761,7 +762,7 @@ namespace ObraTra.Client.Controls
                 }
                 else if (IsWireframed())
                 {
-                    DisableWireframe(WireframeSource.Tag);
+                    DisableWireframe(WireframeSource.ObjectConnectionWireframe);
                 }
 
                     

@@ -123,7 +123,7 @@ namespace ObraTra.Client.Controls
             if (this.DisplayValue != null)
             {
                 // hide the wireframes
-                DisableWireframe(WireframeSource.ErrorDisplayControl);               
+                DisableWireframe(WireframeSource.ObjectConnectionWireframe);               
 
                 // update the value to be displayed
                 if (m_text != null)
@@ -136,7 +136,7 @@ namespace ObraTra.Client.Controls
             else
             {
                 // display the wireframes
-                EnableWireframe(WireframeSource.ErrorDisplayControl);
+                EnableWireframe(WireframeSource.ObjectConnectionWireframe);
             }
         }
 

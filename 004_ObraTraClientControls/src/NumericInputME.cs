@@ -701,7 +701,7 @@ namespace ObraTra.Client.Controls
         protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
         {
             IsTabStop = true;
-            m_previousFocusedControl = FocusManager.GetFocusedElement() as Control;
+            m_previousFocusedControl = Keyboard.FocusedElement as Control;
             base.OnMouseLeftButtonDown(e);
         }
 
@@ -848,7 +848,7 @@ namespace ObraTra.Client.Controls
             }
             catch (Exception e)
             {
-                ObraTra.Client.Toolkit.Controls.DialogBox.Show(e.Message, MessageType.Error, DialogBoxButtons.OK);
+                ObraTra.Client.Toolkit.Controls.DialogBox.Show(e.Message, MessageType.Error, DialogBoxButtons.Ok);
             }
             return value;
         }
@@ -931,13 +931,13 @@ namespace ObraTra.Client.Controls
 
             else switch (wireframeSource)
                 {
-                    case WireframeSource.Minimum:
+                    case WireframeSource.ObjectConnectionWireframe:
                         m_objectWireframe = false;
                         break;
-                    case WireframeSource.Group:
+                    case WireframeSource.ObjectAnimationWireframe:
                         m_objectAnimationWireframe = false;
                         break;
-                    case WireframeSource.Build:
+                    case WireframeSource.GroupAnimationWireframe:
                         m_groupAnimationWireframe = false;
                         break;
                 }
@@ -951,24 +951,23 @@ namespace ObraTra.Client.Controls
         /// <param name="wireframeSource">The wireframe source.</param>
         public void EnableWireframe(Framework.WireframeSource wireframeSource)
         {
-            if (this.IsWireframed()) // because if it is we just get called again
-                return;
+            bool wasWireframed = this.IsWireframed();
 
-            else switch (wireframeSource)
+            switch (wireframeSource)
                 {
-                    case WireframeSource.Minimum:
+                    case WireframeSource.ObjectConnectionWireframe:
                         m_objectWireframe = true;
                         break;
-                    case WireframeSource.Group:
+                    case WireframeSource.ObjectAnimationWireframe:
                         m_objectAnimationWireframe = true;
                         break;
-                    case WireframeSource.Build:
+                    case WireframeSource.GroupAnimationWireframe:
                         m_groupAnimationWireframe = true;
                         break;
                 }
 
             // Wireframing is shown through the Disabled visual state.
-            if (IsWireframed())
+            if (IsWireframed() && !wasWireframed)
                 EnableWireFrame();
         }
 

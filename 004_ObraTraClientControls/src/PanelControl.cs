@@ -418,27 +418,24 @@ namespace ObraTra.Client.Controls
         #region IWireframe
         public void EnableWireframe(WireframeSource wireframeSource)
         {
-            if (IsWireframed())
-            {
-                return;
-            }
+            bool wasWireframed = IsWireframed();
 
             switch (wireframeSource)
             {
-                case WireframeSource.Display:
+                case WireframeSource.ObjectConnectionWireframe:
                     m_objectWireframe = true;
                     break;
-                case WireframeSource.Object:
+                case WireframeSource.ObjectAnimationWireframe:
                     m_objectAnimationWireframe = true;
                     break;
-                case WireframeSource.Group:
+                case WireframeSource.GroupAnimationWireframe:
                     m_groupAnimationWireframe = true;
                     break;
             }
 
             // Before the template is applied, only the flag is recorded. No visual change is made
             // until then.
-            if (m_background != null && IsWireframed())
+            if (m_background != null && IsWireframed() && !wasWireframed)
             {
                 m_borderContainer.Visibility = Visibility.Collapsed;
                 m_background.Fill = ControlUtilities.TransparentBrush;
@@ -455,13 +452,13 @@ namespace ObraTra.Client.Controls
 
             switch (wireframeSource)
             {
-                case WireframeSource.Display:
+                case WireframeSource.ObjectConnectionWireframe:
                     m_objectWireframe = false;
                     break;
-                case WireframeSource.Object:
+                case WireframeSource.ObjectAnimationWireframe:
                     m_objectAnimationWireframe = false;
                     break;
-                case WireframeSource.Group:
+                case WireframeSource.GroupAnimationWireframe:
                     m_groupAnimationWireframe = false;
                     break;
             }

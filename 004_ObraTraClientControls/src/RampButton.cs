@@ -502,17 +502,17 @@ namespace ObraTra.Client.Controls
         public void EnableWireframe(WireframeSource wireframeSource)
         {
             bool isWireframed = IsWireframed();
-            if (wireframeSource == WireframeSource.ObjectAction)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 if (m_objectWireframe == true) return;
                 m_objectWireframe = true;
             }
-            else if (wireframeSource == WireframeSource.ObjectAnimation)
+            else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
             {
                 if (m_objectAnimationWireframe == true) return;
                 m_objectAnimationWireframe = true;
             }
-            else if (wireframeSource == WireframeSource.GroupAnimation)
+            else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
             {
                 if (m_groupAnimationWireframe == true) return;
                 m_groupAnimationWireframe = true;
@@ -537,15 +537,15 @@ namespace ObraTra.Client.Controls
             if (!isWireframed) return;
 
             // Disable one of the wireframe source
-            if (wireframeSource == WireframeSource.ObjectAction)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 m_objectWireframe = false;
             }
-            else if (wireframeSource == WireframeSource.ObjectAnimation)
+            else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
             {
                 m_objectAnimationWireframe = false;
             }
-            else if (wireframeSource == WireframeSource.GroupAnimation)
+            else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
             {
                 m_groupAnimationWireframe = false;
             }
@@ -603,7 +603,7 @@ namespace ObraTra.Client.Controls
 
                 // This runs for every item in the batch, whatever its quality, and clears the
                 // object-action wireframe source each time.
-                DisableWireframe(WireframeSource.ObjectAction);
+                DisableWireframe(WireframeSource.ObjectConnectionWireframe);
             }
         }
         #endregion

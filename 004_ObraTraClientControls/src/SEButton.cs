@@ -127,7 +127,7 @@ namespace ObraTra.Client.Controls
             // OnValueChanged.
             if (Action == ActionType.Toggle)
             {
-                EnableWireframe(WireframeSource.ObjectAdHoc);
+                EnableWireframe(WireframeSource.ObjectConnectionWireframe);
             }
 
             // ReadOnly is set after ApplyTemplate, so the DetermineReadOnly pass inside
@@ -286,7 +286,9 @@ namespace ObraTra.Client.Controls
                     var imageSource = new BitmapImage(new Uri(imageUri, UriKind.Absolute));
                     // Load failures are reported to the status bar as warnings instead of
                     // throwing.
-                    imageSource.ImageFailed += (s, e) => m_displayManager.StatusBar.WriteWarningMessage(state.Image + ": failed to load. ", e.ErrorException.Message);
+                    EventHandler<ExceptionEventArgs> imageFailed = (s, e) => m_displayManager.StatusBar.WriteWarningMessage(state.Image + ": failed to load. ", e.ErrorException.Message);
+                    imageSource.DownloadFailed += imageFailed;
+                    imageSource.DecodeFailed += imageFailed;
                     state.ImageSource = imageSource;
                 }
             }
@@ -737,10 +739,10 @@ namespace ObraTra.Client.Controls
             {
                 ObraTraDataItem dataItem = CommonClientAPIUtilities.GetDataItemForDefaultProperty(dataItems);
                 double value = 0;
-                var tagValueParseSucceeded = ObraTraDataItem.ParseTagValue(dataItem, ref value);
+                var tagValueParseSucceeded = ObraTraDataItem.ParseTagValue(dataItem, out value);
                 if (tagValueParseSucceeded)
                 {
-                    DisableWireframe(WireframeSource.ObjectAdHoc);
+                    DisableWireframe(WireframeSource.ObjectConnectionWireframe);
 
                     if (value == ZERO_VALUE)
                     {
@@ -763,7 +765,7 @@ namespace ObraTra.Client.Controls
                 }
                 else
                 {
-                    EnableWireframe(WireframeSource.ObjectAdHoc);
+                    EnableWireframe(WireframeSource.ObjectConnectionWireframe);
                 }
             }
         }
@@ -796,7 +798,7 @@ namespace ObraTra.Client.Controls
         {
             bool alreadyWireframed = IsWireframed();
 
-            if (wireframeSource == WireframeSource.ObjectAdHoc)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 if (m_objectWireframe)
                 {
@@ -807,7 +809,7 @@ namespace ObraTra.Client.Controls
                     m_objectWireframe = true;
                 }
             }
-            else if (wireframeSource == WireframeSource.ObjectAnimation)
+            else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
             {
                 if (m_objectAnimationWireframe)
                 {
@@ -818,7 +820,7 @@ namespace ObraTra.Client.Controls
                     m_objectAnimationWireframe = true;
                 }
             }
-            else if (wireframeSource == WireframeSource.GroupAnimation)
+            else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
             {
                 if (m_groupAnimationWireframe)
                 {
@@ -846,15 +848,15 @@ namespace ObraTra.Client.Controls
             if( !wireframed ) // if we are not wireframed, don't bother doing anything else, just exit gracefully
                 return;
 
-            if (wireframeSource == WireframeSource.ObjectAdHoc)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 m_objectWireframe = false;
             }
-            else if (wireframeSource == WireframeSource.ObjectAnimation)
+            else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
             {
                 m_objectAnimationWireframe = false;
             }
-            else if (wireframeSource == WireframeSource.GroupAnimation)
+            else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
             {
                 m_groupAnimationWireframe = false;
             }

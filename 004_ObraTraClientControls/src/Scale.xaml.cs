@@ -448,7 +448,7 @@ namespace ObraTra.Client.Controls
             // The path data is spliced into XAML text and parsed so the mini-language string
             // becomes Geometry; every coordinate is formatted with invariant culture because a
             // comma decimal separator would break the "x,y" pairs.
-            Path p = (Path)XamlReader.Load(xaml);
+            Path p = (Path)XamlReader.Parse(xaml);
             return p;
         }
         #endregion
@@ -464,17 +464,17 @@ namespace ObraTra.Client.Controls
         public void EnableWireframe(ObraTra.Client.Framework.WireframeSource wireframeSource)
         {
             bool enabled = IsWireframed();
-            if (wireframeSource == ObraTra.Client.Framework.WireframeSource.Object)
+            if (wireframeSource == ObraTra.Client.Framework.WireframeSource.ObjectConnectionWireframe)
             {
                 if (m_objectWireframe) return;
                 m_objectWireframe = true;
             }
-            else if (wireframeSource == ObraTra.Client.Framework.WireframeSource.ObjectAnimation)
+            else if (wireframeSource == ObraTra.Client.Framework.WireframeSource.ObjectAnimationWireframe)
             {
                 if (m_objectAnimationWireframe) return;
                 m_objectAnimationWireframe = true;
             }
-            else if (wireframeSource == ObraTra.Client.Framework.WireframeSource.GroupAnimation)
+            else if (wireframeSource == ObraTra.Client.Framework.WireframeSource.GroupAnimationWireframe)
             {
                 if (m_groupAnimationWireframe) return;
                 m_groupAnimationWireframe = true;
@@ -511,15 +511,15 @@ namespace ObraTra.Client.Controls
                 // if was not wireframed then all these restore operations are not needed
                 return;
             }
-            if (wireframeSource == ObraTra.Client.Framework.WireframeSource.Object)
+            if (wireframeSource == ObraTra.Client.Framework.WireframeSource.ObjectConnectionWireframe)
             {
                 m_objectWireframe = false;
             }
-            else if (wireframeSource == ObraTra.Client.Framework.WireframeSource.ObjectAnimation)
+            else if (wireframeSource == ObraTra.Client.Framework.WireframeSource.ObjectAnimationWireframe)
             {
                 m_objectAnimationWireframe = false;
             }
-            else if (wireframeSource == ObraTra.Client.Framework.WireframeSource.GroupAnimation)
+            else if (wireframeSource == ObraTra.Client.Framework.WireframeSource.GroupAnimationWireframe)
             {
                 m_groupAnimationWireframe = false;
             }

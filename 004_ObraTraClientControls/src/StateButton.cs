@@ -189,21 +189,21 @@ namespace ObraTra.Client.Controls
     {
       bool previousState = IsWireframed();
 
-      if (wireframeSource == WireframeSource.Object)
+      if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
       {
         if (m_objectWireframe == true)
           return;
 
         m_objectWireframe = true;
       }
-      else if (wireframeSource == WireframeSource.ObjectAnimation)
+      else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
       {
         if (m_objectAnimationWireframe == true)
           return;
 
         m_objectAnimationWireframe = true;
       }
-      else if (wireframeSource == WireframeSource.GroupAnimation)
+      else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
       {
         if (m_groupAnimationWireframe == true)
           return;
@@ -226,11 +226,11 @@ namespace ObraTra.Client.Controls
       if (previousState == false)
         return;
 
-      if (wireframeSource == WireframeSource.Object)
+      if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
         m_objectWireframe = false;
-      else if (wireframeSource == WireframeSource.ObjectAnimation)
+      else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
         m_objectAnimationWireframe = false;
-      else if (wireframeSource == WireframeSource.GroupAnimation)
+      else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
         m_groupAnimationWireframe = false;
 
       if (IsWireframed() == false && previousState == true)
@@ -287,7 +287,7 @@ namespace ObraTra.Client.Controls
 
             // A good, convertible value clears only the Object wireframe source; animation sources
             // are left as they are.
-            DisableWireframe(WireframeSource.Object);
+            DisableWireframe(WireframeSource.ObjectConnectionWireframe);
           }
           catch (Exception)
           {
@@ -858,7 +858,7 @@ namespace ObraTra.Client.Controls
           for (int i = 0; i < statusList.Length; i++)
           {
             // 4.2. Value has been retrieved
-            if (statusList[i] == StringManager.RequestDeferredStringStatus.Done)
+            if (statusList[i] == StringManager.RequestDeferredStringStatus.InitialStringReturned)
             {
               // Assign to value - notify
               OnValueChanged(sidRequestList[i].PN, sidRequestList[i].S, valueList[i]);

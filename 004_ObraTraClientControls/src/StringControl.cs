@@ -123,7 +123,7 @@ namespace ObraTra.Client.Controls
                 }
 
                 // hide the wireframes
-                DisableWireframe(WireframeSource.ErrorDisplayControl);
+                DisableWireframe(WireframeSource.ObjectConnectionWireframe);
 
                 // handle the dimensionsions - Sizing will be reformatted later when autosized
                 FormatText(ref val);
@@ -132,7 +132,7 @@ namespace ObraTra.Client.Controls
             else
             {
                 // display the wireframes
-                EnableWireframe(WireframeSource.ErrorDisplayControl);
+                EnableWireframe(WireframeSource.ObjectConnectionWireframe);
             }
         }
 

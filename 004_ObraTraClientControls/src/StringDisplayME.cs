@@ -355,14 +355,14 @@ namespace ObraTra.Client.Controls
                 {
                 if (DisplayValue != null)
                 {
-                    DisableWireframe(WireframeSource.LocalObject); // enable blinking
+                    DisableWireframe(WireframeSource.ObjectConnectionWireframe); // enable blinking
                     if (m_textElement != null)
                         m_textElement.Caption = m_DisplayValue.Replace(System.Convert.ToString('\u00FF'), string.Empty);
                 }
                 // If there is no value to display mark the object as Wireframe 
                 else
                 {
-                    EnableWireframe(WireframeSource.LocalObject); // disable blinking
+                    EnableWireframe(WireframeSource.ObjectConnectionWireframe); // disable blinking
                     }
                 }
 
@@ -378,15 +378,15 @@ namespace ObraTra.Client.Controls
                         return;
                     }
 
-                    if (wireframeSource == WireframeSource.LocalObject)
+                    if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
                     {
                         m_objectWireframe = false;
                     }
-                    else if (wireframeSource == WireframeSource.AnimationObject)
+                    else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
                     {
                         m_objectAnimationWireframe = false;
                     }
-                    else if (wireframeSource == WireframeSource.AnimationGroup)
+                    else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
                     {
                         m_groupAnimationWireframe = false;
                     }
@@ -407,7 +407,7 @@ namespace ObraTra.Client.Controls
                 public void EnableWireframe(WireframeSource wireframeSource)
                 {
                     bool isInWireframe = IsWireframed();
-                    if (wireframeSource == WireframeSource.LocalObject)
+                    if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
                     {
                         if (m_objectWireframe)
                         {
@@ -415,7 +415,7 @@ namespace ObraTra.Client.Controls
                         }
                         m_objectWireframe = true;
                     }
-                    else if (wireframeSource == WireframeSource.AnimationObject)
+                    else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
                     {
                         if (m_objectAnimationWireframe)
                         {
@@ -423,7 +423,7 @@ namespace ObraTra.Client.Controls
                         }
                         m_objectAnimationWireframe = true;
                     }
-                    else if (wireframeSource == WireframeSource.AnimationGroup)
+                    else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
                     {
                         if (m_groupAnimationWireframe)
                         {
@@ -493,7 +493,7 @@ namespace ObraTra.Client.Controls
 
                     // Good quality with a value replaces the text. Otherwise the text is blanked,
                     // unless OnApplyTemplate marked it as static text.
-                    if (null != dataItem && dataItem.Quality == VpNumericQuality.NumericGood && null != dataItem.Value)
+                    if (null != dataItem && dataItem.Quality == CommonClientAPIUtilities.OPC_QUALITY_GOOD && null != dataItem.Value)
                     {
                         DisplayValue = dataItem.Value.ToString();
                         if (null != m_textElement)

@@ -655,7 +655,7 @@ namespace ObraTra.Client.Controls
                 // Set the data to display only if the data is not null.
                 if (
                     (dataItem != null) &&
-                    (dataItem.Quality == OPCQuality.QualityGood) &&
+                    (dataItem.Quality == CommonClientAPIUtilities.OPC_QUALITY_GOOD) &&
                     (dataItem.Value != null))
                 {
                     // A good value is shown only when no edit is pending and the user is not in
@@ -666,7 +666,7 @@ namespace ObraTra.Client.Controls
                     }
                     else if (this.IsWireframed())
                     {
-                        this.DisableWireframe(WireframeSource.Communication);
+                        this.DisableWireframe(WireframeSource.ObjectConnectionWireframe);
                     }
                 }
                 else

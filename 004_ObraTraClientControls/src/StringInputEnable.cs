@@ -125,7 +125,7 @@ namespace ObraTra.Client.Controls
             IsTabStop = true;
             // The element focused before the click is remembered so focus can go back to it when
             // the pad closes without TakeFocusOnPress.
-            m_previousFocusedControl = FocusManager.GetFocusedElement() as Control;
+            m_previousFocusedControl = Keyboard.FocusedElement as Control;
             base.OnMouseLeftButtonDown(e);
         }
 
@@ -408,13 +408,13 @@ namespace ObraTra.Client.Controls
 
             switch (wireframeSource)
             {
-                case (WireframeSource.LayoutElementSetting):
+                case (WireframeSource.ObjectConnectionWireframe):
                     m_objectWireframe = false;
                     break;
-                case (WireframeSource.ObjectAnimation):
+                case (WireframeSource.ObjectAnimationWireframe):
                     m_objectAnimationWireframe = false;
                     break;
-                case (WireframeSource.GroupAnimation):
+                case (WireframeSource.GroupAnimationWireframe):
                     m_groupAnimationWireframe = false;
                     break;
             }
@@ -426,30 +426,26 @@ namespace ObraTra.Client.Controls
         }
 
         /// <summary>
-        /// Once any source has wireframed the control, this returns early, so a second source is
-        /// not recorded and clearing the first source unwireframes the control.
+        /// Each source is recorded; the control is wireframed when the first one turns on.
         /// </summary>
         public void EnableWireframe(WireframeSource wireframeSource)
         {
-            if (this.IsWireframed())
-            {
-                return;
-            }
+            bool wasWireframed = this.IsWireframed();
 
             switch (wireframeSource)
             {
-                case (WireframeSource.LayoutElementSetting):
+                case (WireframeSource.ObjectConnectionWireframe):
                     m_objectWireframe = true;
                     break;
-                case (WireframeSource.ObjectAnimation):
+                case (WireframeSource.ObjectAnimationWireframe):
                     m_objectAnimationWireframe = true;
                     break;
-                case (WireframeSource.GroupAnimation):
+                case (WireframeSource.GroupAnimationWireframe):
                     m_groupAnimationWireframe = true;
                     break;
             }
 
-            if (this.IsWireframed())
+            if (this.IsWireframed() && !wasWireframed)
             {
                 this.EnableWireFrame();
             }

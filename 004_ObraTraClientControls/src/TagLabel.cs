@@ -35,7 +35,7 @@ namespace ObraTra.Client.Controls
                 {
                         string displayText = null;
 
-                        if (null != tagItem && tagItem.Quality == VpNumericQuality.NumericGood)
+                        if (null != tagItem && tagItem.Quality == CommonClientAPIUtilities.OPC_QUALITY_GOOD)
                         {
                             displayText = CommonAttributeValues.VpNullString;
 
@@ -97,7 +97,7 @@ namespace ObraTra.Client.Controls
                                         // on display.
                                         return;
                                 }
-                                if (null != tagItem && tagItem.Quality == VpNumericQuality.NumericGood && null != tagItem.PropertyBag)
+                                if (null != tagItem && tagItem.Quality == CommonClientAPIUtilities.OPC_QUALITY_GOOD && null != tagItem.PropertyBag)
                                 {
                                         foreach (VPDataItemPropertyItem basePropertyBagItem in tagItem.PropertyBag)
                                         {
@@ -143,12 +143,12 @@ namespace ObraTra.Client.Controls
                                 // The value is assigned before it is formatted, and the wireframe
                                 // is cleared only after that.
                                 ConvertToDisplayFormat();
-                                DisableWireframe(WireframeSource.LocalObject); // enable blinking
+                                DisableWireframe(WireframeSource.ObjectConnectionWireframe); // enable blinking
                         }
                         else
                         {
                                 AssignValue(null);
-                                EnableWireframe(WireframeSource.LocalObject); // disable blinking
+                                EnableWireframe(WireframeSource.ObjectConnectionWireframe); // disable blinking
                         }
                 }
         }

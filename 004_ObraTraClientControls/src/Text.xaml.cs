@@ -543,8 +543,8 @@ namespace ObraTra.Client.Controls
                             if (isTruncateByCharacter)
                             {
                                 // Remove 1 character, as well as "*" because this is truncated at the character level.
-                                _textBlock.Inlines.RemoveAt(_textBlock.Inlines.Count - 1);
-                                _textBlock.Inlines.RemoveAt(_textBlock.Inlines.Count - 1);
+                                _textBlock.Inlines.Remove(_textBlock.Inlines.LastInline);
+                                _textBlock.Inlines.Remove(_textBlock.Inlines.LastInline);
                                 _textBlock.Inlines.Add(ControlUtilities.GetNewRun("*"));
                             }
                             else
@@ -552,26 +552,26 @@ namespace ObraTra.Client.Controls
                                 // This code handles truncation at the word level
 
                                 // Remove last word (including space), as well as  the "*" because this is truncated at the word level.
-                                _textBlock.Inlines.RemoveAt(_textBlock.Inlines.Count - 1);
+                                _textBlock.Inlines.Remove(_textBlock.Inlines.LastInline);
 
                                 // Walks back from the end, dropping runs until a run that is
                                 // exactly " " is met. It never goes below index 2, so the first
                                 // runs always stay.
                                 for (int i = _textBlock.Inlines.Count - 1; i >= 2; i--)
                                 {
-                                    if (((Run)_textBlock.Inlines[i]).Text.Equals(" "))
+                                    if (((Run)_textBlock.Inlines.ElementAt(i)).Text.Equals(" "))
                                     {
                                         break;
                                     }
                                     else
                                     {
-                                        _textBlock.Inlines.RemoveAt(_textBlock.Inlines.Count - 1);
+                                        _textBlock.Inlines.Remove(_textBlock.Inlines.LastInline);
                                     }
                                 }
 
                                 // Drops the space found above, or the last run left if none was
                                 // found, before re-adding the "*".
-                                _textBlock.Inlines.RemoveAt(_textBlock.Inlines.Count - 1);
+                                _textBlock.Inlines.Remove(_textBlock.Inlines.LastInline);
                                 _textBlock.Inlines.Add(ControlUtilities.GetNewRun("*"));
                             }
                         }
@@ -876,7 +876,7 @@ namespace ObraTra.Client.Controls
             // only when the first source turns wireframe on.
             bool isWireframed = ((IWireframe)this).IsWireframed();
 
-            if (wireframeSource == WireframeSource.UserGestureRotation)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 // Each source is counted once; a repeat enable from the same source returns early.
                 if (m_objectWireframe)
@@ -884,14 +884,14 @@ namespace ObraTra.Client.Controls
 
                 m_objectWireframe = true;
             }
-            else if (wireframeSource == WireframeSource.AnimationScript)
+            else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
             {
                 if (m_objectAnimationWireframe)
                     return;
 
                 m_objectAnimationWireframe = true;
             }
-            else if (wireframeSource == WireframeSource.GroupAnimationScript)
+            else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
             {
                 if (m_groupAnimationWireframe)
                     return;
@@ -930,15 +930,15 @@ namespace ObraTra.Client.Controls
                 return;
             }
 
-            if (wireframeSource == WireframeSource.UserGestureRotation)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 m_objectWireframe = false;
             }
-            else if (wireframeSource == WireframeSource.AnimationScript)
+            else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
             {
                 m_objectAnimationWireframe = false;
             }
-            else if (wireframeSource == WireframeSource.GroupAnimationScript)
+            else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
             {
                 m_groupAnimationWireframe = false;
             }

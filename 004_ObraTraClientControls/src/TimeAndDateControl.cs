@@ -363,13 +363,13 @@ namespace ObraTra.Client.Controls
         {
             if (DisplayValue != null)
             {
-                DisableWireframe(WireframeSource.Object);
+                DisableWireframe(WireframeSource.ObjectConnectionWireframe);
                 if (m_textElement != null)
                     m_textElement.Caption = DisplayValue;
             }
             else
             {
-                EnableWireframe(WireframeSource.Object);
+                EnableWireframe(WireframeSource.ObjectConnectionWireframe);
             }
         }
 
@@ -382,11 +382,11 @@ namespace ObraTra.Client.Controls
             bool oldWireframed = IsWireframed();
             if (!oldWireframed)
                 return;
-            if (wireframeSource == WireframeSource.Object)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
                 m_objectWireframe = false;
-            else if (wireframeSource == WireframeSource.ObjectAnimation)
+            else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
                 m_objectAnimationWireframe = false;
-            else if (wireframeSource == WireframeSource.GroupAnimation)
+            else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
                 m_groupAnimationWireframe = false;
             bool newWireframed = IsWireframed();
             if ((m_rootElement != null) && (newWireframed == false) && oldWireframed)
@@ -403,19 +403,19 @@ namespace ObraTra.Client.Controls
         public void EnableWireframe(WireframeSource wireframeSource)
         {
             bool oldWireframed = IsWireframed();
-            if (wireframeSource == WireframeSource.Object)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 if (m_objectWireframe)
                     return;
                 m_objectWireframe = true;
             }
-            else if (wireframeSource == WireframeSource.ObjectAnimation)
+            else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
             {
                 if (m_objectAnimationWireframe)
                     return;
                 m_objectAnimationWireframe = true;
             }
-            else if (wireframeSource == WireframeSource.GroupAnimation)
+            else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
             {
                 if (m_groupAnimationWireframe)
                     return;

@@ -17,7 +17,7 @@ using System.Runtime.CompilerServices;
 using System.Diagnostics;
 using ObraTra.Util;
 using System.ComponentModel.DataAnnotations;
-using ObraTra.API.Models;
+using ValidationResult = System.ComponentModel.DataAnnotations.ValidationResult;
 
 namespace ObraTra.Client.Controls.Command
 {
@@ -87,7 +87,7 @@ namespace ObraTra.Client.Controls.Command
                 {
                     // operationID is fetched but not used by the status message or by Execute.
                     string operationID = DisplayManager.GetOperationInstanceID();
-                    DisplayManager.StatusBar.AddStatusItem(new ObraTra.Client.Toolkit.Controls.Status(MessageType.Info, this.Name + ": About to call Command Web Service: " + this.CommandLine.Text, null));
+                    DisplayManager.StatusBar.AddStatusItem(new ObraTra.Client.Toolkit.Controls.Status(MessageType.Information, this.Name + ": About to call Command Web Service: " + this.CommandLine.Text, null));
 
                     try
                     {

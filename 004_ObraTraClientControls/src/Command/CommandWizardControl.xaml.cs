@@ -242,7 +242,6 @@ namespace ObraTra.Client.Controls.Command
                 Root = (TreeViewItem)element;
 
                 Root.IsExpanded = true;
-                Root.ExpandPath();
             }
         }
     }

@@ -9,8 +9,6 @@ using ObraTra.Client.Framework;
 using System.Windows.Browser;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
-using ObraTra.Client.Framework.TagPackageService;
-using ObraTra.Client.Framework.CommandWizardService;
 using ObraTra.Client.Framework.ObraTraStringService;
 using ObraTra.Util;
 
@@ -57,7 +55,7 @@ namespace ObraTra.Client.Controls.Command
             theWizard.SetApplication("");
 
             this.cbCommandName.SelectionChanged += new SelectionChangedEventHandler(cbCommandName_SelectionChanged);
-            this.theWizard.TagSelected += new TagSelectedEventHandler(theWizard_TagSelected);
+            this.theWizard.TagSelected += theWizard_TagSelected;
 
             // Selecting index 0 after subscribing makes cbCommandName_SelectionChanged run for the
             // initial choice as well.

@@ -1,6 +1,5 @@
 using System;
 
-using ObraTra.Client.Framework.TagPackageService;
 
 namespace ObraTra.Client.Controls.Command
 {
