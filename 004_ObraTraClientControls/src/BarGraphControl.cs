@@ -59,79 +59,45 @@ namespace ObraTra.Client.Controls
             set { SetValue(WallPaperProperty, value); }
         }
 
-        public static readonly DependencyProperty ValueProperty =
-            DependencyProperty.Register("Value", typeof(double), typeof(BarGraphControl), null);
         private double m_Value = 0;
         public double Value
         {
             get { return m_Value; }
-            // Value is held in a plain field, not in ValueProperty, and every assignment redraws
+            // Value is held in a plain field, and every assignment redraws
             // the clip straight away.
             set { m_Value = value; UpdateBarGraphControl(); }
         }
 
-        public static readonly DependencyProperty MinValueProperty =
-            DependencyProperty.Register("MinValue", typeof(double), typeof(BarGraphControl), null);
         public double MinValue { get; set; }
 
-        public static readonly DependencyProperty MaxValueProperty =
-            DependencyProperty.Register("MaxValue", typeof(double), typeof(BarGraphControl), null);
         public double MaxValue { get; set; }
 
-        public static readonly DependencyProperty FillColorProperty =
-            DependencyProperty.Register("FillColor", typeof(string), typeof(BarGraphControl), null);
         public string FillColor { get; set; }
 
-        public static readonly DependencyProperty FillDirectionProperty =
-            DependencyProperty.Register("FillDirection", typeof(string), typeof(BarGraphControl), null);
         public string FillDirection { get; set; }
 
-        public static readonly DependencyProperty BackStyleProperty =
-            DependencyProperty.Register("BackStyle", typeof(string), typeof(BarGraphControl), null);
         public string BackStyle { get; set; }
 
-        public static readonly DependencyProperty BackColorProperty =
-            DependencyProperty.Register("BackColor", typeof(string), typeof(BarGraphControl), null);
         public string BackColor { get; set; }
 
-        public static readonly DependencyProperty BorderColorProperty =
-            DependencyProperty.Register("BorderColor", typeof(string), typeof(BarGraphControl), null);
         public string BorderColor { get; set; }
 
-        public static readonly DependencyProperty BorderColorLProperty =
-            DependencyProperty.Register("BorderColorL", typeof(string), typeof(BarGraphControl), null);
         public string BorderColorL { get; set; }
 
-        public static readonly DependencyProperty BorderColorHProperty =
-            DependencyProperty.Register("BorderColorH", typeof(string), typeof(BarGraphControl), null);
         public string BorderColorH { get; set; }
 
-        public static readonly DependencyProperty BorderWidthProperty =
-            DependencyProperty.Register("BorderWidth", typeof(double), typeof(BarGraphControl), null);
         public double BorderWidth { get; set; }
 
-        public static readonly DependencyProperty BorderStyleProperty =
-            DependencyProperty.Register("BorderStyle", typeof(string), typeof(BarGraphControl), null);
         public string BorderStyle { get; set; }
 
-        public static readonly DependencyProperty NumberOfThresholdsProperty =
-            DependencyProperty.Register("NumberOfThresholds", typeof(int), typeof(BarGraphControl), null);
         public int NumberOfThresholds { get; set; }
 
-        public static readonly DependencyProperty ThresholdTypeProperty =
-            DependencyProperty.Register("ThresholdType", typeof(string), typeof(BarGraphControl), null);
         public string ThresholdType { get; set; }
 
-        public static readonly DependencyProperty ThresholdValuesProperty =
-            DependencyProperty.Register("ThresholdValues", typeof(string), typeof(BarGraphControl), null);
         public string ThresholdValues { get; set; }
 
-        public static readonly DependencyProperty ThresholdBlinksProperty =
-            DependencyProperty.Register("ThresholdBlinks", typeof(string), typeof(BarGraphControl), null);
         public string ThresholdBlinks { get; set; }
 
-        public static readonly DependencyProperty ThresholdColorsProperty =
-            DependencyProperty.Register("ThresholdColors", typeof(string), typeof(BarGraphControl), null);
         public string ThresholdColors { get; set; }
 
         public BarGraphControl()

@@ -50,6 +50,22 @@ namespace ObraTra.Client.Controls
             }
         }
 
+        /// <summary>
+        /// Change handler of the Blink properties: the display's XAML sets them past their CLR
+        /// wrappers, so the timer follows the property value here.
+        /// </summary>
+        internal static void BlinkChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            if ((bool)e.NewValue)
+            {
+                Add(d as IBlinkable);
+            }
+            else
+            {
+                Remove(d as IBlinkable);
+            }
+        }
+
         public static void Remove(IBlinkable item)
         {
             if (null == item) return;

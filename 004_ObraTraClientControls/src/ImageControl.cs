@@ -38,7 +38,7 @@ namespace ObraTra.Client.Controls
         
         public static readonly DependencyProperty BlinkProperty =
             DependencyProperty.Register("Blink", typeof(bool),
-                typeof(ImageControl), null);
+                typeof(ImageControl), new PropertyMetadata(BlinkTimer.BlinkChanged));
         
         public static readonly DependencyProperty DisplayAreaWidthProperty =
             DependencyProperty.Register("DisplayAreaWidth", typeof(double),
@@ -371,18 +371,8 @@ namespace ObraTra.Client.Controls
             get { return (bool)GetValue(BlinkProperty); }
             set 
             { 
-                // Registration with the blink timer follows the value being set here. Setting the
-                // dependency property directly skips the timer.
+                // Registration with the blink timer follows the value (BlinkTimer.BlinkChanged).
                 SetValue(BlinkProperty, value);
-
-                if (value)
-                {
-                    BlinkTimer.Add(this);
-                }
-                else
-                {
-                    BlinkTimer.Remove(this);
-                }
             }
         }
 

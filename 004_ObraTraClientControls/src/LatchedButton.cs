@@ -81,22 +81,6 @@ namespace ObraTra.Client.Controls
       ChangeStateOnValue(CurrentValue);
     }
 
-    /// <summary>
-    /// Always read-only, so the base class never attaches mouse handlers. The press override below
-    /// depends on those handlers for presses to reach it.
-    /// </summary>
-    public override bool ReadOnly
-    {
-      get
-      {
-        return true;
-      }
-      set
-      {
-        base.ReadOnly = true;
-      }
-    }
-
     private bool m_buttonStateInitialized = false;
 
     #region ButtonState

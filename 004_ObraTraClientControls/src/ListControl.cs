@@ -254,7 +254,7 @@ namespace ObraTra.Client.Controls
         protected override void OnLostFocus(RoutedEventArgs e)
         {
             base.OnLostFocus(e);
-            ChangeVisualState("UnFocused", true);
+            ChangeVisualState("Unfocused", true);
             // A mouse click forces IsTabStop on so the control can take focus. Losing focus puts
             // it back to KeyNavigation.
             IsTabStop = KeyNavigation;

@@ -43,38 +43,9 @@ namespace ObraTra.Client.Controls
                       typeof(LocalMessageDisplay),
                       null);
 
-    public static readonly DependencyProperty MessageFileProperty =
-      DependencyProperty.Register("MessageFile", typeof(string), typeof(LocalMessageDisplay), null);
-    public static readonly DependencyProperty DisplayValueProperty =
-      DependencyProperty.Register("DisplayValue", typeof(string), typeof(LocalMessageDisplay), null);
-    public static readonly DependencyProperty ForeColorProperty =
-      DependencyProperty.Register("ForeColor", typeof(string), typeof(LocalMessageDisplay), null);
-    public static readonly DependencyProperty BackColorProperty =
-      DependencyProperty.Register("BackColor", typeof(string), typeof(LocalMessageDisplay), null);
-    public static readonly DependencyProperty BorderColorProperty =
-      DependencyProperty.Register("BorderColor", typeof(string), typeof(LocalMessageDisplay), null);
-    public static readonly DependencyProperty BorderColorLProperty =
-      DependencyProperty.Register("BorderColorL", typeof(string), typeof(LocalMessageDisplay), null);
-    public static readonly DependencyProperty BorderColorHProperty =
-      DependencyProperty.Register("BorderColorH", typeof(string), typeof(LocalMessageDisplay), null);
-    public static readonly DependencyProperty BorderWidthProperty =
-      DependencyProperty.Register("BorderWidth", typeof(double), typeof(LocalMessageDisplay), null);
-    public static readonly DependencyProperty BorderStyleProperty =
-      DependencyProperty.Register("BorderStyle", typeof(string), typeof(LocalMessageDisplay), null);
-    public static readonly DependencyProperty BackStyleProperty =
-      DependencyProperty.Register("BackStyle", typeof(string), typeof(LocalMessageDisplay), null);
-    public static readonly DependencyProperty BoldProperty =
-      DependencyProperty.Register("Bold", typeof(bool), typeof(LocalMessageDisplay), null);
-    public static readonly DependencyProperty ItalicProperty =
-      DependencyProperty.Register("Italic", typeof(bool), typeof(LocalMessageDisplay), null);
-    public static readonly DependencyProperty UnderlineProperty =
-      DependencyProperty.Register("Underline", typeof(bool), typeof(LocalMessageDisplay), null);
-    public static readonly DependencyProperty StrikethroughProperty =
-      DependencyProperty.Register("Strikethrough", typeof(bool), typeof(LocalMessageDisplay), null);
-    public static readonly DependencyProperty WordWrapProperty =
-      DependencyProperty.Register("WordWrap", typeof(bool), typeof(LocalMessageDisplay), null);
-    public static readonly DependencyProperty AlignmentProperty =
-      DependencyProperty.Register("Alignment", typeof(string), typeof(LocalMessageDisplay), null);
+    // The other properties keep plain fields and register no dependency property of the same
+    // name, so the display's XAML reaches their setters (WPF sets a dependency property past the
+    // wrapper).
 
     protected const string TRIGGER_PROPERTY = "Trigger";
 

@@ -26,91 +26,10 @@ namespace ObraTra.Client.Controls
         public static readonly DependencyProperty WallPaperProperty = DependencyProperty.Register(
             "WallPaper", typeof(bool), typeof(MultiStateIndicatorControl), null);
 
-        public static readonly DependencyProperty NumberOfStatesProperty = DependencyProperty.Register(
-            "NumberOfStates", typeof(int), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty CaptionOnBorderProperty = DependencyProperty.Register(
-            "CaptionOnBorder", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty TriggerTypeProperty = DependencyProperty.Register(
-            "TriggerType", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty BorderWidthProperty = DependencyProperty.Register(
-            "BorderWidth", typeof(double), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty BorderStyleProperty = DependencyProperty.Register(
-            "BorderStyle", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty BackStyleProperty = DependencyProperty.Register(
-            "BackStyle", typeof(string), typeof(MultiStateIndicatorControl), null);
-
         /// <summary>
         /// The name registered here is "CurrentStateIndexValue", while the wrapper is named
         /// StateValues.
         /// </summary>
-        public static readonly DependencyProperty StateValuesProperty = DependencyProperty.Register(
-            "CurrentStateIndexValue", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty BlinksProperty = DependencyProperty.Register(
-            "Blinks", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty CaptionBlinksProperty = DependencyProperty.Register(
-            "CaptionBlinks", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty CaptionsProperty = DependencyProperty.Register(
-            "Captions", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty CaptionBackColorsProperty = DependencyProperty.Register(
-            "CaptionBackColors", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty CaptionForeColorsProperty = DependencyProperty.Register(
-            "CaptionForeColors", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty BackColorsProperty = DependencyProperty.Register(
-            "BackColors", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty BorderColorProperty = DependencyProperty.Register(
-            "BorderColors", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty BorderColorLsProperty = DependencyProperty.Register(
-            "BorderColorLs", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty BorderColorHsProperty = DependencyProperty.Register(
-            "BorderColorHs", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty BoldsProperty = DependencyProperty.Register(
-            "Bolds", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty ItalicsProperty = DependencyProperty.Register(
-            "Italics", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty UnderlineProperty = DependencyProperty.Register(
-            "Underlines", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty FontFamilysProperty = DependencyProperty.Register(
-            "FontFamilys", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty FontSizesProperty = DependencyProperty.Register(
-            "FontSizes", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty WordWrapsProperty = DependencyProperty.Register(
-            "WordWraps", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty CaptionAlignmentsProperty = DependencyProperty.Register(
-            "CaptionAlignments", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty ImageStretchesProperty = DependencyProperty.Register(
-            "ImageStretches", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty ImageBlinksProperty = DependencyProperty.Register(
-            "ImageBlinks", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty ImageAlignmentsProperty = DependencyProperty.Register(
-            "ImageAlignments", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty ImageNamesProperty = DependencyProperty.Register(
-            "ImageNames", typeof(string), typeof(MultiStateIndicatorControl), null);
-
         private const string CAPTION_PROPERTY = "Caption";
 
         private Canvas m_rootElement;
@@ -899,9 +818,8 @@ namespace ObraTra.Client.Controls
         #region Dependency Property Definitions 
 
         /// <summary>
-        /// These CLR wrappers store their values in plain fields and never call GetValue or
-        /// SetValue. As a result, the registered dependency properties are never read, and setting
-        /// a value through them has no effect on the control.
+        /// These CLR wrappers store their values in plain fields; the display's XAML reaches these setters because no dependency property of the same name
+        /// is registered (WPF would set such a property past the wrapper).
         /// </summary>
         public int NumberOfStates
         {

@@ -26,28 +26,9 @@ namespace ObraTra.Client.Controls
         /// subscriber object.
         /// </summary>
         private PolarityConnectionHandler m_PolarityHandler;
-        public static readonly DependencyProperty DisplayValueProperty = DependencyProperty.Register("DisplayValue", typeof(string), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty ForeColorProperty = DependencyProperty.Register("ForeColor", typeof(string), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty BackColorProperty = DependencyProperty.Register("BackColor", typeof(string), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty BorderColorProperty = DependencyProperty.Register("BorderColor", typeof(string), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty BorderColorLProperty = DependencyProperty.Register("BorderColorL", typeof(string), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty BorderColorHProperty = DependencyProperty.Register("BorderColorH", typeof(string), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty BorderWidthProperty = DependencyProperty.Register("BorderWidth", typeof(double), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty BorderStyleProperty = DependencyProperty.Register("BorderStyle", typeof(string), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty BackStyleProperty = DependencyProperty.Register("BackStyle", typeof(string), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty BoldProperty = DependencyProperty.Register("Bold", typeof(bool), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty ItalicProperty = DependencyProperty.Register("Italic", typeof(bool), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty UnderlineProperty = DependencyProperty.Register("Underline", typeof(bool), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty StrikethroughProperty = DependencyProperty.Register("Strikethrough", typeof(bool), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty DecimalPlacesProperty = DependencyProperty.Register("DecimalPlaces", typeof(int), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty NumberOfDigitsProperty = DependencyProperty.Register("NumberOfDigits", typeof(int), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty PatternColorProperty = DependencyProperty.Register("PatternColor", typeof(string), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty PatternStyleProperty = DependencyProperty.Register("PatternStyle", typeof(string), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty AlignmentProperty = DependencyProperty.Register("Alignment", typeof(string), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty FillLeftWithProperty = DependencyProperty.Register("FillLeftWith", typeof(string), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty BlinkProperty = DependencyProperty.Register("Blink", typeof(bool), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty WallpaperProperty = DependencyProperty.Register("Wallpaper", typeof(bool), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty PolarityConnectionIDProperty = DependencyProperty.Register("PolarityConnectionID", typeof(string), typeof(NumericDisplayME), null);
+        // The properties below keep plain fields and register no dependency property of the same
+        // name, so the display's XAML reaches their setters (WPF sets a dependency property past
+        // the wrapper).
         private string m_DisplayValue;
         private Canvas m_rootElement;
         private PanelControl m_borderElement;

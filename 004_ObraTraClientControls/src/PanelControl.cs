@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
@@ -28,11 +29,11 @@ namespace ObraTra.Client.Controls
         public static readonly DependencyProperty BottomOuterBorderDataProperty = DependencyProperty.Register("BottomOuterBorderData", typeof(PathGeometry), typeof(PanelControl), null);
         public static readonly DependencyProperty BottomInnerBorderDataProperty = DependencyProperty.Register("BottomInnerBorderData", typeof(PathGeometry), typeof(PanelControl), null);
 
-        public static readonly DependencyProperty BorderStyleTypeProperty = DependencyProperty.Register("BorderStyleType", typeof(BorderType), typeof(PanelControl), new PropertyMetadata(BorderType.None));
+        public static readonly DependencyProperty BorderStyleTypeProperty = DependencyProperty.Register("BorderStyleType", typeof(BorderType), typeof(PanelControl), new PropertyMetadata(BorderType.None, (d, e) => ((PanelControl)d).SetBorder()));
         public static readonly DependencyProperty PanelBorderThicknessProperty = DependencyProperty.Register("PanelBorderThickness", typeof(double), typeof(PanelControl), null);
         public static readonly DependencyProperty PanelBorderMarginProperty = DependencyProperty.Register("PanelBorderMargin", typeof(Thickness), typeof(PanelControl), null);
-        public static readonly DependencyProperty BorderBrushHProperty = DependencyProperty.Register("BorderBrushH", typeof(Brush), typeof(PanelControl), null);
-        public static readonly DependencyProperty BorderBrushLProperty = DependencyProperty.Register("BorderBrushL", typeof(Brush), typeof(PanelControl), null);
+        public static readonly DependencyProperty BorderBrushHProperty = DependencyProperty.Register("BorderBrushH", typeof(Brush), typeof(PanelControl), new PropertyMetadata((d, e) => ((PanelControl)d).BorderBrushHChanged()));
+        public static readonly DependencyProperty BorderBrushLProperty = DependencyProperty.Register("BorderBrushL", typeof(Brush), typeof(PanelControl), new PropertyMetadata((d, e) => ((PanelControl)d).BorderBrushLChanged()));
         public static readonly DependencyProperty BackColorProperty = DependencyProperty.Register("BackColor", typeof(string), typeof(PanelControl), null);
         public static readonly DependencyProperty WallPaperProperty = DependencyProperty.Register("WallPaper", typeof(bool), typeof(PanelControl), null);
 
@@ -78,9 +79,8 @@ namespace ObraTra.Client.Controls
             set 
             {
                 SetValue(BorderStyleTypeProperty, value);
-                // SetBorder runs only through this CLR setter. A value written with SetValue, for
-                // example by a binding, leaves the border geometry stale until SetBorder is called
-                // again.
+                // The change handler sets the border as well, for a value the display's XAML
+                // writes past this wrapper.
                 SetBorder();
             }
         }
@@ -103,11 +103,15 @@ namespace ObraTra.Client.Controls
             set 
             {
                 SetValue(BorderBrushHProperty, value); 
-                // This assignment runs before BorderHLChanged, which may then replace it when the
-                // style is Inset.
-                TopBorderBrush = value;
-                BorderHLChanged();
             }
+        }
+
+        private void BorderBrushHChanged()
+        {
+            // This assignment runs before BorderHLChanged, which may then replace it when the
+            // style is Inset.
+            TopBorderBrush = BorderBrushH;
+            BorderHLChanged();
         }
 
         public Brush BorderBrushL
@@ -116,9 +120,13 @@ namespace ObraTra.Client.Controls
             set 
             { 
                 SetValue(BorderBrushLProperty, value); 
-                BottomBorderBrush = value;
-                BorderHLChanged();
             }
+        }
+
+        private void BorderBrushLChanged()
+        {
+            BottomBorderBrush = BorderBrushL;
+            BorderHLChanged();
         }
 
         public string BackColor
@@ -263,10 +271,10 @@ namespace ObraTra.Client.Controls
 
         private void SetNoneBorder()
         {
-            TopOuterBorderData = (PathGeometry)Geometry.Empty;
-            TopInnerBorderData = (PathGeometry)Geometry.Empty;
-            BottomInnerBorderData = (PathGeometry)Geometry.Empty;
-            BottomOuterBorderData = (PathGeometry)Geometry.Empty;
+            TopOuterBorderData = new PathGeometry();
+            TopInnerBorderData = new PathGeometry();
+            BottomInnerBorderData = new PathGeometry();
+            BottomOuterBorderData = new PathGeometry();
 
             // Zero thickness and margin hide the line border completely.
             PanelBorderThickness = 0;
@@ -275,10 +283,10 @@ namespace ObraTra.Client.Controls
 
         private void SetLineBorder()
         {
-            TopOuterBorderData = (PathGeometry)Geometry.Empty;
-            TopInnerBorderData = (PathGeometry)Geometry.Empty;
-            BottomInnerBorderData = (PathGeometry)Geometry.Empty;
-            BottomOuterBorderData = (PathGeometry)Geometry.Empty;
+            TopOuterBorderData = new PathGeometry();
+            TopInnerBorderData = new PathGeometry();
+            BottomInnerBorderData = new PathGeometry();
+            BottomOuterBorderData = new PathGeometry();
 
             // A line border takes its width from the bottom side of BorderThickness and draws no
             // bevel geometry.
@@ -297,14 +305,14 @@ namespace ObraTra.Client.Controls
 
             // This traces the top and left bevel as one polygon of width w. With Width 100, Height
             // 50 and w 2, the corners are (0,0), (100,0), (98,2), (2,2), (2,48) and (0,50).
-            TopOuterBorderData = PathGeometryParser.Parse(String.Format("M 0,0 L {0},0 L {1},{2} L {3},{4} L {5},{6} L 0,{7} L 0,0 Z", Width, Width - w, w, w, w, w, Height - w, Height));
-            TopInnerBorderData = (PathGeometry)Geometry.Empty;
+            TopOuterBorderData = PathGeometryParser.Parse(String.Format(CultureInfo.InvariantCulture, "M 0,0 L {0},0 L {1},{2} L {3},{4} L {5},{6} L 0,{7} L 0,0 Z", Width, Width - w, w, w, w, w, Height - w, Height));
+            TopInnerBorderData = new PathGeometry();
             PanelBorderThickness = 0;
             PanelBorderMargin = new Thickness(0);
-            BottomInnerBorderData = (PathGeometry)Geometry.Empty;
+            BottomInnerBorderData = new PathGeometry();
             // This is the matching bottom and right bevel. It shares the diagonal corners with the
             // top path, so the two polygons tile the frame without overlap.
-            BottomOuterBorderData = PathGeometryParser.Parse(String.Format("M 0,{0} L {1},{2} L {3},0 L {4},{5} L {6},{7} L {8},{9} L 0,{10} Z", Height, Width, Height, Width, Width - w, w, Width - w, Height - w, w, Height - w, Height));
+            BottomOuterBorderData = PathGeometryParser.Parse(String.Format(CultureInfo.InvariantCulture, "M 0,{0} L {1},{2} L {3},0 L {4},{5} L {6},{7} L {8},{9} L 0,{10} Z", Height, Width, Height, Width, Width - w, w, Width - w, Height - w, w, Height - w, Height));
         }
 
         private void SetInsetBorder()
@@ -366,15 +374,15 @@ namespace ObraTra.Client.Controls
             // bevels.
             PanelBorderThickness = pt;
 
-            TopOuterBorderData = PathGeometryParser.Parse(String.Format("M 0,0 L {0},0 L {1},{2} L {3},{4} L {5},{6} L 0,{7} L 0,0 Z", Width, Width - shadowThickness, shadowThickness, shadowThickness, shadowThickness, shadowThickness, Height - shadowThickness, Height));
+            TopOuterBorderData = PathGeometryParser.Parse(String.Format(CultureInfo.InvariantCulture, "M 0,0 L {0},0 L {1},{2} L {3},{4} L {5},{6} L 0,{7} L 0,0 Z", Width, Width - shadowThickness, shadowThickness, shadowThickness, shadowThickness, shadowThickness, Height - shadowThickness, Height));
             // Each inner bevel is inset by the outer shadow plus the leftover thickness pt. With
             // Width 100, Height 50, shadow 2 and pt 2, the top inner band starts at (4,4) and its
             // right edge lies at 100 - 2 - 2 = 96.
-            TopInnerBorderData = PathGeometryParser.Parse(String.Format("M {0},{1} L {2},{3} L {4},{5} L {6},{7} L {8},{9} L {10},{11} L {12},{13} Z", shadowThickness + pt, shadowThickness + pt, Width - MRW - pt, shadowThickness + pt, Width - MRW - pt - MLW, shadowThickness + pt + MTH, shadowThickness + pt + MTH, shadowThickness + pt + MTH, shadowThickness + pt + MTH, Height - MRW - pt - MLW, shadowThickness + pt, Height - MRW - pt, shadowThickness + pt, shadowThickness + pt));
+            TopInnerBorderData = PathGeometryParser.Parse(String.Format(CultureInfo.InvariantCulture, "M {0},{1} L {2},{3} L {4},{5} L {6},{7} L {8},{9} L {10},{11} L {12},{13} Z", shadowThickness + pt, shadowThickness + pt, Width - MRW - pt, shadowThickness + pt, Width - MRW - pt - MLW, shadowThickness + pt + MTH, shadowThickness + pt + MTH, shadowThickness + pt + MTH, shadowThickness + pt + MTH, Height - MRW - pt - MLW, shadowThickness + pt, Height - MRW - pt, shadowThickness + pt, shadowThickness + pt));
             // The margin moves the inner line border inside the outer shadow band.
             PanelBorderMargin = new Thickness(shadowThickness);
-            BottomInnerBorderData = PathGeometryParser.Parse(String.Format("M {0},{1} L {2},{3} L {4},{5} L {6},{7} L {8},{9} L {10},{11} L {12},{13} Z", shadowThickness + pt, Height - MRW - pt, Width - MRW - pt, Height - MRW - pt, Width - MRW - pt, shadowThickness + pt, Width - MRW - pt - MLW, shadowThickness + pt + MLW, Width - MRW - pt - MLW, Height - MRW - pt - MLW, shadowThickness + pt + MTH, Height - MRW - pt - MLW, shadowThickness + pt, Height - MRW - pt));
-            BottomOuterBorderData = PathGeometryParser.Parse(String.Format("M 0,{0} L {1},{2} L {3},0 L {4},{5} L {6},{7} L {8},{9} L 0,{10} Z", Height, Width, Height, Width, Width - MRW, MRW, Width - MRW, Height - MRW, MRW, Height - MRW, Height));
+            BottomInnerBorderData = PathGeometryParser.Parse(String.Format(CultureInfo.InvariantCulture, "M {0},{1} L {2},{3} L {4},{5} L {6},{7} L {8},{9} L {10},{11} L {12},{13} Z", shadowThickness + pt, Height - MRW - pt, Width - MRW - pt, Height - MRW - pt, Width - MRW - pt, shadowThickness + pt, Width - MRW - pt - MLW, shadowThickness + pt + MLW, Width - MRW - pt - MLW, Height - MRW - pt - MLW, shadowThickness + pt + MTH, Height - MRW - pt - MLW, shadowThickness + pt, Height - MRW - pt));
+            BottomOuterBorderData = PathGeometryParser.Parse(String.Format(CultureInfo.InvariantCulture, "M 0,{0} L {1},{2} L {3},0 L {4},{5} L {6},{7} L {8},{9} L 0,{10} Z", Height, Width, Height, Width, Width - MRW, MRW, Width - MRW, Height - MRW, MRW, Height - MRW, Height));
         }
 
         public PanelControl()

@@ -371,7 +371,7 @@ namespace ObraTra.Client.Controls
         {
             // Top Outer Border Data
             string topOuterBorderData = "M 0,0 L {0},0 L {1},{2} L {3},{4} L {5},{6} L 0,{7} L 0,0 Z";
-            RaisedTopOuterBorderData = PathGeometryParser.Parse(string.Format(topOuterBorderData,
+            RaisedTopOuterBorderData = PathGeometryParser.Parse(string.Format(CultureInfo.InvariantCulture, topOuterBorderData,
                 Width,
                 Width - 1, // Inner path has 1 pixel stroke. So don't let it go over the left edge.
                 1,
@@ -382,7 +382,7 @@ namespace ObraTra.Client.Controls
                 Height
                 ));
             string bottomOuterBorderData = "M 0,{0} L {1},{2} L {3},0 L {4},{5} L {6},{7} L {8},{9} L 0,{10} Z";
-            RaisedBottomOuterBorderData = PathGeometryParser.Parse(string.Format(bottomOuterBorderData,
+            RaisedBottomOuterBorderData = PathGeometryParser.Parse(string.Format(CultureInfo.InvariantCulture, bottomOuterBorderData,
                 Height,
                 Width,
                 Height,
@@ -402,7 +402,7 @@ namespace ObraTra.Client.Controls
             double marginLeftRight = RaisedMargin.Left + RaisedMargin.Right;
 
             string topInnerBorderData = "M 0,0 L {0},0 L {1},{2} L {3},{4} L {5},{6} L 0,{7} L 0,0 Z";
-            RaisedTopInnerBorderData = PathGeometryParser.Parse(string.Format(topInnerBorderData,
+            RaisedTopInnerBorderData = PathGeometryParser.Parse(string.Format(CultureInfo.InvariantCulture, topInnerBorderData,
                 Width - marginLeftRight,
                 Width - marginLeftRight - 1, // Take off 1 for stroke
                 1,
@@ -414,7 +414,7 @@ namespace ObraTra.Client.Controls
                 ));
 
             string bottomInnerBorderData = "M 0,{0} L {1},{2} L {3},0 L {4},{5} L {6},{7} L {8},{9} L 0,{10} Z";
-            RaisedBottomInnerBorderData = PathGeometryParser.Parse(string.Format(bottomInnerBorderData,
+            RaisedBottomInnerBorderData = PathGeometryParser.Parse(string.Format(CultureInfo.InvariantCulture, bottomInnerBorderData,
                 Height - marginTopBottom,
                 Width - marginLeftRight,
                 Height - marginTopBottom,
@@ -438,7 +438,7 @@ namespace ObraTra.Client.Controls
         {
             // Top Outer Border Data
             string topOuterBorderData = "M 0,0 L {0},0 L {1},{2} L {3},{4} L {5},{6} L 0,{7} L 0,0 Z";
-            BevelTopOuterBorderData = PathGeometryParser.Parse(string.Format(topOuterBorderData,
+            BevelTopOuterBorderData = PathGeometryParser.Parse(string.Format(CultureInfo.InvariantCulture, topOuterBorderData,
                 Width,
                 Width - BevelWidth,
                 BevelWidth,
@@ -451,7 +451,7 @@ namespace ObraTra.Client.Controls
 
 
             string bottomOuterBorderData = "M 0,{0} L {1},{2} L {3},0 L {4},{5} L {6},{7} L {8},{9} L 0,{10} Z";
-            BevelBottomOuterBorderData = PathGeometryParser.Parse(string.Format(bottomOuterBorderData,
+            BevelBottomOuterBorderData = PathGeometryParser.Parse(string.Format(CultureInfo.InvariantCulture, bottomOuterBorderData,
                 Height,
                 Width,
                 Height,

@@ -71,7 +71,7 @@ namespace ObraTra.Client.Controls
             DependencyProperty.Register("BorderUsesBackColor", typeof(bool), typeof(Scale), null);
 
         public static readonly DependencyProperty BlinkProperty =
-            DependencyProperty.Register("Blink", typeof(bool), typeof(Scale), null);
+            DependencyProperty.Register("Blink", typeof(bool), typeof(Scale), new PropertyMetadata(BlinkTimer.BlinkChanged));
 
         #endregion
 
@@ -142,8 +142,7 @@ namespace ObraTra.Client.Controls
         }
 
         /// <summary>
-        /// Setting Blink also registers or unregisters this control with BlinkTimer. Changes made
-        /// through SetValue or a binding skip this setter and so do not touch the timer.
+        /// Setting Blink also registers or unregisters this control with BlinkTimer.
         /// </summary>
         public bool Blink
         {
@@ -151,14 +150,6 @@ namespace ObraTra.Client.Controls
             set
             {
                 SetValue(BlinkProperty, value);
-                if (value)
-                {
-                    BlinkTimer.Add(this);
-                }
-                else
-                {
-                    BlinkTimer.Remove(this);
-                }
             }
         }
 

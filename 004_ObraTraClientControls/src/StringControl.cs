@@ -18,7 +18,7 @@ namespace ObraTra.Client.Controls
         /// Dependency property for Text alignment
         /// </summary>
         public static readonly DependencyProperty TextAlignmentProperty =
-            DependencyProperty.Register("TextAlignment", typeof(TextAlignment), typeof(DisplayControl), null);
+            DependencyProperty.Register("TextAlignment", typeof(TextAlignment), typeof(StringControl), null);
 
 
         /// <summary>

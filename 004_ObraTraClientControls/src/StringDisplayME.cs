@@ -29,47 +29,9 @@ namespace ObraTra.Client.Controls
             #region Dependency Properties containing the Property Values
 
             /// <summary>
-            /// These registrations use NumericDisplayME as owner type, and the CLR properties below
-            /// keep their values in plain fields rather than through GetValue or SetValue, so the
-            /// dependency properties hold no value for this control.
+            /// The CLR properties below keep their values in plain fields; the display's XAML reaches these setters because no dependency property of the same name
+            /// is registered (WPF would set such a property past the wrapper).
             /// </summary>
-            public static readonly DependencyProperty DisplayValueProperty =
-                DependencyProperty.Register("DisplayValue", typeof(string), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty ForeColorProperty =
-                DependencyProperty.Register("ForeColor", typeof(string), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty BackColorProperty =
-                DependencyProperty.Register("BackColor", typeof(string), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty BorderColorProperty =
-                DependencyProperty.Register("BorderColor", typeof(string), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty BorderColorLProperty =
-                DependencyProperty.Register("BorderColorL", typeof(string), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty BorderColorHProperty =
-                DependencyProperty.Register("BorderColorH", typeof(string), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty BorderWidthProperty =
-                DependencyProperty.Register("BorderWidth", typeof(double), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty BorderStyleProperty =
-                DependencyProperty.Register("BorderStyle", typeof(string), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty BackStyleProperty =
-                DependencyProperty.Register("BackStyle", typeof(string), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty BoldProperty =
-                DependencyProperty.Register("Bold", typeof(bool), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty ItalicProperty =
-                DependencyProperty.Register("Italic", typeof(bool), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty UnderlineProperty =
-                DependencyProperty.Register("Underline", typeof(bool), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty StrikethroughProperty =
-                DependencyProperty.Register("Strikethrough", typeof(bool), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty PatternColorProperty =
-                DependencyProperty.Register("PatternColor", typeof(string), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty PatternStyleProperty =
-                DependencyProperty.Register("PatternStyle", typeof(string), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty AlignmentProperty =
-                DependencyProperty.Register("Alignment", typeof(string), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty BlinkProperty =
-                DependencyProperty.Register("Blink", typeof(bool), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty WallpaperProperty =
-                DependencyProperty.Register("Wallpaper", typeof(bool), typeof(NumericDisplayME), null);
-
             #endregion Dependency Properties contain the Property Values
 
             #region private members

@@ -250,7 +250,7 @@ namespace ObraTra.Client.Controls
         #region Blink
 
         public static readonly DependencyProperty BlinkProperty =
-            DependencyProperty.Register("Blink", typeof(bool), typeof(Text), null);
+            DependencyProperty.Register("Blink", typeof(bool), typeof(Text), new PropertyMetadata(BlinkTimer.BlinkChanged));
 
         public bool Blink
         {
@@ -258,14 +258,6 @@ namespace ObraTra.Client.Controls
             set
             {
                 SetValue(BlinkProperty, value);
-                if (value)
-                {
-                    BlinkTimer.Add(this);
-                }
-                else
-                {
-                    BlinkTimer.Remove(this);
-                }
             }
         }
 

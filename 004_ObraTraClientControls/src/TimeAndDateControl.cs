@@ -45,56 +45,8 @@ namespace ObraTra.Client.Controls
         private bool m_Disposed = false;
 
         // Properties.
-        public static readonly DependencyProperty TimeAndDateFormatProperty =
-            DependencyProperty.Register("TimeAndDateFormatProperty", typeof(string), typeof(TimeAndDateControl), null);
-
         public static readonly DependencyProperty WallPaperProperty =
             DependencyProperty.Register("WallPaper", typeof(bool), typeof(TimeAndDateControl), null);
-
-        public static readonly DependencyProperty DisplayValueProperty =
-            DependencyProperty.Register("DisplayValue", typeof(string), typeof(TimeAndDateControl), null);
-
-        public static readonly DependencyProperty ForeColorProperty =
-            DependencyProperty.Register("ForeColor", typeof(string), typeof(TimeAndDateControl), null);
-
-        public static readonly DependencyProperty BackColorProperty =
-            DependencyProperty.Register("BackColor", typeof(string), typeof(TimeAndDateControl), null);
-
-        public static readonly DependencyProperty BorderColorProperty =
-            DependencyProperty.Register("BorderColor", typeof(string), typeof(TimeAndDateControl), null);
-
-        public static readonly DependencyProperty BorderColorLProperty =
-            DependencyProperty.Register("BorderColorL", typeof(string), typeof(TimeAndDateControl), null);
-
-        public static readonly DependencyProperty BorderColorHProperty =
-            DependencyProperty.Register("BorderColorH", typeof(string), typeof(TimeAndDateControl), null);
-
-        public static readonly DependencyProperty BorderWidthProperty =
-            DependencyProperty.Register("BorderWidth", typeof(double), typeof(TimeAndDateControl), null);
-
-        public static readonly DependencyProperty BorderStyleProperty =
-            DependencyProperty.Register("BorderStyle", typeof(string), typeof(TimeAndDateControl), null);
-
-        public static readonly DependencyProperty BackStyleProperty =
-            DependencyProperty.Register("BackStyle", typeof(string), typeof(TimeAndDateControl), null);
-
-        public static readonly DependencyProperty BoldProperty =
-            DependencyProperty.Register("Bold", typeof(bool), typeof(TimeAndDateControl), null);
-
-        public static readonly DependencyProperty ItalicProperty =
-            DependencyProperty.Register("Italic", typeof(bool), typeof(TimeAndDateControl), null);
-
-        public static readonly DependencyProperty UnderlineProperty =
-            DependencyProperty.Register("Underline", typeof(bool), typeof(TimeAndDateControl), null);
-
-        public static readonly DependencyProperty StrikethroughProperty =
-            DependencyProperty.Register("Strikethrough", typeof(bool), typeof(TimeAndDateControl), null);
-
-        public static readonly DependencyProperty WordWrapProperty =
-            DependencyProperty.Register("WordWrap", typeof(bool), typeof(TimeAndDateControl), null);
-
-        public static readonly DependencyProperty AlignmentProperty =
-            DependencyProperty.Register("Alignment", typeof(string), typeof(TimeAndDateControl), null);
 
         public bool WallPaper
         {
@@ -487,9 +439,9 @@ namespace ObraTra.Client.Controls
         }
 
         /// <summary>
-        /// These are plain CLR properties, not the registered dependency properties of the same
-        /// names, so bindings and styles on those names do not reach them. They are read only when
-        /// the template is applied or the layout is redone.
+        /// These are plain CLR properties; the display's XAML reaches these setters because no dependency property of the same name
+        /// is registered (WPF would set such a property past the wrapper).
+        /// They are read only when the template is applied or the layout is redone.
         /// </summary>
         public string ForeColor { get; set; }
         public string BackColor { get; set; }
