@@ -179,11 +179,13 @@ namespace ObraTra.Client.Controls
             this.LostFocus += new RoutedEventHandler(CommandControl_LostFocus);
             this.MouseLeftButtonDown += new MouseButtonEventHandler(CommandControl_MouseLeftButtonDown);
             Loaded += new RoutedEventHandler(CommandControl_Loaded);
+            Unloaded += (sender, e) => UnloadHandlers();
         }
 
         void CommandControl_Loaded(object sender, RoutedEventArgs e)
         {
             ApplyTemplate();
+            LoadHandlers();
             base.Foreground = this.NotSelectedTextColor;
             base.BorderBrush = NotSelectedTextColor;
 

@@ -11,6 +11,23 @@ namespace ObraTra.Client.Controls
 {
 	public static class ControlUtilities {
 
+		/// <summary>
+		/// The size of a TextBlock's text, wrapped at the block's Width when it has one: what
+		/// Silverlight reads in ActualWidth/ActualHeight as soon as the text is set. WPF measures
+		/// only in layout, bounded by the block's own Width and Height.
+		/// </summary>
+		public static Size GetTextSize(TextBlock textBlock) {
+			double width = textBlock.Width;
+			double height = textBlock.Height;
+			textBlock.Width = double.NaN;
+			textBlock.Height = double.NaN;
+			textBlock.Measure(new Size(double.IsNaN(width) ? double.PositiveInfinity : width, double.PositiveInfinity));
+			Size size = textBlock.DesiredSize;
+			textBlock.Width = width;
+			textBlock.Height = height;
+			return size;
+		}
+
 		public static readonly FontFamily[] SUPPORT_FONT_TYPE =
 			new FontFamily[] {
 				new FontFamily("Arial"),

@@ -22,11 +22,11 @@ namespace ObraTra.Client.Controls
         /// <summary>
         /// Registered without metadata, so this flag defaults to false, as does UseVariableDisplay.
         /// </summary>
-        public static readonly DependencyProperty VariableDisplayPositionProperty =
+        public static readonly DependencyProperty UseVariableDisplayPositionProperty =
             DependencyProperty.Register("UseVariableDisplayPosition", typeof(bool),
             typeof(GotoButton), null);
 
-        public static readonly DependencyProperty VariableDisplayProperty =
+        public static readonly DependencyProperty UseVariableDisplayProperty =
             DependencyProperty.Register("UseVariableDisplay", typeof(bool),
             typeof(GotoButton), null);
 
@@ -90,11 +90,11 @@ namespace ObraTra.Client.Controls
         {
             get
             {
-                return (bool)GetValue(VariableDisplayPositionProperty);
+                return (bool)GetValue(UseVariableDisplayPositionProperty);
             }
             set
             {
-                SetValue(VariableDisplayPositionProperty, value);
+                SetValue(UseVariableDisplayPositionProperty, value);
             }
         }
 
@@ -107,11 +107,11 @@ namespace ObraTra.Client.Controls
         {
             get
             {
-                return (bool)GetValue(VariableDisplayProperty);
+                return (bool)GetValue(UseVariableDisplayProperty);
             }
             set
             {
-                SetValue(VariableDisplayProperty, value);
+                SetValue(UseVariableDisplayProperty, value);
             }
         }
 

@@ -601,7 +601,7 @@ namespace ObraTra.Client.Controls
             }
 
             textBlock.Text = "A";
-            return textBlock.ActualHeight;
+            return ControlUtilities.GetTextSize(textBlock).Height;
         }
 
         /// <summary>

@@ -405,7 +405,7 @@ namespace ObraTra.Client.Controls
       
       textTmp.Text = new string(INVALID_CHARACTER, 1);
 
-      double charMinWidth = textTmp.ActualWidth;
+      double charMinWidth = ControlUtilities.GetTextSize(textTmp).Width;
       double controlWidth = m_textElement.Width;
       // When nothing can be measured, or a single mark is wider than the control, the placeholder
       // is the empty string.
@@ -416,13 +416,13 @@ namespace ObraTra.Client.Controls
       }
 
       textTmp.Text = new string(INVALID_CHARACTER, 2);
-      double avgCharWidth = textTmp.ActualWidth / 2;
+      double avgCharWidth = ControlUtilities.GetTextSize(textTmp).Width / 2;
       // This estimates from the width of two marks and adds one so the guess starts too wide; the
       // loop then trims. For example, 100 wide with 7 per mark gives 15 marks, trimmed to 14.
       int charCount = (int)(controlWidth / avgCharWidth + 1.0);
 
       textTmp.Text = new string(INVALID_CHARACTER, charCount);
-      while (textTmp.ActualWidth > controlWidth && charCount > 0)
+      while (ControlUtilities.GetTextSize(textTmp).Width > controlWidth && charCount > 0)
       {
         charCount--;
         textTmp.Text = new string(INVALID_CHARACTER, charCount);

@@ -15,7 +15,7 @@ namespace ObraTra.Client.Controls
     [TemplatePart(Name = "RootElement", Type = typeof(Canvas))]
     [TemplatePart(Name = "BorderElement", Type = typeof(PanelControl))]
     [TemplatePart(Name = "WireframeElement", Type = typeof(Rectangle))]
-    [TemplatePart(Name = "ImageElement", Type = typeof(Text))]
+    [TemplatePart(Name = "ImageElement", Type = typeof(ImageControl))]
     public class MultiStateIndicatorControl : Control, IBlinkable, ITagValueUpdateSubscriber, IWireframe, IStringValueUpdateMultiStateSubscriber
     {
         public bool WallPaper 

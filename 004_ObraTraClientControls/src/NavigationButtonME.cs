@@ -27,7 +27,7 @@ namespace ObraTra.Client.Controls
     [TemplatePart(Name = "RootElement", Type = typeof(Grid))]
     [TemplatePart(Name = "BackgroundElement", Type = typeof(Shape))]
     [TemplatePart(Name = "ImageElement", Type = typeof(ImageControl))]
-    public class NavigationButtonME : Button, IWireframe, IStringValueUpdateSingleStateSubscriber, IBlinkable, ICompoundControl
+    public class NavigationButtonME : Button, IWireframe, IStringValueUpdateSingleStateSubscriber, IBlinkable, ICompoundControl, IRamlClickable
     {
         #region Fields
 
@@ -250,8 +250,8 @@ namespace ObraTra.Client.Controls
             m_text.Caption = Caption.Text;
 
             // calculate caption position
-            m_text.Width = m_text.TextTextBlock.ActualWidth;
-            m_text.Height = m_text.TextTextBlock.ActualHeight;
+            m_text.Width = ControlUtilities.GetTextSize(m_text.TextTextBlock).Width;
+            m_text.Height = ControlUtilities.GetTextSize(m_text.TextTextBlock).Height;
 
             // Handle postion
             double top = 0;
@@ -259,8 +259,8 @@ namespace ObraTra.Client.Controls
             // Top and left come from the caption alignment, measured from the text block's
             // rendered size against the button size and border.
             ControlUtilities.HandleAlignment(Caption.Alignment, out top, out left,
-                m_text.TextTextBlock.ActualHeight,
-                m_text.TextTextBlock.ActualWidth,
+                ControlUtilities.GetTextSize(m_text.TextTextBlock).Height,
+                ControlUtilities.GetTextSize(m_text.TextTextBlock).Width,
                 Height,
                 Width,
                 BorderThickness);

@@ -66,12 +66,12 @@ namespace ObraTra.Client.Controls
             m_text.FontSize = FontSize;
             m_text.FontFamily = FontFamily;
             m_text.Blink = Blink;
-            m_text.Width = m_text.TextTextBlock.ActualWidth;
-            m_text.Height = m_text.TextTextBlock.ActualHeight;
+            m_text.Width = ControlUtilities.GetTextSize(m_text.TextTextBlock).Width;
+            m_text.Height = ControlUtilities.GetTextSize(m_text.TextTextBlock).Height;
             double top = 0.0;
             double left = 0.0;
 
-            ControlUtilities.HandleAlignment(Alignment, out top, out left, m_text.TextTextBlock.ActualHeight, m_text.TextTextBlock.ActualWidth, Height, Width, BorderThickness);
+            ControlUtilities.HandleAlignment(Alignment, out top, out left, ControlUtilities.GetTextSize(m_text.TextTextBlock).Height, ControlUtilities.GetTextSize(m_text.TextTextBlock).Width, Height, Width, BorderThickness);
             m_text.SetValue(Canvas.TopProperty, top);
             m_text.SetValue(Canvas.LeftProperty, left);
         }

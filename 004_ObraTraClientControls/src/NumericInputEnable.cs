@@ -146,14 +146,13 @@ namespace ObraTra.Client.Controls
             m_text.Caption = Caption.Text;
             // CaptionOnPad is kept equal to the shown caption so both stay in step after a reload.
             this.CaptionOnPad = Caption.Text;
-            // The text element is sized from the text block's last measured size, which must
-            // already be laid out for alignment to be correct.
-            m_text.Width = m_text.TextTextBlock.ActualWidth;
-            m_text.Height = m_text.TextTextBlock.ActualHeight;
+            // The text element is sized from the size of its text.
+            m_text.Width = ControlUtilities.GetTextSize(m_text.TextTextBlock).Width;
+            m_text.Height = ControlUtilities.GetTextSize(m_text.TextTextBlock).Height;
             double top = 0.0;
             double left = 0.0;
 
-            ControlUtilities.HandleAlignment(Caption.Alignment, out top, out left, m_text.TextTextBlock.ActualHeight, m_text.TextTextBlock.ActualWidth, Height, Width, BorderThickness);
+            ControlUtilities.HandleAlignment(Caption.Alignment, out top, out left, ControlUtilities.GetTextSize(m_text.TextTextBlock).Height, ControlUtilities.GetTextSize(m_text.TextTextBlock).Width, Height, Width, BorderThickness);
             m_text.SetValue(Canvas.TopProperty, top);
             m_text.SetValue(Canvas.LeftProperty, left);
         }

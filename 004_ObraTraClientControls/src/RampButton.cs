@@ -354,13 +354,13 @@ namespace ObraTra.Client.Controls
             m_text.Caption = Caption.Text;
             // The text is sized to its measured block. The alignment helper then positions it
             // inside the control and its border.
-            m_text.Width = m_text.TextTextBlock.ActualWidth;
-            m_text.Height = m_text.TextTextBlock.ActualHeight;
+            m_text.Width = ControlUtilities.GetTextSize(m_text.TextTextBlock).Width;
+            m_text.Height = ControlUtilities.GetTextSize(m_text.TextTextBlock).Height;
 
            
             double top;
             double left;
-            ControlUtilities.HandleAlignment(Caption.Alignment, out top, out left, m_text.TextTextBlock.ActualHeight, m_text.TextTextBlock.ActualWidth, this.Height, this.Width, this.BorderThickness);
+            ControlUtilities.HandleAlignment(Caption.Alignment, out top, out left, ControlUtilities.GetTextSize(m_text.TextTextBlock).Height, ControlUtilities.GetTextSize(m_text.TextTextBlock).Width, this.Height, this.Width, this.BorderThickness);
             m_text.SetValue(Canvas.TopProperty, top);
             m_text.SetValue(Canvas.LeftProperty, left);
         }

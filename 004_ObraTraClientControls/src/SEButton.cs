@@ -28,7 +28,7 @@ namespace ObraTra.Client.Controls
     [TemplatePart(Name=WireframeElementName, Type = typeof(Shape))]
     [TemplateVisualState(Name="ToggleUp", GroupName="ToggleStates")]
     [TemplateVisualState(Name="ToggleDown", GroupName="ToggleStates")]
-    public class SEButton : Button, ITagValueUpdateSubscriber, IWireframe, IStringValueUpdateMultiStateSubscriber, ICompoundControl, IStringValueUpdateSingleStateSubscriber, ITagStatusSubscriber, IBehaviorInteractiveObject
+    public class SEButton : Button, ITagValueUpdateSubscriber, IWireframe, IStringValueUpdateMultiStateSubscriber, ICompoundControl, IStringValueUpdateSingleStateSubscriber, ITagStatusSubscriber, IBehaviorInteractiveObject, IRamlClickable
     {
 
         /// <summary>
@@ -596,6 +596,10 @@ namespace ObraTra.Client.Controls
 
                 SendDownAction();
             }
+            if (m_mouseDown != null)
+            {
+                m_mouseDown(this, e);
+            }
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
@@ -618,6 +622,10 @@ namespace ObraTra.Client.Controls
             {
                 this.ReleaseMouseCapture();
             }            
+            if (m_mouseUp != null)
+            {
+                m_mouseUp(this, e);
+            }
         }
 
         /// <summary>

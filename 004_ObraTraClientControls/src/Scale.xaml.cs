@@ -45,12 +45,8 @@ namespace ObraTra.Client.Controls
         public static readonly DependencyProperty TickDirectionProperty=
             DependencyProperty.Register("TickDirection", typeof(string), typeof(Scale), null);
 
-        /// <summary>
-        /// The registered name differs from the LineStyle CLR property; code that looks the
-        /// property up by name must use the registered string.
-        /// </summary>
         public static readonly DependencyProperty LineStyleProperty =
-            DependencyProperty.Register("LineStye", typeof(string), typeof(Scale), null);
+            DependencyProperty.Register("LineStyle", typeof(string), typeof(Scale), null);
 
         public static readonly DependencyProperty LineWidthProperty =
             DependencyProperty.Register("LineWidth", typeof(double), typeof(Scale), null);

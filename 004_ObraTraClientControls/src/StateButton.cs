@@ -448,9 +448,10 @@ namespace ObraTra.Client.Controls
         // Change in currently displayed state's caption
         if (m_currentVisualStateIndex == nStateIndex)
         {
-          // Only the stored m_text is updated here. SetVisualState draws captions into m_textCav
-          // as new Text objects, so this line may not reach the visible caption.
-          m_text.Caption = state.CaptionText;
+          // SetVisualState draws the visible caption into m_textCav as a new Text, so it is
+          // drawn again there.
+          m_textCav.Children.Clear();
+          m_textCav.Children.Add(SetCaption(state));
         }
       }
       catch (Exception)
@@ -767,15 +768,14 @@ namespace ObraTra.Client.Controls
       m_text.Blink = state.CaptionBlink;
       m_text.Caption = state.CaptionText;
 
-      // The Text is measured before it is added to the tree, so these sizes depend on
-      // TextTextBlock reporting ActualWidth and ActualHeight before layout.
-      double frameWidth = m_text.TextTextBlock.ActualWidth;
-      double frameHeight = m_text.TextTextBlock.ActualHeight;
+      // The Text is measured before it is added to the tree (ControlUtilities.GetTextSize).
+      double frameWidth = ControlUtilities.GetTextSize(m_text.TextTextBlock).Width;
+      double frameHeight = ControlUtilities.GetTextSize(m_text.TextTextBlock).Height;
       m_text.Width = frameWidth;
       m_text.Height = frameHeight;
 
       double textTop, textLeft;
-      ControlUtilities.HandleAlignment(state.CaptionAlignment, out textTop, out textLeft, m_text.TextTextBlock.ActualHeight, m_text.TextTextBlock.ActualWidth,
+      ControlUtilities.HandleAlignment(state.CaptionAlignment, out textTop, out textLeft, ControlUtilities.GetTextSize(m_text.TextTextBlock).Height, ControlUtilities.GetTextSize(m_text.TextTextBlock).Width,
                                                                                           this.Height, this.Width, this.BorderThickness);
       m_text.TextTextBlock.SetValue(Canvas.TopProperty, 0.0);
       m_text.TextTextBlock.SetValue(Canvas.LeftProperty, 0.0);

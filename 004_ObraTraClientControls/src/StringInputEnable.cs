@@ -292,13 +292,13 @@ namespace ObraTra.Client.Controls
 
             // The text element is sized to its measured text block so HandleAlignment can place it
             // from the actual text size.
-            m_text.Width = m_text.TextTextBlock.ActualWidth;
-            m_text.Height = m_text.TextTextBlock.ActualHeight;
+            m_text.Width = ControlUtilities.GetTextSize(m_text.TextTextBlock).Width;
+            m_text.Height = ControlUtilities.GetTextSize(m_text.TextTextBlock).Height;
 
             double topstartvalue = 0;
             double leftstartvalue = 0;
 
-            ControlUtilities.HandleAlignment(this.Caption.Alignment, out topstartvalue, out leftstartvalue, m_text.TextTextBlock.ActualHeight, m_text.TextTextBlock.ActualWidth, this.Height, this.Width, this.BorderThickness);
+            ControlUtilities.HandleAlignment(this.Caption.Alignment, out topstartvalue, out leftstartvalue, ControlUtilities.GetTextSize(m_text.TextTextBlock).Height, ControlUtilities.GetTextSize(m_text.TextTextBlock).Width, this.Height, this.Width, this.BorderThickness);
 
             m_text.SetValue(Canvas.TopProperty, topstartvalue);
             m_text.SetValue(Canvas.LeftProperty, leftstartvalue);

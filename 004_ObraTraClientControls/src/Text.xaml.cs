@@ -365,8 +365,8 @@ namespace ObraTra.Client.Controls
 
         private void ScaleTextBlock()
         {
-            double height = _textBlock.ActualHeight;
-            double width  = _textBlock.ActualWidth;
+            double height = ControlUtilities.GetTextSize(_textBlock).Height;
+            double width  = ControlUtilities.GetTextSize(_textBlock).Width;
 
             // Avoid divide by zero
             if (height > 0 && width > 0)
@@ -403,7 +403,7 @@ namespace ObraTra.Client.Controls
             tb.TextDecorations = _textBlock.TextDecorations;
             tb.Text = token;
 
-            return tb.ActualWidth;
+            return ControlUtilities.GetTextSize(tb).Width;
         }
 
         private void HandleTextTruncation()
@@ -424,7 +424,7 @@ namespace ObraTra.Client.Controls
             // Shrinks by half a point while a single "A" is taller than the control; stops once
             // fontSize is 0.5 or less, so the size never reaches zero or goes negative. Example:
             // size 12 in a 10-high box steps 11.5, 11, ... until "A" fits.
-            while (Height < temp.ActualHeight && fontSize > increaseAmount)
+            while (Height < ControlUtilities.GetTextSize(temp).Height && fontSize > increaseAmount)
             {
                 fontSize -= increaseAmount;
                 temp.FontSize = fontSize;
@@ -434,17 +434,17 @@ namespace ObraTra.Client.Controls
 
             // Generally the height will be too large for the control.
             // Keep track of this error so we can decrease the limits we are checking against
-            double errorAmount = temp.ActualHeight / 2;
+            double errorAmount = ControlUtilities.GetTextSize(temp).Height / 2;
 
             // If even one "A" is wider than the control, nothing can be shown, so the caption is
             // cleared rather than truncated.
-            if (Width < temp.ActualWidth)
+            if (Width < ControlUtilities.GetTextSize(temp).Width)
             {
                 _textBlock.Text = String.Empty;
             }
             else
             {
-                if (_textBlock.ActualHeight - errorAmount > Height)
+                if (ControlUtilities.GetTextSize(_textBlock).Height - errorAmount > Height)
                 {
                     StringBuilder buffer = new StringBuilder();
 
@@ -455,8 +455,8 @@ namespace ObraTra.Client.Controls
                     // To do this, keep making the string longer until it acts slightly odd: in that it increases the height.
                     // Once this has been determined, the height of the control is fixed, such that we can keep
                     // Making the string longer to fit this width.
-                    double existingHeight = _textBlock.ActualHeight;
-                    while (existingHeight == _textBlock.ActualHeight)
+                    double existingHeight = ControlUtilities.GetTextSize(_textBlock).Height;
+                    while (existingHeight == ControlUtilities.GetTextSize(_textBlock).Height)
                     {
                         buffer.Append("i");
                         _textBlock.Text = buffer.ToString() + " i";
@@ -465,7 +465,7 @@ namespace ObraTra.Client.Controls
                     // Doubling the buffer each pass grows it fast until the text is taller than
                     // the control; buffer.Length then bounds how many caption characters are worth
                     // keeping. Example: 5, 10, 20, 40 characters.
-                    while (_textBlock.ActualHeight <= Height)
+                    while (ControlUtilities.GetTextSize(_textBlock).Height <= Height)
                     {
                         _textBlock.Text = buffer.Append(buffer).ToString() + " i";
                     }
@@ -496,8 +496,8 @@ namespace ObraTra.Client.Controls
                         // Stops when the text fits, when it overflows by 5 or less, or when only
                         // the "*" and one character remain, so the Remove call never gets a
                         // negative index.
-                        while (_textBlock.ActualHeight > Height &&
-                               _textBlock.ActualHeight - Height > 5 &&
+                        while (ControlUtilities.GetTextSize(_textBlock).Height > Height &&
+                               ControlUtilities.GetTextSize(_textBlock).Height - Height > 5 &&
                                captionStringBuilder.Length >= 2)
                         {
                             captionStringBuilder.Remove(captionStringBuilder.Length - 2, 2);
@@ -528,8 +528,8 @@ namespace ObraTra.Client.Controls
                         // Truncate the string until the size of the text box is small enough for the height
                         // the default truncate style is at the character level.
                         bool isTruncateByCharacter = (string.IsNullOrEmpty(CaptionTruncate) || string.CompareOrdinal(CaptionTruncate, CAPTION_TRUNCATE_TO_CHARACTER) == 0);
-                        while (_textBlock.ActualHeight > Height &&
-                               _textBlock.ActualHeight - Height > 5 &&
+                        while (ControlUtilities.GetTextSize(_textBlock).Height > Height &&
+                               ControlUtilities.GetTextSize(_textBlock).Height - Height > 5 &&
                                _textBlock.Inlines.Count >= 2)
                         {
                             if (isTruncateByCharacter)
@@ -598,8 +598,8 @@ namespace ObraTra.Client.Controls
             if (m_SizeToFitDisabled)
             {
                 _textBlock.Text = Caption;
-                double height = _textBlock.ActualHeight * m_textScaleY;
-                double width = _textBlock.ActualWidth * m_textScaleX;
+                double height = ControlUtilities.GetTextSize(_textBlock).Height * m_textScaleY;
+                double width = ControlUtilities.GetTextSize(_textBlock).Width * m_textScaleX;
                 _rectangle.Height = height;
                 _rectangle.Width = width;
             }
@@ -715,11 +715,11 @@ namespace ObraTra.Client.Controls
                     HandleTextTruncation();
 
                     // Set the height of the background
-                    _rectangle.Height = _textBlock.ActualHeight;
+                    _rectangle.Height = ControlUtilities.GetTextSize(_textBlock).Height;
 
-                    if (_textBlock.ActualWidth > 0)
+                    if (ControlUtilities.GetTextSize(_textBlock).Width > 0)
                     {
-                        _rectangle.Width = _textBlock.ActualWidth;
+                        _rectangle.Width = ControlUtilities.GetTextSize(_textBlock).Width;
                     }
                     else
                     {
@@ -732,7 +732,7 @@ namespace ObraTra.Client.Controls
                     // Alignment values are: TopLeft, MiddleLeft, BottomLeft ,TopCenter ,MiddleCenter ,BottomCenter ,TopRight ,MiddleRight ,BottomRight.
                     double top;
                     double left;
-                    HandleAlignment(Alignment, out top, out left, _textBlock.ActualHeight, _textBlock.ActualWidth, Height, Width);
+                    HandleAlignment(Alignment, out top, out left, ControlUtilities.GetTextSize(_textBlock).Height, ControlUtilities.GetTextSize(_textBlock).Width, Height, Width);
 
                     // The block and background share the same offsets, so the box stays behind the
                     // text for every alignment.

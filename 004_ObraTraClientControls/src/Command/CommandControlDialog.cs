@@ -25,7 +25,7 @@ namespace ObraTra.Client.Controls.Command
     /// Dialog form of the command line: pressing Enter validates the typed text through the
     /// CommandString binding and, if valid, passes it to Display.Execute.
     /// </summary>
-    public class CommandControlDialog : ObraTra.Client.Toolkit.Controls.Window
+    public partial class CommandControlDialog : ObraTra.Client.Toolkit.Controls.Window
     {
         string m_cmdString;
         /// <summary>
@@ -33,10 +33,6 @@ namespace ObraTra.Client.Controls.Command
         /// only around its explicit UpdateSource call.
         /// </summary>
         private bool m_ignoreValidation = true;
-
-        internal System.Windows.Controls.Grid LayoutRoot;
-        internal System.Windows.Controls.TextBox CommandLine;
-        internal System.Windows.Controls.Button TagButton;
 
         public CommandControlDialog()
         {
@@ -47,6 +43,9 @@ namespace ObraTra.Client.Controls.Command
             // The XAML binding on CommandLine resolves CommandString against this dialog, so the
             // validation attribute on that property applies to the text box.
             this.CommandLine.DataContext = this;
+            // The dialog runs its commands on the main display of the runtime that opens it.
+            this.DisplayManager = ObraTra.Client.Framework.DisplayManager.Current;
+            this.Display = this.DisplayManager.CurrentDisplay;
         }
 
         private void TagButton_Click(object sender, RoutedEventArgs e)
@@ -144,19 +143,6 @@ namespace ObraTra.Client.Controls.Command
 
 
 
-        [System.Diagnostics.DebuggerNonUserCodeAttribute]
-        public void InitializeComponent()
-        {
-            if (_contentLoaded) {
-                return;
-            }
-            _contentLoaded = true;
-            Application.LoadComponent(this, new System.Uri("/ObraTra.Client.Controls;component/Command/CommandControlDialog.xaml", System.UriKind.Relative));
-            this.LayoutRoot = ((System.Windows.Controls.Grid)(this.FindName("LayoutRoot")));
-            this.CommandLine = ((System.Windows.Controls.TextBox)(this.FindName("CommandLine")));
-            this.TagButton = ((System.Windows.Controls.Button)(this.FindName("TagButton")));
-        }
-        private bool _contentLoaded;
     }
 
     /// <summary>

@@ -248,11 +248,12 @@ namespace ObraTra.Client.Controls.Command
 
     public class FolderGroupOrTagConverter : IValueConverter
     {
+        // WPF finds a resource of this assembly by its pack address.
         static readonly BitmapImage _tagitem = new BitmapImage(
-             new Uri("../Command/Icons/Tag.png", UriKind.Relative));
+             new Uri("pack://application:,,,/ObraTra.Client.Controls;component/Command/Icons/Tag.png", UriKind.Absolute));
 
         static readonly BitmapImage _folderitem = new BitmapImage(
-            new Uri("../Command/Icons/folder.png", UriKind.Relative));
+            new Uri("pack://application:,,,/ObraTra.Client.Controls;component/Command/Icons/folder.png", UriKind.Absolute));
 
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {

@@ -18,7 +18,7 @@ namespace ObraTra.Client.Controls.Command
     /// Wizard that builds a command line as "&lt;command name&gt; &lt;tag name&gt;" from a combo
     /// box selection and a tag picked in CommandWizardControl.
     /// </summary>
-    public class CommandWizardDialog : ObraTra.Client.Toolkit.Controls.Window
+    public partial class CommandWizardDialog : ObraTra.Client.Toolkit.Controls.Window
     {
         string _commandLine = string.Empty;
 
@@ -31,13 +31,6 @@ namespace ObraTra.Client.Controls.Command
         ObraTraStringServiceSoapClient m_cmdsvc = null;
 
         string m_currentCommandName;
-
-        internal System.Windows.Controls.Grid LayoutRoot;
-        internal System.Windows.Controls.ComboBox cbCommandName;
-        internal System.Windows.Controls.TextBox txtTagName;
-        internal CommandWizardControl theWizard;
-        internal System.Windows.Controls.Button CancelButton;
-        internal System.Windows.Controls.Button OKButton;
 
         public CommandWizardDialog()
         {
@@ -115,22 +108,6 @@ namespace ObraTra.Client.Controls.Command
             }
         }
 
-        [System.Diagnostics.DebuggerNonUserCodeAttribute]
-        public void InitializeComponent()
-        {
-            if (_contentLoaded) {
-                return;
-            }
-            _contentLoaded = true;
-            Application.LoadComponent(this, new System.Uri("/ObraTra.Client.Controls;component/Command/CommandWizardDialog.xaml", System.UriKind.Relative));
-            this.LayoutRoot = ((System.Windows.Controls.Grid)(this.FindName("LayoutRoot")));
-            this.cbCommandName = ((System.Windows.Controls.ComboBox)(this.FindName("cbCommandName")));
-            this.txtTagName = ((System.Windows.Controls.TextBox)(this.FindName("txtTagName")));
-            this.theWizard = ((ObraTra.Client.Controls.Command.CommandWizardControl)(this.FindName("theWizard")));
-            this.CancelButton = ((System.Windows.Controls.Button)(this.FindName("CancelButton")));
-            this.OKButton = ((System.Windows.Controls.Button)(this.FindName("OKButton")));
-        }
-        private bool _contentLoaded;
     }
 }
 
