@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using System.Windows.Browser;
 using System.Windows.Input;
 using System.Windows.Resources;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
-using System.Windows.Browser;
 using System.Globalization;
 using ObraTra.Client.Framework;
 using ObraTra.Client.API;

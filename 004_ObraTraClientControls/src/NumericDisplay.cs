@@ -172,12 +172,11 @@ namespace ObraTra.Client.Controls
             // corrects the rest with a scale transform.
             m_display.FontSize = targetHeight / ControlUtilities.FONT_SIZE_SCALE_FACTOR; //try target height
 
-            // ActualWidth and ActualHeight are valid only after layout, so a layout pass is forced
-            // before reading them.
-            m_display.UpdateLayout();
-
-            m_currentTextboxHeight = m_display.ActualHeight;
-            m_currentTextboxWidth = m_display.ActualWidth;
+            // This runs from OnApplyTemplate, inside a layout pass, so the text is measured
+            // directly.
+            Size textSize = ControlUtilities.GetTextSize(m_display);
+            m_currentTextboxHeight = textSize.Height;
+            m_currentTextboxWidth = textSize.Width;
 
             if (m_currentTextboxWidth > 0 && m_currentTextboxHeight > 0)
             {

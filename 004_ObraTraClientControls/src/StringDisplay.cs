@@ -212,11 +212,10 @@ namespace ObraTra.Client.Controls
             double desiredHeight = CharHeight;
             // Set the FontSize Based on Desired Height
             m_display.FontSize = desiredHeight / ControlUtilities.FONT_SIZE_SCALE_FACTOR;
-            // UpdateLayout under the invisible state
-            m_display.UpdateLayout();
-            // Get the size of textblock when Fonts are Applied
-            m_currentTextboxHeight = m_display.ActualHeight;
-            m_currentTextboxWidth = m_display.ActualWidth;
+            // Get the size of textblock when Fonts are Applied (this runs inside a layout pass)
+            Size textSize = ControlUtilities.GetTextSize(m_display);
+            m_currentTextboxHeight = textSize.Height;
+            m_currentTextboxWidth = textSize.Width;
 
             // A zero measurement leaves the previous scale factors in place so the division below
             // does not use a zero size.
