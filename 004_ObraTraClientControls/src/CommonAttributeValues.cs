@@ -11,8 +11,9 @@ namespace ObraTra.Client.Controls
         public const string VpNullString = "";
 
         /// <summary>
-        /// The character StringDisplayME measures and repeats to blank its field on bad data.
+        /// The character StringDisplayME measures and repeats to blank its field on bad data: a
+        /// no-break space, which keeps its width where a trailing space is measured as nothing.
         /// </summary>
-        public const string FontWidthChar = " ";
+        public const string FontWidthChar = "\u00A0";
     }
 }

@@ -82,6 +82,8 @@ namespace ObraTra.Client.Controls.Command
             binding.MaxBufferSize = MAXIMUM_HTTP_BUFFER_SIZE;
             binding.MaxReceivedMessageSize = MAXIMUM_HTTP_BUFFER_SIZE;
             m_cmdsvc = new ObraTraStringServiceSoapClient(binding, addrStringSvc);
+            // The page's cookies go with the request, as with the runtime's own string service client.
+            m_cmdsvc.CookieContainer = ObraTraHelperClient.Cookies;
         }
     
 
