@@ -12,7 +12,7 @@ namespace ObraTra.Client.Controls
 	public static class ControlUtilities {
 
 		/// <summary>
-		/// The size of a TextBlock's text, wrapped at the block's Width when it has one: what
+		/// The size of a TextBlock's text, wrapped at the block's Width when it wraps: what
 		/// Silverlight reads in ActualWidth/ActualHeight as soon as the text is set. WPF measures
 		/// only in layout, bounded by the block's own Width and Height.
 		/// </summary>
@@ -21,7 +21,8 @@ namespace ObraTra.Client.Controls
 			double height = textBlock.Height;
 			textBlock.Width = double.NaN;
 			textBlock.Height = double.NaN;
-			textBlock.Measure(new Size(double.IsNaN(width) ? double.PositiveInfinity : width, double.PositiveInfinity));
+			bool wraps = textBlock.TextWrapping != TextWrapping.NoWrap && !double.IsNaN(width);
+			textBlock.Measure(new Size(wraps ? width : double.PositiveInfinity, double.PositiveInfinity));
 			Size size = textBlock.DesiredSize;
 			textBlock.Width = width;
 			textBlock.Height = height;

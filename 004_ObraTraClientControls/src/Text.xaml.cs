@@ -689,6 +689,9 @@ namespace ObraTra.Client.Controls
                 if (SizeToFit)
                 {
                     _textBlock.TextWrapping = TextWrapping.NoWrap;
+                    // The whole line is laid out and scaled into the box: a WPF block would cut
+                    // it at its Width.
+                    _textBlock.Width = double.NaN;
 
                     // A zero font size would give a zero-size block, and ScaleTextBlock skips
                     // scaling when height or width is 0; 1 keeps it measurable.
