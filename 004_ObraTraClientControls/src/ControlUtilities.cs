@@ -11,6 +11,24 @@ namespace ObraTra.Client.Controls
 {
 	public static class ControlUtilities {
 
+		/// <summary>
+		/// The size of a TextBlock's text, wrapped at the block's Width when it wraps: what
+		/// Silverlight reads in ActualWidth/ActualHeight as soon as the text is set. WPF measures
+		/// only in layout, bounded by the block's own Width and Height.
+		/// </summary>
+		public static Size GetTextSize(TextBlock textBlock) {
+			double width = textBlock.Width;
+			double height = textBlock.Height;
+			textBlock.Width = double.NaN;
+			textBlock.Height = double.NaN;
+			bool wraps = textBlock.TextWrapping != TextWrapping.NoWrap && !double.IsNaN(width);
+			textBlock.Measure(new Size(wraps ? width : double.PositiveInfinity, double.PositiveInfinity));
+			Size size = textBlock.DesiredSize;
+			textBlock.Width = width;
+			textBlock.Height = height;
+			return size;
+		}
+
 		public static readonly FontFamily[] SUPPORT_FONT_TYPE =
 			new FontFamily[] {
 				new FontFamily("Arial"),

@@ -43,38 +43,9 @@ namespace ObraTra.Client.Controls
                       typeof(LocalMessageDisplay),
                       null);
 
-    public static readonly DependencyProperty MessageFileProperty =
-      DependencyProperty.Register("MessageFile", typeof(string), typeof(LocalMessageDisplay), null);
-    public static readonly DependencyProperty DisplayValueProperty =
-      DependencyProperty.Register("DisplayValue", typeof(string), typeof(LocalMessageDisplay), null);
-    public static readonly DependencyProperty ForeColorProperty =
-      DependencyProperty.Register("ForeColor", typeof(string), typeof(LocalMessageDisplay), null);
-    public static readonly DependencyProperty BackColorProperty =
-      DependencyProperty.Register("BackColor", typeof(string), typeof(LocalMessageDisplay), null);
-    public static readonly DependencyProperty BorderColorProperty =
-      DependencyProperty.Register("BorderColor", typeof(string), typeof(LocalMessageDisplay), null);
-    public static readonly DependencyProperty BorderColorLProperty =
-      DependencyProperty.Register("BorderColorL", typeof(string), typeof(LocalMessageDisplay), null);
-    public static readonly DependencyProperty BorderColorHProperty =
-      DependencyProperty.Register("BorderColorH", typeof(string), typeof(LocalMessageDisplay), null);
-    public static readonly DependencyProperty BorderWidthProperty =
-      DependencyProperty.Register("BorderWidth", typeof(double), typeof(LocalMessageDisplay), null);
-    public static readonly DependencyProperty BorderStyleProperty =
-      DependencyProperty.Register("BorderStyle", typeof(string), typeof(LocalMessageDisplay), null);
-    public static readonly DependencyProperty BackStyleProperty =
-      DependencyProperty.Register("BackStyle", typeof(string), typeof(LocalMessageDisplay), null);
-    public static readonly DependencyProperty BoldProperty =
-      DependencyProperty.Register("Bold", typeof(bool), typeof(LocalMessageDisplay), null);
-    public static readonly DependencyProperty ItalicProperty =
-      DependencyProperty.Register("Italic", typeof(bool), typeof(LocalMessageDisplay), null);
-    public static readonly DependencyProperty UnderlineProperty =
-      DependencyProperty.Register("Underline", typeof(bool), typeof(LocalMessageDisplay), null);
-    public static readonly DependencyProperty StrikethroughProperty =
-      DependencyProperty.Register("Strikethrough", typeof(bool), typeof(LocalMessageDisplay), null);
-    public static readonly DependencyProperty WordWrapProperty =
-      DependencyProperty.Register("WordWrap", typeof(bool), typeof(LocalMessageDisplay), null);
-    public static readonly DependencyProperty AlignmentProperty =
-      DependencyProperty.Register("Alignment", typeof(string), typeof(LocalMessageDisplay), null);
+    // The other properties keep plain fields and register no dependency property of the same
+    // name, so the display's XAML reaches their setters (WPF sets a dependency property past the
+    // wrapper).
 
     protected const string TRIGGER_PROPERTY = "Trigger";
 
@@ -434,7 +405,7 @@ namespace ObraTra.Client.Controls
       
       textTmp.Text = new string(INVALID_CHARACTER, 1);
 
-      double charMinWidth = textTmp.ActualWidth;
+      double charMinWidth = ControlUtilities.GetTextSize(textTmp).Width;
       double controlWidth = m_textElement.Width;
       // When nothing can be measured, or a single mark is wider than the control, the placeholder
       // is the empty string.
@@ -445,13 +416,13 @@ namespace ObraTra.Client.Controls
       }
 
       textTmp.Text = new string(INVALID_CHARACTER, 2);
-      double avgCharWidth = textTmp.ActualWidth / 2;
+      double avgCharWidth = ControlUtilities.GetTextSize(textTmp).Width / 2;
       // This estimates from the width of two marks and adds one so the guess starts too wide; the
       // loop then trims. For example, 100 wide with 7 per mark gives 15 marks, trimmed to 14.
       int charCount = (int)(controlWidth / avgCharWidth + 1.0);
 
       textTmp.Text = new string(INVALID_CHARACTER, charCount);
-      while (textTmp.ActualWidth > controlWidth && charCount > 0)
+      while (ControlUtilities.GetTextSize(textTmp).Width > controlWidth && charCount > 0)
       {
         charCount--;
         textTmp.Text = new string(INVALID_CHARACTER, charCount);
@@ -466,7 +437,7 @@ namespace ObraTra.Client.Controls
       {
         // if we have got a valid display value
         // disable the wireframe from object wireframing
-        DisableWireframe(WireframeSource.Object);
+        DisableWireframe(WireframeSource.ObjectConnectionWireframe);
 
         if (m_textElement != null)
         {
@@ -476,7 +447,7 @@ namespace ObraTra.Client.Controls
       }
       else
         // Enable wireframe if we dont have valid display value
-        EnableWireframe(WireframeSource.Object);
+        EnableWireframe(WireframeSource.ObjectConnectionWireframe);
 
     }
 
@@ -519,7 +490,7 @@ namespace ObraTra.Client.Controls
             DisplayValue = null;
 
         }
-        else if (statusCode == SSSC.SSSC_NONE)
+        else if (statusCode == SSSC.Success)
         {
             if (!string.IsNullOrEmpty(strLocalMessage))
             {
@@ -545,7 +516,7 @@ namespace ObraTra.Client.Controls
                 }
             }
         }
-        else if (statusCode == SSSC.SSSC_INVALIDTRIG)
+        else if (statusCode == SSSC.LocalMessageNotFound)
         {
             ShowInvalidDisplayValue();
         }
@@ -595,7 +566,7 @@ namespace ObraTra.Client.Controls
       {
         for (int i = 0; i < statuses.Length; i++)
         {
-          if (statuses[i] == ObraTra.Client.Framework.StringManager.RequestDeferredStringStatus.Complete)
+          if (statuses[i] == ObraTra.Client.Framework.StringManager.RequestDeferredStringStatus.InitialStringReturned)
           {
             OnValueChanged(sids[i].PN, sids[i].S, values[i]);
           }
@@ -618,11 +589,11 @@ namespace ObraTra.Client.Controls
       if (!oldIsWireframed)
         return;
 
-      if (wireframeSource == WireframeSource.Object)
+      if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
         m_objectWireframe = false;
-      else if (wireframeSource == WireframeSource.ObjectAnimation)
+      else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
         m_objectAnimationWireframe = false;
-      else if (wireframeSource == WireframeSource.GroupAnimation)
+      else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
         m_groupAnimationWireframe = false;
 
       bool bisWireframed = IsWireframed();
@@ -645,11 +616,11 @@ namespace ObraTra.Client.Controls
     {
       bool oldIsWireframed = IsWireframed();
 
-      if (wireframeSource == WireframeSource.Object && m_objectWireframe == false)
+      if (wireframeSource == WireframeSource.ObjectConnectionWireframe && m_objectWireframe == false)
         m_objectWireframe = true;
-      else if (wireframeSource == WireframeSource.ObjectAnimation && m_objectAnimationWireframe == false)
+      else if (wireframeSource == WireframeSource.ObjectAnimationWireframe && m_objectAnimationWireframe == false)
         m_objectAnimationWireframe = true;
-      else if (wireframeSource == WireframeSource.GroupAnimation && m_groupAnimationWireframe == false)
+      else if (wireframeSource == WireframeSource.GroupAnimationWireframe && m_groupAnimationWireframe == false)
         m_groupAnimationWireframe = true;
 
       bool bisWireframed = IsWireframed();

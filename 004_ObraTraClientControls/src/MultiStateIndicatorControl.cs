@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
-using System.Windows.Browser;
 using System.Globalization;
 using ObraTra.Client.Framework;
 using ObraTra.Client.API;
@@ -15,7 +14,7 @@ namespace ObraTra.Client.Controls
     [TemplatePart(Name = "RootElement", Type = typeof(Canvas))]
     [TemplatePart(Name = "BorderElement", Type = typeof(PanelControl))]
     [TemplatePart(Name = "WireframeElement", Type = typeof(Rectangle))]
-    [TemplatePart(Name = "ImageElement", Type = typeof(Text))]
+    [TemplatePart(Name = "ImageElement", Type = typeof(ImageControl))]
     public class MultiStateIndicatorControl : Control, IBlinkable, ITagValueUpdateSubscriber, IWireframe, IStringValueUpdateMultiStateSubscriber
     {
         public bool WallPaper 
@@ -26,91 +25,10 @@ namespace ObraTra.Client.Controls
         public static readonly DependencyProperty WallPaperProperty = DependencyProperty.Register(
             "WallPaper", typeof(bool), typeof(MultiStateIndicatorControl), null);
 
-        public static readonly DependencyProperty NumberOfStatesProperty = DependencyProperty.Register(
-            "NumberOfStates", typeof(int), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty CaptionOnBorderProperty = DependencyProperty.Register(
-            "CaptionOnBorder", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty TriggerTypeProperty = DependencyProperty.Register(
-            "TriggerType", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty BorderWidthProperty = DependencyProperty.Register(
-            "BorderWidth", typeof(double), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty BorderStyleProperty = DependencyProperty.Register(
-            "BorderStyle", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty BackStyleProperty = DependencyProperty.Register(
-            "BackStyle", typeof(string), typeof(MultiStateIndicatorControl), null);
-
         /// <summary>
         /// The name registered here is "CurrentStateIndexValue", while the wrapper is named
         /// StateValues.
         /// </summary>
-        public static readonly DependencyProperty StateValuesProperty = DependencyProperty.Register(
-            "CurrentStateIndexValue", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty BlinksProperty = DependencyProperty.Register(
-            "Blinks", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty CaptionBlinksProperty = DependencyProperty.Register(
-            "CaptionBlinks", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty CaptionsProperty = DependencyProperty.Register(
-            "Captions", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty CaptionBackColorsProperty = DependencyProperty.Register(
-            "CaptionBackColors", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty CaptionForeColorsProperty = DependencyProperty.Register(
-            "CaptionForeColors", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty BackColorsProperty = DependencyProperty.Register(
-            "BackColors", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty BorderColorProperty = DependencyProperty.Register(
-            "BorderColors", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty BorderColorLsProperty = DependencyProperty.Register(
-            "BorderColorLs", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty BorderColorHsProperty = DependencyProperty.Register(
-            "BorderColorHs", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty BoldsProperty = DependencyProperty.Register(
-            "Bolds", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty ItalicsProperty = DependencyProperty.Register(
-            "Italics", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty UnderlineProperty = DependencyProperty.Register(
-            "Underlines", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty FontFamilysProperty = DependencyProperty.Register(
-            "FontFamilys", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty FontSizesProperty = DependencyProperty.Register(
-            "FontSizes", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty WordWrapsProperty = DependencyProperty.Register(
-            "WordWraps", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty CaptionAlignmentsProperty = DependencyProperty.Register(
-            "CaptionAlignments", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty ImageStretchesProperty = DependencyProperty.Register(
-            "ImageStretches", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty ImageBlinksProperty = DependencyProperty.Register(
-            "ImageBlinks", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty ImageAlignmentsProperty = DependencyProperty.Register(
-            "ImageAlignments", typeof(string), typeof(MultiStateIndicatorControl), null);
-
-        public static readonly DependencyProperty ImageNamesProperty = DependencyProperty.Register(
-            "ImageNames", typeof(string), typeof(MultiStateIndicatorControl), null);
-
         private const string CAPTION_PROPERTY = "Caption";
 
         private Canvas m_rootElement;
@@ -229,7 +147,7 @@ namespace ObraTra.Client.Controls
             }
 
             // Enable the parent display of this control as a wireframing source
-            EnableWireframe(WireframeSource.Display);
+            EnableWireframe(WireframeSource.ObjectConnectionWireframe);
         }
 
         private void InitializeStateArrays()
@@ -429,15 +347,15 @@ namespace ObraTra.Client.Controls
                 StringManager.RequestDeferredStringStatus[] status = null;
                 String[] strings = null;
 
-                // Strings that are already available come back as COMPLETE and are applied at once
+                // Strings that are already available come back as InitialStringReturned and are applied at once
                 // through the string-update handler. Any others are expected to arrive later
                 // through the same handler.
-                stringManager.RequestDeferredStrings(displayManager.CurrentLanguageID, parentDisplay, embeddedSID, ref status, ref strings);
+                stringManager.RequestDeferredStrings(displayManager.CurrentLanguageID, parentDisplay, embeddedSID, out status, out strings);
                 if( null != status && null != strings)
                 {
                     for( int item = 0; item < status.Length; item++)
                     {
-                        if( status[item] == StringManager.RequestDeferredStringStatus.COMPLETE)
+                        if( status[item] == StringManager.RequestDeferredStringStatus.InitialStringReturned)
                         {
                             // The request holds a single SID, so the status and string arrays are
                             // assumed to line up with embeddedSID by position.
@@ -663,15 +581,15 @@ namespace ObraTra.Client.Controls
                 return;
             }
 
-            if (wireframeSource == WireframeSource.Display)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 m_objectWireframe = false;
             }
-            else if (wireframeSource == WireframeSource.ObjectAnimation)
+            else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
             {
                 m_objectAnimationWireframe = false;
             }
-            else if (wireframeSource == WireframeSource.GroupAnimation)
+            else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
             {
                 m_groupAnimationWireframe = false;
             }
@@ -691,7 +609,7 @@ namespace ObraTra.Client.Controls
         {
             bool wasWireframed = IsWireframed();
 
-            if (wireframeSource == WireframeSource.Display)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 if (m_objectWireframe)
                 {
@@ -701,7 +619,7 @@ namespace ObraTra.Client.Controls
 
                 m_objectWireframe = true;
             }
-            else if (wireframeSource == WireframeSource.ObjectAnimation)
+            else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
             {
                 if (m_objectAnimationWireframe)
                 {
@@ -711,7 +629,7 @@ namespace ObraTra.Client.Controls
 
                 m_objectAnimationWireframe = true;
             }
-            else if (wireframeSource == WireframeSource.GroupAnimation)
+            else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
             {
                 if (m_groupAnimationWireframe)
                 {
@@ -775,9 +693,9 @@ namespace ObraTra.Client.Controls
             int intValue = 0;
             // Bad quality, a missing item or a null value switches to the wireframe instead of the
             // error state.
-            if (dataItem != null && dataItem.Quality == (int)QualityStates.GOOD && dataItem.Value != null)
+            if (dataItem != null && dataItem.Quality == CommonClientAPIUtilities.OPC_QUALITY_GOOD && dataItem.Value != null)
             {
-                DisableWireframe(WireframeSource.Display);
+                DisableWireframe(WireframeSource.ObjectConnectionWireframe);
 
                 try
                 {
@@ -823,12 +741,12 @@ namespace ObraTra.Client.Controls
                 }
                 catch (Exception)
                 {
-                    EnableWireframe(WireframeSource.Display);
+                    EnableWireframe(WireframeSource.ObjectConnectionWireframe);
                 }
             }
             else
             {
-                EnableWireframe(WireframeSource.Display);
+                EnableWireframe(WireframeSource.ObjectConnectionWireframe);
             }
 
         }
@@ -899,9 +817,8 @@ namespace ObraTra.Client.Controls
         #region Dependency Property Definitions 
 
         /// <summary>
-        /// These CLR wrappers store their values in plain fields and never call GetValue or
-        /// SetValue. As a result, the registered dependency properties are never read, and setting
-        /// a value through them has no effect on the control.
+        /// These CLR wrappers store their values in plain fields; the display's XAML reaches these setters because no dependency property of the same name
+        /// is registered (WPF would set such a property past the wrapper).
         /// </summary>
         public int NumberOfStates
         {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
-using System.Windows.Browser;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Ink;
@@ -9,8 +8,6 @@ using System.Windows.Media;
 using System.Windows.Shapes;
 using ObraTra.Client.API;
 using ObraTra.Client.Framework;
-using ObraTra.Client.Framework.SecurityModel;
-using ObraTra.Client.Framework.StateAbstractionLayer;
 using ObraTra.Client.Util;
 using ObraTra.Util;
 using LDWebService = ObraTra.Client.Util.LDWebService;
@@ -29,7 +26,7 @@ namespace ObraTra.Client.Controls
     [TemplatePart(Name = "RootElement", Type = typeof(Grid))]
     [TemplatePart(Name = "BackgroundElement", Type = typeof(Shape))]
     [TemplatePart(Name = "ImageElement", Type = typeof(ImageControl))]
-    public class NavigationButtonME : Button, IWireframe, IStringValueUpdateSingleStateSubscriber, IBlinkable, ICompoundControl
+    public class NavigationButtonME : Button, IWireframe, IStringValueUpdateSingleStateSubscriber, IBlinkable, ICompoundControl, IRamlClickable
     {
         #region Fields
 
@@ -252,8 +249,8 @@ namespace ObraTra.Client.Controls
             m_text.Caption = Caption.Text;
 
             // calculate caption position
-            m_text.Width = m_text.TextTextBlock.ActualWidth;
-            m_text.Height = m_text.TextTextBlock.ActualHeight;
+            m_text.Width = ControlUtilities.GetTextSize(m_text.TextTextBlock).Width;
+            m_text.Height = ControlUtilities.GetTextSize(m_text.TextTextBlock).Height;
 
             // Handle postion
             double top = 0;
@@ -261,8 +258,8 @@ namespace ObraTra.Client.Controls
             // Top and left come from the caption alignment, measured from the text block's
             // rendered size against the button size and border.
             ControlUtilities.HandleAlignment(Caption.Alignment, out top, out left,
-                m_text.TextTextBlock.ActualHeight,
-                m_text.TextTextBlock.ActualWidth,
+                ControlUtilities.GetTextSize(m_text.TextTextBlock).Height,
+                ControlUtilities.GetTextSize(m_text.TextTextBlock).Width,
                 Height,
                 Width,
                 BorderThickness);
@@ -330,19 +327,19 @@ namespace ObraTra.Client.Controls
             bool oldValue = IsWireframed();
 
             // Flag and override any other state
-            if (wireframeSource == WireframeSource.Object)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 if (m_objectWireframe)
                     return;
                 m_objectWireframe = true;
             }
-            else if (wireframeSource == WireframeSource.ObjectAnimation)
+            else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
             {
                 if (m_objectAnimationWireframe)
                     return;
                 m_objectAnimationWireframe = true;
             }
-            else if (wireframeSource == WireframeSource.GroupAnimation)
+            else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
             {
                 if (m_groupAnimationWireframe)
                     return;
@@ -366,15 +363,15 @@ namespace ObraTra.Client.Controls
                 return;
 
             // Remove the overridding state
-            if (wireframeSource == WireframeSource.Object)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 m_objectWireframe = false;
             }
-            else if (wireframeSource == WireframeSource.ObjectAnimation)
+            else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
             {
                 m_objectAnimationWireframe = false;
             }
-            else if (wireframeSource == WireframeSource.GroupAnimation)
+            else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
             {
                 m_groupAnimationWireframe = false;
             }

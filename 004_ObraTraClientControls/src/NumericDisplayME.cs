@@ -26,28 +26,9 @@ namespace ObraTra.Client.Controls
         /// subscriber object.
         /// </summary>
         private PolarityConnectionHandler m_PolarityHandler;
-        public static readonly DependencyProperty DisplayValueProperty = DependencyProperty.Register("DisplayValue", typeof(string), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty ForeColorProperty = DependencyProperty.Register("ForeColor", typeof(string), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty BackColorProperty = DependencyProperty.Register("BackColor", typeof(string), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty BorderColorProperty = DependencyProperty.Register("BorderColor", typeof(string), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty BorderColorLProperty = DependencyProperty.Register("BorderColorL", typeof(string), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty BorderColorHProperty = DependencyProperty.Register("BorderColorH", typeof(string), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty BorderWidthProperty = DependencyProperty.Register("BorderWidth", typeof(double), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty BorderStyleProperty = DependencyProperty.Register("BorderStyle", typeof(string), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty BackStyleProperty = DependencyProperty.Register("BackStyle", typeof(string), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty BoldProperty = DependencyProperty.Register("Bold", typeof(bool), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty ItalicProperty = DependencyProperty.Register("Italic", typeof(bool), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty UnderlineProperty = DependencyProperty.Register("Underline", typeof(bool), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty StrikethroughProperty = DependencyProperty.Register("Strikethrough", typeof(bool), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty DecimalPlacesProperty = DependencyProperty.Register("DecimalPlaces", typeof(int), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty NumberOfDigitsProperty = DependencyProperty.Register("NumberOfDigits", typeof(int), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty PatternColorProperty = DependencyProperty.Register("PatternColor", typeof(string), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty PatternStyleProperty = DependencyProperty.Register("PatternStyle", typeof(string), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty AlignmentProperty = DependencyProperty.Register("Alignment", typeof(string), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty FillLeftWithProperty = DependencyProperty.Register("FillLeftWith", typeof(string), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty BlinkProperty = DependencyProperty.Register("Blink", typeof(bool), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty WallpaperProperty = DependencyProperty.Register("Wallpaper", typeof(bool), typeof(NumericDisplayME), null);
-        public static readonly DependencyProperty PolarityConnectionIDProperty = DependencyProperty.Register("PolarityConnectionID", typeof(string), typeof(NumericDisplayME), null);
+        // The properties below keep plain fields and register no dependency property of the same
+        // name, so the display's XAML reaches their setters (WPF sets a dependency property past
+        // the wrapper).
         private string m_DisplayValue;
         private Canvas m_rootElement;
         private PanelControl m_borderElement;
@@ -427,7 +408,7 @@ namespace ObraTra.Client.Controls
             {
                 // Any non-null value, even asterisks, clears only the Object wireframe source;
                 // animation sources keep their own flags.
-                DisableWireframe(WireframeSource.Object);
+                DisableWireframe(WireframeSource.ObjectConnectionWireframe);
 
                 if (this.m_textElement != null)
                 {
@@ -476,7 +457,7 @@ namespace ObraTra.Client.Controls
             }
             else
             {
-                EnableWireframe(WireframeSource.Object);
+                EnableWireframe(WireframeSource.ObjectConnectionWireframe);
             }
         }
 
@@ -497,15 +478,15 @@ namespace ObraTra.Client.Controls
                 return; // Object is not wireframed
             }
 
-            if (wireframeSource == WireframeSource.Object)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 this.m_objectWireframe = false;
             }
-            else if (wireframeSource == WireframeSource.ObjectAnimation)
+            else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
             {
                 this.m_objectAnimationWireframe = false;
             }
-            else if (wireframeSource == WireframeSource.GroupAnimation)
+            else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
             {
                 this.m_groupAnimationWireframe = false;
             }
@@ -535,7 +516,7 @@ namespace ObraTra.Client.Controls
         {
             bool prevWireframe = IsWireframed();
 
-            if (wireframeSource == WireframeSource.Object)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 if (this.m_objectWireframe)
                 {
@@ -543,7 +524,7 @@ namespace ObraTra.Client.Controls
                 }
                 this.m_objectWireframe = true;
             }
-            else if (wireframeSource == WireframeSource.ObjectAnimation)
+            else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
             {
                 if (this.m_objectAnimationWireframe)
                 {
@@ -551,7 +532,7 @@ namespace ObraTra.Client.Controls
                 }
                 this.m_objectAnimationWireframe = true;
             }
-            else if (wireframeSource == WireframeSource.GroupAnimation)
+            else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
             {
                 if (this.m_groupAnimationWireframe)
                 {

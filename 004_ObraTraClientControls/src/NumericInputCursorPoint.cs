@@ -66,12 +66,12 @@ namespace ObraTra.Client.Controls
             m_text.FontSize = FontSize;
             m_text.FontFamily = FontFamily;
             m_text.Blink = Blink;
-            m_text.Width = m_text.TextTextBlock.ActualWidth;
-            m_text.Height = m_text.TextTextBlock.ActualHeight;
+            m_text.Width = ControlUtilities.GetTextSize(m_text.TextTextBlock).Width;
+            m_text.Height = ControlUtilities.GetTextSize(m_text.TextTextBlock).Height;
             double top = 0.0;
             double left = 0.0;
 
-            ControlUtilities.HandleAlignment(Alignment, out top, out left, m_text.TextTextBlock.ActualHeight, m_text.TextTextBlock.ActualWidth, Height, Width, BorderThickness);
+            ControlUtilities.HandleAlignment(Alignment, out top, out left, ControlUtilities.GetTextSize(m_text.TextTextBlock).Height, ControlUtilities.GetTextSize(m_text.TextTextBlock).Width, Height, Width, BorderThickness);
             m_text.SetValue(Canvas.TopProperty, top);
             m_text.SetValue(Canvas.LeftProperty, left);
         }
@@ -123,7 +123,7 @@ namespace ObraTra.Client.Controls
             if (this.DisplayValue != null)
             {
                 // hide the wireframes
-                DisableWireframe(WireframeSource.ErrorDisplayControl);               
+                DisableWireframe(WireframeSource.ObjectConnectionWireframe);               
 
                 // update the value to be displayed
                 if (m_text != null)
@@ -136,7 +136,7 @@ namespace ObraTra.Client.Controls
             else
             {
                 // display the wireframes
-                EnableWireframe(WireframeSource.ErrorDisplayControl);
+                EnableWireframe(WireframeSource.ObjectConnectionWireframe);
             }
         }
 

@@ -28,7 +28,7 @@ namespace ObraTra.Client.Controls
     [TemplatePart(Name=WireframeElementName, Type = typeof(Shape))]
     [TemplateVisualState(Name="ToggleUp", GroupName="ToggleStates")]
     [TemplateVisualState(Name="ToggleDown", GroupName="ToggleStates")]
-    public class SEButton : Button, ITagValueUpdateSubscriber, IWireframe, IStringValueUpdateMultiStateSubscriber, ICompoundControl, IStringValueUpdateSingleStateSubscriber, ITagStatusSubscriber, IBehaviorInteractiveObject
+    public class SEButton : Button, ITagValueUpdateSubscriber, IWireframe, IStringValueUpdateMultiStateSubscriber, ICompoundControl, IStringValueUpdateSingleStateSubscriber, ITagStatusSubscriber, IBehaviorInteractiveObject, IRamlClickable
     {
 
         /// <summary>
@@ -127,7 +127,7 @@ namespace ObraTra.Client.Controls
             // OnValueChanged.
             if (Action == ActionType.Toggle)
             {
-                EnableWireframe(WireframeSource.ObjectAdHoc);
+                EnableWireframe(WireframeSource.ObjectConnectionWireframe);
             }
 
             // ReadOnly is set after ApplyTemplate, so the DetermineReadOnly pass inside
@@ -286,7 +286,9 @@ namespace ObraTra.Client.Controls
                     var imageSource = new BitmapImage(new Uri(imageUri, UriKind.Absolute));
                     // Load failures are reported to the status bar as warnings instead of
                     // throwing.
-                    imageSource.ImageFailed += (s, e) => m_displayManager.StatusBar.WriteWarningMessage(state.Image + ": failed to load. ", e.ErrorException.Message);
+                    EventHandler<ExceptionEventArgs> imageFailed = (s, e) => m_displayManager.StatusBar.WriteWarningMessage(state.Image + ": failed to load. ", e.ErrorException.Message);
+                    imageSource.DownloadFailed += imageFailed;
+                    imageSource.DecodeFailed += imageFailed;
                     state.ImageSource = imageSource;
                 }
             }
@@ -369,7 +371,7 @@ namespace ObraTra.Client.Controls
         {
             // Top Outer Border Data
             string topOuterBorderData = "M 0,0 L {0},0 L {1},{2} L {3},{4} L {5},{6} L 0,{7} L 0,0 Z";
-            RaisedTopOuterBorderData = PathGeometryParser.Parse(string.Format(topOuterBorderData,
+            RaisedTopOuterBorderData = PathGeometryParser.Parse(string.Format(CultureInfo.InvariantCulture, topOuterBorderData,
                 Width,
                 Width - 1, // Inner path has 1 pixel stroke. So don't let it go over the left edge.
                 1,
@@ -380,7 +382,7 @@ namespace ObraTra.Client.Controls
                 Height
                 ));
             string bottomOuterBorderData = "M 0,{0} L {1},{2} L {3},0 L {4},{5} L {6},{7} L {8},{9} L 0,{10} Z";
-            RaisedBottomOuterBorderData = PathGeometryParser.Parse(string.Format(bottomOuterBorderData,
+            RaisedBottomOuterBorderData = PathGeometryParser.Parse(string.Format(CultureInfo.InvariantCulture, bottomOuterBorderData,
                 Height,
                 Width,
                 Height,
@@ -400,7 +402,7 @@ namespace ObraTra.Client.Controls
             double marginLeftRight = RaisedMargin.Left + RaisedMargin.Right;
 
             string topInnerBorderData = "M 0,0 L {0},0 L {1},{2} L {3},{4} L {5},{6} L 0,{7} L 0,0 Z";
-            RaisedTopInnerBorderData = PathGeometryParser.Parse(string.Format(topInnerBorderData,
+            RaisedTopInnerBorderData = PathGeometryParser.Parse(string.Format(CultureInfo.InvariantCulture, topInnerBorderData,
                 Width - marginLeftRight,
                 Width - marginLeftRight - 1, // Take off 1 for stroke
                 1,
@@ -412,7 +414,7 @@ namespace ObraTra.Client.Controls
                 ));
 
             string bottomInnerBorderData = "M 0,{0} L {1},{2} L {3},0 L {4},{5} L {6},{7} L {8},{9} L 0,{10} Z";
-            RaisedBottomInnerBorderData = PathGeometryParser.Parse(string.Format(bottomInnerBorderData,
+            RaisedBottomInnerBorderData = PathGeometryParser.Parse(string.Format(CultureInfo.InvariantCulture, bottomInnerBorderData,
                 Height - marginTopBottom,
                 Width - marginLeftRight,
                 Height - marginTopBottom,
@@ -436,7 +438,7 @@ namespace ObraTra.Client.Controls
         {
             // Top Outer Border Data
             string topOuterBorderData = "M 0,0 L {0},0 L {1},{2} L {3},{4} L {5},{6} L 0,{7} L 0,0 Z";
-            BevelTopOuterBorderData = PathGeometryParser.Parse(string.Format(topOuterBorderData,
+            BevelTopOuterBorderData = PathGeometryParser.Parse(string.Format(CultureInfo.InvariantCulture, topOuterBorderData,
                 Width,
                 Width - BevelWidth,
                 BevelWidth,
@@ -449,7 +451,7 @@ namespace ObraTra.Client.Controls
 
 
             string bottomOuterBorderData = "M 0,{0} L {1},{2} L {3},0 L {4},{5} L {6},{7} L {8},{9} L 0,{10} Z";
-            BevelBottomOuterBorderData = PathGeometryParser.Parse(string.Format(bottomOuterBorderData,
+            BevelBottomOuterBorderData = PathGeometryParser.Parse(string.Format(CultureInfo.InvariantCulture, bottomOuterBorderData,
                 Height,
                 Width,
                 Height,
@@ -594,6 +596,10 @@ namespace ObraTra.Client.Controls
 
                 SendDownAction();
             }
+            if (m_mouseDown != null)
+            {
+                m_mouseDown(this, e);
+            }
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
@@ -616,6 +622,10 @@ namespace ObraTra.Client.Controls
             {
                 this.ReleaseMouseCapture();
             }            
+            if (m_mouseUp != null)
+            {
+                m_mouseUp(this, e);
+            }
         }
 
         /// <summary>
@@ -737,10 +747,10 @@ namespace ObraTra.Client.Controls
             {
                 ObraTraDataItem dataItem = CommonClientAPIUtilities.GetDataItemForDefaultProperty(dataItems);
                 double value = 0;
-                var tagValueParseSucceeded = ObraTraDataItem.ParseTagValue(dataItem, ref value);
+                var tagValueParseSucceeded = ObraTraDataItem.ParseTagValue(dataItem, out value);
                 if (tagValueParseSucceeded)
                 {
-                    DisableWireframe(WireframeSource.ObjectAdHoc);
+                    DisableWireframe(WireframeSource.ObjectConnectionWireframe);
 
                     if (value == ZERO_VALUE)
                     {
@@ -763,7 +773,7 @@ namespace ObraTra.Client.Controls
                 }
                 else
                 {
-                    EnableWireframe(WireframeSource.ObjectAdHoc);
+                    EnableWireframe(WireframeSource.ObjectConnectionWireframe);
                 }
             }
         }
@@ -796,7 +806,7 @@ namespace ObraTra.Client.Controls
         {
             bool alreadyWireframed = IsWireframed();
 
-            if (wireframeSource == WireframeSource.ObjectAdHoc)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 if (m_objectWireframe)
                 {
@@ -807,7 +817,7 @@ namespace ObraTra.Client.Controls
                     m_objectWireframe = true;
                 }
             }
-            else if (wireframeSource == WireframeSource.ObjectAnimation)
+            else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
             {
                 if (m_objectAnimationWireframe)
                 {
@@ -818,7 +828,7 @@ namespace ObraTra.Client.Controls
                     m_objectAnimationWireframe = true;
                 }
             }
-            else if (wireframeSource == WireframeSource.GroupAnimation)
+            else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
             {
                 if (m_groupAnimationWireframe)
                 {
@@ -846,15 +856,15 @@ namespace ObraTra.Client.Controls
             if( !wireframed ) // if we are not wireframed, don't bother doing anything else, just exit gracefully
                 return;
 
-            if (wireframeSource == WireframeSource.ObjectAdHoc)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 m_objectWireframe = false;
             }
-            else if (wireframeSource == WireframeSource.ObjectAnimation)
+            else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
             {
                 m_objectAnimationWireframe = false;
             }
-            else if (wireframeSource == WireframeSource.GroupAnimation)
+            else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
             {
                 m_groupAnimationWireframe = false;
             }

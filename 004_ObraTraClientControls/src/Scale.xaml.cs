@@ -45,12 +45,8 @@ namespace ObraTra.Client.Controls
         public static readonly DependencyProperty TickDirectionProperty=
             DependencyProperty.Register("TickDirection", typeof(string), typeof(Scale), null);
 
-        /// <summary>
-        /// The registered name differs from the LineStyle CLR property; code that looks the
-        /// property up by name must use the registered string.
-        /// </summary>
         public static readonly DependencyProperty LineStyleProperty =
-            DependencyProperty.Register("LineStye", typeof(string), typeof(Scale), null);
+            DependencyProperty.Register("LineStyle", typeof(string), typeof(Scale), null);
 
         public static readonly DependencyProperty LineWidthProperty =
             DependencyProperty.Register("LineWidth", typeof(double), typeof(Scale), null);
@@ -71,7 +67,7 @@ namespace ObraTra.Client.Controls
             DependencyProperty.Register("BorderUsesBackColor", typeof(bool), typeof(Scale), null);
 
         public static readonly DependencyProperty BlinkProperty =
-            DependencyProperty.Register("Blink", typeof(bool), typeof(Scale), null);
+            DependencyProperty.Register("Blink", typeof(bool), typeof(Scale), new PropertyMetadata(BlinkTimer.BlinkChanged));
 
         #endregion
 
@@ -142,8 +138,7 @@ namespace ObraTra.Client.Controls
         }
 
         /// <summary>
-        /// Setting Blink also registers or unregisters this control with BlinkTimer. Changes made
-        /// through SetValue or a binding skip this setter and so do not touch the timer.
+        /// Setting Blink also registers or unregisters this control with BlinkTimer.
         /// </summary>
         public bool Blink
         {
@@ -151,14 +146,6 @@ namespace ObraTra.Client.Controls
             set
             {
                 SetValue(BlinkProperty, value);
-                if (value)
-                {
-                    BlinkTimer.Add(this);
-                }
-                else
-                {
-                    BlinkTimer.Remove(this);
-                }
             }
         }
 
@@ -448,7 +435,7 @@ namespace ObraTra.Client.Controls
             // The path data is spliced into XAML text and parsed so the mini-language string
             // becomes Geometry; every coordinate is formatted with invariant culture because a
             // comma decimal separator would break the "x,y" pairs.
-            Path p = (Path)XamlReader.Load(xaml);
+            Path p = (Path)XamlReader.Parse(xaml);
             return p;
         }
         #endregion
@@ -464,17 +451,17 @@ namespace ObraTra.Client.Controls
         public void EnableWireframe(ObraTra.Client.Framework.WireframeSource wireframeSource)
         {
             bool enabled = IsWireframed();
-            if (wireframeSource == ObraTra.Client.Framework.WireframeSource.Object)
+            if (wireframeSource == ObraTra.Client.Framework.WireframeSource.ObjectConnectionWireframe)
             {
                 if (m_objectWireframe) return;
                 m_objectWireframe = true;
             }
-            else if (wireframeSource == ObraTra.Client.Framework.WireframeSource.ObjectAnimation)
+            else if (wireframeSource == ObraTra.Client.Framework.WireframeSource.ObjectAnimationWireframe)
             {
                 if (m_objectAnimationWireframe) return;
                 m_objectAnimationWireframe = true;
             }
-            else if (wireframeSource == ObraTra.Client.Framework.WireframeSource.GroupAnimation)
+            else if (wireframeSource == ObraTra.Client.Framework.WireframeSource.GroupAnimationWireframe)
             {
                 if (m_groupAnimationWireframe) return;
                 m_groupAnimationWireframe = true;
@@ -511,15 +498,15 @@ namespace ObraTra.Client.Controls
                 // if was not wireframed then all these restore operations are not needed
                 return;
             }
-            if (wireframeSource == ObraTra.Client.Framework.WireframeSource.Object)
+            if (wireframeSource == ObraTra.Client.Framework.WireframeSource.ObjectConnectionWireframe)
             {
                 m_objectWireframe = false;
             }
-            else if (wireframeSource == ObraTra.Client.Framework.WireframeSource.ObjectAnimation)
+            else if (wireframeSource == ObraTra.Client.Framework.WireframeSource.ObjectAnimationWireframe)
             {
                 m_objectAnimationWireframe = false;
             }
-            else if (wireframeSource == ObraTra.Client.Framework.WireframeSource.GroupAnimation)
+            else if (wireframeSource == ObraTra.Client.Framework.WireframeSource.GroupAnimationWireframe)
             {
                 m_groupAnimationWireframe = false;
             }

@@ -189,21 +189,21 @@ namespace ObraTra.Client.Controls
     {
       bool previousState = IsWireframed();
 
-      if (wireframeSource == WireframeSource.Object)
+      if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
       {
         if (m_objectWireframe == true)
           return;
 
         m_objectWireframe = true;
       }
-      else if (wireframeSource == WireframeSource.ObjectAnimation)
+      else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
       {
         if (m_objectAnimationWireframe == true)
           return;
 
         m_objectAnimationWireframe = true;
       }
-      else if (wireframeSource == WireframeSource.GroupAnimation)
+      else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
       {
         if (m_groupAnimationWireframe == true)
           return;
@@ -226,11 +226,11 @@ namespace ObraTra.Client.Controls
       if (previousState == false)
         return;
 
-      if (wireframeSource == WireframeSource.Object)
+      if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
         m_objectWireframe = false;
-      else if (wireframeSource == WireframeSource.ObjectAnimation)
+      else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
         m_objectAnimationWireframe = false;
-      else if (wireframeSource == WireframeSource.GroupAnimation)
+      else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
         m_groupAnimationWireframe = false;
 
       if (IsWireframed() == false && previousState == true)
@@ -287,7 +287,7 @@ namespace ObraTra.Client.Controls
 
             // A good, convertible value clears only the Object wireframe source; animation sources
             // are left as they are.
-            DisableWireframe(WireframeSource.Object);
+            DisableWireframe(WireframeSource.ObjectConnectionWireframe);
           }
           catch (Exception)
           {
@@ -448,9 +448,10 @@ namespace ObraTra.Client.Controls
         // Change in currently displayed state's caption
         if (m_currentVisualStateIndex == nStateIndex)
         {
-          // Only the stored m_text is updated here. SetVisualState draws captions into m_textCav
-          // as new Text objects, so this line may not reach the visible caption.
-          m_text.Caption = state.CaptionText;
+          // SetVisualState draws the visible caption into m_textCav as a new Text, so it is
+          // drawn again there.
+          m_textCav.Children.Clear();
+          m_textCav.Children.Add(SetCaption(state));
         }
       }
       catch (Exception)
@@ -767,15 +768,14 @@ namespace ObraTra.Client.Controls
       m_text.Blink = state.CaptionBlink;
       m_text.Caption = state.CaptionText;
 
-      // The Text is measured before it is added to the tree, so these sizes depend on
-      // TextTextBlock reporting ActualWidth and ActualHeight before layout.
-      double frameWidth = m_text.TextTextBlock.ActualWidth;
-      double frameHeight = m_text.TextTextBlock.ActualHeight;
+      // The Text is measured before it is added to the tree (ControlUtilities.GetTextSize).
+      double frameWidth = ControlUtilities.GetTextSize(m_text.TextTextBlock).Width;
+      double frameHeight = ControlUtilities.GetTextSize(m_text.TextTextBlock).Height;
       m_text.Width = frameWidth;
       m_text.Height = frameHeight;
 
       double textTop, textLeft;
-      ControlUtilities.HandleAlignment(state.CaptionAlignment, out textTop, out textLeft, m_text.TextTextBlock.ActualHeight, m_text.TextTextBlock.ActualWidth,
+      ControlUtilities.HandleAlignment(state.CaptionAlignment, out textTop, out textLeft, ControlUtilities.GetTextSize(m_text.TextTextBlock).Height, ControlUtilities.GetTextSize(m_text.TextTextBlock).Width,
                                                                                           this.Height, this.Width, this.BorderThickness);
       m_text.TextTextBlock.SetValue(Canvas.TopProperty, 0.0);
       m_text.TextTextBlock.SetValue(Canvas.LeftProperty, 0.0);
@@ -858,7 +858,7 @@ namespace ObraTra.Client.Controls
           for (int i = 0; i < statusList.Length; i++)
           {
             // 4.2. Value has been retrieved
-            if (statusList[i] == StringManager.RequestDeferredStringStatus.Done)
+            if (statusList[i] == StringManager.RequestDeferredStringStatus.InitialStringReturned)
             {
               // Assign to value - notify
               OnValueChanged(sidRequestList[i].PN, sidRequestList[i].S, valueList[i]);

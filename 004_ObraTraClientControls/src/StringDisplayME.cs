@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows;
-using System.Windows.Browser;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using System.Windows.Ink;
@@ -29,47 +28,9 @@ namespace ObraTra.Client.Controls
             #region Dependency Properties containing the Property Values
 
             /// <summary>
-            /// These registrations use NumericDisplayME as owner type, and the CLR properties below
-            /// keep their values in plain fields rather than through GetValue or SetValue, so the
-            /// dependency properties hold no value for this control.
+            /// The CLR properties below keep their values in plain fields; the display's XAML reaches these setters because no dependency property of the same name
+            /// is registered (WPF would set such a property past the wrapper).
             /// </summary>
-            public static readonly DependencyProperty DisplayValueProperty =
-                DependencyProperty.Register("DisplayValue", typeof(string), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty ForeColorProperty =
-                DependencyProperty.Register("ForeColor", typeof(string), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty BackColorProperty =
-                DependencyProperty.Register("BackColor", typeof(string), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty BorderColorProperty =
-                DependencyProperty.Register("BorderColor", typeof(string), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty BorderColorLProperty =
-                DependencyProperty.Register("BorderColorL", typeof(string), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty BorderColorHProperty =
-                DependencyProperty.Register("BorderColorH", typeof(string), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty BorderWidthProperty =
-                DependencyProperty.Register("BorderWidth", typeof(double), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty BorderStyleProperty =
-                DependencyProperty.Register("BorderStyle", typeof(string), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty BackStyleProperty =
-                DependencyProperty.Register("BackStyle", typeof(string), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty BoldProperty =
-                DependencyProperty.Register("Bold", typeof(bool), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty ItalicProperty =
-                DependencyProperty.Register("Italic", typeof(bool), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty UnderlineProperty =
-                DependencyProperty.Register("Underline", typeof(bool), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty StrikethroughProperty =
-                DependencyProperty.Register("Strikethrough", typeof(bool), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty PatternColorProperty =
-                DependencyProperty.Register("PatternColor", typeof(string), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty PatternStyleProperty =
-                DependencyProperty.Register("PatternStyle", typeof(string), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty AlignmentProperty =
-                DependencyProperty.Register("Alignment", typeof(string), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty BlinkProperty =
-                DependencyProperty.Register("Blink", typeof(bool), typeof(NumericDisplayME), null);
-            public static readonly DependencyProperty WallpaperProperty =
-                DependencyProperty.Register("Wallpaper", typeof(bool), typeof(NumericDisplayME), null);
-
             #endregion Dependency Properties contain the Property Values
 
             #region private members
@@ -355,14 +316,14 @@ namespace ObraTra.Client.Controls
                 {
                 if (DisplayValue != null)
                 {
-                    DisableWireframe(WireframeSource.LocalObject); // enable blinking
+                    DisableWireframe(WireframeSource.ObjectConnectionWireframe); // enable blinking
                     if (m_textElement != null)
                         m_textElement.Caption = m_DisplayValue.Replace(System.Convert.ToString('\u00FF'), string.Empty);
                 }
                 // If there is no value to display mark the object as Wireframe 
                 else
                 {
-                    EnableWireframe(WireframeSource.LocalObject); // disable blinking
+                    EnableWireframe(WireframeSource.ObjectConnectionWireframe); // disable blinking
                     }
                 }
 
@@ -378,15 +339,15 @@ namespace ObraTra.Client.Controls
                         return;
                     }
 
-                    if (wireframeSource == WireframeSource.LocalObject)
+                    if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
                     {
                         m_objectWireframe = false;
                     }
-                    else if (wireframeSource == WireframeSource.AnimationObject)
+                    else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
                     {
                         m_objectAnimationWireframe = false;
                     }
-                    else if (wireframeSource == WireframeSource.AnimationGroup)
+                    else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
                     {
                         m_groupAnimationWireframe = false;
                     }
@@ -407,7 +368,7 @@ namespace ObraTra.Client.Controls
                 public void EnableWireframe(WireframeSource wireframeSource)
                 {
                     bool isInWireframe = IsWireframed();
-                    if (wireframeSource == WireframeSource.LocalObject)
+                    if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
                     {
                         if (m_objectWireframe)
                         {
@@ -415,7 +376,7 @@ namespace ObraTra.Client.Controls
                         }
                         m_objectWireframe = true;
                     }
-                    else if (wireframeSource == WireframeSource.AnimationObject)
+                    else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
                     {
                         if (m_objectAnimationWireframe)
                         {
@@ -423,7 +384,7 @@ namespace ObraTra.Client.Controls
                         }
                         m_objectAnimationWireframe = true;
                     }
-                    else if (wireframeSource == WireframeSource.AnimationGroup)
+                    else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
                     {
                         if (m_groupAnimationWireframe)
                         {
@@ -493,7 +454,7 @@ namespace ObraTra.Client.Controls
 
                     // Good quality with a value replaces the text. Otherwise the text is blanked,
                     // unless OnApplyTemplate marked it as static text.
-                    if (null != dataItem && dataItem.Quality == VpNumericQuality.NumericGood && null != dataItem.Value)
+                    if (null != dataItem && dataItem.Quality == CommonClientAPIUtilities.OPC_QUALITY_GOOD && null != dataItem.Value)
                     {
                         DisplayValue = dataItem.Value.ToString();
                         if (null != m_textElement)

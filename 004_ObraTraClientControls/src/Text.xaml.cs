@@ -250,7 +250,7 @@ namespace ObraTra.Client.Controls
         #region Blink
 
         public static readonly DependencyProperty BlinkProperty =
-            DependencyProperty.Register("Blink", typeof(bool), typeof(Text), null);
+            DependencyProperty.Register("Blink", typeof(bool), typeof(Text), new PropertyMetadata(BlinkTimer.BlinkChanged));
 
         public bool Blink
         {
@@ -258,14 +258,6 @@ namespace ObraTra.Client.Controls
             set
             {
                 SetValue(BlinkProperty, value);
-                if (value)
-                {
-                    BlinkTimer.Add(this);
-                }
-                else
-                {
-                    BlinkTimer.Remove(this);
-                }
             }
         }
 
@@ -373,8 +365,8 @@ namespace ObraTra.Client.Controls
 
         private void ScaleTextBlock()
         {
-            double height = _textBlock.ActualHeight;
-            double width  = _textBlock.ActualWidth;
+            double height = ControlUtilities.GetTextSize(_textBlock).Height;
+            double width  = ControlUtilities.GetTextSize(_textBlock).Width;
 
             // Avoid divide by zero
             if (height > 0 && width > 0)
@@ -411,7 +403,7 @@ namespace ObraTra.Client.Controls
             tb.TextDecorations = _textBlock.TextDecorations;
             tb.Text = token;
 
-            return tb.ActualWidth;
+            return ControlUtilities.GetTextSize(tb).Width;
         }
 
         private void HandleTextTruncation()
@@ -432,7 +424,7 @@ namespace ObraTra.Client.Controls
             // Shrinks by half a point while a single "A" is taller than the control; stops once
             // fontSize is 0.5 or less, so the size never reaches zero or goes negative. Example:
             // size 12 in a 10-high box steps 11.5, 11, ... until "A" fits.
-            while (Height < temp.ActualHeight && fontSize > increaseAmount)
+            while (Height < ControlUtilities.GetTextSize(temp).Height && fontSize > increaseAmount)
             {
                 fontSize -= increaseAmount;
                 temp.FontSize = fontSize;
@@ -442,17 +434,17 @@ namespace ObraTra.Client.Controls
 
             // Generally the height will be too large for the control.
             // Keep track of this error so we can decrease the limits we are checking against
-            double errorAmount = temp.ActualHeight / 2;
+            double errorAmount = ControlUtilities.GetTextSize(temp).Height / 2;
 
             // If even one "A" is wider than the control, nothing can be shown, so the caption is
             // cleared rather than truncated.
-            if (Width < temp.ActualWidth)
+            if (Width < ControlUtilities.GetTextSize(temp).Width)
             {
                 _textBlock.Text = String.Empty;
             }
             else
             {
-                if (_textBlock.ActualHeight - errorAmount > Height)
+                if (ControlUtilities.GetTextSize(_textBlock).Height - errorAmount > Height)
                 {
                     StringBuilder buffer = new StringBuilder();
 
@@ -463,8 +455,8 @@ namespace ObraTra.Client.Controls
                     // To do this, keep making the string longer until it acts slightly odd: in that it increases the height.
                     // Once this has been determined, the height of the control is fixed, such that we can keep
                     // Making the string longer to fit this width.
-                    double existingHeight = _textBlock.ActualHeight;
-                    while (existingHeight == _textBlock.ActualHeight)
+                    double existingHeight = ControlUtilities.GetTextSize(_textBlock).Height;
+                    while (existingHeight == ControlUtilities.GetTextSize(_textBlock).Height)
                     {
                         buffer.Append("i");
                         _textBlock.Text = buffer.ToString() + " i";
@@ -473,7 +465,7 @@ namespace ObraTra.Client.Controls
                     // Doubling the buffer each pass grows it fast until the text is taller than
                     // the control; buffer.Length then bounds how many caption characters are worth
                     // keeping. Example: 5, 10, 20, 40 characters.
-                    while (_textBlock.ActualHeight <= Height)
+                    while (ControlUtilities.GetTextSize(_textBlock).Height <= Height)
                     {
                         _textBlock.Text = buffer.Append(buffer).ToString() + " i";
                     }
@@ -504,8 +496,8 @@ namespace ObraTra.Client.Controls
                         // Stops when the text fits, when it overflows by 5 or less, or when only
                         // the "*" and one character remain, so the Remove call never gets a
                         // negative index.
-                        while (_textBlock.ActualHeight > Height &&
-                               _textBlock.ActualHeight - Height > 5 &&
+                        while (ControlUtilities.GetTextSize(_textBlock).Height > Height &&
+                               ControlUtilities.GetTextSize(_textBlock).Height - Height > 5 &&
                                captionStringBuilder.Length >= 2)
                         {
                             captionStringBuilder.Remove(captionStringBuilder.Length - 2, 2);
@@ -536,15 +528,15 @@ namespace ObraTra.Client.Controls
                         // Truncate the string until the size of the text box is small enough for the height
                         // the default truncate style is at the character level.
                         bool isTruncateByCharacter = (string.IsNullOrEmpty(CaptionTruncate) || string.CompareOrdinal(CaptionTruncate, CAPTION_TRUNCATE_TO_CHARACTER) == 0);
-                        while (_textBlock.ActualHeight > Height &&
-                               _textBlock.ActualHeight - Height > 5 &&
+                        while (ControlUtilities.GetTextSize(_textBlock).Height > Height &&
+                               ControlUtilities.GetTextSize(_textBlock).Height - Height > 5 &&
                                _textBlock.Inlines.Count >= 2)
                         {
                             if (isTruncateByCharacter)
                             {
                                 // Remove 1 character, as well as "*" because this is truncated at the character level.
-                                _textBlock.Inlines.RemoveAt(_textBlock.Inlines.Count - 1);
-                                _textBlock.Inlines.RemoveAt(_textBlock.Inlines.Count - 1);
+                                _textBlock.Inlines.Remove(_textBlock.Inlines.LastInline);
+                                _textBlock.Inlines.Remove(_textBlock.Inlines.LastInline);
                                 _textBlock.Inlines.Add(ControlUtilities.GetNewRun("*"));
                             }
                             else
@@ -552,26 +544,26 @@ namespace ObraTra.Client.Controls
                                 // This code handles truncation at the word level
 
                                 // Remove last word (including space), as well as  the "*" because this is truncated at the word level.
-                                _textBlock.Inlines.RemoveAt(_textBlock.Inlines.Count - 1);
+                                _textBlock.Inlines.Remove(_textBlock.Inlines.LastInline);
 
                                 // Walks back from the end, dropping runs until a run that is
                                 // exactly " " is met. It never goes below index 2, so the first
                                 // runs always stay.
                                 for (int i = _textBlock.Inlines.Count - 1; i >= 2; i--)
                                 {
-                                    if (((Run)_textBlock.Inlines[i]).Text.Equals(" "))
+                                    if (((Run)_textBlock.Inlines.ElementAt(i)).Text.Equals(" "))
                                     {
                                         break;
                                     }
                                     else
                                     {
-                                        _textBlock.Inlines.RemoveAt(_textBlock.Inlines.Count - 1);
+                                        _textBlock.Inlines.Remove(_textBlock.Inlines.LastInline);
                                     }
                                 }
 
                                 // Drops the space found above, or the last run left if none was
                                 // found, before re-adding the "*".
-                                _textBlock.Inlines.RemoveAt(_textBlock.Inlines.Count - 1);
+                                _textBlock.Inlines.Remove(_textBlock.Inlines.LastInline);
                                 _textBlock.Inlines.Add(ControlUtilities.GetNewRun("*"));
                             }
                         }
@@ -606,8 +598,8 @@ namespace ObraTra.Client.Controls
             if (m_SizeToFitDisabled)
             {
                 _textBlock.Text = Caption;
-                double height = _textBlock.ActualHeight * m_textScaleY;
-                double width = _textBlock.ActualWidth * m_textScaleX;
+                double height = ControlUtilities.GetTextSize(_textBlock).Height * m_textScaleY;
+                double width = ControlUtilities.GetTextSize(_textBlock).Width * m_textScaleX;
                 _rectangle.Height = height;
                 _rectangle.Width = width;
             }
@@ -697,6 +689,9 @@ namespace ObraTra.Client.Controls
                 if (SizeToFit)
                 {
                     _textBlock.TextWrapping = TextWrapping.NoWrap;
+                    // The whole line is laid out and scaled into the box: a WPF block would cut
+                    // it at its Width.
+                    _textBlock.Width = double.NaN;
 
                     // A zero font size would give a zero-size block, and ScaleTextBlock skips
                     // scaling when height or width is 0; 1 keeps it measurable.
@@ -723,11 +718,11 @@ namespace ObraTra.Client.Controls
                     HandleTextTruncation();
 
                     // Set the height of the background
-                    _rectangle.Height = _textBlock.ActualHeight;
+                    _rectangle.Height = ControlUtilities.GetTextSize(_textBlock).Height;
 
-                    if (_textBlock.ActualWidth > 0)
+                    if (ControlUtilities.GetTextSize(_textBlock).Width > 0)
                     {
-                        _rectangle.Width = _textBlock.ActualWidth;
+                        _rectangle.Width = ControlUtilities.GetTextSize(_textBlock).Width;
                     }
                     else
                     {
@@ -740,7 +735,7 @@ namespace ObraTra.Client.Controls
                     // Alignment values are: TopLeft, MiddleLeft, BottomLeft ,TopCenter ,MiddleCenter ,BottomCenter ,TopRight ,MiddleRight ,BottomRight.
                     double top;
                     double left;
-                    HandleAlignment(Alignment, out top, out left, _textBlock.ActualHeight, _textBlock.ActualWidth, Height, Width);
+                    HandleAlignment(Alignment, out top, out left, ControlUtilities.GetTextSize(_textBlock).Height, ControlUtilities.GetTextSize(_textBlock).Width, Height, Width);
 
                     // The block and background share the same offsets, so the box stays behind the
                     // text for every alignment.
@@ -876,7 +871,7 @@ namespace ObraTra.Client.Controls
             // only when the first source turns wireframe on.
             bool isWireframed = ((IWireframe)this).IsWireframed();
 
-            if (wireframeSource == WireframeSource.UserGestureRotation)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 // Each source is counted once; a repeat enable from the same source returns early.
                 if (m_objectWireframe)
@@ -884,14 +879,14 @@ namespace ObraTra.Client.Controls
 
                 m_objectWireframe = true;
             }
-            else if (wireframeSource == WireframeSource.AnimationScript)
+            else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
             {
                 if (m_objectAnimationWireframe)
                     return;
 
                 m_objectAnimationWireframe = true;
             }
-            else if (wireframeSource == WireframeSource.GroupAnimationScript)
+            else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
             {
                 if (m_groupAnimationWireframe)
                     return;
@@ -930,15 +925,15 @@ namespace ObraTra.Client.Controls
                 return;
             }
 
-            if (wireframeSource == WireframeSource.UserGestureRotation)
+            if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 m_objectWireframe = false;
             }
-            else if (wireframeSource == WireframeSource.AnimationScript)
+            else if (wireframeSource == WireframeSource.ObjectAnimationWireframe)
             {
                 m_objectAnimationWireframe = false;
             }
-            else if (wireframeSource == WireframeSource.GroupAnimationScript)
+            else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
             {
                 m_groupAnimationWireframe = false;
             }

@@ -242,18 +242,18 @@ namespace ObraTra.Client.Controls.Command
                 Root = (TreeViewItem)element;
 
                 Root.IsExpanded = true;
-                Root.ExpandPath();
             }
         }
     }
 
     public class FolderGroupOrTagConverter : IValueConverter
     {
+        // WPF finds a resource of this assembly by its pack address.
         static readonly BitmapImage _tagitem = new BitmapImage(
-             new Uri("../Command/Icons/Tag.png", UriKind.Relative));
+             new Uri("pack://application:,,,/ObraTra.Client.Controls;component/Command/Icons/Tag.png", UriKind.Absolute));
 
         static readonly BitmapImage _folderitem = new BitmapImage(
-            new Uri("../Command/Icons/folder.png", UriKind.Relative));
+            new Uri("pack://application:,,,/ObraTra.Client.Controls;component/Command/Icons/folder.png", UriKind.Absolute));
 
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
