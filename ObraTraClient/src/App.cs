@@ -47,6 +47,8 @@ namespace ObraTra.Client
                 Shutdown();
                 return;
             }
+            // The styles and templates that the display controls look up in the application's resources.
+            Resources.MergedDictionaries.Add(new ResourceDictionary { Source = new Uri("/ObraTra.Client.Controls;component/ApplicationResources.xaml", UriKind.Relative) });
             HtmlPage.Initialize(new Uri(e.Args[0]), Alert, Navigate, Eval);
             // The plug-in's start-up parameters are those of the first address: the addresses the
             // runtime loads later carry only the area, the commands and the display settings.
