@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Runtime.InteropServices.Automation;
 using System.Windows.Media.Animation;
 
 namespace ObraTra.Client.Trend

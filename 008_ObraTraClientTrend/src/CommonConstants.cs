@@ -1,12 +1,8 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using ObraTra.Client.Util.Exceptions;
 using ObraTra.Client.Util;
-using ObraTra.Client.Util.Extentions;
 using ObraTra.Client.Util.HistorianWebService;
-using ObraTra.Client.Util.RadioWizardService;
-using ObraTra.Client.Util.TrendDataService;
 
 namespace ObraTra.Client.Trend
 {

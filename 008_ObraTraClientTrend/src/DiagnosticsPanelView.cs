@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using System.Windows.Browser;
 using System.Windows.Interop;
 using System.Windows.Resources;
-using Toolkit = System.Windows.Controls.DataVisualization.Charting;
 
 namespace ObraTra.Client.Trend {
     public class DiagnosticsPanelView : PanelView, IView {

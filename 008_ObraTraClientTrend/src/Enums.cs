@@ -75,6 +75,7 @@ namespace ObraTra.Client.Trend
         TrendFirstDataPointChange,
         AbsoluteLastDataPointChange,
         TrendLastDataPointChange,
+        GetTrendConfiguration,
     }
     public enum ChartRedrawReason
     {
@@ -95,6 +96,7 @@ namespace ObraTra.Client.Trend
     public enum LegendPosition
     {
         Right,
+        Bottom,
     }
     /// <summary>
     /// Values are numbered explicitly from 0 to 15, so reordering members does not change their
@@ -161,12 +163,14 @@ namespace ObraTra.Client.Trend
         Info = 400,
         Debug = 500,
         All = 1000,
+        Trace = 600,
     }
     public enum HistoricalRequestType
     {
         HistoricalRequest,
         InitHistoricalRequest,
         HistoricalPollRequest,
+        NoneHistoricalRequest,
     }
     /// <summary>
     /// "hdst" is the serialized contract name. Changing it or the member names changes the

@@ -1,5 +1,4 @@
 using ObraTra.Client.Framework;
-using ObraTra.Framework.Data.API;
 
 namespace ObraTra.Client.Trend {
     public class ListView {

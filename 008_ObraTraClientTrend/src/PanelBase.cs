@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using ObraTra.Client.API;
 using ObraTra.Client.Util;
-using ObraTra.Client.Datamanagement;
 using ObraTra.Client.Toolkit;
 using System.Windows.Threading;
 

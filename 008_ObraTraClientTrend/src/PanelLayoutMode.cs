@@ -17,6 +17,7 @@ namespace ObraTra.Client.Trend
         Default = -1,
         Tiled = -2,
         SinglePanel = -3,
-        Overlaid = -4
+        Overlaid = -4,
+        Summary = -5
     }
 }

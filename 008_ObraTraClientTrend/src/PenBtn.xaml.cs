@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Media;
 using ObraTra.Client.Framework;
-using ObraTra.Client.Framework.Views;
 using System.Windows.Input;
 using ObraTra.Util;
 
@@ -262,7 +261,7 @@ namespace ObraTra.Client.Trend
                     _displayText = _penView.Pen.ParsedExpression;
                     break;
                 case NameFormat.Long:
-                    if (trendControl.ChartView.LegendPosition == LegendPositionType.Bottom)
+                    if (trendControl.ChartView.LegendPosition == LegendPosition.Bottom)
                     {
                         // A bottom legend has no room for long names, so it falls back to the
                         // short format.

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using ObraTra.Toolkit;
 using System.Globalization;
 using System.Windows.Shapes;
 

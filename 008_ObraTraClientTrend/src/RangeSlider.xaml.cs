@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
-using C1.Silverlight.RangeSlider;
 
 namespace ObraTra.Client.Trend
 {

@@ -9,14 +9,12 @@ namespace ObraTra.Client.Trend
     using ObraTra.Client.Toolkit;
     using ObraTra.Client.Util.HistorianWebService;
     using System.Windows.Controls.Primitives;
-    using ObraTra.Client.Api.Trend;
     using ObraTra.Util;
 	using System.Windows.Input;
 	using System.Windows.Browser;
     using System.Windows.Threading;
     using ObraTra.Client.Framework;
 	using ObraTra.Client.Util;
-	using ObraTra.Client.Api;
 
     public class RangeSliderView : PanelView, IView
     {

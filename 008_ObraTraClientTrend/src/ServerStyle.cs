@@ -17,6 +17,7 @@ namespace ObraTra.Client.Trend
         REST = 0,
         BasicREST = 1,
         ObraTraClientAPI = 2,
-        ObraTraServerAPI = 3
+        ObraTraServerAPI = 3,
+        Value = 4
     }
 }

@@ -189,7 +189,7 @@ namespace ObraTra.Client.Trend
                     }
                     else
                     {
-                        if (currentServer.Style == VirtualStyle.Value)
+                        if (currentServer.Style == ServerStyle.Value)
                             resource.Append("/Tag");
                     }
 

@@ -952,6 +952,18 @@ namespace ObraTra.Client.Trend
             if (_dataManager != null)
                 _dataManager.CreateSnapShot();
         }
+        /// <summary>
+        /// Ends the trend: historian requests are released and the view and data managers (with
+        /// their subscriptions) stopped.
+        /// </summary>
+        public void Dispose()
+        {
+            UnInitializeHistorianRequest();
+            if (_viewManager != null)
+                _viewManager.Stop();
+            if (_dataManager != null)
+                _dataManager.Stop();
+        }
         private void UnInitializeHistorianRequest()
         {
             if (m_RequestManager != null)

@@ -1,4 +1,3 @@
-using Diag = ObraTra.Client.Diagnostics;
 using System;
 using System.Collections.Generic;
 using System.Windows.Threading;
@@ -19,7 +18,7 @@ namespace ObraTra.Client.Trend
         private List<string> _groups = new List<string>();
         private List<string> _tags = new List<string>();
 
-        private TrendDetailMode DetailMode = Trend.TrendDetailMode.Normal;
+        private TrendDetailMode DetailMode = TrendDetailMode.Normal;
         #endregion
 
         #region Public properties
@@ -137,7 +136,7 @@ namespace ObraTra.Client.Trend
                 }
             }
             else {
-                Diag.Diag.LogError("Attempt to add null list of data point items");
+                Diag.LogError("Attempt to add null list of data point items");
             }
         }
 
@@ -161,7 +160,7 @@ namespace ObraTra.Client.Trend
                 }
             }
             else {
-                Diag.Diag.LogError("Attempt to add null list of data point items");
+                Diag.LogError("Attempt to add null list of data point items");
             }
         }
         public void Add(LiveDataItem item, TrendUpdateModes trendUpdateMode)
@@ -197,13 +196,13 @@ namespace ObraTra.Client.Trend
         public void Add(DataPoint item, TrendUpdateModes trendUpdateMode)
         {
             // Only the single-point path checks SilentOverlay before updating statistics.
-            if (trendUpdateMode != Trend.TrendUpdateModes.SilentOverlay) {
+            if (trendUpdateMode != TrendUpdateModes.SilentOverlay) {
                 UpdateStatistics(item);
             }
             _dataManager.AddDataPoint(item, Name, trendUpdateMode);
 
             // notify listeners of new data
-            if(trendUpdateMode != Trend.TrendUpdateModes.SilentOverlay && item != null && NewTrendData != null ) {
+            if(trendUpdateMode != TrendUpdateModes.SilentOverlay && item != null && NewTrendData != null ) {
                 NewTrendData(_dataManager, new DataPointInfoEventArgs(Id, item));
             }
         }
@@ -216,7 +215,7 @@ namespace ObraTra.Client.Trend
         /// </summary>
         private void UpdateStatistics(DataPoint item)
         {
-            UpdateStatistics(statistics, item, DetailMode);
+            statistics = UpdateStatistics(statistics, item, DetailMode);
         }
 
         /// <summary>
@@ -227,7 +226,7 @@ namespace ObraTra.Client.Trend
         /// </summary>
         public static TrendStat UpdateStatistics(TrendStat statistics, DataPoint item, TrendDetailMode detailMode)
         {
-            if (detailMode >= Trend.TrendDetailMode.Enhanced) {
+            if (detailMode >= TrendDetailMode.Enhanced) {
                 if (item.Value >= statistics.Max.Value) {
                     if (item.Value > statistics.Max.Value) {
                         statistics.NumberAtMaximum = 1;
@@ -319,7 +318,7 @@ namespace ObraTra.Client.Trend
             get { return _state; }
             set
             {
-                Diag.Diag.LogStatus("Trend " + Name + " " + _state.ToString() + " --> " + value.ToString());
+                Diag.LogStatus("Trend " + Name + " " + _state.ToString() + " --> " + value.ToString());
                 if (ServerStateChange != null) {
                     ServerStateChange(this, new RuntimeMachineStateChangeInfo { OldState = _state, NewState = value });
                 }

@@ -19,6 +19,8 @@ namespace ObraTra.Client.Trend
         None = 0,
         Lean = 100,
         Normal = 1000,
-        Debug = 10000
+        Debug = 10000,
+        /// <summary>The level from which statistics (extremes) are kept: Normal keeps them.</summary>
+        Enhanced = Normal
     }
 }
