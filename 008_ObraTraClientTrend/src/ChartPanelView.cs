@@ -246,6 +246,7 @@ namespace ObraTra.Client.Trend {
                 if (penView != null) {
                     penView.InitializeEx(this.trendControl,this.dataManager, this.viewManager, pen);
                     _penViews.Add(penView);
+                    viewManager.Pens.Add(penView);
                         if(pen.HasHistoricalData){
                         viewManager.HistoricalDataPens.Add(penView);
                     }
@@ -543,7 +544,13 @@ namespace ObraTra.Client.Trend {
                     _startPan = e.GetPosition(trendControl.ChartCanvas);
                     // A hit test decides whether the press landed on the selection line; if so the
                     // drag moves the line instead of panning the view.
-                    List<UIElement> elementsInHitTest = (List<UIElement>)VisualTreeHelper.FindElementsInHostCoordinates(_startPan, trendControl.ChartCanvas);
+                    List<UIElement> elementsInHitTest = new List<UIElement>();
+                    VisualTreeHelper.HitTest(trendControl.ChartCanvas, null, result => {
+                        for (DependencyObject hit = result.VisualHit; hit != null && hit != trendControl.ChartCanvas; hit = VisualTreeHelper.GetParent(hit))
+                            if (hit is UIElement && !elementsInHitTest.Contains((UIElement)hit))
+                                elementsInHitTest.Add((UIElement)hit);
+                        return HitTestResultBehavior.Continue;
+                    }, new PointHitTestParameters(_startPan));
                     foreach (UIElement element in elementsInHitTest) {
                         if (element == _selectionLine) {
                             this._panScrollbar = true;

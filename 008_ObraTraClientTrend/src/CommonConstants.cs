@@ -50,31 +50,31 @@ namespace ObraTra.Client.Trend
             string detailmessage = string.Empty;
             switch (errorcode)
             {
-                case HistorianServiceResultCode.RepairNetworkFailure:
+                case HistorianServiceResultCode.ConnectionNotExist:
                     detailmessage = "Failed to connect FTObraTra Historian service.";
                     break;
-                case HistorianServiceResultCode.RepairNetworkFailureWithException:
+                case HistorianServiceResultCode.Execption:
                     detailmessage = "Failed to connect FTObraTra Historian service with execption.";
                     break;
-                case HistorianServiceResultCode.HistoryReaderNotReady:
+                case HistorianServiceResultCode.WindowsServiceNotAvailable:
                     detailmessage = "FTObraTra Historian service is not ready.";
                     break;
-                case HistorianServiceResultCode.RNANameMisMatch:
+                case HistorianServiceResultCode.InvalidDisplayID:
                     detailmessage = "The running application is changed or republished,please close all browser instance and reopen browser.";
                     break;
-                case HistorianServiceResultCode.RNAPathIsNull:
+                case HistorianServiceResultCode.InvalidParametersList:
                     detailmessage = "Invalid parameters list.";
                     break;
-                case HistorianServiceResultCode.NoneFTObraTra: //"Connect to server successfully. there is no RNA running"
+                case HistorianServiceResultCode.NoRunningViewApplication: //"Connect to server successfully. there is no RNA running"
                     detailmessage = "No running application on FTObraTra server.";
                     break;
-                case HistorianServiceResultCode.ConnectHistoryReaderFailure:
+                case HistorianServiceResultCode.RetrieveReaderInstanceFailed:
                     detailmessage = "Failed to get reader on FTObraTra Historian service.";
                     break;
-                case HistorianServiceResultCode.RNAPathIsNotValid:
+                case HistorianServiceResultCode.AreaPathNotValid:
                     detailmessage = "RNA path is not valid.";
                     break;
-                case HistorianServiceResultCode.Timeout:
+                case HistorianServiceResultCode.DataRetrievalInternalTimeoutExceeded:
                     detailmessage = "Data retrieval internal timeout .";
                     break;
             }

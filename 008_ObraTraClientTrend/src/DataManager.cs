@@ -8,6 +8,7 @@ using System.Globalization;
 using System.Windows.Controls;
 using System.Windows;
 using System.IO;
+using Microsoft.Win32;
 
 using ObraTra.Client.Framework;
 using ObraTra.Client.API;
@@ -149,8 +150,8 @@ using ObraTra.Client.API;
                 );
             }
             _dataManagerStats.ServerChangeLog.Add(new ServerChangeLog() {
-                NewServer = (currentServer != null) ? currentServer.FullAddress : string.Empty,
-                OldServer = (retval != null) ? retval.FullAddress : string.Empty,
+                NewServer = (retval != null) ? retval.FullAddress : string.Empty,
+                OldServer = (currentServer != null) ? currentServer.FullAddress : string.Empty,
                 Cluster = serverCluster,
                 Reason = reason,
                 Requestor = requestor.ToString()
@@ -180,7 +181,7 @@ using ObraTra.Client.API;
                     // replaces the historical buffer, merges it with the live buffer according to
                     // the slider position, and copies the result into the pause buffer that paused
                     // reads use.
-                    if (_viewManager.HisRequestManager.HistoricalRequestType == HistoricalRequestType.NoneHistoricalRequest)
+                    if (_viewManager.HisRequestManager.HistoricalRequestType == HistoricalRequestType.HistoricalRequest)
                     {
                         trendDataPointsHistorical[trend.Id].Clear();
                         for (int i = items.Count - 1; i >= 0; i--)

@@ -170,7 +170,6 @@ namespace ObraTra.Client.Trend
         HistoricalRequest,
         InitHistoricalRequest,
         HistoricalPollRequest,
-        NoneHistoricalRequest,
     }
     /// <summary>
     /// "hdst" is the serialized contract name. Changing it or the member names changes the

@@ -20,12 +20,12 @@ namespace ObraTra.Client.Trend {
         /// The first use of this class requires Application.Current, whose Exit event sets Closing.
         /// </summary>
         static FTApplication() {
-            System.Windows.Application.Current.Exit += new System.EventHandler(Current_Exit);
+            System.Windows.Application.Current.Exit += new ExitEventHandler(Current_Exit);
         }
         public static string ID { get; set; }
 
         public static bool Closing { get { return _appClosing; } }
-        static void Current_Exit(object sender, EventArgs e) {
+        static void Current_Exit(object sender, ExitEventArgs e) {
             _appClosing = true;
         }
         /// <summary>
@@ -78,18 +78,18 @@ namespace ObraTra.Client.Trend {
 
         public static string GetSiteSetting(string key) {
             // A missing key and a non-string value both yield null.
-            try { return IsolatedStorageSettings.SiteSettings[key] as string; }
+            try { return System.Windows.Application.Current.Properties[key] as string; }
             catch (System.Collections.Generic.KeyNotFoundException) { return null; }
         }
         public static void SetSiteSetting(string key, string value) {
-            IsolatedStorageSettings.SiteSettings[key] = value;
+            System.Windows.Application.Current.Properties[key] = value;
         }
         public static string GetAppSetting(string key) {
-            try { return IsolatedStorageSettings.ApplicationSettings[key] as string; }
+            try { return System.Windows.Application.Current.Properties[key] as string; }
             catch (System.Collections.Generic.KeyNotFoundException) { return null; }
         }
         public static void SetAppSetting(string key, string value) {
-            IsolatedStorageSettings.ApplicationSettings[key] = value;
+            System.Windows.Application.Current.Properties[key] = value;
         }
 
         static string LogFilename = "Machine.dat";

@@ -35,7 +35,6 @@ namespace ObraTra.Client.Trend
             }
         }
 
-        PanelLayoutMode layoutMode = PanelLayoutMode.Full;
         public PanelLayoutMode LayoutMode
         {
             get

@@ -33,7 +33,7 @@ namespace ObraTra.Client.Trend
                 // Ids come from a static counter shared by all pen views, so they are never reused
                 // within the process.
                 Id = _nextPenViewID++;
-                PanelView = viewManager.Panel(pen.ChartPanel) as ChartPanelView;
+                PanelView = viewManager.ChartPanels.Find(panel => panel.Pens.Contains(pen));
                 this.StrokeThickness = pen.StrokeThickness;
                
                 if (pen.Title == null)

@@ -47,7 +47,7 @@ namespace ObraTra.Client.Trend
         public static void OnMarginPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             RABtn control = d as RABtn;
-            if ((control != null) && (e.NewValue is double))
+            if ((control != null) && (e.NewValue is Thickness))
             {
                 control.Margin = (Thickness)e.NewValue;
             }

@@ -285,10 +285,10 @@ namespace ObraTra.Client.Trend
                         if (trendControlStatusChangeInfo.ZoomFactor != 0)
                         {
                             // The window grows or shrinks by step at each end. Example: an 8
-                            // minute window with ZoomFactor 2 gives step = 2 min, so the window
-                            // becomes 12 minutes. A factor below 1 narrows it. A factor of 0
-                            // leaves it unchanged.
-                            step = stepDuration * (trendControlStatusChangeInfo.ZoomFactor - 1);
+                            // minute window with ZoomFactor 0.5 gives step = 2 min, so the window
+                            // becomes 12 minutes. A factor above 1 (zoom in) narrows it: 2 gives
+                            // 6 minutes. A factor of 0 leaves it unchanged.
+                            step = stepDuration * (1 / trendControlStatusChangeInfo.ZoomFactor - 1);
                         }
 
                         upperValue += step;
@@ -620,7 +620,7 @@ namespace ObraTra.Client.Trend
                     return;
                 }
 
-                if (e.Result == HistorianServiceResultCode.Ok)
+                if (e.Result == HistorianServiceResultCode.Success)
                 {
                     this.m_uOldestHistoricalTicks = e.startTime;
                 }

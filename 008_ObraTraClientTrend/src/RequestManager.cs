@@ -203,7 +203,7 @@ namespace ObraTra.Client.Trend {
 
                 // The scan is done on the server; data is collected by a separate fetch, started 5
                 // ms later from the dispatcher.
-                if (e.Result == HistorianWebService.HistorianServiceResultCode.ScanCompleted) {
+                if (e.Result == HistorianWebService.HistorianServiceResultCode.Success) {
                     // We create the timer to tell me when the historical web service successfully finished. 
                     m_tmrGetHistoricalData = new DispatcherTimer();
                     m_tmrGetHistoricalData.Tick += tmrGetHistoricalData_Tick;
@@ -250,7 +250,7 @@ namespace ObraTra.Client.Trend {
                     return;
                 } 
 
-                if (e.Result == HistorianWebService.HistorianServiceResultCode.ScanCompleted) {
+                if (e.Result == HistorianWebService.HistorianServiceResultCode.Success) {
                     // False means the last chunk has arrived; true means more chunks wait and
                     // another fetch is scheduled.
                     if (e.RequestFinishStatus == false) {
@@ -276,7 +276,7 @@ namespace ObraTra.Client.Trend {
                         m_tmrGetHistoricalData.Interval = TimeSpan.FromMilliseconds(5);
                         m_tmrGetHistoricalData.Start();
                     }
-                } else if (e.Result == HistorianWebService.HistorianServiceResultCode.ResponseBufferCacheOccupied) {
+                } else if (e.Result == HistorianWebService.HistorianServiceResultCode.RequestedDataNotReady) {
                     // Back-off while the server buffer is busy: each retry waits 350 ms longer, up
                     // to 1000 ms. The value is never reset, so later busy replies start at the
                     // cap.
@@ -315,7 +315,7 @@ namespace ObraTra.Client.Trend {
                     return;
                 }
 
-                if (e.Result == HistorianWebService.HistorianServiceResultCode.ScanCompleted) {
+                if (e.AdmResult == ObraTra.Client.Util.VPAdminWebService.ConfigServiceStatusCode.Success) {
                     if (CheckHaveHistoricalPen()) {
                         // Cached data is drawn first, then the gap up to now is requested.
                         m_trendControl.ProcessWithLocalCacheData();

@@ -83,7 +83,7 @@ namespace ObraTra.Client.Trend
             refreshTimer.Tick += RefreshTimerTick;
             client = Connector.InitializeLoadData();
 
-            Application.Current.Exit += delegate(object sender, EventArgs e)
+            Application.Current.Exit += delegate(object sender, ExitEventArgs e)
             {
                 if (refreshTimer != null)
                 {

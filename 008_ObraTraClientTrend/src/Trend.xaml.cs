@@ -740,7 +740,7 @@ namespace ObraTra.Client.Trend
             InitializeDependencyProperties();
             _pauseTrend.IsEnabled = false;
             _resumeTrend.IsEnabled = false;
-            Application.Current.Exit += new EventHandler(delegate(object sender, EventArgs eventArguments)
+            Application.Current.Exit += new ExitEventHandler(delegate(object sender, ExitEventArgs eventArguments)
                 {
                     UnInitializeHistorianRequest();
                 }
@@ -1441,7 +1441,7 @@ namespace ObraTra.Client.Trend
         public static void OnDataServerPropertyChanged(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs eventArguments)
         {
             Trend trend = dependencyObject as Trend;
-            if ((trend != null) && (eventArguments.NewValue is bool))
+            if ((trend != null) && (eventArguments.NewValue is int))
             {
                 trend.DataServer = (int)eventArguments.NewValue;
             }
@@ -1750,7 +1750,7 @@ namespace ObraTra.Client.Trend
         public static readonly DependencyProperty UIChromeVisibleProperty = DependencyProperty.Register("UIChromeVisible", typeof(bool), typeof(Trend), new PropertyMetadata(new PropertyChangedCallback(OnUIChromeVisiblePropertyChanged)));
         public static readonly DependencyProperty ViewStateProperty = DependencyProperty.Register("ViewState", typeof(ControlViewState), typeof(Trend), new PropertyMetadata(new PropertyChangedCallback(OnViewStatePropertyChanged)));
         public static readonly DependencyProperty FillProperty = DependencyProperty.Register("Fill", typeof(Brush), typeof(Trend), new PropertyMetadata(new PropertyChangedCallback(OnFillPropertyChanged)));
-        public static readonly DependencyProperty ScrollPanelsProperty = DependencyProperty.Register("ScrollPanelsProperty", typeof(ScrollPanelMode), typeof(Trend), new PropertyMetadata(new PropertyChangedCallback(OnScrollPanelsPropertyChanged)));
+        public static readonly DependencyProperty ScrollPanelsProperty = DependencyProperty.Register("ScrollPanels", typeof(ScrollPanelMode), typeof(Trend), new PropertyMetadata(new PropertyChangedCallback(OnScrollPanelsPropertyChanged)));
         public static readonly new DependencyProperty WidthProperty = DependencyProperty.Register("Width", typeof(double), typeof(Trend), new PropertyMetadata(new PropertyChangedCallback(OnWidthPropertyChanged)));
         public static readonly new DependencyProperty HeightProperty = DependencyProperty.Register("Height", typeof(double), typeof(Trend), new PropertyMetadata(new PropertyChangedCallback(OnHeightPropertyChanged)));
         public static readonly DependencyProperty DataServerProperty = DependencyProperty.Register("DataServer", typeof(int), typeof(Trend), new PropertyMetadata(new PropertyChangedCallback(OnDataServerPropertyChanged)));

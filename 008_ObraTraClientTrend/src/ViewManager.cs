@@ -257,7 +257,7 @@ namespace ObraTra.Client.Trend
                 foreach (PanelView panelView in _panels)
                 {
                     ChartPanelView chartPanelView = panelView as ChartPanelView;
-                    if (chartPanelView != null && panelView.Selected) count++;
+                    if (chartPanelView != null && chartPanelView.Selected) count++;
                 }
                 return count;
             }
@@ -1096,7 +1096,7 @@ namespace ObraTra.Client.Trend
         {
             foreach (PanelView panel in _panels)
             {
-                panel.Visibility = Visibility.Visible;
+                ((IView)panel).Visibility = Visibility.Visible;
                 panel.LayoutMode = PanelLayoutMode.Tiled;
             }
             Redraw(ChartRedrawReason.PanelLayoutChange);
@@ -1106,7 +1106,7 @@ namespace ObraTra.Client.Trend
         {
             foreach (PanelView panel in _panels)
             {
-                panel.Visibility = Visibility.Visible;
+                ((IView)panel).Visibility = Visibility.Visible;
                 panel.LayoutMode = PanelLayoutMode.Overlaid;
             }
             Redraw(ChartRedrawReason.PanelLayoutChange);
@@ -1116,7 +1116,7 @@ namespace ObraTra.Client.Trend
         {
             foreach (PanelView panel in _panels)
             {
-                panel.Visibility = Visibility.Visible;
+                ((IView)panel).Visibility = Visibility.Visible;
                 panel.LayoutMode = PanelLayoutMode.Default;
             }
             Redraw(ChartRedrawReason.PanelLayoutChange);
@@ -1127,7 +1127,7 @@ namespace ObraTra.Client.Trend
             if (panel >= _panels.Count) panel = 0;
             foreach (PanelView view in _panels)
             {
-                view.Visibility = (panel == view.Ordinal) ? Visibility.Visible : Visibility.Collapsed;
+                ((IView)view).Visibility = (panel == view.Ordinal) ? Visibility.Visible : Visibility.Collapsed;
                 // Each panel's layout mode is set to the shown panel's index, cast to
                 // PanelLayoutMode.
                 view.LayoutMode = (PanelLayoutMode)panel;

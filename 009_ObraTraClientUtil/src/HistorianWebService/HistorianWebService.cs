@@ -47,6 +47,12 @@ namespace ObraTra.Client.Util.HistorianWebService {
         
         [System.Runtime.Serialization.EnumMemberAttribute()]
         InvalidDisplayID = 14,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NoDataInHistorian = 15,
+        
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        NoHistoryDataPeriodHasSelected = 16,
     }
 }
 
