@@ -688,7 +688,8 @@ namespace ObraTra.Client.Trend
                             tb.Foreground = _chartViewInfo.XLegendBrush;
                             tb.Text = XLegendTimeFormat(dt, ChartView.TimeDisplayFormat, DisplayMillisecondsRequired);
                             tb.Tag = dt;
-                            xWidthOfText = tb.ActualWidth;
+                            tb.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
+                            xWidthOfText = tb.DesiredSize.Width;
                             stackPanel.Children.Add(tb);
                             if (DisplayDayMonYearRequired)
                             {
@@ -700,7 +701,8 @@ namespace ObraTra.Client.Trend
                                 tb.Text = dt.ToShortDateString();
                                 tb.Margin = new Thickness(0, -4, 0, 0);
                                 stackPanel.Children.Add(tb);
-                                xWidthOfText = Math.Max(tb.ActualWidth, xWidthOfText);
+                                tb.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
+                                xWidthOfText = Math.Max(tb.DesiredSize.Width, xWidthOfText);
                             }
 
                             stackPanel.SetValue(Canvas.ZIndexProperty, 0);
@@ -850,6 +852,7 @@ namespace ObraTra.Client.Trend
                                 Margin = new Thickness(2, 0, 0, 0) };
                             textBlock.SetValue(Canvas.LeftProperty, left - trendControl.ChromeLeftDelta);
                             glyphsCanvas.Children.Add(textBlock);
+                            textBlock.UpdateLayout();
                             _yLegendText.Add(textBlock);
                             
                             // adjust outermost y legends so they aren't ridiculously out of range

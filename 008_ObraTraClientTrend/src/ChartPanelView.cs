@@ -573,8 +573,8 @@ namespace ObraTra.Client.Trend {
             }
         }
         private Thickness CalculateDoubleClickRangeForXAxis() {
-            StackPanel firstStackPanel = trendControl.ChartGlyphs.FindName("FirstXLineSP") as StackPanel;
-            StackPanel lastStackPanel = trendControl.ChartGlyphs.FindName("LastXLineSP") as StackPanel;
+            StackPanel firstStackPanel = trendControl.ChartGlyphs.Children.OfType<StackPanel>().FirstOrDefault(sp => sp.Name == "FirstXLineSP");
+            StackPanel lastStackPanel = trendControl.ChartGlyphs.Children.OfType<StackPanel>().FirstOrDefault(sp => sp.Name == "LastXLineSP");
             // Positions are taken in root visual coordinates so they can be compared with the
             // click position.
             GeneralTransform transform = firstStackPanel.TransformToVisual(Application.Current.RootVisual as UIElement);
@@ -604,8 +604,8 @@ namespace ObraTra.Client.Trend {
         }
         private Thickness CalculateDoubleClickRangeForValueBar() {
             Canvas canvas = trendControl.ChartCanvas;
-            StackPanel firstStackPanel = trendControl.ChartGlyphs.FindName("FirstXLineSP") as StackPanel;
-            StackPanel lastStackPanel = trendControl.ChartGlyphs.FindName("LastXLineSP") as StackPanel;
+            StackPanel firstStackPanel = trendControl.ChartGlyphs.Children.OfType<StackPanel>().FirstOrDefault(sp => sp.Name == "FirstXLineSP");
+            StackPanel lastStackPanel = trendControl.ChartGlyphs.Children.OfType<StackPanel>().FirstOrDefault(sp => sp.Name == "LastXLineSP");
             GeneralTransform transform = canvas.TransformToVisual(Application.Current.RootVisual as UIElement);
             Point point = transform.Transform(new Point(0, 0));
             double firstYPosition = point.Y;

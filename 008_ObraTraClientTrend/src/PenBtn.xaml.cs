@@ -494,6 +494,7 @@ namespace ObraTra.Client.Trend
             test.FontSize = 12;
             test.Text = displayText;
             LayoutRoot.Children.Add(test);
+            test.UpdateLayout();
             double returnWidth = test.ActualWidth;
             LayoutRoot.Children.Remove(test);
 

@@ -11,6 +11,7 @@ namespace ObraTra.Client.Trend
     using System.Windows.Controls.Primitives;
     using ObraTra.Util;
 	using System.Windows.Input;
+    using System.Linq;
 	using System.Windows.Browser;
     using System.Windows.Threading;
     using ObraTra.Client.Framework;
@@ -840,7 +841,7 @@ namespace ObraTra.Client.Trend
                 Trend trend = trendControl as Trend;
                 Display display = DisplayManager.Current.GetDisplayByChild(trendControl);
                 Panel displayRoot = display.DisplayRoot;
-                TrendConfiguration twConfiguration = displayRoot.FindName("TrendConfigWindow") as TrendConfiguration;
+                TrendConfiguration twConfiguration = displayRoot.Children.OfType<TrendConfiguration>().FirstOrDefault(w => w.Name == "TrendConfigWindow");
                 if (twConfiguration == null)
                 {
                     // When creating the settings popup, we explicitly set its ZIndex so that it will also
@@ -883,7 +884,7 @@ namespace ObraTra.Client.Trend
             }
             else
             {
-                Rectangle rect = displayRoot.FindName("rtgTrendConfigModelCover") as Rectangle;
+                Rectangle rect = displayRoot.Children.OfType<Rectangle>().FirstOrDefault(r => r.Name == "rtgTrendConfigModelCover");
                 if (displayRoot.Children.Contains(rect))
                 {
                     displayRoot.Children.Remove(rect);

@@ -23,7 +23,7 @@ using ObraTra.Client.Framework;
 
 namespace ObraTra.Client.Trend
 {
-    public class Trend : UserControl, ITrendControl
+    public partial class Trend : UserControl, ITrendControl
     {
         #region Private Members
 
@@ -47,36 +47,6 @@ namespace ObraTra.Client.Trend
         private IDataManager _dataManager;
         private bool _initialization_attempted;
 
-        internal Canvas _layoutRoot;
-        internal ContextMenu Trend_ContextMenu;
-        internal MenuItem Trend_ContextMenu_LocalCache;
-        internal BusyIndicator TrendBusyIndicator;
-        internal Rectangle MainRect;
-        internal Rectangle NoChromeMainRect;
-        internal Canvas _chartCanvas;
-        internal Rectangle _chart;
-        internal Canvas _chartGlyphs;
-        internal Grid _header;
-        internal TextBlock title;
-        internal TextBlock dateTimeTitle;
-        internal Grid GridBusyIndicator;
-        internal Border MainBorder;
-        internal Grid MainGrid;
-        internal StackPanel ControllButtons;
-        internal RABtn MinMaxBtn1;
-        internal RABtn MinMaxBtn3;
-        internal StackPanel _penButtons;
-        internal Button _resumeTrend;
-        internal Button _pauseTrend;
-        internal StackPanel LegendButtonsRight;
-        internal Canvas ChartHeader;
-        internal StackPanel _chartButtons;
-        internal RABtn _ShowHideChromeBtn;
-        internal RABtn MinMaxBtn2;
-        internal RABtn MinMaxBtn4;
-        internal Canvas _penContainer;
-        internal ScaleTransform CtrlScale;
-        private bool _contentLoaded;
 
         #endregion
 
@@ -934,7 +904,7 @@ namespace ObraTra.Client.Trend
         private void OnLocalCacheSetting(object sender, RoutedEventArgs e)
         {
             Canvas layoutRoot = LayoutRoot;
-            LocalCacheSetting tw = layoutRoot.FindName("LocalCacheTimeoutWindow") as LocalCacheSetting;
+            LocalCacheSetting tw = layoutRoot.Children.OfType<LocalCacheSetting>().FirstOrDefault(w => w.Name == "LocalCacheTimeoutWindow");
             if (tw == null)
             {
                 LocalCacheSetting settingWindow = new LocalCacheSetting();
@@ -1594,45 +1564,6 @@ namespace ObraTra.Client.Trend
                 ShowNormal();
         }
 
-        [DebuggerNonUserCode]
-        public void InitializeComponent()
-        {
-            if (_contentLoaded)
-            {
-                return;
-            }
-            _contentLoaded = true;
-            System.Windows.Application.LoadComponent(this, new System.Uri("/ObraTra.Client.Trend;component/Trend.xaml", System.UriKind.Relative));
-            this._layoutRoot = (System.Windows.Controls.Canvas)(this.FindName("_layoutRoot"));
-            this.Trend_ContextMenu = (System.Windows.Controls.ContextMenu)(this.FindName("Trend_ContextMenu"));
-            this.Trend_ContextMenu_LocalCache = (System.Windows.Controls.MenuItem)(this.FindName("Trend_ContextMenu_LocalCache"));
-            this.TrendBusyIndicator = (System.Windows.Controls.BusyIndicator)(this.FindName("TrendBusyIndicator"));
-            this.MainRect = (System.Windows.Shapes.Rectangle)(this.FindName("MainRect"));
-            this.NoChromeMainRect = (System.Windows.Shapes.Rectangle)(this.FindName("NoChromeMainRect"));
-            this._chartCanvas = (System.Windows.Controls.Canvas)(this.FindName("_chartCanvas"));
-            this._chart = (System.Windows.Shapes.Rectangle)(this.FindName("_chart"));
-            this._chartGlyphs = (System.Windows.Controls.Canvas)(this.FindName("_chartGlyphs"));
-            this._header = (System.Windows.Controls.Grid)(this.FindName("_header"));
-            this.title = (System.Windows.Controls.TextBlock)(this.FindName("title"));
-            this.dateTimeTitle = (System.Windows.Controls.TextBlock)(this.FindName("dateTimeTitle"));
-            this.GridBusyIndicator = (System.Windows.Controls.Grid)(this.FindName("GridBusyIndicator"));
-            this.MainBorder = (System.Windows.Controls.Border)(this.FindName("MainBorder"));
-            this.MainGrid = (System.Windows.Controls.Grid)(this.FindName("MainGrid"));
-            this.ControllButtons = (System.Windows.Controls.StackPanel)(this.FindName("ControllButtons"));
-            this.MinMaxBtn1 = (RABtn)(this.FindName("MinMaxBtn1"));
-            this.MinMaxBtn3 = (RABtn)(this.FindName("MinMaxBtn3"));
-            this._penButtons = (System.Windows.Controls.StackPanel)(this.FindName("_penButtons"));
-            this._resumeTrend = (System.Windows.Controls.Button)(this.FindName("_resumeTrend"));
-            this._pauseTrend = (System.Windows.Controls.Button)(this.FindName("_pauseTrend"));
-            this.LegendButtonsRight = (System.Windows.Controls.StackPanel)(this.FindName("LegendButtonsRight"));
-            this.ChartHeader = (System.Windows.Controls.Canvas)(this.FindName("ChartHeader"));
-            this._chartButtons = (System.Windows.Controls.StackPanel)(this.FindName("_chartButtons"));
-            this._ShowHideChromeBtn = (RABtn)(this.FindName("_ShowHideChromeBtn"));
-            this.MinMaxBtn2 = (RABtn)(this.FindName("MinMaxBtn2"));
-            this.MinMaxBtn4 = (RABtn)(this.FindName("MinMaxBtn4"));
-            this._penContainer = (System.Windows.Controls.Canvas)(this.FindName("_penContainer"));
-            this.CtrlScale = (System.Windows.Media.ScaleTransform)(this.FindName("CtrlScale"));
-        }
 
         private Border disableWindow = new Border();
 
