@@ -531,9 +531,9 @@ namespace ObraTra.Client.Trend
             _start = _YStart;
             _end = y;
             _step = scaleX;
-            // The gridline count is automatic only when NumYAxisMajorGridlines is negative. In
+            // The gridline count is automatic only when NumXAxisMajorGridlines is negative. In
             // that case it is the number of scaleX cells that fit.
-            if (_chartViewInfo.NumYAxisMajorGridlines < 0)
+            if (_chartViewInfo.NumXAxisMajorGridlines < 0)
                 _numGridLinesX = _YRange / scaleX;
             else
                 _numGridLinesX = _chartViewInfo.NumXAxisMajorGridlines;
@@ -553,7 +553,7 @@ namespace ObraTra.Client.Trend
             _step = (_end - _start) / (_numGridLinesX + 1);
             scaleX = 0;
 
-            if (_chartViewInfo.NumYAxisMajorGridlines < 0)
+            if (_chartViewInfo.NumXAxisMajorGridlines < 0)
             {
                 if (DisplayMillisecondsRequired)
                     _numGridLinesX /= 1.5;

@@ -1183,7 +1183,7 @@ using ObraTra.Client.API;
                         }
                         else {
                             trendDataPoints[trendId].Insert(0, item);
-                            _absoluteLastDataPoint = item;
+                            _absoluteFirstDataPoint = item;
                         }
                         if (NewData != null) {
                             NewData(this, new DataPointInfoEventArgs(trendId, item));
@@ -1469,7 +1469,7 @@ using ObraTra.Client.API;
                                         foreach (DataPoints dataList in trendDataPoints.Values) {
                                             lasttIndex = dataList.Count - 1;
                                             if (lasttIndex >= 0) {
-                                                if (dataList[lasttIndex].Time >= OldFirst.Time) {
+                                                if (dataList[lasttIndex].Time >= OldLast.Time) {
                                                     foundOldLast = false;
                                                     break;
                                                 }

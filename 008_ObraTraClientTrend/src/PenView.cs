@@ -440,7 +440,7 @@ namespace ObraTra.Client.Trend
         {
             if (lineSegments.Count - _lineSegmentIndex > _lineSegmentPoolSize)
             {
-                int truncationPointIndex = _lineSegmentIndex / _lineSegmentIndex;
+                int truncationPointIndex = _lineSegmentIndex;
                 List<FrameworkElement> itemsToRelease = lineSegments.GetRange(truncationPointIndex, lineSegments.Count - truncationPointIndex);
                 WidgetPool<FrameworkElement, Path>.ReleaseItems(_trendControl.PenContainer, itemsToRelease);
                 lineSegments.RemoveRange(truncationPointIndex, lineSegments.Count - truncationPointIndex);
@@ -937,7 +937,8 @@ namespace ObraTra.Client.Trend
         {
                 List<FrameworkElement> removals = _markers.GetRange(0, removeCount);
                 _markers.RemoveRange(0, removeCount);
-                WidgetPool<FrameworkElement, TextBlock>.ReleaseItems(_trendControl.PenContainer, removals);
+                WidgetPool<FrameworkElement, TextBlock>.ReleaseItems(_trendControl.PenContainer, removals.Where(m => m is TextBlock).ToList());
+                WidgetPool<FrameworkElement, Path>.ReleaseItems(_trendControl.PenContainer, removals.Where(m => m is Path).ToList());
         }
 
         public string ValueText(double value)

@@ -951,7 +951,7 @@ namespace ObraTra.Client.Trend
                 {
                     // When the length is unchanged, or the runtime is resuming, only the start
                     // moves. Otherwise the panel is given the new negative duration.
-                    if (pv.DurationTicks == endstartticks || viewManager.Status == RuntimeMachineStatus.Resuming)
+                    if (pv.DurationTicks == -endstartticks || viewManager.Status == RuntimeMachineStatus.Resuming)
                     {
                         pv.StartTicks = endticks;
                     }
@@ -1010,7 +1010,7 @@ namespace ObraTra.Client.Trend
 					{
 						foreach (ChartPanelView pv in targets)
 						{
-							if (pv.DurationTicks == tempDurationTicks || viewManager.Status == RuntimeMachineStatus.Resuming)
+							if (pv.DurationTicks == -tempDurationTicks || viewManager.Status == RuntimeMachineStatus.Resuming)
 							{
 								pv.StartTicks = (long)Slider.Slider.UpperValue;
 							}
@@ -1049,7 +1049,7 @@ namespace ObraTra.Client.Trend
                     {
                         foreach (ChartPanelView pv in targets)
                         {
-                            if (pv.DurationTicks == tempDurationTicks || viewManager.Status == RuntimeMachineStatus.Resuming)
+                            if (pv.DurationTicks == -tempDurationTicks || viewManager.Status == RuntimeMachineStatus.Resuming)
                             {
                                 pv.StartTicks = (long)Slider.Slider.UpperValue;
                             }

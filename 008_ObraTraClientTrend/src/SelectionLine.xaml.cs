@@ -21,9 +21,8 @@ namespace ObraTra.Client.Trend
 		}
 		public Brush Stroke
 		{
-			get { return _line.Stroke; }
-			// The line is a Rectangle, so the brush goes to Fill; the getter reads Stroke, which
-			// this setter never sets.
+			get { return _line.Fill; }
+			// The line is a Rectangle, so the brush goes to Fill.
 			set { _line.Fill = _bottomMarker.Fill = _topMarker.Fill = value; }
 		}
 

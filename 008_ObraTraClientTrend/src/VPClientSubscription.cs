@@ -54,7 +54,6 @@ namespace ObraTra.Client.Trend
                 this.App = app;
                 this.Area = area;
                 vpsi = new VPClientSubscriptionItem(this, _tag);
-                vpsi.SetValue(FrameworkElement.NameProperty, name); // Need to be an unique name, to add the Canvas.
             }
             catch (Exception ex)
             {
@@ -99,15 +98,16 @@ namespace ObraTra.Client.Trend
 
             if (vp != null)
             {
-                // Unsubscribing is keyed on the application object and subscriptionName, not on
-                // the receiver item passed to Subscribe.
-                vp.UnSubscribe(Application.Current, subscriptionName);
+                // Unsubscribing is keyed on the display child and subscriptionName used by
+                // Subscribe.
+                vp.UnSubscribe(parent, subscriptionName);
                 Diag.LogStatus("Un-subscribing to VPLive Data " + subscriptionName);
             }
             else
             {
                 Diag.LogError("Not a Obratra environment abort un-subscription to VPLive Data " + subscriptionName);
             }
+            base.Stop();
         }
     }
 

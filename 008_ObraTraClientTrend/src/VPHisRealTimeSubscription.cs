@@ -112,10 +112,10 @@ namespace ObraTra.Client.Trend
 
                     // Time is read as DateTime ticks (100 ns units), then converted to local time.
                     // For example, 10,000,000 ticks is one second.
-                    stamp = new DateTime((long)_item.Time).ToLocalTime();
+                    stamp = _item != null ? new DateTime((long)_item.Time).ToLocalTime() : DateTime.Now;
 
                     // A zero or negative time falls back to the client clock.
-                    if (_item.Time > 0)
+                    if (_item != null && _item.Time > 0)
                     {
                         time = stamp;
                     }
@@ -217,13 +217,14 @@ namespace ObraTra.Client.Trend
             {
                 if (vp != null)
                 {
-                    vp.FTHRealTimeUnSubscribe(Application.Current, this.m_strSubscriptionName);
+                    vp.FTHRealTimeUnSubscribe(m_oParent, this.m_strSubscriptionName);
                     Diag.LogStatus("Un-subscribing to Historian RealTime Data " + this.m_strSubscriptionName);
                 }
                 else
                 {
                     Diag.LogError("Not a Obratra environment abort un-subscription to Historian RealTime Data " + this.m_strSubscriptionName);
                 }
+                base.Stop();
             }
 
         }

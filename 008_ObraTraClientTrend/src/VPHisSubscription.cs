@@ -118,9 +118,9 @@ namespace ObraTra.Client.Trend
         /// <returns></returns>
         public String GetSubTagInfo()
         {
-            // Builds the string from the first tag's Expression, so at least one tag must have
-            // been added.
-            String TagInfo = Tags[0].Expression + "&" + Tags[0].Expression;
+            // Builds "Group&Expression" from the first tag, so at least one tag must have been
+            // added.
+            String TagInfo = Tags[0].Group + "&" + Tags[0].Expression;
             return TagInfo;
         }
 

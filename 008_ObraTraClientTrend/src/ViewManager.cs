@@ -391,7 +391,7 @@ namespace ObraTra.Client.Trend
                         {
                             foreach (PenView pen in pens)
                             {
-                                if (pen.PanelView != _panels[(int)_panelLayoutMode])
+                                if (pen.PanelView == _panels[(int)_panelLayoutMode])
                                 {
                                     pen.Update(ChartRedrawReason.ShowHistoricalData);
                                 }
@@ -678,9 +678,7 @@ namespace ObraTra.Client.Trend
 
         public void MoveToFirstDataPoint()
         {
-            // The null check is on LastDataPoint while FirstDataPoint is read; both are set by the
-            // first point in OnNewDataPoint.
-            if (LastDataPoint != null) StartTicks = FirstDataPoint.Time.Ticks - DurationTicks;
+            if (FirstDataPoint != null) StartTicks = FirstDataPoint.Time.Ticks - DurationTicks;
         }
 
         #region Properties
@@ -840,7 +838,7 @@ namespace ObraTra.Client.Trend
                         if (_dataManager.IsActive && !FTApplication.Closing && _dataManager.AbsoluteLastDataPoint != null)
                         {
                             // A non-negative layout mode is a panel index: only pens whose
-                            // PanelView is not that panel are updated here. Negative modes (Tiled,
+                            // PanelView is that panel are updated here. Negative modes (Tiled,
                             // Overlaid, Default, None) update every chart panel instead.
                             if (_panelLayoutMode >= 0)
                             {
@@ -849,7 +847,7 @@ namespace ObraTra.Client.Trend
                                     // Indexing _panels by the layout mode assumes the mode is
                                     // below _panels.Count; ShowPanel clamps its own argument but
                                     // the stored mode keeps the requested value.
-                                    if (pen.PanelView != _panels[(int)_panelLayoutMode])
+                                    if (pen.PanelView == _panels[(int)_panelLayoutMode])
                                     {
                                         pen.Update(ChartRedrawReason.ViewManagerUpdate);
                                     }
