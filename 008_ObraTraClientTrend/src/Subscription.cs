@@ -555,10 +555,13 @@ namespace ObraTra.Client.Trend
         private DispatcherTimer refreshTimer = new DispatcherTimer();
         private Connector _connector = new Connector();
 
+        /// <summary>
+        /// Milliseconds between refreshes; the refresh timer takes it at once.
+        /// </summary>
         public double Interval
         {
             get { return _interval; }
-            set { _interval = value; }
+            set { _interval = value; refreshTimer.Interval = TimeSpan.FromMilliseconds(value); }
         }
 
         protected Connector Connector

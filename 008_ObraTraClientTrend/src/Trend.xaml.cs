@@ -697,6 +697,8 @@ namespace ObraTra.Client.Trend
 
         private int _delayLoadTime = 5;
         private DispatcherTimer _delayLoadTimer = new DispatcherTimer();
+        // Pages the panel layouts while ScrollPanels is Automatic; started with the trend.
+        private DispatcherTimer _scrollPanelTimer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(PanelBase.DefaultAutoScrollTime) };
 
         /// <summary>
         /// The pause and resume buttons stay disabled until the view manager reports a state. When
@@ -928,6 +930,7 @@ namespace ObraTra.Client.Trend
         /// </summary>
         public void Dispose()
         {
+            _scrollPanelTimer.Stop();
             UnInitializeHistorianRequest();
             if (_viewManager != null)
                 _viewManager.Stop();
@@ -1015,6 +1018,8 @@ namespace ObraTra.Client.Trend
                     {
                         Trend_ContextMenu_LocalCache.Visibility = System.Windows.Visibility.Collapsed;
                     }
+                    _scrollPanelTimer.Tick += _scrollPanelTimer_Tick;
+                    _scrollPanelTimer.Start();
                     // Historian polling starts only when DataServer is 2.
                     if (this.DataServer == 2)
                     {

@@ -559,7 +559,7 @@ namespace ObraTra.Client.Trend
                     }
                     else if (panelBase is ChartPanel)
                     {
-                        PanelView panelView = new ChartPanelView();
+                        PanelView panelView = panelBase is DataPanel ? new DataPanelView() : new ChartPanelView();
                         panelBase.DrawBackground(RedrawHint.EraseOnly);
                         panelView.Initialize(this, dataManager, panelBase, trendControl);
                         _panels.Add(panelView);
@@ -573,6 +573,12 @@ namespace ObraTra.Client.Trend
                         _panels.Add(panelrangeSliderView);
                         _rangeSliderView = panelrangeSliderView;
 
+                    }
+                    else if (panelBase is DiagnosticsPanel)
+                    {
+                        DiagnosticsPanelView diagnosticsPanelView = new DiagnosticsPanelView();
+                        diagnosticsPanelView.Initialize(this, dataManager, panelBase, trendControl);
+                        _panels.Add(diagnosticsPanelView);
                     }
                 }
             }
