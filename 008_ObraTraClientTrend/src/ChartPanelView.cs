@@ -244,9 +244,9 @@ namespace ObraTra.Client.Trend {
                 pen.ChartView.ShallowCopy(this.ChartView);
                 penView = new PenView();
                 if (penView != null) {
+                    viewManager.Pens.Add(penView);
                     penView.InitializeEx(this.trendControl,this.dataManager, this.viewManager, pen);
                     _penViews.Add(penView);
-                    viewManager.Pens.Add(penView);
                         if(pen.HasHistoricalData){
                         viewManager.HistoricalDataPens.Add(penView);
                     }
