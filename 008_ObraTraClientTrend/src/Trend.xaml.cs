@@ -378,10 +378,10 @@ namespace ObraTra.Client.Trend
                 case PanelLayoutMode.SinglePanel:
                     return panel;
             }
-            // Negative values start the scan from the Tiled value. The loop pre-increments, so the
-            // current panel is never picked again.
+            // Negative values start the scan before the first panel. The loop pre-increments, so
+            // the current panel is never picked again.
             if (panel < 0)
-                panel = (int)PanelLayoutMode.Tiled;
+                panel = -1;
             for (panel++; panel < Panels.Count; panel++)
                 if (Panels[(int)panel].ScrollTime > 0)
                     break;
