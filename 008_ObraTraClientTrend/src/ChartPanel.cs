@@ -531,9 +531,9 @@ namespace ObraTra.Client.Trend
             _start = _YStart;
             _end = y;
             _step = scaleX;
-            // The gridline count is automatic only when NumYAxisMajorGridlines is negative. In
+            // The gridline count is automatic only when NumXAxisMajorGridlines is negative. In
             // that case it is the number of scaleX cells that fit.
-            if (_chartViewInfo.NumYAxisMajorGridlines < 0)
+            if (_chartViewInfo.NumXAxisMajorGridlines < 0)
                 _numGridLinesX = _YRange / scaleX;
             else
                 _numGridLinesX = _chartViewInfo.NumXAxisMajorGridlines;
@@ -553,7 +553,7 @@ namespace ObraTra.Client.Trend
             _step = (_end - _start) / (_numGridLinesX + 1);
             scaleX = 0;
 
-            if (_chartViewInfo.NumYAxisMajorGridlines < 0)
+            if (_chartViewInfo.NumXAxisMajorGridlines < 0)
             {
                 if (DisplayMillisecondsRequired)
                     _numGridLinesX /= 1.5;
@@ -688,7 +688,8 @@ namespace ObraTra.Client.Trend
                             tb.Foreground = _chartViewInfo.XLegendBrush;
                             tb.Text = XLegendTimeFormat(dt, ChartView.TimeDisplayFormat, DisplayMillisecondsRequired);
                             tb.Tag = dt;
-                            xWidthOfText = tb.ActualWidth;
+                            tb.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
+                            xWidthOfText = tb.DesiredSize.Width;
                             stackPanel.Children.Add(tb);
                             if (DisplayDayMonYearRequired)
                             {
@@ -700,7 +701,8 @@ namespace ObraTra.Client.Trend
                                 tb.Text = dt.ToShortDateString();
                                 tb.Margin = new Thickness(0, -4, 0, 0);
                                 stackPanel.Children.Add(tb);
-                                xWidthOfText = Math.Max(tb.ActualWidth, xWidthOfText);
+                                tb.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
+                                xWidthOfText = Math.Max(tb.DesiredSize.Width, xWidthOfText);
                             }
 
                             stackPanel.SetValue(Canvas.ZIndexProperty, 0);
@@ -850,6 +852,7 @@ namespace ObraTra.Client.Trend
                                 Margin = new Thickness(2, 0, 0, 0) };
                             textBlock.SetValue(Canvas.LeftProperty, left - trendControl.ChromeLeftDelta);
                             glyphsCanvas.Children.Add(textBlock);
+                            textBlock.UpdateLayout();
                             _yLegendText.Add(textBlock);
                             
                             // adjust outermost y legends so they aren't ridiculously out of range

@@ -244,6 +244,7 @@ namespace ObraTra.Client.Trend {
                 pen.ChartView.ShallowCopy(this.ChartView);
                 penView = new PenView();
                 if (penView != null) {
+                    viewManager.Pens.Add(penView);
                     penView.InitializeEx(this.trendControl,this.dataManager, this.viewManager, pen);
                     _penViews.Add(penView);
                         if(pen.HasHistoricalData){
@@ -543,7 +544,13 @@ namespace ObraTra.Client.Trend {
                     _startPan = e.GetPosition(trendControl.ChartCanvas);
                     // A hit test decides whether the press landed on the selection line; if so the
                     // drag moves the line instead of panning the view.
-                    List<UIElement> elementsInHitTest = (List<UIElement>)VisualTreeHelper.FindElementsInHostCoordinates(_startPan, trendControl.ChartCanvas);
+                    List<UIElement> elementsInHitTest = new List<UIElement>();
+                    VisualTreeHelper.HitTest(trendControl.ChartCanvas, null, result => {
+                        for (DependencyObject hit = result.VisualHit; hit != null && hit != trendControl.ChartCanvas; hit = VisualTreeHelper.GetParent(hit))
+                            if (hit is UIElement && !elementsInHitTest.Contains((UIElement)hit))
+                                elementsInHitTest.Add((UIElement)hit);
+                        return HitTestResultBehavior.Continue;
+                    }, new PointHitTestParameters(_startPan));
                     foreach (UIElement element in elementsInHitTest) {
                         if (element == _selectionLine) {
                             this._panScrollbar = true;
@@ -566,8 +573,8 @@ namespace ObraTra.Client.Trend {
             }
         }
         private Thickness CalculateDoubleClickRangeForXAxis() {
-            StackPanel firstStackPanel = trendControl.ChartGlyphs.FindName("FirstXLineSP") as StackPanel;
-            StackPanel lastStackPanel = trendControl.ChartGlyphs.FindName("LastXLineSP") as StackPanel;
+            StackPanel firstStackPanel = trendControl.ChartGlyphs.Children.OfType<StackPanel>().FirstOrDefault(sp => sp.Name == "FirstXLineSP");
+            StackPanel lastStackPanel = trendControl.ChartGlyphs.Children.OfType<StackPanel>().FirstOrDefault(sp => sp.Name == "LastXLineSP");
             // Positions are taken in root visual coordinates so they can be compared with the
             // click position.
             GeneralTransform transform = firstStackPanel.TransformToVisual(Application.Current.RootVisual as UIElement);
@@ -597,8 +604,8 @@ namespace ObraTra.Client.Trend {
         }
         private Thickness CalculateDoubleClickRangeForValueBar() {
             Canvas canvas = trendControl.ChartCanvas;
-            StackPanel firstStackPanel = trendControl.ChartGlyphs.FindName("FirstXLineSP") as StackPanel;
-            StackPanel lastStackPanel = trendControl.ChartGlyphs.FindName("LastXLineSP") as StackPanel;
+            StackPanel firstStackPanel = trendControl.ChartGlyphs.Children.OfType<StackPanel>().FirstOrDefault(sp => sp.Name == "FirstXLineSP");
+            StackPanel lastStackPanel = trendControl.ChartGlyphs.Children.OfType<StackPanel>().FirstOrDefault(sp => sp.Name == "LastXLineSP");
             GeneralTransform transform = canvas.TransformToVisual(Application.Current.RootVisual as UIElement);
             Point point = transform.Transform(new Point(0, 0));
             double firstYPosition = point.Y;

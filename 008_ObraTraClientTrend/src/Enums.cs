@@ -75,6 +75,7 @@ namespace ObraTra.Client.Trend
         TrendFirstDataPointChange,
         AbsoluteLastDataPointChange,
         TrendLastDataPointChange,
+        GetTrendConfiguration,
     }
     public enum ChartRedrawReason
     {
@@ -95,6 +96,7 @@ namespace ObraTra.Client.Trend
     public enum LegendPosition
     {
         Right,
+        Bottom,
     }
     /// <summary>
     /// Values are numbered explicitly from 0 to 15, so reordering members does not change their
@@ -161,6 +163,7 @@ namespace ObraTra.Client.Trend
         Info = 400,
         Debug = 500,
         All = 1000,
+        Trace = 600,
     }
     public enum HistoricalRequestType
     {

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Runtime.InteropServices.Automation;
 using System.Windows.Media.Animation;
 
 namespace ObraTra.Client.Trend
@@ -36,7 +35,6 @@ namespace ObraTra.Client.Trend
             }
         }
 
-        PanelLayoutMode layoutMode = PanelLayoutMode.Full;
         public PanelLayoutMode LayoutMode
         {
             get

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using ObraTra.Toolkit;
 using System.Globalization;
 using System.Windows.Shapes;
 
@@ -34,7 +33,7 @@ namespace ObraTra.Client.Trend
                 // Ids come from a static counter shared by all pen views, so they are never reused
                 // within the process.
                 Id = _nextPenViewID++;
-                PanelView = viewManager.Panel(pen.ChartPanel) as ChartPanelView;
+                PanelView = viewManager.ChartPanels.Find(panel => panel.Pens.Contains(pen));
                 this.StrokeThickness = pen.StrokeThickness;
                
                 if (pen.Title == null)
@@ -441,7 +440,7 @@ namespace ObraTra.Client.Trend
         {
             if (lineSegments.Count - _lineSegmentIndex > _lineSegmentPoolSize)
             {
-                int truncationPointIndex = _lineSegmentIndex / _lineSegmentIndex;
+                int truncationPointIndex = _lineSegmentIndex;
                 List<FrameworkElement> itemsToRelease = lineSegments.GetRange(truncationPointIndex, lineSegments.Count - truncationPointIndex);
                 WidgetPool<FrameworkElement, Path>.ReleaseItems(_trendControl.PenContainer, itemsToRelease);
                 lineSegments.RemoveRange(truncationPointIndex, lineSegments.Count - truncationPointIndex);
@@ -938,7 +937,8 @@ namespace ObraTra.Client.Trend
         {
                 List<FrameworkElement> removals = _markers.GetRange(0, removeCount);
                 _markers.RemoveRange(0, removeCount);
-                WidgetPool<FrameworkElement, TextBlock>.ReleaseItems(_trendControl.PenContainer, removals);
+                WidgetPool<FrameworkElement, TextBlock>.ReleaseItems(_trendControl.PenContainer, removals.Where(m => m is TextBlock).ToList());
+                WidgetPool<FrameworkElement, Path>.ReleaseItems(_trendControl.PenContainer, removals.Where(m => m is Path).ToList());
         }
 
         public string ValueText(double value)

@@ -9,14 +9,13 @@ namespace ObraTra.Client.Trend
     using ObraTra.Client.Toolkit;
     using ObraTra.Client.Util.HistorianWebService;
     using System.Windows.Controls.Primitives;
-    using ObraTra.Client.Api.Trend;
     using ObraTra.Util;
 	using System.Windows.Input;
+    using System.Linq;
 	using System.Windows.Browser;
     using System.Windows.Threading;
     using ObraTra.Client.Framework;
 	using ObraTra.Client.Util;
-	using ObraTra.Client.Api;
 
     public class RangeSliderView : PanelView, IView
     {
@@ -287,10 +286,10 @@ namespace ObraTra.Client.Trend
                         if (trendControlStatusChangeInfo.ZoomFactor != 0)
                         {
                             // The window grows or shrinks by step at each end. Example: an 8
-                            // minute window with ZoomFactor 2 gives step = 2 min, so the window
-                            // becomes 12 minutes. A factor below 1 narrows it. A factor of 0
-                            // leaves it unchanged.
-                            step = stepDuration * (trendControlStatusChangeInfo.ZoomFactor - 1);
+                            // minute window with ZoomFactor 0.5 gives step = 2 min, so the window
+                            // becomes 12 minutes. A factor above 1 (zoom in) narrows it: 2 gives
+                            // 6 minutes. A factor of 0 leaves it unchanged.
+                            step = stepDuration * (1 / trendControlStatusChangeInfo.ZoomFactor - 1);
                         }
 
                         upperValue += step;
@@ -622,7 +621,7 @@ namespace ObraTra.Client.Trend
                     return;
                 }
 
-                if (e.Result == HistorianServiceResultCode.Ok)
+                if (e.Result == HistorianServiceResultCode.Success)
                 {
                     this.m_uOldestHistoricalTicks = e.startTime;
                 }
@@ -842,7 +841,7 @@ namespace ObraTra.Client.Trend
                 Trend trend = trendControl as Trend;
                 Display display = DisplayManager.Current.GetDisplayByChild(trendControl);
                 Panel displayRoot = display.DisplayRoot;
-                TrendConfiguration twConfiguration = displayRoot.FindName("TrendConfigWindow") as TrendConfiguration;
+                TrendConfiguration twConfiguration = displayRoot.Children.OfType<TrendConfiguration>().FirstOrDefault(w => w.Name == "TrendConfigWindow");
                 if (twConfiguration == null)
                 {
                     // When creating the settings popup, we explicitly set its ZIndex so that it will also
@@ -885,7 +884,7 @@ namespace ObraTra.Client.Trend
             }
             else
             {
-                Rectangle rect = displayRoot.FindName("rtgTrendConfigModelCover") as Rectangle;
+                Rectangle rect = displayRoot.Children.OfType<Rectangle>().FirstOrDefault(r => r.Name == "rtgTrendConfigModelCover");
                 if (displayRoot.Children.Contains(rect))
                 {
                     displayRoot.Children.Remove(rect);
@@ -952,7 +951,7 @@ namespace ObraTra.Client.Trend
                 {
                     // When the length is unchanged, or the runtime is resuming, only the start
                     // moves. Otherwise the panel is given the new negative duration.
-                    if (pv.DurationTicks == endstartticks || viewManager.Status == RuntimeMachineStatus.Resuming)
+                    if (pv.DurationTicks == -endstartticks || viewManager.Status == RuntimeMachineStatus.Resuming)
                     {
                         pv.StartTicks = endticks;
                     }
@@ -1011,7 +1010,7 @@ namespace ObraTra.Client.Trend
 					{
 						foreach (ChartPanelView pv in targets)
 						{
-							if (pv.DurationTicks == tempDurationTicks || viewManager.Status == RuntimeMachineStatus.Resuming)
+							if (pv.DurationTicks == -tempDurationTicks || viewManager.Status == RuntimeMachineStatus.Resuming)
 							{
 								pv.StartTicks = (long)Slider.Slider.UpperValue;
 							}
@@ -1050,7 +1049,7 @@ namespace ObraTra.Client.Trend
                     {
                         foreach (ChartPanelView pv in targets)
                         {
-                            if (pv.DurationTicks == tempDurationTicks || viewManager.Status == RuntimeMachineStatus.Resuming)
+                            if (pv.DurationTicks == -tempDurationTicks || viewManager.Status == RuntimeMachineStatus.Resuming)
                             {
                                 pv.StartTicks = (long)Slider.Slider.UpperValue;
                             }

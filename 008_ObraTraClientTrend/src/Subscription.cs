@@ -83,7 +83,7 @@ namespace ObraTra.Client.Trend
             refreshTimer.Tick += RefreshTimerTick;
             client = Connector.InitializeLoadData();
 
-            Application.Current.Exit += delegate(object sender, EventArgs e)
+            Application.Current.Exit += delegate(object sender, ExitEventArgs e)
             {
                 if (refreshTimer != null)
                 {
@@ -189,7 +189,7 @@ namespace ObraTra.Client.Trend
                     }
                     else
                     {
-                        if (currentServer.Style == VirtualStyle.Value)
+                        if (currentServer.Style == ServerStyle.Value)
                             resource.Append("/Tag");
                     }
 
@@ -555,10 +555,13 @@ namespace ObraTra.Client.Trend
         private DispatcherTimer refreshTimer = new DispatcherTimer();
         private Connector _connector = new Connector();
 
+        /// <summary>
+        /// Milliseconds between refreshes; the refresh timer takes it at once.
+        /// </summary>
         public double Interval
         {
             get { return _interval; }
-            set { _interval = value; }
+            set { _interval = value; refreshTimer.Interval = TimeSpan.FromMilliseconds(value); }
         }
 
         protected Connector Connector

@@ -23,7 +23,7 @@ using ObraTra.Client.Framework;
 
 namespace ObraTra.Client.Trend
 {
-    public class Trend : UserControl, ITrendControl
+    public partial class Trend : UserControl, ITrendControl
     {
         #region Private Members
 
@@ -47,36 +47,6 @@ namespace ObraTra.Client.Trend
         private IDataManager _dataManager;
         private bool _initialization_attempted;
 
-        internal Canvas _layoutRoot;
-        internal ContextMenu Trend_ContextMenu;
-        internal MenuItem Trend_ContextMenu_LocalCache;
-        internal BusyIndicator TrendBusyIndicator;
-        internal Rectangle MainRect;
-        internal Rectangle NoChromeMainRect;
-        internal Canvas _chartCanvas;
-        internal Rectangle _chart;
-        internal Canvas _chartGlyphs;
-        internal Grid _header;
-        internal TextBlock title;
-        internal TextBlock dateTimeTitle;
-        internal Grid GridBusyIndicator;
-        internal Border MainBorder;
-        internal Grid MainGrid;
-        internal StackPanel ControllButtons;
-        internal RABtn MinMaxBtn1;
-        internal RABtn MinMaxBtn3;
-        internal StackPanel _penButtons;
-        internal Button _resumeTrend;
-        internal Button _pauseTrend;
-        internal StackPanel LegendButtonsRight;
-        internal Canvas ChartHeader;
-        internal StackPanel _chartButtons;
-        internal RABtn _ShowHideChromeBtn;
-        internal RABtn MinMaxBtn2;
-        internal RABtn MinMaxBtn4;
-        internal Canvas _penContainer;
-        internal ScaleTransform CtrlScale;
-        private bool _contentLoaded;
 
         #endregion
 
@@ -408,10 +378,10 @@ namespace ObraTra.Client.Trend
                 case PanelLayoutMode.SinglePanel:
                     return panel;
             }
-            // Negative values start the scan from the Tiled value. The loop pre-increments, so the
-            // current panel is never picked again.
+            // Negative values start the scan before the first panel. The loop pre-increments, so
+            // the current panel is never picked again.
             if (panel < 0)
-                panel = (int)PanelLayoutMode.Tiled;
+                panel = -1;
             for (panel++; panel < Panels.Count; panel++)
                 if (Panels[(int)panel].ScrollTime > 0)
                     break;
@@ -727,6 +697,8 @@ namespace ObraTra.Client.Trend
 
         private int _delayLoadTime = 5;
         private DispatcherTimer _delayLoadTimer = new DispatcherTimer();
+        // Pages the panel layouts while ScrollPanels is Automatic; started with the trend.
+        private DispatcherTimer _scrollPanelTimer = new DispatcherTimer { Interval = TimeSpan.FromMilliseconds(PanelBase.DefaultAutoScrollTime) };
 
         /// <summary>
         /// The pause and resume buttons stay disabled until the view manager reports a state. When
@@ -740,7 +712,7 @@ namespace ObraTra.Client.Trend
             InitializeDependencyProperties();
             _pauseTrend.IsEnabled = false;
             _resumeTrend.IsEnabled = false;
-            Application.Current.Exit += new EventHandler(delegate(object sender, EventArgs eventArguments)
+            Application.Current.Exit += new ExitEventHandler(delegate(object sender, ExitEventArgs eventArguments)
                 {
                     UnInitializeHistorianRequest();
                 }
@@ -934,7 +906,7 @@ namespace ObraTra.Client.Trend
         private void OnLocalCacheSetting(object sender, RoutedEventArgs e)
         {
             Canvas layoutRoot = LayoutRoot;
-            LocalCacheSetting tw = layoutRoot.FindName("LocalCacheTimeoutWindow") as LocalCacheSetting;
+            LocalCacheSetting tw = layoutRoot.Children.OfType<LocalCacheSetting>().FirstOrDefault(w => w.Name == "LocalCacheTimeoutWindow");
             if (tw == null)
             {
                 LocalCacheSetting settingWindow = new LocalCacheSetting();
@@ -951,6 +923,19 @@ namespace ObraTra.Client.Trend
         {
             if (_dataManager != null)
                 _dataManager.CreateSnapShot();
+        }
+        /// <summary>
+        /// Ends the trend: historian requests are released and the view and data managers (with
+        /// their subscriptions) stopped.
+        /// </summary>
+        public void Dispose()
+        {
+            _scrollPanelTimer.Stop();
+            UnInitializeHistorianRequest();
+            if (_viewManager != null)
+                _viewManager.Stop();
+            if (_dataManager != null)
+                _dataManager.Stop();
         }
         private void UnInitializeHistorianRequest()
         {
@@ -1033,6 +1018,8 @@ namespace ObraTra.Client.Trend
                     {
                         Trend_ContextMenu_LocalCache.Visibility = System.Windows.Visibility.Collapsed;
                     }
+                    _scrollPanelTimer.Tick += _scrollPanelTimer_Tick;
+                    _scrollPanelTimer.Start();
                     // Historian polling starts only when DataServer is 2.
                     if (this.DataServer == 2)
                     {
@@ -1429,7 +1416,7 @@ namespace ObraTra.Client.Trend
         public static void OnDataServerPropertyChanged(DependencyObject dependencyObject, DependencyPropertyChangedEventArgs eventArguments)
         {
             Trend trend = dependencyObject as Trend;
-            if ((trend != null) && (eventArguments.NewValue is bool))
+            if ((trend != null) && (eventArguments.NewValue is int))
             {
                 trend.DataServer = (int)eventArguments.NewValue;
             }
@@ -1582,45 +1569,6 @@ namespace ObraTra.Client.Trend
                 ShowNormal();
         }
 
-        [DebuggerNonUserCode]
-        public void InitializeComponent()
-        {
-            if (_contentLoaded)
-            {
-                return;
-            }
-            _contentLoaded = true;
-            System.Windows.Application.LoadComponent(this, new System.Uri("/ObraTra.Client.Trend;component/Trend.xaml", System.UriKind.Relative));
-            this._layoutRoot = (System.Windows.Controls.Canvas)(this.FindName("_layoutRoot"));
-            this.Trend_ContextMenu = (System.Windows.Controls.ContextMenu)(this.FindName("Trend_ContextMenu"));
-            this.Trend_ContextMenu_LocalCache = (System.Windows.Controls.MenuItem)(this.FindName("Trend_ContextMenu_LocalCache"));
-            this.TrendBusyIndicator = (System.Windows.Controls.BusyIndicator)(this.FindName("TrendBusyIndicator"));
-            this.MainRect = (System.Windows.Shapes.Rectangle)(this.FindName("MainRect"));
-            this.NoChromeMainRect = (System.Windows.Shapes.Rectangle)(this.FindName("NoChromeMainRect"));
-            this._chartCanvas = (System.Windows.Controls.Canvas)(this.FindName("_chartCanvas"));
-            this._chart = (System.Windows.Shapes.Rectangle)(this.FindName("_chart"));
-            this._chartGlyphs = (System.Windows.Controls.Canvas)(this.FindName("_chartGlyphs"));
-            this._header = (System.Windows.Controls.Grid)(this.FindName("_header"));
-            this.title = (System.Windows.Controls.TextBlock)(this.FindName("title"));
-            this.dateTimeTitle = (System.Windows.Controls.TextBlock)(this.FindName("dateTimeTitle"));
-            this.GridBusyIndicator = (System.Windows.Controls.Grid)(this.FindName("GridBusyIndicator"));
-            this.MainBorder = (System.Windows.Controls.Border)(this.FindName("MainBorder"));
-            this.MainGrid = (System.Windows.Controls.Grid)(this.FindName("MainGrid"));
-            this.ControllButtons = (System.Windows.Controls.StackPanel)(this.FindName("ControllButtons"));
-            this.MinMaxBtn1 = (RABtn)(this.FindName("MinMaxBtn1"));
-            this.MinMaxBtn3 = (RABtn)(this.FindName("MinMaxBtn3"));
-            this._penButtons = (System.Windows.Controls.StackPanel)(this.FindName("_penButtons"));
-            this._resumeTrend = (System.Windows.Controls.Button)(this.FindName("_resumeTrend"));
-            this._pauseTrend = (System.Windows.Controls.Button)(this.FindName("_pauseTrend"));
-            this.LegendButtonsRight = (System.Windows.Controls.StackPanel)(this.FindName("LegendButtonsRight"));
-            this.ChartHeader = (System.Windows.Controls.Canvas)(this.FindName("ChartHeader"));
-            this._chartButtons = (System.Windows.Controls.StackPanel)(this.FindName("_chartButtons"));
-            this._ShowHideChromeBtn = (RABtn)(this.FindName("_ShowHideChromeBtn"));
-            this.MinMaxBtn2 = (RABtn)(this.FindName("MinMaxBtn2"));
-            this.MinMaxBtn4 = (RABtn)(this.FindName("MinMaxBtn4"));
-            this._penContainer = (System.Windows.Controls.Canvas)(this.FindName("_penContainer"));
-            this.CtrlScale = (System.Windows.Media.ScaleTransform)(this.FindName("CtrlScale"));
-        }
 
         private Border disableWindow = new Border();
 
@@ -1738,7 +1686,7 @@ namespace ObraTra.Client.Trend
         public static readonly DependencyProperty UIChromeVisibleProperty = DependencyProperty.Register("UIChromeVisible", typeof(bool), typeof(Trend), new PropertyMetadata(new PropertyChangedCallback(OnUIChromeVisiblePropertyChanged)));
         public static readonly DependencyProperty ViewStateProperty = DependencyProperty.Register("ViewState", typeof(ControlViewState), typeof(Trend), new PropertyMetadata(new PropertyChangedCallback(OnViewStatePropertyChanged)));
         public static readonly DependencyProperty FillProperty = DependencyProperty.Register("Fill", typeof(Brush), typeof(Trend), new PropertyMetadata(new PropertyChangedCallback(OnFillPropertyChanged)));
-        public static readonly DependencyProperty ScrollPanelsProperty = DependencyProperty.Register("ScrollPanelsProperty", typeof(ScrollPanelMode), typeof(Trend), new PropertyMetadata(new PropertyChangedCallback(OnScrollPanelsPropertyChanged)));
+        public static readonly DependencyProperty ScrollPanelsProperty = DependencyProperty.Register("ScrollPanels", typeof(ScrollPanelMode), typeof(Trend), new PropertyMetadata(new PropertyChangedCallback(OnScrollPanelsPropertyChanged)));
         public static readonly new DependencyProperty WidthProperty = DependencyProperty.Register("Width", typeof(double), typeof(Trend), new PropertyMetadata(new PropertyChangedCallback(OnWidthPropertyChanged)));
         public static readonly new DependencyProperty HeightProperty = DependencyProperty.Register("Height", typeof(double), typeof(Trend), new PropertyMetadata(new PropertyChangedCallback(OnHeightPropertyChanged)));
         public static readonly DependencyProperty DataServerProperty = DependencyProperty.Register("DataServer", typeof(int), typeof(Trend), new PropertyMetadata(new PropertyChangedCallback(OnDataServerPropertyChanged)));

@@ -1,4 +1,3 @@
-using Diag = ObraTra.Client.Diagnostics;
 using System;
 using System.Collections.Generic;
 using System.Windows.Threading;
@@ -19,7 +18,7 @@ namespace ObraTra.Client.Trend
         private List<string> _groups = new List<string>();
         private List<string> _tags = new List<string>();
 
-        private TrendDetailMode DetailMode = Trend.TrendDetailMode.Normal;
+        private TrendDetailMode DetailMode = TrendDetailMode.Normal;
         #endregion
 
         #region Public properties
@@ -108,6 +107,7 @@ namespace ObraTra.Client.Trend
             Type = trendType;
             // Statistics are created once per trend and keep accumulating for its lifetime.
             statistics = new TrendStat(name, dataManager);
+            refreshTimer.Tick += (sender, e) => Refresh();
         }
         #endregion
 
@@ -137,7 +137,7 @@ namespace ObraTra.Client.Trend
                 }
             }
             else {
-                Diag.Diag.LogError("Attempt to add null list of data point items");
+                Diag.LogError("Attempt to add null list of data point items");
             }
         }
 
@@ -161,7 +161,7 @@ namespace ObraTra.Client.Trend
                 }
             }
             else {
-                Diag.Diag.LogError("Attempt to add null list of data point items");
+                Diag.LogError("Attempt to add null list of data point items");
             }
         }
         public void Add(LiveDataItem item, TrendUpdateModes trendUpdateMode)
@@ -197,13 +197,13 @@ namespace ObraTra.Client.Trend
         public void Add(DataPoint item, TrendUpdateModes trendUpdateMode)
         {
             // Only the single-point path checks SilentOverlay before updating statistics.
-            if (trendUpdateMode != Trend.TrendUpdateModes.SilentOverlay) {
+            if (trendUpdateMode != TrendUpdateModes.SilentOverlay) {
                 UpdateStatistics(item);
             }
             _dataManager.AddDataPoint(item, Name, trendUpdateMode);
 
             // notify listeners of new data
-            if(trendUpdateMode != Trend.TrendUpdateModes.SilentOverlay && item != null && NewTrendData != null ) {
+            if(trendUpdateMode != TrendUpdateModes.SilentOverlay && item != null && NewTrendData != null ) {
                 NewTrendData(_dataManager, new DataPointInfoEventArgs(Id, item));
             }
         }
@@ -216,7 +216,7 @@ namespace ObraTra.Client.Trend
         /// </summary>
         private void UpdateStatistics(DataPoint item)
         {
-            UpdateStatistics(statistics, item, DetailMode);
+            statistics = UpdateStatistics(statistics, item, DetailMode);
         }
 
         /// <summary>
@@ -227,7 +227,7 @@ namespace ObraTra.Client.Trend
         /// </summary>
         public static TrendStat UpdateStatistics(TrendStat statistics, DataPoint item, TrendDetailMode detailMode)
         {
-            if (detailMode >= Trend.TrendDetailMode.Enhanced) {
+            if (detailMode >= TrendDetailMode.Enhanced) {
                 if (item.Value >= statistics.Max.Value) {
                     if (item.Value > statistics.Max.Value) {
                         statistics.NumberAtMaximum = 1;
@@ -304,7 +304,14 @@ namespace ObraTra.Client.Trend
         }
 
         #region Trend refresh timer support
-        public long Interval { get; set; }
+        /// <summary>
+        /// Milliseconds between the refreshes of the trend's subscriptions while it is active.
+        /// </summary>
+        public long Interval
+        {
+            get { return (long)refreshTimer.Interval.TotalMilliseconds; }
+            set { refreshTimer.Interval = TimeSpan.FromMilliseconds(value); }
+        }
         private DispatcherTimer refreshTimer = new DispatcherTimer();
         #endregion
 
@@ -319,7 +326,7 @@ namespace ObraTra.Client.Trend
             get { return _state; }
             set
             {
-                Diag.Diag.LogStatus("Trend " + Name + " " + _state.ToString() + " --> " + value.ToString());
+                Diag.LogStatus("Trend " + Name + " " + _state.ToString() + " --> " + value.ToString());
                 if (ServerStateChange != null) {
                     ServerStateChange(this, new RuntimeMachineStateChangeInfo { OldState = _state, NewState = value });
                 }

@@ -257,7 +257,7 @@ namespace ObraTra.Client.Trend
                 foreach (PanelView panelView in _panels)
                 {
                     ChartPanelView chartPanelView = panelView as ChartPanelView;
-                    if (chartPanelView != null && panelView.Selected) count++;
+                    if (chartPanelView != null && chartPanelView.Selected) count++;
                 }
                 return count;
             }
@@ -391,7 +391,7 @@ namespace ObraTra.Client.Trend
                         {
                             foreach (PenView pen in pens)
                             {
-                                if (pen.PanelView != _panels[(int)_panelLayoutMode])
+                                if (pen.PanelView == _panels[(int)_panelLayoutMode])
                                 {
                                     pen.Update(ChartRedrawReason.ShowHistoricalData);
                                 }
@@ -559,7 +559,7 @@ namespace ObraTra.Client.Trend
                     }
                     else if (panelBase is ChartPanel)
                     {
-                        PanelView panelView = new ChartPanelView();
+                        PanelView panelView = panelBase is DataPanel ? new DataPanelView() : new ChartPanelView();
                         panelBase.DrawBackground(RedrawHint.EraseOnly);
                         panelView.Initialize(this, dataManager, panelBase, trendControl);
                         _panels.Add(panelView);
@@ -573,6 +573,12 @@ namespace ObraTra.Client.Trend
                         _panels.Add(panelrangeSliderView);
                         _rangeSliderView = panelrangeSliderView;
 
+                    }
+                    else if (panelBase is DiagnosticsPanel)
+                    {
+                        DiagnosticsPanelView diagnosticsPanelView = new DiagnosticsPanelView();
+                        diagnosticsPanelView.Initialize(this, dataManager, panelBase, trendControl);
+                        _panels.Add(diagnosticsPanelView);
                     }
                 }
             }
@@ -678,9 +684,7 @@ namespace ObraTra.Client.Trend
 
         public void MoveToFirstDataPoint()
         {
-            // The null check is on LastDataPoint while FirstDataPoint is read; both are set by the
-            // first point in OnNewDataPoint.
-            if (LastDataPoint != null) StartTicks = FirstDataPoint.Time.Ticks - DurationTicks;
+            if (FirstDataPoint != null) StartTicks = FirstDataPoint.Time.Ticks - DurationTicks;
         }
 
         #region Properties
@@ -840,7 +844,7 @@ namespace ObraTra.Client.Trend
                         if (_dataManager.IsActive && !FTApplication.Closing && _dataManager.AbsoluteLastDataPoint != null)
                         {
                             // A non-negative layout mode is a panel index: only pens whose
-                            // PanelView is not that panel are updated here. Negative modes (Tiled,
+                            // PanelView is that panel are updated here. Negative modes (Tiled,
                             // Overlaid, Default, None) update every chart panel instead.
                             if (_panelLayoutMode >= 0)
                             {
@@ -849,7 +853,7 @@ namespace ObraTra.Client.Trend
                                     // Indexing _panels by the layout mode assumes the mode is
                                     // below _panels.Count; ShowPanel clamps its own argument but
                                     // the stored mode keeps the requested value.
-                                    if (pen.PanelView != _panels[(int)_panelLayoutMode])
+                                    if (pen.PanelView == _panels[(int)_panelLayoutMode])
                                     {
                                         pen.Update(ChartRedrawReason.ViewManagerUpdate);
                                     }
@@ -1096,7 +1100,7 @@ namespace ObraTra.Client.Trend
         {
             foreach (PanelView panel in _panels)
             {
-                panel.Visibility = Visibility.Visible;
+                ((IView)panel).Visibility = Visibility.Visible;
                 panel.LayoutMode = PanelLayoutMode.Tiled;
             }
             Redraw(ChartRedrawReason.PanelLayoutChange);
@@ -1106,7 +1110,7 @@ namespace ObraTra.Client.Trend
         {
             foreach (PanelView panel in _panels)
             {
-                panel.Visibility = Visibility.Visible;
+                ((IView)panel).Visibility = Visibility.Visible;
                 panel.LayoutMode = PanelLayoutMode.Overlaid;
             }
             Redraw(ChartRedrawReason.PanelLayoutChange);
@@ -1116,7 +1120,7 @@ namespace ObraTra.Client.Trend
         {
             foreach (PanelView panel in _panels)
             {
-                panel.Visibility = Visibility.Visible;
+                ((IView)panel).Visibility = Visibility.Visible;
                 panel.LayoutMode = PanelLayoutMode.Default;
             }
             Redraw(ChartRedrawReason.PanelLayoutChange);
@@ -1127,7 +1131,7 @@ namespace ObraTra.Client.Trend
             if (panel >= _panels.Count) panel = 0;
             foreach (PanelView view in _panels)
             {
-                view.Visibility = (panel == view.Ordinal) ? Visibility.Visible : Visibility.Collapsed;
+                ((IView)view).Visibility = (panel == view.Ordinal) ? Visibility.Visible : Visibility.Collapsed;
                 // Each panel's layout mode is set to the shown panel's index, cast to
                 // PanelLayoutMode.
                 view.LayoutMode = (PanelLayoutMode)panel;
