@@ -18,6 +18,9 @@ namespace ObraTra.Client.Trend
         Tiled = -2,
         SinglePanel = -3,
         Overlaid = -4,
-        Summary = -5
+        /// <summary>
+        /// The summary step of panel paging: every panel shown at one height, as Tiled.
+        /// </summary>
+        Summary = Tiled
     }
 }

@@ -323,7 +323,8 @@ namespace ObraTra.Client.Trend {
                     }
                 } else {
                     if (CheckHaveHistoricalPen()) {
-                        var strTempError = CommonConstants.HistorianServiceResultCodeCovert(e.Result, null);
+                        // The admin service found no running application (AdmResult).
+                        var strTempError = CommonConstants.HistorianServiceResultCodeCovert(HistorianWebService.HistorianServiceResultCode.NoRunningViewApplication, null);
                         DisplayManager.Current.StatusBar.WriteInfoMessage(strTempError);
                         Trace.WriteLine(strTempError);
                     }

@@ -1386,7 +1386,7 @@ namespace ObraTra.Client.Trend
         }
         private double oldHeightEx;
         private double oldWidthEx;
-        private TrendLocalCacheData m_TrendLocalCacheData = null;
+        private TrendLocalCacheData m_TrendLocalCacheData = new TrendLocalCacheData();
         public TrendLocalCacheData TrendLocalCacheData
         {
             get
