@@ -203,6 +203,7 @@ namespace ObraTra.Client.Trend
                     sp.Background = new SolidColorBrush(Colors.Transparent);
                     border.Child = sp;
                     _tooltipPopup.Child = border;
+                    _tooltipPopup.AllowsTransparency = true;
                     Application.Current.Exit += delegate { _tooltipPopup.IsOpen = false; };
                 }
 
@@ -471,10 +472,14 @@ namespace ObraTra.Client.Trend
                 _legendPopup.TextWrapping = TextWrapping.Wrap;
 
                 _legendPopupData.Text = _legendPopupData.Text;
-                Canvas.SetTop(_tooltipPopup, _initialTooltipMousePos.Y- 20);
+                // A WPF popup is a window of its own, placed here from the top-left corner of the
+                // main page, where the hover point was taken.
+                _tooltipPopup.PlacementTarget = Application.Current.RootVisual;
+                _tooltipPopup.Placement = PlacementMode.Relative;
+                _tooltipPopup.VerticalOffset = _initialTooltipMousePos.Y- 20;
                 // Offsets place the popup 20 up and 30 left of the wider of the two text widths
                 // from the hover point.
-                Canvas.SetLeft(_tooltipPopup, _initialTooltipMousePos.X - Math.Max(_legendPopup.Width, _legendPopupData.Width) - 30);
+                _tooltipPopup.HorizontalOffset = _initialTooltipMousePos.X - Math.Max(_legendPopup.Width, _legendPopupData.Width) - 30;
             }
             catch (Exception e)
             {
