@@ -155,8 +155,7 @@ namespace ObraTra.Client.StringServer
 
             foreach (long LocaleID in listLocaleIDs)
             {
-                m_Table[LocaleID].Dispose();
-                m_Table.Remove(LocaleID);
+                Remove(LocaleID);
             }
         }
 

@@ -87,7 +87,7 @@ namespace ObraTra.Client
             m_displayManager.CtrlScale = page.CtrlScale;
             m_displayManager.SessionID = GetString(m_initParams, "sessionId");
             m_displayManager.ObraTraClientID = GetString(m_initParams, "clientId");
-            m_displayManager.IsObraTraServerAPanelView = string.Equals(GetString(m_initParams, "panelView"), "true", StringComparison.OrdinalIgnoreCase);
+            m_displayManager.IsObraTraServerAPanelView = GetBool(m_initParams, "panelView");
             m_displayManager.GetCurrentStatusPingRate = GetInt(m_initParams, "pingRate");
             // The keys the runtime writes into the addresses it loads (CommandQueue.LegacyParameters2Url).
             DisplayManager.ScaleToScreen = GetString(query, "scaleToScreen");
@@ -100,13 +100,14 @@ namespace ObraTra.Client
             LicenseUpdateManager.Start(m_displayManager);
 
             string commands = GetString(query, "cmd");
+            string startupMacro = GetString(m_initParams, "startupMacro");
             if (!string.IsNullOrEmpty(commands))
             {
                 CommandProcessor.ProcessCommandsFromURL(commands, FrameworkUtils.GetArea());
             }
-            else if (!string.IsNullOrEmpty(GetString(m_initParams, "startupMacro")))
+            else if (!string.IsNullOrEmpty(startupMacro))
             {
-                CommandProcessor.ProcessStartupMacro(GetString(m_initParams, "startupMacro"), FrameworkUtils.GetArea(), null);
+                CommandProcessor.ProcessStartupMacro(startupMacro, FrameworkUtils.GetArea(), null);
             }
         }
 
@@ -172,6 +173,11 @@ namespace ObraTra.Client
         {
             int value;
             return int.TryParse(GetString(parameters, key), out value) ? value : (int?)null;
+        }
+
+        private static bool GetBool(IDictionary<string, string> parameters, string key)
+        {
+            return string.Equals(GetString(parameters, key), "true", StringComparison.OrdinalIgnoreCase);
         }
 
         #endregion
@@ -249,12 +255,12 @@ namespace ObraTra.Client
 
         public bool IsTracingOn
         {
-            get { return null != m_initParams && string.Equals(GetString(m_initParams, "tracing"), "true", StringComparison.OrdinalIgnoreCase); }
+            get { return null != m_initParams && GetBool(m_initParams, "tracing"); }
         }
 
         public bool IsTracingWrittenToFile
         {
-            get { return null != m_initParams && string.Equals(GetString(m_initParams, "traceToFile"), "true", StringComparison.OrdinalIgnoreCase); }
+            get { return null != m_initParams && GetBool(m_initParams, "traceToFile"); }
         }
 
         #endregion

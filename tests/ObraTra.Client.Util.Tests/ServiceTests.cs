@@ -36,15 +36,6 @@ namespace ObraTra.Client.Util.Tests
             return (500, LoopbackServer.Soap("<soap:Fault><faultcode>soap:Server</faultcode><faultstring>unknown</faultstring></soap:Fault>"));
         }
 
-        private static void WithSessionHeader(IClientChannel channel, Action call)
-        {
-            using (new OperationContextScope(channel))
-            {
-                OperationContext.Current.OutgoingMessageHeaders.Add(ObraTraHelperClient.GetHeader("session-7"));
-                call();
-            }
-        }
-
         [Fact]
         public void HistoricalRequestThenGetHistoricalDataBringPensAsTheRuntimeDecodesThem()
         {
@@ -57,13 +48,13 @@ namespace ObraTra.Client.Util.Tests
             client.GetHistoricalDataCompleted += (s, e) => read.TrySetResult(e);
             DateTime start = new DateTime(2024, 5, 6, 7, 0, 0, DateTimeKind.Utc);
 
-            WithSessionHeader(client.InnerChannel, () => client.HistoricalRequestAsync("Area1/Disp1", "id7", "Trend1", "", "client-3",
+            UtilTests.WithSessionHeader(client.InnerChannel, () => client.HistoricalRequestAsync("Area1/Disp1", "id7", "Trend1", "", "client-3",
                 CommonUtilities.DateTimeToDatalogTime(start), 0, CommonUtilities.DateTimeToDatalogTime(start.AddHours(1)), 0, -1, "state-1"));
             Assert.True(requested.Task.Wait(Wait));
             Assert.Equal(HistorianServiceResultCode.Success, requested.Task.Result.Result);
             Assert.Equal("client-3", requested.Task.Result.strClientID);
 
-            WithSessionHeader(client.InnerChannel, () => client.GetHistoricalDataAsync("client-3", true, "state-2"));
+            UtilTests.WithSessionHeader(client.InnerChannel, () => client.GetHistoricalDataAsync("client-3", true, "state-2"));
             Assert.True(read.Task.Wait(Wait));
             Assert.Equal(HistorianServiceResultCode.Success, read.Task.Result.Result);
             ReadDataResponse data = Serializer.Deserialize<ReadDataResponse>(read.Task.Result.strDatasets);
@@ -90,7 +81,7 @@ namespace ObraTra.Client.Util.Tests
             client.GetRunningViewApplicationCompleted += (s, e) => done.TrySetResult(e);
             object display = new object();
 
-            WithSessionHeader(client.InnerChannel, () => client.GetRunningViewApplicationAsync(new ClientIdentifier(), display));
+            UtilTests.WithSessionHeader(client.InnerChannel, () => client.GetRunningViewApplicationAsync(new ClientIdentifier(), display));
 
             Assert.True(done.Task.Wait(Wait));
             Assert.Same(display, done.Task.Result.UserState);

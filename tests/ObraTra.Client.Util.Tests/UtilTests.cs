@@ -38,9 +38,10 @@ namespace ObraTra.Client.Util.Tests
                 new EndpointAddress(server.Url.TrimEnd('/') + "/vp/LDServer/Service.asmx"));
         }
 
-        private static void WithSessionHeader(RocketLiveDataServiceSoapClient client, Action call)
+        // The session header as DisplayManager adds it to a client's calls.
+        internal static void WithSessionHeader(IClientChannel channel, Action call)
         {
-            using (new OperationContextScope(client.InnerChannel))
+            using (new OperationContextScope(channel))
             {
                 OperationContext.Current.OutgoingMessageHeaders.Add(ObraTraHelperClient.GetHeader("session-7"));
                 call();
@@ -55,7 +56,7 @@ namespace ObraTra.Client.Util.Tests
             TaskCompletionSource<GetDataExCompletedEventArgs> done = new TaskCompletionSource<GetDataExCompletedEventArgs>();
             client.GetDataExCompleted += (s, e) => done.TrySetResult(e);
             object display = new object();
-            WithSessionHeader(client, () => client.GetDataExAsync("Area1/Disp1", "id7", "/T Tank1", true, display));
+            WithSessionHeader(client.InnerChannel, () => client.GetDataExAsync("Area1/Disp1", "id7", "/T Tank1", true, display));
 
             Assert.True(done.Task.Wait(Wait));
             GetDataExCompletedEventArgs ea = done.Task.Result;
@@ -86,7 +87,7 @@ namespace ObraTra.Client.Util.Tests
             {
                 new WRI { ObjectReference = new OR { IID = "{Tank1}" }, OperationInstanceID = "op-1", Value = 42.5 }
             };
-            WithSessionHeader(client, () => client.WriteValuesAsync("Area1/Disp1", "id7", "", writes, null));
+            WithSessionHeader(client.InnerChannel, () => client.WriteValuesAsync("Area1/Disp1", "id7", "", writes, null));
 
             Assert.True(done.Task.Wait(Wait));
             OperationResult result = Assert.Single(done.Task.Result.Result);
