@@ -25,10 +25,6 @@ namespace ObraTra.Client.Controls
         public static readonly DependencyProperty WallPaperProperty = DependencyProperty.Register(
             "WallPaper", typeof(bool), typeof(MultiStateIndicatorControl), null);
 
-        /// <summary>
-        /// The name registered here is "CurrentStateIndexValue", while the wrapper is named
-        /// StateValues.
-        /// </summary>
         private const string CAPTION_PROPERTY = "Caption";
 
         private Canvas m_rootElement;
@@ -347,9 +343,9 @@ namespace ObraTra.Client.Controls
                 StringManager.RequestDeferredStringStatus[] status = null;
                 String[] strings = null;
 
-                // Strings that are already available come back as InitialStringReturned and are applied at once
-                // through the string-update handler. Any others are expected to arrive later
-                // through the same handler.
+                // Strings that are already available come back as InitialStringReturned and are
+                // applied at once through the string-update handler. Any others are expected to
+                // arrive later through the same handler.
                 stringManager.RequestDeferredStrings(displayManager.CurrentLanguageID, parentDisplay, embeddedSID, out status, out strings);
                 if( null != status && null != strings)
                 {
@@ -817,8 +813,9 @@ namespace ObraTra.Client.Controls
         #region Dependency Property Definitions 
 
         /// <summary>
-        /// These CLR wrappers store their values in plain fields; the display's XAML reaches these setters because no dependency property of the same name
-        /// is registered (WPF would set such a property past the wrapper).
+        /// These CLR wrappers store their values in plain fields; the display's XAML reaches these
+        /// setters because no dependency property of the same name is registered (WPF would set
+        /// such a property past the wrapper).
         /// </summary>
         public int NumberOfStates
         {

@@ -29,11 +29,11 @@ namespace ObraTra.Client.Controls
         public static readonly DependencyProperty BottomOuterBorderDataProperty = DependencyProperty.Register("BottomOuterBorderData", typeof(PathGeometry), typeof(PanelControl), null);
         public static readonly DependencyProperty BottomInnerBorderDataProperty = DependencyProperty.Register("BottomInnerBorderData", typeof(PathGeometry), typeof(PanelControl), null);
 
-        public static readonly DependencyProperty BorderStyleTypeProperty = DependencyProperty.Register("BorderStyleType", typeof(BorderType), typeof(PanelControl), new PropertyMetadata(BorderType.None, (d, e) => ((PanelControl)d).SetBorder()));
+        public static readonly DependencyProperty BorderStyleTypeProperty = DependencyProperty.Register("BorderStyleType", typeof(BorderType), typeof(PanelControl), new PropertyMetadata(BorderType.None, OnBorderStyleTypeChanged));
         public static readonly DependencyProperty PanelBorderThicknessProperty = DependencyProperty.Register("PanelBorderThickness", typeof(double), typeof(PanelControl), null);
         public static readonly DependencyProperty PanelBorderMarginProperty = DependencyProperty.Register("PanelBorderMargin", typeof(Thickness), typeof(PanelControl), null);
-        public static readonly DependencyProperty BorderBrushHProperty = DependencyProperty.Register("BorderBrushH", typeof(Brush), typeof(PanelControl), new PropertyMetadata((d, e) => ((PanelControl)d).BorderBrushHChanged()));
-        public static readonly DependencyProperty BorderBrushLProperty = DependencyProperty.Register("BorderBrushL", typeof(Brush), typeof(PanelControl), new PropertyMetadata((d, e) => ((PanelControl)d).BorderBrushLChanged()));
+        public static readonly DependencyProperty BorderBrushHProperty = DependencyProperty.Register("BorderBrushH", typeof(Brush), typeof(PanelControl), new PropertyMetadata(OnBorderBrushHChanged));
+        public static readonly DependencyProperty BorderBrushLProperty = DependencyProperty.Register("BorderBrushL", typeof(Brush), typeof(PanelControl), new PropertyMetadata(OnBorderBrushLChanged));
         public static readonly DependencyProperty BackColorProperty = DependencyProperty.Register("BackColor", typeof(string), typeof(PanelControl), null);
         public static readonly DependencyProperty WallPaperProperty = DependencyProperty.Register("WallPaper", typeof(bool), typeof(PanelControl), null);
 
@@ -73,15 +73,20 @@ namespace ObraTra.Client.Controls
             set { SetValue(BottomInnerBorderDataProperty, value); }
         }
 
+        public static void OnBorderStyleTypeChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            // The border is set here rather than in the wrapper, so a value the display's XAML
+            // writes past the wrapper sets it too.
+            PanelControl panel = d as PanelControl;
+            panel.SetBorder();
+        }
+
         public BorderType BorderStyleType
         {
             get { return (BorderType)GetValue(BorderStyleTypeProperty); }
             set 
             {
                 SetValue(BorderStyleTypeProperty, value);
-                // The change handler sets the border as well, for a value the display's XAML
-                // writes past this wrapper.
-                SetBorder();
             }
         }
 
@@ -106,12 +111,13 @@ namespace ObraTra.Client.Controls
             }
         }
 
-        private void BorderBrushHChanged()
+        public static void OnBorderBrushHChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
+            PanelControl panel = d as PanelControl;
             // This assignment runs before BorderHLChanged, which may then replace it when the
             // style is Inset.
-            TopBorderBrush = BorderBrushH;
-            BorderHLChanged();
+            panel.TopBorderBrush = panel.BorderBrushH;
+            panel.BorderHLChanged();
         }
 
         public Brush BorderBrushL
@@ -123,10 +129,11 @@ namespace ObraTra.Client.Controls
             }
         }
 
-        private void BorderBrushLChanged()
+        public static void OnBorderBrushLChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            BottomBorderBrush = BorderBrushL;
-            BorderHLChanged();
+            PanelControl panel = d as PanelControl;
+            panel.BottomBorderBrush = panel.BorderBrushL;
+            panel.BorderHLChanged();
         }
 
         public string BackColor

@@ -100,6 +100,8 @@ namespace ObraTra.Client.Controls
         {
             switch (ButtonStyle)
             {
+                // Recessed draws the raised paths with their light and dark sides swapped.
+                case ButtonStyle.Recessed:
                 case ButtonStyle.Raised:
                     RaisedStyleSizedChanged();
                     break;

@@ -28,8 +28,9 @@ namespace ObraTra.Client.Controls
             #region Dependency Properties containing the Property Values
 
             /// <summary>
-            /// The CLR properties below keep their values in plain fields; the display's XAML reaches these setters because no dependency property of the same name
-            /// is registered (WPF would set such a property past the wrapper).
+            /// The CLR properties below keep their values in plain fields; the display's XAML
+            /// reaches these setters because no dependency property of the same name is registered
+            /// (WPF would set such a property past the wrapper).
             /// </summary>
             #endregion Dependency Properties contain the Property Values
 

@@ -439,9 +439,9 @@ namespace ObraTra.Client.Controls
         }
 
         /// <summary>
-        /// These are plain CLR properties; the display's XAML reaches these setters because no dependency property of the same name
-        /// is registered (WPF would set such a property past the wrapper).
-        /// They are read only when the template is applied or the layout is redone.
+        /// These are plain CLR properties; the display's XAML reaches these setters because no
+        /// dependency property of the same name is registered (WPF would set such a property past
+        /// the wrapper). They are read only when the template is applied or the layout is redone.
         /// </summary>
         public string ForeColor { get; set; }
         public string BackColor { get; set; }
