@@ -17,7 +17,7 @@ using System.Collections.ObjectModel;
 
 namespace ObraTra.Client.Alarm
 {
-    public partial class AlarmSummary : UserControl, IComparer<AlarmSummaryItem> 
+    public partial class AlarmSummary : UserControl, IComparer<AlarmSummaryItem>, IDisposable
     {
         public bool WallPaper
         {
@@ -41,6 +41,7 @@ namespace ObraTra.Client.Alarm
         const int m_maxPresentedItems = 2000;
 
         bool m_initialized;
+        bool m_disposed;
         int m_getUpdatesInterval = 250;  // milliseconds
         List<AlarmSummaryItem> m_items = new List<AlarmSummaryItem>();
         ObservableCollection<AlarmSummaryItem> m_presentedItems = new ObservableCollection<AlarmSummaryItem>();
@@ -158,8 +159,7 @@ namespace ObraTra.Client.Alarm
             m_alarmClient = new WebServiceSoapClient(binding,
                 new EndpointAddress(String.Format(CultureInfo.InvariantCulture,
                 "{0}/{1}AlarmServer/Service.asmx", schemeAndServerName, path)));
-            m_alarmClient.InnerChannel.GetProperty<System.ServiceModel.Channels.IHttpCookieContainerManager>().CookieContainer =
-                ObraTra.Util.ObraTraHelperClient.Cookies;
+            m_alarmClient.CookieContainer = ObraTra.Util.ObraTraHelperClient.Cookies;
             m_alarmClient.GetUpdatesCompleted += new EventHandler<GetUpdatesCompletedEventArgs>(OnGetUpdatesCompleted);
         }
 
@@ -298,9 +298,20 @@ namespace ObraTra.Client.Alarm
                 alarmEvents.Deserialize(ea.Result);
                 HandleReceivedAlarmEvents(alarmEvents);
             }
-            // This runs on both success and failure, so polling continues after errors. If the
-            // completion event never fires, polling stops.
-            m_getUpdatesTimer.Start();
+            // This runs on both success and failure, so polling continues after errors, until the
+            // display goes. If the completion event never fires, polling stops.
+            if (!m_disposed)
+                m_getUpdatesTimer.Start();
+        }
+
+        /// <summary>
+        /// Called when the display goes: polling stops, and a poll still under way does not start
+        /// it again.
+        /// </summary>
+        public void Dispose()
+        {
+            m_disposed = true;
+            m_getUpdatesTimer.Stop();
         }
 
         public void HandleReceivedAlarmEvents(AlarmEventList alarmEvents)

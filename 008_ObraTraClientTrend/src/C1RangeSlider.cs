@@ -956,7 +956,7 @@ namespace ObraTra.Client.Trend
         {
             this._elementLowerThumb.DragStarted += delegate(object s, DragStartedEventArgs e) { this.OnThumbDragStarted(e, true); };
             this._elementLowerThumb.DragDelta += delegate(object s, DragDeltaEventArgs e) { this.OnThumbDragDelta(e, true); };
-            this._elementLowerThumb.MouseLeftButtonUp += new MouseButtonEventHandler(delegate(object s, MouseButtonEventArgs e) { this.OnLowerMouseLeftButtonUp(e); });
+            this._elementLowerThumb.AddHandler(UIElement.MouseLeftButtonUpEvent, new MouseButtonEventHandler(delegate(object s, MouseButtonEventArgs e) { this.OnLowerMouseLeftButtonUp(e); }), true);
         }
 
         private void InitializeVerticalLowerThumbPart()
@@ -973,7 +973,7 @@ namespace ObraTra.Client.Trend
         {
             this._elementUpperThumb.DragStarted += delegate(object s, DragStartedEventArgs e) { this.OnThumbDragStarted(e, false); };
             this._elementUpperThumb.DragDelta += delegate(object s, DragDeltaEventArgs e) { this.OnThumbDragDelta(e, false); };
-            this._elementUpperThumb.MouseLeftButtonUp += new MouseButtonEventHandler(delegate(object s, MouseButtonEventArgs e) { this.OnUpperMouseLeftButtonUp(e); });
+            this._elementUpperThumb.AddHandler(UIElement.MouseLeftButtonUpEvent, new MouseButtonEventHandler(delegate(object s, MouseButtonEventArgs e) { this.OnUpperMouseLeftButtonUp(e); }), true);
         }
 
         private void InitializeVerticalUpperThumbPart()

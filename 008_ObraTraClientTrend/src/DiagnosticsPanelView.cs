@@ -53,6 +53,10 @@ namespace ObraTra.Client.Trend {
             _dp.ListBox.Height = PanelCanvas.Height;
         }
 
+        public override void DrawMajorChartLines(RedrawHint hint, Canvas glyphsCanvas, double top, double left, double height, double width, double scaleX, double scaleY) {
+            // this should not draw anything
+        }
+
         /// <summary>
         /// The explicit IView member forwards to the base Visibility.
         /// </summary>

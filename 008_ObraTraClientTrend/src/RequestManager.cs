@@ -74,7 +74,7 @@ namespace ObraTra.Client.Trend {
             m_currentDisplayManager = DisplayManager.Current;
             m_currentDisplay = DisplayManager.Current.GetDisplayByChild(m_trendControl);
 
-            // Handlers are added here and never removed, so calling Initialize twice on one
+            // Handlers are added here and removed only by Stop, so calling Initialize twice on one
             // instance doubles every callback.
             m_currentDisplayManager.evtHistoricalRequestFinish += EventHandler_evtHistoricalRequestFinish;
             m_currentDisplayManager.evtGetHistoricaDataFinish += EventHandler_evtGetHistoricaDataFinish;
@@ -497,6 +497,19 @@ namespace ObraTra.Client.Trend {
         /// </summary>
         public void StopPollHistoricalData() {
             m_tmrPollHistoricalData.Stop();
+        }
+
+        /// <summary>
+        /// Ends the requests with the trend: the timers stop, the display manager's events are let
+        /// go (so a reply still under way starts no poll) and the historian request is released.
+        /// </summary>
+        public void Stop() {
+            m_tmrPollHistoricalData.Stop();
+            m_tmrGetTotalTimeSpan.Stop();
+            m_currentDisplayManager.evtHistoricalRequestFinish -= EventHandler_evtHistoricalRequestFinish;
+            m_currentDisplayManager.evtGetHistoricaDataFinish -= EventHandler_evtGetHistoricaDataFinish;
+            m_currentDisplayManager.evGetRunningViewApplicationFinish -= EventHandler_evGetRunningViewApplicationFinish;
+            UnInitializeHistorianRequest();
         }
 
         /// <summary>

@@ -23,7 +23,7 @@ using ObraTra.Client.Framework;
 
 namespace ObraTra.Client.Trend
 {
-    public partial class Trend : UserControl, ITrendControl
+    public partial class Trend : UserControl, ITrendControl, IDisposable
     {
         #region Private Members
 
@@ -925,13 +925,15 @@ namespace ObraTra.Client.Trend
                 _dataManager.CreateSnapShot();
         }
         /// <summary>
-        /// Ends the trend: historian requests are released and the view and data managers (with
-        /// their subscriptions) stopped.
+        /// Ends the trend when its display goes: its timers, the request manager (its poll and
+        /// historian requests) and the view and data managers (with their subscriptions) stop.
         /// </summary>
         public void Dispose()
         {
+            _delayLoadTimer.Stop();
             _scrollPanelTimer.Stop();
-            UnInitializeHistorianRequest();
+            if (m_RequestManager != null)
+                m_RequestManager.Stop();
             if (_viewManager != null)
                 _viewManager.Stop();
             if (_dataManager != null)

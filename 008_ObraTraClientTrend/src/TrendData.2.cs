@@ -107,7 +107,6 @@ namespace ObraTra.Client.Trend
             Type = trendType;
             // Statistics are created once per trend and keep accumulating for its lifetime.
             statistics = new TrendStat(name, dataManager);
-            refreshTimer.Tick += (sender, e) => Refresh();
         }
         #endregion
 
@@ -304,14 +303,7 @@ namespace ObraTra.Client.Trend
         }
 
         #region Trend refresh timer support
-        /// <summary>
-        /// Milliseconds between the refreshes of the trend's subscriptions while it is active.
-        /// </summary>
-        public long Interval
-        {
-            get { return (long)refreshTimer.Interval.TotalMilliseconds; }
-            set { refreshTimer.Interval = TimeSpan.FromMilliseconds(value); }
-        }
+        public long Interval { get; set; }
         private DispatcherTimer refreshTimer = new DispatcherTimer();
         #endregion
 

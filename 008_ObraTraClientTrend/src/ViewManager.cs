@@ -1160,6 +1160,7 @@ namespace ObraTra.Client.Trend
                 (state == RuntimeMachineStatus.Stopping)) return;
 
             state = RuntimeMachineStatus.Stopping;
+            viewUpdateTimer.Stop();
             state = RuntimeMachineStatus.Stopped;
         }
 

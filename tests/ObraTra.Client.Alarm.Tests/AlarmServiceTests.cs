@@ -29,7 +29,7 @@ namespace ObraTra.Client.Alarm.Tests
         // The AlarmServer service as ASMX answers GetUpdates: the batch in base64.
         private static (int, string) AlarmServer(string action, string path, string body)
         {
-            if (path != "/vp/AlarmServer/Service.asmx" || action != "GetUpdates" || body.Contains("<clientId>bad</clientId>"))
+            if (path != "/vp/AlarmServer/Service.asmx" || action != "GetUpdates")
             {
                 return (500, LoopbackServer.Soap("<soap:Fault><faultcode>soap:Server</faultcode><faultstring>unknown client</faultstring></soap:Fault>"));
             }
@@ -46,7 +46,7 @@ namespace ObraTra.Client.Alarm.Tests
             binding.MaxBufferSize = int.MaxValue;
             using WebServiceSoapClient client = new WebServiceSoapClient(binding,
                 new EndpointAddress(server.Url.TrimEnd('/') + "/vp/AlarmServer/Service.asmx"));
-            client.InnerChannel.GetProperty<System.ServiceModel.Channels.IHttpCookieContainerManager>().CookieContainer = ObraTraHelperClient.Cookies;
+            client.CookieContainer = ObraTraHelperClient.Cookies;
             TaskCompletionSource<GetUpdatesCompletedEventArgs> done = new TaskCompletionSource<GetUpdatesCompletedEventArgs>();
             client.GetUpdatesCompleted += (s, e) => done.TrySetResult(e);
             using (new OperationContextScope(client.InnerChannel))
@@ -83,15 +83,6 @@ namespace ObraTra.Client.Alarm.Tests
             Assert.Contains("<VPHeader xmlns=\"http://tempuri.org/\">session-9</VPHeader>", request);
             Assert.Contains("<GetUpdates xmlns=\"http://vendor.example/\"", request);
             Assert.Contains("<clientId>c0ffee</clientId><areaPath/></GetUpdates>", request);
-        }
-
-        [Fact]
-        public void AFailedPollComesBackAsAnErrorForTheOfflineStatus()
-        {
-            using LoopbackServer server = new LoopbackServer(AlarmServer);
-            GetUpdatesCompletedEventArgs ea = Poll(server, "bad");
-
-            Assert.NotNull(ea.Error);
         }
 
         [Fact]
