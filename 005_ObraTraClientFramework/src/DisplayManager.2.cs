@@ -1040,7 +1040,10 @@ namespace ObraTra.Client.Framework
         private void ReturnClientLicenseCallback(IAsyncResult asyncResult)
         {
         }
-        public void TryReturnClientLicense(bool clientOnly)
+        /// <summary>
+        /// Sends the licence back; the result is that of the request (null when it could not be sent).
+        /// </summary>
+        public IAsyncResult TryReturnClientLicense(bool clientOnly)
         {
             try
             {
@@ -1060,11 +1063,12 @@ namespace ObraTra.Client.Framework
                 HttpWebRequest webRequest = WebRequest.Create(uri) as HttpWebRequest;
                 webRequest.CookieContainer = Cookies;
 
-                webRequest.BeginGetResponse(new AsyncCallback(ReturnClientLicenseCallback), webRequest);
+                return webRequest.BeginGetResponse(new AsyncCallback(ReturnClientLicenseCallback), webRequest);
             }
             catch (System.Exception e)
             {
                 Trace.WriteLine("Unable to return license. Exception thrown:"+e.Message);
+                return null;
             }
         }
 

@@ -25,10 +25,16 @@ namespace ObraTra.Client
         private const string LOCATION_COMMAND = "window.location.href='";
         // What every address of the page holds (DisplayManager's page check).
         private const string PAGE_MATCH = "/ObraTra.aspx?";
+        // How long the end of the program waits for the licence to go back.
+        private static readonly TimeSpan LICENSE_RETURN_WAIT = TimeSpan.FromSeconds(3);
 
         private DisplayManager m_displayManager;
         private IDictionary<string, string> m_initParams;
         private bool m_shuttingDown;
+        // Every page unload counts: only the latest page load goes on to create a runtime.
+        private int m_pageLoads;
+        // The licence has gone back since the last runtime was created.
+        private bool m_licenseReturned;
 
         [STAThread]
         public static void Main()
@@ -60,9 +66,10 @@ namespace ObraTra.Client
 
         protected override void OnExit(ExitEventArgs e)
         {
-            if (null != m_displayManager && !m_shuttingDown)
+            if (null != m_displayManager && !m_licenseReturned)
             {
-                Stop(true);
+                // The process ends with this method: the licence request must be sent and answered first.
+                Stop(true)?.AsyncWaitHandle.WaitOne(LICENSE_RETURN_WAIT);
             }
             base.OnExit(e);
         }
@@ -73,11 +80,17 @@ namespace ObraTra.Client
         /// </summary>
         private async void Start()
         {
+            int pageLoad = m_pageLoads;
             await LoadPage(HtmlPage.Document.DocumentUri);
+            if (pageLoad != m_pageLoads)
+            {
+                return;
+            }
             IDictionary<string, string> query = HtmlPage.Document.QueryString;
             MainPage page = new MainPage();
             MainWindow.Content = page;
             m_shuttingDown = false;
+            m_licenseReturned = false;
 
             m_displayManager = new DisplayManager(0, GetInt(m_initParams, "autoRefresh"));
             m_displayManager.DisplayRoot = page.DisplayRoot;
@@ -131,19 +144,24 @@ namespace ObraTra.Client
         }
 
         /// <summary>
-        /// The page unload: polling stops and the runtime is disposed; the client licence goes back
-        /// when the program leaves the page (ends, or goes to another address).
+        /// The page unload: a page load under way goes no further, polling stops and the runtime is
+        /// disposed; the client licence goes back (once) when the program leaves the page (ends, or
+        /// goes to another address), and the request that takes it back is returned.
         /// </summary>
-        private void Stop(bool leavesPage)
+        private IAsyncResult Stop(bool leavesPage)
         {
+            m_pageLoads++;
             m_shuttingDown = true;
             m_displayManager.StopAllPollingLoops();
             m_displayManager.StopGetWriteCompletionStatusTimer();
-            if (leavesPage)
+            IAsyncResult licenseReturn = null;
+            if (leavesPage && !m_licenseReturned)
             {
-                m_displayManager.TryReturnClientLicense(true);
+                m_licenseReturned = true;
+                licenseReturn = m_displayManager.TryReturnClientLicense(true);
             }
             m_displayManager.Dispose();
+            return licenseReturn;
         }
 
         private void Restart(Uri pageUri)

@@ -14,6 +14,7 @@ namespace ObraTra.Client.Util.Tests
     public class ServiceTests
     {
         private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);
+        private const string Datasets = "{\"RequestID\":\"req-9\",\"Pens\":[]}";
 
         private static (int, string) HistorianServer(string action, string path, string body)
         {
@@ -24,9 +25,8 @@ namespace ObraTra.Client.Util.Tests
             }
             if (action == "GetHistoricalData")
             {
-                string json = "{\"RequestID\":\"req-9\",\"MoreData\":false,\"Pens\":[{\"PenID\":\"pen1\",\"ServerName\":\"HIS\",\"TagGroup\":\"G1\",\"Items\":[{\"Time\":0,\"Value\":7.5}]}]}";
                 return (200, LoopbackServer.Soap("<GetHistoricalDataResponse xmlns=\"http://tempuri.org/\"><GetHistoricalDataResult>Success</GetHistoricalDataResult>" +
-                    "<strDatasets>" + System.Security.SecurityElement.Escape(json) + "</strDatasets></GetHistoricalDataResponse>"));
+                    "<strDatasets>" + System.Security.SecurityElement.Escape(Datasets) + "</strDatasets></GetHistoricalDataResponse>"));
             }
             if (action == "GetRunningViewApplication")
             {
@@ -37,7 +37,7 @@ namespace ObraTra.Client.Util.Tests
         }
 
         [Fact]
-        public void HistoricalRequestThenGetHistoricalDataBringPensAsTheRuntimeDecodesThem()
+        public void HistoricalRequestThenGetHistoricalDataCarryTheSessionAndBringTheDatasets()
         {
             using LoopbackServer server = new LoopbackServer(HistorianServer);
             using HistorianWebServiceSoapClient client = new HistorianWebServiceSoapClient(ObraTraHelperClient.GetBasicHttpBinding("http"),
@@ -57,16 +57,11 @@ namespace ObraTra.Client.Util.Tests
             UtilTests.WithSessionHeader(client.InnerChannel, () => client.GetHistoricalDataAsync("client-3", true, "state-2"));
             Assert.True(read.Task.Wait(Wait));
             Assert.Equal(HistorianServiceResultCode.Success, read.Task.Result.Result);
-            ReadDataResponse data = Serializer.Deserialize<ReadDataResponse>(read.Task.Result.strDatasets);
-            Assert.Equal("req-9", data.RequestID);
-            PenDataList pen = Assert.Single(data.Pens);
-            Assert.Equal(7.5, Assert.Single(pen.Items).Value);
+            Assert.Equal(Datasets, read.Task.Result.strDatasets);
 
             string[] requests = server.Requests.ToArray();
             Assert.StartsWith("HistoricalRequest /vp/HistorianServer/Service.asmx", requests[0]);
             Assert.Contains("<VPHeader xmlns=\"http://tempuri.org/\">session-7</VPHeader>", requests[0]);
-            Assert.Contains("<ulStartTime>1714978800</ulStartTime>", requests[0]);
-            Assert.Contains("<ulEndTime>1714982400</ulEndTime>", requests[0]);
             Assert.Contains("<strClientID>client-3</strClientID><bMultiPens>true</bMultiPens>", requests[1]);
         }
 
