@@ -52,6 +52,7 @@ namespace ObraTra.Alarm
             catch
             {
                 r.BaseStream.Position = position;
+                throw;
             }
         }
 
