@@ -78,7 +78,7 @@ namespace ObraTra.Client.Controls
         protected override void OnKeyDown(KeyEventArgs e)
         {
             base.OnKeyDown(e);
-            if (e.Key == Key.Enter && WriteOnEnter)
+            if (e.Key == Key.Enter && WriteOnEnter && SelectedIndex >= 0)
             {
                 // With WriteOnEnter the selection only moves locally until Enter sends the item
                 // under SelectedIndex.
@@ -93,7 +93,7 @@ namespace ObraTra.Client.Controls
             {
                 // Skips the write when the selection moved because a tag update set it to the
                 // current state, so incoming values are not echoed back.
-                if (SelectedIndex != m_currentStateIndex)
+                if (SelectedIndex != m_currentStateIndex && SelectedIndex >= 0)
                 {
                     SendStateValue(Items[SelectedIndex] as ListStateData);
                 }
