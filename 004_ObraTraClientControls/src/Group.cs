@@ -27,16 +27,16 @@ namespace ObraTra.Client.Controls
         #region Fields
         private Rect m_Bounds;
         /// <summary>
-        /// Keyed by shape Name, so shapes with the same name share one saved entry, and the first
-        /// one's colors are restored to all of them.
+        /// Keyed by the shape itself, so shapes with the same name or no name keep their own
+        /// colors.
         /// </summary>
-        private System.Collections.Generic.Dictionary<string, PathColorInfo> m_PathNameToColorInfo;
+        private System.Collections.Generic.Dictionary<Shape, PathColorInfo> m_ShapeToColorInfo;
         #endregion
 
         #region Constructor
         public Group()
         {
-            m_PathNameToColorInfo = new System.Collections.Generic.Dictionary<string, PathColorInfo>();
+            m_ShapeToColorInfo = new System.Collections.Generic.Dictionary<Shape, PathColorInfo>();
         }
         #endregion
 
@@ -127,7 +127,7 @@ namespace ObraTra.Client.Controls
                 PathColorInfo pathColorInfo;
                 // The colors are saved only the first time, so the saved colors always stay the
                 // shape's own and not the wireframe ones.
-                if (!m_PathNameToColorInfo.TryGetValue(shape.Name, out pathColorInfo))
+                if (!m_ShapeToColorInfo.TryGetValue(shape, out pathColorInfo))
                 {
                     pathColorInfo = new PathColorInfo
                     {
@@ -136,7 +136,7 @@ namespace ObraTra.Client.Controls
                         m_IsWireframed = false
                     };
 
-                    m_PathNameToColorInfo.Add(shape.Name, pathColorInfo);
+                    m_ShapeToColorInfo.Add(shape, pathColorInfo);
                 }
 
                 // Already wireframed shapes are left alone, so calling this again does no harm.
@@ -176,7 +176,7 @@ namespace ObraTra.Client.Controls
 
                 PathColorInfo pathColorInfo;
                 // Colors are restored only for shapes that this group has wireframed.
-                if (m_PathNameToColorInfo.TryGetValue(shape.Name, out pathColorInfo) && pathColorInfo.m_IsWireframed)
+                if (m_ShapeToColorInfo.TryGetValue(shape, out pathColorInfo) && pathColorInfo.m_IsWireframed)
                 {
                     shape.Fill = pathColorInfo.m_Fill;
                     shape.Stroke = pathColorInfo.m_Stroke;
