@@ -243,9 +243,9 @@ namespace ObraTra.Client.Controls
                         }
                     }
 
-                    // Mirrors the control's own visibility. This can override the collapsed state
-                    // that outlining sets.
-                    m_rootImage.Visibility = Visibility;
+                    // Mirrors the control's own visibility. While outlined, the image stays
+                    // collapsed.
+                    m_rootImage.Visibility = IsWireframed() ? System.Windows.Visibility.Collapsed : Visibility;
                 }
                 else
                 {
@@ -321,7 +321,7 @@ namespace ObraTra.Client.Controls
                         }
                     }
 
-                    m_rootImage.Visibility = Visibility;
+                    m_rootImage.Visibility = IsWireframed() ? System.Windows.Visibility.Collapsed : Visibility;
                 }
             }
             return imageLoaded;
