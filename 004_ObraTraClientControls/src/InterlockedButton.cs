@@ -27,6 +27,17 @@ namespace ObraTra.Client.Controls
         public InterlockedButton()
         {
             this.Loaded += new RoutedEventHandler(InterlockedButton_Loaded);
+            this.LostMouseCapture += new MouseEventHandler(InterlockedButton_LostMouseCapture);
+        }
+
+        private void InterlockedButton_LostMouseCapture(object sender, MouseEventArgs e)
+        {
+            if (m_mouseCaptured)
+            {
+                m_mouseCaptured = false;
+                ChangeVisualState(m_mouseOver ? "MouseOver" : "Normal", true);
+                UpdateState();
+            }
         }
 
         private void InterlockedButton_Loaded(object sender, RoutedEventArgs e)
