@@ -411,6 +411,7 @@ namespace ObraTra.Client.Controls
                 if (SelectedIndex == originalSelectedIndex && WrapAround)
                 {
                     SelectedIndex = 0;
+                    m_scrollViewer.ScrollToVerticalOffset(0);
                 }
                 else
                 {
