@@ -69,6 +69,7 @@ namespace ObraTra.Client.Controls
     private string m_UndefinedString = null;
     private Dictionary<int, string> m_LocalMessageCache = new Dictionary<int, string>();
     private IStringServiceProxy m_iStringService;
+    private int m_nCurrentTrigger = 0;
     #endregion Data Members Declaration
 
     #region Callback delegates
@@ -481,6 +482,10 @@ namespace ObraTra.Client.Controls
     private void GetLocalMessageAsyncCompletedCallbackImpl(CallStatus callStatus, SSSC? statusCode,
       object objClientInfo, string strLocalMessage, int nTriggerReturned)
     {
+        // A reply for a trigger other than the current one is stale and is not shown. A failed
+        // call carries no trigger, so it is always applied.
+        if (callStatus == null && nTriggerReturned != m_nCurrentTrigger)
+            return;
 
         // Any non-null CallStatus is treated as a transport failure, and the status code is then
         // ignored.
@@ -739,6 +744,8 @@ namespace ObraTra.Client.Controls
         }
       }
 
+      m_nCurrentTrigger = nValue;
+
       if (bHasValue == true)
       {
         if (string.IsNullOrEmpty(this.MessageFile))
@@ -763,14 +770,13 @@ namespace ObraTra.Client.Controls
           {
             // A cache miss sends an asynchronous request; the text changes only when
             // GetLocalMessageAsyncCompletedCallback runs. Replies can come back in a different
-            // order from the requests, so the last reply wins even when it belongs to an older
-            // trigger.
-            string displayArea = RelativePathMessageFile();
+            // order from the requests, so only the reply for the current trigger is shown.
 
             // m_iStringService is set only in the Loaded handler and only when a DisplayManager
             // and a display were found. Before that, cache misses are silently dropped.
             if (m_iStringService != null)
             {
+              string displayArea = RelativePathMessageFile();
               m_iStringService.GetLocalMessageAsync(CultureInfo.CurrentCulture.ToString(), nLanguageID,
                           string.Empty, string.Empty, string.Empty,
                         displayArea, nValue, null);
