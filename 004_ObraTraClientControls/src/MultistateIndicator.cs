@@ -48,9 +48,8 @@ namespace ObraTra.Client.Controls
                         // locale; it rounds to even, so 2.5 gives 2 and 3.5 gives 4.
                         double value = double.Parse(svalue, CultureInfo.InvariantCulture);
                         x = Convert.ToInt32(Math.Round(value));
-                        // Throws NullReferenceException when TriggerType is unset; the catch below
-                        // then falls back to state 0.
-                        if (TriggerType.Equals("lsb",StringComparison.OrdinalIgnoreCase))
+                        // An unset TriggerType is treated as a plain value, not LSB mode.
+                        if (string.Equals(TriggerType, "lsb", StringComparison.OrdinalIgnoreCase))
                         {
                             // LSB mode needs a value that is an int; anything else falls back to
                             // state 0.
