@@ -289,13 +289,13 @@ namespace ObraTra.Client.Controls
             {
                 try
                 {
-                    double tempValue = Double.Parse(value, CultureInfo.CurrentCulture);
+                    double tempValue = Double.Parse(value, CultureInfo.InvariantCulture);
                     double d = Math.Log10(Math.Abs(tempValue));
                     Int32 n = Convert.ToInt32(Math.Floor(d));
                     var minusSymbol = n < 0 ? 4 : 3; //a negative exponent needs one more character
 
                     n = Math.Abs(n);
-                    Int32 m = Convert.ToInt32(Math.Ceiling(Math.Log10(n)));
+                    Int32 m = n.ToString(CultureInfo.InvariantCulture).Length;
                     int decimalPlaces = FieldLength - minusSymbol - m;
                     decimalPlaces = decimalPlaces > DecimalPlaces ? DecimalPlaces : decimalPlaces;
                     if (decimalPlaces > 0)
