@@ -72,6 +72,11 @@ namespace ObraTra.Client.Controls
             UpdateTemplateProperties();
 
             HandleAppearing();
+
+            if (this.m_DisplayValue != null)
+            {
+                UpdateDisplay();
+            }
         }
 
         private void UpdateTemplateProperties()
