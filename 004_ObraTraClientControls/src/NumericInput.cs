@@ -112,6 +112,7 @@ namespace ObraTra.Client.Controls
                 // A wallpaper control becomes read-only, and OnValueChanged ignores all updates
                 // for it.
                 this.ReadOnly = WallPaper;
+                ToggleUserInteraction(!this.ReadOnly);
             }
         }
 
@@ -291,9 +292,8 @@ namespace ObraTra.Client.Controls
 
                     double value = 0;
                     object objectValue = null;
-                    // Both parses must succeed. ParseInputValue reads non-decimal formats as
-                    // signed Int64, while ConvertInputValueToObject reads them as UInt64, so a hex
-                    // value above the Int64 range fails here even though it would convert.
+                    // Both parses must succeed. ParseInputValue and ConvertInputValueToObject both
+                    // read non-decimal formats as UInt64.
                     if (this.ParseInputValue(this.InputValue, out value) == true &&
                         this.ConvertInputValueToObject(InputValue, out objectValue) == true)
                     {
@@ -681,10 +681,18 @@ namespace ObraTra.Client.Controls
             {
                 try
                 {
-                    // Non-decimal text is read as signed 64-bit. In hex, for example,
-                    // "FFFFFFFFFFFFFFFF" gives -1, and values of bit width 64 can become negative.
-                    long iValue = System.Convert.ToInt64(value, fromBase);
-                    doubleValue = System.Convert.ToDouble(iValue);
+                    // Decimal text is read as signed 64-bit; non-decimal text is read as unsigned
+                    // 64-bit, so values with the top bit set stay positive.
+                    if (fromBase == 10)
+                    {
+                        long iValue = System.Convert.ToInt64(value, fromBase);
+                        doubleValue = System.Convert.ToDouble(iValue);
+                    }
+                    else
+                    {
+                        ulong uValue = System.Convert.ToUInt64(value, fromBase);
+                        doubleValue = System.Convert.ToDouble(uValue);
+                    }
                 }
                 catch
                 {
