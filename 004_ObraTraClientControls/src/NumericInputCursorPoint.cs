@@ -164,11 +164,10 @@ namespace ObraTra.Client.Controls
                 int len = value.Length;
 
                 // fill in the value with the fill left with value.
-                if (len < this.NumberOfDigits)
+                if (len < this.NumberOfDigits && !string.IsNullOrEmpty(this.FillLeftWith))
                 {
                     // Only the first character of FillLeftWith is read; any other letter leaves
-                    // the value unpadded, and a null or empty setting throws and ends in the blank
-                    // marker.
+                    // the value unpadded, and a null or empty setting also leaves it unpadded.
                     switch (this.FillLeftWith[0])
                     {
                         case 'z':
