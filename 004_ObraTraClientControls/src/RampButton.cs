@@ -409,7 +409,7 @@ namespace ObraTra.Client.Controls
               
                 // An unparsable or missing limit falls back to 0 after reporting it. For an "up"
                 // button that blocks every step that would end above 0.
-                if (!Double.TryParse(this.Limit, out limit))
+                if (!Double.TryParse(this.Limit, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out limit))
                 {
                     m_displayManager.StatusBar.WriteErrorMessage(Name + ": ramp limit is 0.  The variable limit must be a number.", null);                    
                     limit = 0;
@@ -417,7 +417,7 @@ namespace ObraTra.Client.Controls
 
                 // An unparsable ramp falls back to a step of 1, and the error text reports that
                 // value.
-                if (!Double.TryParse(this.Ramp, out ramp))
+                if (!Double.TryParse(this.Ramp, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out ramp))
                 {
                     m_displayManager.StatusBar.WriteErrorMessage(Name + ": ramp value is 1.  The variable ramp must be a positive number.", null);                    
                     ramp = 1;
