@@ -223,9 +223,14 @@ namespace ObraTra.Client.Controls
         /// </summary>
         public TextDecorationCollection TextDecorations
         {
-            // Derived from Underline alone, so StrikeThrough never adds a decoration here; null
-            // means no decoration.
-            get { return Underline ? System.Windows.TextDecorations.Underline : null; }
+            // Derived from Underline and StrikeThrough; null means no decoration.
+            get
+            {
+                if (!StrikeThrough) return Underline ? System.Windows.TextDecorations.Underline : null;
+                TextDecorationCollection decorations = new TextDecorationCollection(System.Windows.TextDecorations.Strikethrough);
+                if (Underline) decorations.Add(System.Windows.TextDecorations.Underline);
+                return decorations;
+            }
         }
 
         #endregion
