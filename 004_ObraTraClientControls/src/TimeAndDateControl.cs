@@ -62,9 +62,12 @@ namespace ObraTra.Client.Controls
             // instance and the point to start the timer. It first ticks after 1000 ms and then
             // every 1000 ms.
             this.DefaultStyleKey = typeof(TimeAndDateControl);
-            Items.Add(this);
-            if (Items.Count == 1)
-                Timer = new System.Threading.Timer(TimerTick, null, 1000, 1000);
+            lock (Items)
+            {
+                Items.Add(this);
+                if (Items.Count == 1)
+                    Timer = new System.Threading.Timer(TimerTick, null, 1000, 1000);
+            }
             // This queues an immediate refresh so the text does not wait a full second for the
             // first tick.
             UpdateDisplayDispatcher();
@@ -78,8 +81,11 @@ namespace ObraTra.Client.Controls
         {
             // The list is read here on the timer thread while the constructor and Dispose change
             // it on the UI thread.
-            foreach (TimeAndDateControl item in Items)
-                item.UpdateDisplayDispatcher();
+            lock (Items)
+            {
+                foreach (TimeAndDateControl item in Items)
+                    item.UpdateDisplayDispatcher();
+            }
         }
 
         private delegate void UpdateDelegate();
@@ -481,11 +487,14 @@ namespace ObraTra.Client.Controls
             {
                 if (!m_Disposed)
                 {
-                    Items.Remove(this);
-                    // The static field still refers to the disposed timer, and a later constructor
-                    // creates a new one when the count returns to 1.
-                    if ((Items.Count == 0) && (Timer != null))
-                        Timer.Dispose();
+                    lock (Items)
+                    {
+                        Items.Remove(this);
+                        // The static field still refers to the disposed timer, and a later constructor
+                        // creates a new one when the count returns to 1.
+                        if ((Items.Count == 0) && (Timer != null))
+                            Timer.Dispose();
+                    }
                     m_Disposed = true;
                 }
             }
