@@ -569,10 +569,10 @@ namespace ObraTra.Client.Framework
                 // of 75 picks 50, and a value below 0 matches nothing.
                 if (tagValue >= m_ColorItemArray[index].Value)
                 {
-                    // The last array slot has no upper bound. A filled slot followed by a null
-                    // slot would be dereferenced here, so the upper bound relies on the array
-                    // being completely filled.
+                    // The last filled slot has no upper bound, whether it is the last array slot
+                    // or is followed by a null slot.
                     if (index == (m_ColorItemArray.Length - 1) ||
+                        m_ColorItemArray[index + 1] == null ||
                         tagValue < m_ColorItemArray[index + 1].Value)
                     {
                         colorItem = m_ColorItemArray[index];
