@@ -112,13 +112,13 @@ namespace ObraTra.Client.Framework
             m_TargetPath = m_TargetCtrl as Path;
             if (m_TargetPath != null)
             {
-                // Geometry with no MatrixTransform gets an identity matrix, so the composing code
-                // can always read one.
+                // Geometry with no MatrixTransform gets one holding the same matrix (identity when
+                // there is none), so the composing code can always read one.
                 MatrixTransform transform = m_TargetPath.Data.Transform as MatrixTransform;
                 if (transform == null)
                 {
                     transform = new MatrixTransform();
-                    Matrix m = Matrix.Identity;
+                    Matrix m = m_TargetPath.Data.Transform != null ? m_TargetPath.Data.Transform.Value : Matrix.Identity;
                     transform.Matrix = m;
                     m_TargetPath.Data.Transform = transform;
                 }
@@ -246,7 +246,7 @@ namespace ObraTra.Client.Framework
         public void ApplyAnimation()
         {
             // A zero-width range is skipped, leaving the geometry transform unchanged.
-            if (TagMaxValue - TagMinValue != 0.0)
+            if (m_TargetPath != null && TagMaxValue - TagMinValue != 0.0)
             {
                 // Validate tag range
                 m_ParsedTagValue = AnimateUtils.CheckRangeForTagValue(TagMinValue, TagMaxValue, m_ParsedTagValue);
@@ -331,8 +331,8 @@ namespace ObraTra.Client.Framework
                         break;
                 }
 
-                // Composes the rotation about (cx, cy) onto the existing matrix, so repeated calls
-                // add to the angle instead of replacing it.
+                // Composes the rotation about (cx, cy) onto the existing matrix. AnimateCoordinator
+                // restores the original matrix before each pass, so updates do not add up.
                 rm.OffsetX = m.OffsetX * cos - m.OffsetY * sin + cx * (1 - cos) + cy * sin;
                 rm.OffsetY = m.OffsetX * sin + m.OffsetY * cos - cx * sin + cy * (1 - cos);
                 transform.Matrix = rm;
