@@ -234,10 +234,10 @@ namespace ObraTra.Client.Framework
 
         public void InitializeBoundingBox()
         {
-            FrameworkElement currentContext = m_TargetCtrl;
+            FrameworkElement currentContext = m_TargetCtrl.Parent as FrameworkElement;
             // The walk climbs past nested compound controls so the box lands in the outermost
             // panel, in the same coordinate space that Bounds reports.
-            while (currentContext != null && currentContext.Parent is ICompoundControl)
+            while (currentContext != null && currentContext is ICompoundControl)
             {
                 currentContext = (FrameworkElement)currentContext.Parent;
             }
