@@ -951,6 +951,8 @@ namespace ObraTra.Client.Framework
                 DisplayManager.Current.DisplayRoot.Dispatcher.BeginInvoke(new Action<Display>(this.OnDisplayChecked), sender);
                 return;
             }
+            // The check is over: a later download or load error must not re-enter ProcessQueue.
+            sender.OnException -= this.CheckDisplay_OnException;
             VPCommmand cmd = this.GetDisplayCommand(sender);
             if (null != cmd)
             {
@@ -983,6 +985,10 @@ namespace ObraTra.Client.Framework
             {
                 cmd.Status = VPCommandStatus.Failed;
                 ShowDialogMessage(String.Format(Resource.DisplayExceptionMsg, sender.AreaName, sender.DisplayName, ex.Message), MessageType.Error);
+                // Only ProcessQueue sets m_InProgress; ProcessQueueFromURL's displays go on as a
+                // failed download does.
+                if (this.m_InProgress) this.ProcessQueue();
+                else this.ProcessOnDisplayAction(sender, VPCommandStatus.Failed);
             }
         }
         private VPCommmand GetDisplayCommand(Display display)
