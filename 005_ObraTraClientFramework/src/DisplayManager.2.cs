@@ -2389,12 +2389,14 @@ namespace ObraTra.Client.Framework
                 if (ea.Result == null)
                 {
                     Trace.WriteLine("GetWriteCompletionStatusCallbackHandler( ) returned a 'null' result.");
+                    this.StartGetWriteCompletionStatusTimer();
                     return;
                 }
             }
             catch (Exception e)
             {
                 Trace.WriteLine("GetWriteCompletionStatusCallbackHandler( ): Exception while atempting to access 'ea.Result'. Details: " + e.ToString());
+                this.StartGetWriteCompletionStatusTimer();
                 return;
             }
             if (ea.Cancelled)
@@ -2405,6 +2407,7 @@ namespace ObraTra.Client.Framework
             if (ea.Error != null)
             {
                 Trace.WriteLine("GetWriteCompletionStatusCallbackHandler( ): The call to GetWriteCompletionStatus( ) returned an error. Exception: " + ea.Error.Message);
+                this.StartGetWriteCompletionStatusTimer();
                 return;
             }
 
