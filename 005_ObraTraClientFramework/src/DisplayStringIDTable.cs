@@ -192,10 +192,10 @@ namespace ObraTra.Client.Framework
             // NOTE: Always Remove all the items in the table before attempting to load
             if (m_Table.Count > 0)
             {
-                // Clears only the dictionary; DisplayStringIDs is not cleared here, and
-                // immediateDisplayStringIDs is only appended to.
+                // Clears the dictionary; immediateDisplayStringIDs is only appended to.
                 m_Table.Clear();
             }
+            m_listOfDisplayStringIDs.Clear();
 
             // Parse Strings File
             XDocument document;
@@ -211,10 +211,15 @@ namespace ObraTra.Client.Framework
             }
 
             // Only interested in the Locale element with Id value nLocaleID
-            IEnumerable<XElement> stringElements =
+            XElement selectedLocaleElement =
                 (from localeElement in document.Descendants(StringsFile.LOCALE_ELEMENT_NAME)
                  where (int)localeElement.Attribute(StringsFile.LOCALE_ELEMENT_ID_ATTRIBUTE_NAME) == nLocaleID
-                 select localeElement).First().Descendants(StringsFile.STRING_ELEMENT_NAME);
+                 select localeElement).FirstOrDefault();
+            if (selectedLocaleElement == null)
+            {
+                return false;
+            }
+            IEnumerable<XElement> stringElements = selectedLocaleElement.Descendants(StringsFile.STRING_ELEMENT_NAME);
 
             // String element
             foreach (XElement element in stringElements)
