@@ -54,7 +54,7 @@ namespace ObraTra.Client.Framework
         {
             if(null == m_Display)
             {
-                return m_Dock.CanResize();
+                return null != m_Dock && m_Dock.CanResize();
             }
             else
             return !m_Display.IsBlank;
