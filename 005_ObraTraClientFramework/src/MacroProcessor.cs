@@ -412,7 +412,7 @@ namespace ObraTra.Client.Framework
 					}
 				}
 			}
-			catch( WebException e )
+			catch( Exception e )
 			{
 				m_OnDownloadException( e );
 				return;
@@ -438,8 +438,8 @@ namespace ObraTra.Client.Framework
 				System.Text.RegularExpressions.Match match;
 
 				// Keys must be positive with no leading zero, for example "#12=Pump A". A repeated
-				// key makes Add throw, and that exception is not a WebException, so it escapes the
-				// callback.
+				// key makes Add throw, and the callback passes that exception to the exception
+				// handler.
 				regex = new System.Text.RegularExpressions.Regex( @"^#(?<lhs>[1-9]+[0-9]*)=(?<rhs>[^\r\n]+)$", System.Text.RegularExpressions.RegexOptions.IgnoreCase );
 				match = regex.Match( parameterInfo );
 
