@@ -322,12 +322,15 @@ namespace ObraTra.Client.Framework
 
                 bResult = this.m_localeIDTable.GetTableValue(nLocaleID, out displayInstanceIDTable);
 
-                // Even if the LocaleID didn't exist, remove the DisplayInstanceID from the display
-                // (which must also not exist).
+                // If the LocaleID didn't exist, the DisplayInstanceID must also not exist, so
+                // there is nothing to remove.
                 displayInstanceId = display.DisplayInstanceId;
 
                 // Remove the Display. The String ID Table is freed up for garbage collection.
-                displayInstanceIDTable.Remove(displayInstanceId, display.DisplayParameters);
+                if (bResult == true)
+                {
+                    displayInstanceIDTable.Remove(displayInstanceId, display.DisplayParameters);
+                }
             }
         }
 
@@ -347,7 +350,10 @@ namespace ObraTra.Client.Framework
                 bResult = this.m_localeIDTable.GetTableValue(nLocaleID, out displayInstanceIDTable);
 
                 // Remove all of the Displays for this Locale ID.
-                displayInstanceIDTable.RemoveAll();
+                if (bResult == true)
+                {
+                    displayInstanceIDTable.RemoveAll();
+                }
             }
         }
 
