@@ -422,9 +422,20 @@ namespace ObraTra.Client.StringServer
             // The cast requires every Locale element to have an integer id attribute. A missing id
             // makes the cast fail.
             IEnumerable<XElement> localeElements = stringsFileDocument.Descendants("Locale").Where(element => (int)element.Attribute("id") == nLocaleID);
-            // First() throws InvalidOperationException when no Locale has the requested id. There
-            // is no fallback to the default locale.
-            XElement localeElement = localeElements.First<XElement>();
+            // When no Locale has the requested id, the default locale is loaded instead. If that
+            // is also missing, the locale is reported as not found.
+            XElement localeElement = localeElements.FirstOrDefault<XElement>();
+            if (localeElement == null)
+            {
+                Int64 nDefaultLocaleIDToLoad = nDefaultLocaleID;
+                localeElement = stringsFileDocument.Descendants("Locale").Where(element => (int)element.Attribute("id") == nDefaultLocaleIDToLoad).FirstOrDefault<XElement>();
+                if (localeElement == null)
+                {
+                    nLocaleIDLoaded = 0;
+                    return StringServiceStatusCode.LocaleIDNotFoundInStringsFile;
+                }
+                nLocaleIDLoaded = nDefaultLocaleIDToLoad;
+            }
 
             // Iterate thru locale's children processing all children that are Strings elements.
             IEnumerable<XNode> allChildNodes = localeElement.Nodes();
@@ -3403,8 +3414,8 @@ namespace ObraTra.Client.StringServer
                 return StringServiceStatusCode.DefaultLocaleIDNotFoundInStringsFile;
             }
 
-            // The default locale must be an integer. It is only reported back and is not used to
-            // choose which locale to load.
+            // The default locale must be an integer. It is loaded when the requested locale is not
+            // in the strings file.
             if (!Int64.TryParse(strDefaultLocaleID, NumberStyles.Integer, CultureInfo.InvariantCulture, out nDefaultLocaleID))
             {
                 // Invalid default attribute.
