@@ -90,8 +90,11 @@ namespace ObraTra.Client.StringServer
                 // Waits at most 5 seconds for the worker thread to see Shutdown, then disposes the
                 // table regardless.
                 m_operationThread.Join(5 * 1000);
-                m_LocalMessagesLocaleIDTable.Dispose();
-                m_LocalMessagesLocaleIDTable = null;
+                lock (m_SynchronizationObject)
+                {
+                    m_LocalMessagesLocaleIDTable.Dispose();
+                    m_LocalMessagesLocaleIDTable = null;
+                }
             }
 
             m_bDisposed = true;
@@ -116,6 +119,8 @@ namespace ObraTra.Client.StringServer
             {
                 strLocalMessage = null;
                 nTriggerReturned = nTrigger;
+                if (m_LocalMessagesLocaleIDTable == null)
+                    return StringServiceStatusCode.LocalMessageNotFound;
 
                 LocalMessagesFileRelativePathTable localMessagesFileRelativePathTable = null;
                 // A missing locale or a missing file both lead to LoadLocalMessages. It starts at
@@ -169,11 +174,10 @@ namespace ObraTra.Client.StringServer
             }
 
             XNamespace ns1 = LOCAL_MESSAGES_FILE_NAMESPACE_NAME;
-            // This query is deferred and parses every id with int.Parse, so a missing or
-            // non-numeric id attribute throws when localeElements is enumerated below, outside any
-            // try.
+            // This query is deferred, and an element with a missing or non-numeric id attribute
+            // does not match.
             IEnumerable<XElement> localeElements = doc.Root.Descendants(ns1 + LOCAL_MESSAGES_FILE_LOCALE_ELEMENT_NAME).Where(
-                c => int.Parse(c.Attribute(LOCAL_MESSAGES_FILE_LOCALE_ID_ATTRIBUTE_NAME).Value, CultureInfo.InvariantCulture) == nLocaleId);
+                c => LocaleIdMatches(c, nLocaleId));
             // If the requested locale is absent, the first Locale element's id is used instead.
             // For example, a request for 1036 against a file holding only 1033 then fills the 1036
             // table with the 1033 messages.
@@ -190,7 +194,7 @@ namespace ObraTra.Client.StringServer
                         XAttribute localeIdAttribute = firstLocaleElement.Attribute(LOCAL_MESSAGES_FILE_LOCALE_ID_ATTRIBUTE_NAME);
                         int nFakeLocaleId = int.Parse(localeIdAttribute.Value);
                         localeElements = doc.Root.Descendants(ns1 + LOCAL_MESSAGES_FILE_LOCALE_ELEMENT_NAME).Where(
-                            c => int.Parse(c.Attribute(LOCAL_MESSAGES_FILE_LOCALE_ID_ATTRIBUTE_NAME).Value, CultureInfo.InvariantCulture) == nFakeLocaleId);
+                            c => LocaleIdMatches(c, nFakeLocaleId));
                     }
                 }
                 catch 
@@ -203,9 +207,11 @@ namespace ObraTra.Client.StringServer
             bool bTableCreated = false;
             lock (m_SynchronizationObject)
             {
-                // Nodes() yields the children of each matching Locale element, and every child is
-                // treated as an XElement carrying trigger/message attributes.
-                foreach (XElement localeElement in localeElements.Nodes())
+                if (m_LocalMessagesLocaleIDTable == null)
+                    return;
+                // Elements() yields the child elements of each matching Locale element, each
+                // carrying trigger/message attributes.
+                foreach (XElement localeElement in localeElements.Elements())
                 {
                     // The trigger table is only created once at least one child exists. A file
                     // with no usable locale children therefore leaves no table, and the next
@@ -229,8 +235,8 @@ namespace ObraTra.Client.StringServer
                     try
                     {
                         // A missing, empty or non-integer trigger attribute skips the entry
-                        // instead of failing the whole file. Only a FormatException is caught, so
-                        // an out-of-range number such as 99999999999 still throws.
+                        // instead of failing the whole file. An out-of-range number such as
+                        // 99999999999 also skips the entry.
                         string strTrigger = GetAttribute(localeElement, LOCAL_MESSAGES_FILE_TRIGGER_ID_ATTRIBUTE_NAME);
                         if (!string.IsNullOrEmpty(strTrigger))
                             nTriggerParamFound = int.Parse(strTrigger, CultureInfo.InvariantCulture);
@@ -238,6 +244,10 @@ namespace ObraTra.Client.StringServer
                             bGoodTriggerParamFound = false;
                     }
                     catch (FormatException)
+                    {
+                        bGoodTriggerParamFound = false;
+                    }
+                    catch (OverflowException)
                     {
                         bGoodTriggerParamFound = false;
                     }
@@ -251,6 +261,14 @@ namespace ObraTra.Client.StringServer
                     }
                 }
             }
+        }
+
+
+        private bool LocaleIdMatches(XElement element, long nLocaleId)
+        {
+            int nId;
+            return int.TryParse(GetAttribute(element, LOCAL_MESSAGES_FILE_LOCALE_ID_ATTRIBUTE_NAME), NumberStyles.Integer,
+                CultureInfo.InvariantCulture, out nId) && nId == nLocaleId;
         }
 
 
