@@ -54,10 +54,10 @@ namespace ObraTra.Client.Toolkit.Controls
         private void DisplayThumbPreview_Loaded(object sender, RoutedEventArgs e)
         {
             ApplyTemplate();
-            // Prefers the thumbnail over the preview image, matching the order the thumb uses.
+            // Prefers the preview image over the thumbnail.
             // Display must be assigned before this runs, and at least one path must be set, or
             // this throws.
-            var _sourceUri = Display.Thumbnail ?? Display.Preview ?? Display.Source;
+            var _sourceUri = Display.Preview ?? Display.Thumbnail ?? Display.Source;
             Uri imageUri = new Uri(_sourceUri, UriKind.RelativeOrAbsolute);
             // ApplyTemplate above must have found the PreviewImageBrush part, otherwise this line
             // dereferences null. WPF reports a failed picture on the image, not on the brush.
