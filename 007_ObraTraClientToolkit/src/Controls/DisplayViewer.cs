@@ -152,7 +152,7 @@ namespace ObraTra.Client.Toolkit.Controls
                     {
                         unavailarleGeometry = new RectangleGeometry()
                         {
-                            Rect = new Rect(_displayViewport.Width, -(currentWindow.Height - _displayViewport.Height) / 2, width, length)
+                            Rect = new Rect(_displayViewport.ActualWidth, -(currentWindow.Height - _displayViewport.Height) / 2, width, length)
                         };
                     }
                     else
