@@ -1028,10 +1028,10 @@ namespace ObraTra.Client.Toolkit.Controls
                 {
                     if (_keyPadEnter)
                     {
-                        // The number is parsed with the current culture. A parse failure, such as
+                        // The number is parsed with the invariant culture. A parse failure, such as
                         // a lone "-" or ".", or any exception thrown by the caller's handler, is
                         // shown in a dialog instead of being thrown.
-                        _value = Convert.ToDouble(m_input.Text);
+                        _value = Convert.ToDouble(m_input.Text, CultureInfo.InvariantCulture);
                         OnKeypadEnter(_value);
                     }
                 }
