@@ -732,7 +732,7 @@ namespace ObraTra.Client.Toolkit.Controls
                         if (string.Compare((m_input.Text).Substring(0, 1), minus, StringComparison.Ordinal) == 0) //First char is '-' sign.
                         {
                             m_input.Text = (m_input.Text).Substring(1, (m_input.Text).Length - 1);
-                            selectedIndex--;
+                            if (selectedIndex > 0) selectedIndex--;
                         }
                         else
                         {
