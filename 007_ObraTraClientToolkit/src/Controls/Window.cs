@@ -948,6 +948,7 @@ namespace ObraTra.Client.Toolkit.Controls {
         public void ShowMaximized(Rect restorerect) {
             OnLayout(delegate {
                 IsMaximized = true;
+                restore = restorerect;
                 Left = 0.0;
                 Top = 0.0;
                 Width = _canvas.ActualWidth;
@@ -997,6 +998,8 @@ namespace ObraTra.Client.Toolkit.Controls {
                 Closing(this, ee);
                 if(ee.Cancel) {
                     DialogResult = MessageBoxResult.None;
+                    _isClosing = false;
+                    ChangeVisualStateOpen(true);
                     return;
                 }
             }
@@ -1022,7 +1025,7 @@ namespace ObraTra.Client.Toolkit.Controls {
             if(Closed != null) {
                 Closed(this, EventArgs.Empty);
             }
-            if(_context.WindowOrder.Count == 0) {
+            if(_context.WindowOrder.Count == 0 && _context.Popup != null) {
                 _context.Popup.IsOpen = false;
             }
         }
