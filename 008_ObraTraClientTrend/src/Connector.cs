@@ -110,11 +110,11 @@ namespace ObraTra.Client.Trend
 
                             // Get the original handler
                             Delegates.LoadDataHandler handler = stringDataHandlerInfo.Handler;
-                            // On failure the handler gets null event args. Its third argument is
-                            // this StringDataHandlerInfo, not the caller's UserToken, so handlers
-                            // must check for null before using the args.
+                            // On failure the handler gets null event args, so handlers must check
+                            // for null before using them. Its third argument is the caller's
+                            // UserToken, as on success.
                             if (handler != null)
-                                handler(sender, null, stringDataHandlerInfo);
+                                handler(sender, null, stringDataHandlerInfo.UserToken);
                         }
                         else
                         {
