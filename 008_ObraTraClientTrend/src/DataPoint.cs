@@ -145,13 +145,14 @@ namespace ObraTra.Client.Trend
         /// </summary>
         public static DataPoint FindNearest(DateTime dateTime, IList<DataPoint> dataPoints, int low, int high, long tolerance)
         {
+            if (dataPoints.Count < 1) return null;
             if (low > high)
             {
                 // Once the range is empty, low is the insertion position. low - 1 is the point
                 // just before it, or index 0 when the time precedes every point.
                 DataPoint lowen = low == 0 ? dataPoints[low] : dataPoints[low - 1];
                 if (low > dataPoints.Count - 1) low = dataPoints.Count - 1;
-                DataPoint highen = low < dataPoints.Count - 1 ? dataPoints[low + 1] : dataPoints[low];
+                DataPoint highen = dataPoints[low];
                 var lowDelta = Math.Abs((lowen.Time.Ticks - dateTime.Ticks));
                 var highDelta = Math.Abs((highen.Time.Ticks - dateTime.Ticks));
                 // On equal distances the earlier candidate wins.
@@ -231,8 +232,8 @@ namespace ObraTra.Client.Trend
             if (dataPoints.Count < 1) return -1;
             if (low > high)
             {
-                // The candidate after the insertion position, clamped to the last index.
-                int highen = low < dataPoints.Count - 1 ? low + 1 : dataPoints.Count - 1;
+                // The candidate at the insertion position, clamped to the last index.
+                int highen = low < dataPoints.Count ? low : dataPoints.Count - 1;
                 long highDelta = (dataPoints[highen].Time.Ticks - dt.Ticks);
                 if (highDelta < 0) highDelta = -highDelta;
                 // The tolerance is in ticks and compared with the absolute distance.
