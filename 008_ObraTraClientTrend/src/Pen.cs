@@ -385,7 +385,7 @@ namespace ObraTra.Client.Trend
         {
             // Regex.Escape escapes regex metacharacters and whitespace, and Unescape reverses
             // this, so setting and then getting round-trips the text.
-            get { return Regex.Escape(_expression); }
+            get { return _expression == null ? null : Regex.Escape(_expression); }
             set { _expression = Regex.Unescape(value); }
         }
 
@@ -420,7 +420,7 @@ namespace ObraTra.Client.Trend
         public string EscapedTag
         {
             // Same escape and unescape round trip as EscapedExpression, applied to the tag.
-            get { return Regex.Escape(_tag); }
+            get { return _tag == null ? null : Regex.Escape(_tag); }
             set { _tag = Regex.Unescape(value); }
         }
 
@@ -488,9 +488,10 @@ namespace ObraTra.Client.Trend
         /// <returns>the text to display, formatted according to configuration</returns>
         public string ValueText(double value)
         {
-            // The format string is built once in the constructor. Later changes to DecimalPlaces
-            // or ValueDisplayFormat do not rebuild it.
-            return UIUtility.DisplayValueAsText(value, ChartView.ValueDisplayFormat, _valueDisplayFormatString, ChartView.CutoverToExpValue, ChartView.CustomTimeFormat);
+            // The decimal format string is built on each call from the current DecimalPlaces, so
+            // later changes to DecimalPlaces or ValueDisplayFormat are shown.
+            string formatString = ChartView.ValueDisplayFormat == NumberFormat.Decimal ? "0." + new string('0', ChartView.DecimalPlaces) : _valueDisplayFormatString;
+            return UIUtility.DisplayValueAsText(value, ChartView.ValueDisplayFormat, formatString, ChartView.CutoverToExpValue, ChartView.CustomTimeFormat);
         }
 
         /// <summary>
