@@ -190,8 +190,8 @@ namespace ObraTra.Client.Trend
             Canvas.SetZIndex(lineSegment, 0);
             lineSegment.MouseLeftButtonDown += new MouseButtonEventHandler(line_MouseLeftButtonDown);
 
-            // Each segment copies the clip rectangle at creation. A later SetClip changes the
-            // shared geometry, not these copies.
+            // Each segment copies the clip rectangle at creation. A later SetClip gives every
+            // pooled segment a new copy.
             lineSegment.Clip = new RectangleGeometry { Rect = _clipGeom.Rect };
             lineSegment.Tag = tag;
         }
@@ -204,6 +204,8 @@ namespace ObraTra.Client.Trend
         public void SetClip(Rect rect)
         {
             _clipGeom.Rect = rect;
+            foreach (FrameworkElement segment in lineSegments)
+                segment.Clip = new RectangleGeometry { Rect = rect };
         }
 
         protected void SetDisplayRect(double xOffset, double yOffset)
@@ -573,7 +575,7 @@ namespace ObraTra.Client.Trend
                 }
 
             }
-            catch (System.Exception exp) { Diag.LogException("PV Update ", exp); }
+            catch (System.Exception exp) { this.updating = false; Diag.LogException("PV Update ", exp); }
         }
         private bool ProcessReason(ChartRedrawReason reason)
         {
