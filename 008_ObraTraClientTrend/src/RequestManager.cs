@@ -399,18 +399,25 @@ namespace ObraTra.Client.Trend {
 
                 GetRealResolution();
 
-                // Set before the call so the poll and time-span timers hold off; cleared only by
-                // the finish handlers.
+                // Set before the call so the poll and time-span timers hold off; cleared by the
+                // finish handlers, or below when the request is refused.
                 m_bIsHisRequestinProcess = true;
                 var bRequestReturnResult = m_currentDisplayManager.HistoricalRequest(strDisplayName, m_currentDisplay.DisplaySettings.Id, 
                     m_TrendName, m_currentDisplay.DisplayParameters, 
                     startTicks, endTicks, m_nResolution,
                     m_strClientID, m_strRequestUserStateID);
 
-                // A false return ends the busy indicator; m_bIsHisRequestinProcess stays true in
-                // that case.
+                // A false return ends the busy indicator and clears m_bIsHisRequestinProcess; a
+                // refused poll rearms the poll loop.
                 if (!bRequestReturnResult) {
+                    m_bIsHisRequestinProcess = false;
                     m_viewManager.HistoricalUpdateViewAndBar(false);
+                    if (m_IHistoricalRequestType == HistoricalRequestType.HistoricalPollRequest &&
+                        m_viewManager.Status != RuntimeMachineStatus.Paused &&
+                        m_viewManager.Status != RuntimeMachineStatus.Pausing &&
+                        m_currentDisplayManager.bPollingLoopsActive == true) {
+                        m_tmrPollHistoricalData.Start();
+                    }
                 }
             } catch (Exception e) {
                 Trace.WriteLine("RequestManager:HistoricalRequest() meet a exception" + e.ToString());
