@@ -707,9 +707,8 @@ namespace ObraTra.Client.Trend
         }
 
         /// <summary>
-        /// This starts false, so the first poll after Start sends a request without advancing
-        /// `last`.
+        /// This starts true, so the first poll after Start sends a request.
         /// </summary>
-        private bool getData;
+        private bool getData = true;
     }
 }
