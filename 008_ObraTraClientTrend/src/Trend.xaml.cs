@@ -30,6 +30,7 @@ namespace ObraTra.Client.Trend
         private List<PanelBase> _chartPanels = new List<PanelBase>();
         private List<Server> _servers = new List<Server>();
         private double _widthHack = 8;
+        private double _requestedWidth;
         private NumberFormat _valueDisplayFormat = NumberFormat.Decimal;
         private int _decimalPlaces = 2;
         private PlotScrollMode _plotScrollMode = PlotScrollMode.FullScreen;
@@ -230,8 +231,8 @@ namespace ObraTra.Client.Trend
         private string _configSource;
 
         /// <summary>
-        /// Before loading finishes, the value is only stored and applied later from the delayed
-        /// start. After loading, it switches the view right away.
+        /// Before loading finishes, the value is only stored and applied later, when loading
+        /// finishes. After loading, it switches the view right away.
         /// </summary>
         public ControlViewState ViewState
         {
@@ -347,6 +348,8 @@ namespace ObraTra.Client.Trend
                             _viewManager.PanelLayoutMode = (PanelLayoutMode)ShowNextPanelMode((int)_viewManager.PanelLayoutMode, ScrollPanels);
                         break;
                     default:
+                        if ((ScrollPanels & ScrollPanelMode.Automatic) != 0 && _viewManager != null)
+                            _viewManager.PanelLayoutMode = (PanelLayoutMode)ShowNextPanelMode((int)_viewManager.PanelLayoutMode, ScrollPanels);
                         break;
                 }
             }
@@ -408,6 +411,7 @@ namespace ObraTra.Client.Trend
             get { return (double)GetValue(FrameworkElement.WidthProperty); }
             set
             {
+                _requestedWidth = value;
                 double foowidth = value;
                 if (foowidth - _widthHack > 100)
                     foowidth = foowidth - _widthHack;
@@ -685,7 +689,7 @@ namespace ObraTra.Client.Trend
                 chromeWidthDelta = value;
                 // Re-runs the Width setter with the new delta, then right-aligns the header
                 // against the outer rectangle.
-                Width = Width;
+                Width = _requestedWidth;
                 ChartHeader.SetValue(Canvas.LeftProperty, (double)MainRect.Width - ChartHeader.Width);
             }
         }
@@ -1045,7 +1049,10 @@ namespace ObraTra.Client.Trend
             {
                 case RuntimeMachineStatus.Idle:
                     {
+                        bool firstIdle = !isLoaded;
                         isLoaded = true;
+                        if (firstIdle)
+                            ViewState = preloadedViewState;
                         _ShowHideChromeBtn.Enabled = true;
                         _pauseTrend.IsEnabled = true;
                         _resumeTrend.IsEnabled = false;
@@ -1447,7 +1454,7 @@ namespace ObraTra.Client.Trend
                 {
                     if (viewState == ControlViewState.Maximized)
                         return;
-                    oldWidthEx = this.Width;
+                    oldWidthEx = _requestedWidth;
                     oldHeightEx = this.Height;
                     this.Width = Application.Current.Host.Content.ActualWidth;
                     this.Height = Application.Current.Host.Content.ActualHeight;
@@ -1477,8 +1484,8 @@ namespace ObraTra.Client.Trend
                     rootScale = (ScaleTransform)root.FindName("_CtrlScale");
                 else
                     rootScale = null;
-                // If no root scale transform can be found, nothing is scaled and the view state is
-                // left unchanged.
+                // If no root scale transform can be found, nothing is scaled. An unscaled resize is
+                // still recorded as maximized.
                 if (rootScale != null)
                 {
                     if (showFullscreen)
@@ -1499,6 +1506,8 @@ namespace ObraTra.Client.Trend
                     else
                         viewState = useScaleing ? ControlViewState.MaximizedScaled : ControlViewState.Maximized;
                 }
+                else if (!useScaleing)
+                    viewState = ControlViewState.Maximized;
             }
             catch (Exception e)
             {
@@ -1520,8 +1529,9 @@ namespace ObraTra.Client.Trend
                 MinMaxBtn2.Text = "2";
                 MinMaxBtn3.Text = "2";
                 MinMaxBtn4.Text = "2";
-                oldWidthEx = this.Width;
+                oldWidthEx = _requestedWidth;
                 oldHeightEx = this.Height;
+                fullScreenUsesScaling = false;
                 this.Width = 50;
                 this.Height = 50;
                 _viewManager.Resize();
@@ -1535,7 +1545,7 @@ namespace ObraTra.Client.Trend
 
         /// <summary>
         /// Undoes maximize, minimize and full screen. Position, margin and scale are always reset,
-        /// but the size is restored only when the last maximize did not use scaling.
+        /// but the size is restored only when the last maximize or minimize did not use scaling.
         /// </summary>
         private void ShowNormal()
         {
