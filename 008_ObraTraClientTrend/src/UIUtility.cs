@@ -323,9 +323,8 @@ namespace ObraTra.Client.Trend
                     if (value > cutOverToExpValue || value < -cutOverToExpValue)
                         goto case NumberFormat.Exponential;
 
-                    // The "#" format gives an empty string for 0, so a zero value is shown as
-                    // blank text.
-                    return Math.Floor(value).ToString("#", CultureInfo.InvariantCulture);
+                    // The "0" format keeps a digit for 0, so a zero value is shown as 0.
+                    return Math.Floor(value).ToString("0", CultureInfo.InvariantCulture);
 
                 case NumberFormat.Currency:
                     // If beyond the cut-over value use exponential
