@@ -331,7 +331,7 @@ namespace ObraTra.Client.Trend
         }
         private void RusumeNeedLoadHistoricalData()
         {
-            if (HasHistoricalDataPens)
+            if (HasHistoricalDataPens && _rangeSliderView != null)
             {
                 // This request is made only when the oldest buffered point is later than the
                 // slider's lower bound, meaning the visible range reaches past the loaded data.
@@ -411,6 +411,7 @@ namespace ObraTra.Client.Trend
             }
             catch (Exception ex)
             {
+                _rendering = false;
                 Diag.LogException("Historical view update  ", ex);
             }
         }
@@ -836,8 +837,7 @@ namespace ObraTra.Client.Trend
                 {
                     System.Threading.Thread.Sleep(1);
                     // _rendering stops a second pass from starting while one is in progress; it is
-                    // cleared only on the normal path, so an exception thrown inside the pass
-                    // leaves it set and later passes are skipped.
+                    // also cleared when the pass throws, so later passes still run.
                     if (!_rendering)
                     {
                         _rendering = true;
@@ -851,8 +851,8 @@ namespace ObraTra.Client.Trend
                                 foreach (PenView pen in pens)
                                 {
                                     // Indexing _panels by the layout mode assumes the mode is
-                                    // below _panels.Count; ShowPanel clamps its own argument but
-                                    // the stored mode keeps the requested value.
+                                    // below _panels.Count; the setter stores the same clamped
+                                    // index that ShowPanel shows.
                                     if (pen.PanelView == _panels[(int)_panelLayoutMode])
                                     {
                                         pen.Update(ChartRedrawReason.ViewManagerUpdate);
@@ -876,6 +876,7 @@ namespace ObraTra.Client.Trend
             }
             catch (Exception ex)
             {
+                _rendering = false;
                 Diag.LogException("View update ", ex);
             }
 
@@ -1085,7 +1086,7 @@ namespace ObraTra.Client.Trend
                         // Any other value is treated as a panel index; ShowPanel falls back to
                         // panel 0 when the index is out of range.
                         ShowPanel((int)value);
-                        _panelLayoutMode = value;
+                        _panelLayoutMode = ((int)value < _panels.Count) ? value : (PanelLayoutMode)0;
                         break;
                 }
             }
@@ -1175,7 +1176,7 @@ namespace ObraTra.Client.Trend
             _dataManager.UpdatePauseBuffers(true);
             state = RuntimeMachineStatus.Paused;
             //if update once while the historical not requested
-            if (!_rangeSliderView.bOldestTimeSpanUpdated && HasHistoricalDataPens)
+            if (_rangeSliderView != null && !_rangeSliderView.bOldestTimeSpanUpdated && HasHistoricalDataPens)
             {
                 _hisRequestManager.StartGetOldestTimeTicks();
             }
