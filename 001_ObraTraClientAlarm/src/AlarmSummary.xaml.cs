@@ -295,7 +295,14 @@ namespace ObraTra.Client.Alarm
             {
                 m_status.Text = string.Empty;
                 AlarmEventList alarmEvents = new AlarmEventList();
-                alarmEvents.Deserialize(ea.Result);
+                try
+                {
+                    alarmEvents.Deserialize(ea.Result);
+                }
+                catch (Exception)
+                {
+                    // A cut or corrupt batch keeps only the events read whole before the fault.
+                }
                 HandleReceivedAlarmEvents(alarmEvents);
             }
             // This runs on both success and failure, so polling continues after errors, until the
