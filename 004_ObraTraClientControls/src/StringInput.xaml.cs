@@ -173,6 +173,7 @@ namespace ObraTra.Client.Controls
             if (this.WallPaper)
             {
                 this.ReadOnly = this.WallPaper;
+                this.ToggleUserInteraction(!this.ReadOnly);
             }
         }
 
