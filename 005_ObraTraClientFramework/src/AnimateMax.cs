@@ -12,7 +12,7 @@ namespace ObraTra.Client.Framework
     public class AnimateMax : Control, ITagValueUpdateSubscriber, IRamlResourceItem
     {
         private IAnimationTagValueRange m_TargetAnimation;
-        private double m_PreviousValue = 0;
+        private double m_PreviousValue = double.NaN;
 
         public AnimateMax()
         {
@@ -28,8 +28,8 @@ namespace ObraTra.Client.Framework
             ObraTraDataItem defaultDataItem = CommonClientAPIUtilities.GetDataItemForDefaultProperty(dataItems);
             double parsedValue;
             m_TargetAnimation.IsTagMaxValid = ObraTraDataItem.ParseTagValue(defaultDataItem, out parsedValue);
-            // Only changed, parsable values are pushed. Because m_PreviousValue starts at 0, an
-            // initial value of exactly 0 is never forwarded, but the validity flag is still
+            // Only changed, parsable values are pushed. Because m_PreviousValue starts as NaN, the
+            // first parsable value is always forwarded, and the validity flag is still
             // updated on every value.
             if (parsedValue != m_PreviousValue && m_TargetAnimation.IsTagMaxValid)
             {
