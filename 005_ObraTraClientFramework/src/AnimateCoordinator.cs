@@ -151,10 +151,10 @@ namespace ObraTra.Client.Framework
                        // lets make sure the transform has a matrix before we use it.
                        if (transform == null)
                        {
-                           // A Path without a MatrixTransform gets an identity matrix so that it
-                           // can be restored later.
+                           // A Path without a MatrixTransform gets one holding the same matrix
+                           // (identity when there is none) so that it can be restored later.
                            transform = new MatrixTransform();
-                           Matrix firstMatrix = Matrix.Identity;
+                           Matrix firstMatrix = animationPath.Data.Transform != null ? animationPath.Data.Transform.Value : Matrix.Identity;
                            transform.Matrix = firstMatrix;
                            animationPath.Data.Transform = transform;
                        }
@@ -230,7 +230,7 @@ namespace ObraTra.Client.Framework
                     // the ISA geometry doesn't have its prefered values set. 
                     // so we need to assign a target.
                     transform = new MatrixTransform();
-                    Matrix firstMatrix = Matrix.Identity;
+                    Matrix firstMatrix = targetPath.Data.Transform != null ? targetPath.Data.Transform.Value : Matrix.Identity;
                     transform.Matrix = firstMatrix;
                     targetPath.Data.Transform = transform;
                     m_TargetMatrix = firstMatrix;

@@ -56,13 +56,13 @@ namespace ObraTra.Client.Framework
             Path parentPath = m_TargetCtrl as Path;
             if (parentPath != null)
             {
-                // Installs an identity MatrixTransform when none exists, so the geometry's current
-                // transform is captured as the baseline.
+                // Installs a MatrixTransform holding the geometry's current transform (identity when
+                // there is none), so that transform is captured as the baseline.
                 var matTransform = parentPath.Data.Transform as MatrixTransform;
                 if (matTransform == null)
                 {
                     matTransform = new MatrixTransform();
-                    matTransform.Matrix = Matrix.Identity;
+                    matTransform.Matrix = parentPath.Data.Transform != null ? parentPath.Data.Transform.Value : Matrix.Identity;
                     parentPath.Data.Transform = matTransform;
                 }
                 var mat = matTransform.Matrix;

@@ -174,14 +174,14 @@ namespace ObraTra.Client.Framework
 
             if (path != null)
             {
-                // A missing or non-matrix transform is replaced by an identity MatrixTransform, so
-                // ApplyAnimation can always cast it back without a null check.
+                // A missing or non-matrix transform is replaced by a MatrixTransform holding the same
+                // matrix, so ApplyAnimation can always cast it back without a null check.
                 MatrixTransform mt = path.Data.Transform as MatrixTransform;   
 
                 if (mt == null)
                 {
                     mt = new MatrixTransform();
-                    mt.Matrix = Matrix.Identity;
+                    mt.Matrix = path.Data.Transform != null ? path.Data.Transform.Value : Matrix.Identity;
                     path.Data.Transform = mt;
                 }
 
