@@ -28,9 +28,9 @@ namespace ObraTra.Client.Toolkit.Controls
 
             // Assumes the validated object is a Keypad; any other instance leaves this null.
             Keypad keypad = context.ObjectInstance as Keypad;
-            // Parsing uses the current culture, so the decimal separator follows the user's
-            // settings.
-            bool result = double.TryParse(value, out doubleValue);
+            // Parsing uses the invariant culture, as the keypad always types "." as its decimal
+            // point.
+            bool result = double.TryParse(value, System.Globalization.CultureInfo.InvariantCulture, out doubleValue);
             if (!result)
             {
                 errorMessage = "Value entered in not a valid type";
