@@ -374,7 +374,7 @@ using ObraTra.Client.API;
                 DataPoint dpNear1 = DataPoint.FindNearest(theTime, trendDataPoints[trendName]);//纯粹的trend
                 if (trendDataPointsHistorical[trendName].Count > 0) {
                     DataPoint dpNear2 = DataPoint.FindNearest(theTime, trendDataPointsHistorical[trendName]);//历史
-                    if (Math.Abs(dpNear1.Time.Ticks - theTime.Ticks) > Math.Abs(dpNear2.Time.Ticks - theTime.Ticks))//选取时间距离较小的数据点
+                    if (dpNear1 == null || Math.Abs(dpNear1.Time.Ticks - theTime.Ticks) > Math.Abs(dpNear2.Time.Ticks - theTime.Ticks))//选取时间距离较小的数据点
                         return dpNear2;
                 }
                 return dpNear1;
