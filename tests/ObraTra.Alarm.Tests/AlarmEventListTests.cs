@@ -56,6 +56,14 @@ namespace ObraTra.Alarm.Tests
             Assert.Equal(batch, list.Serialize());
         }
 
+        // A batch cut inside its second event is an error, not a second event read half.
+        [Fact]
+        public void CutBatchThrows()
+        {
+            byte[] batch = ServerBatch();
+            Assert.Throws<EndOfStreamException>(() => new AlarmEventList().Deserialize(batch[..^5]));
+        }
+
         [Fact]
         public void NullBatchClearsTheList()
         {

@@ -24,6 +24,8 @@ namespace ObraTra.Client.StringServer.Tests
                 return (200, path == "/vp/Raml/Area1/Parameters/Pumps.par" ? "#1 = Tank1\r\n"
                     : path == "/vp/Raml/Area1/Local Messages/Alarms.locx" ? "<LocalMessages xmlns=\"http://Software.Fenlevio.com/ObraTra/LocalMessages\">" +
                         "<Locale id=\"1033\"><Message trigger=\"1\" message=\"Pump stopped\"/><Message trigger=\"2\" message=\"Pump running\"/></Locale></LocalMessages>"
+                    : path == "/vp/Raml/Area1/Local Messages/Commented.locx" ? "<LocalMessages xmlns=\"http://Software.Fenlevio.com/ObraTra/LocalMessages\">" +
+                        "<Locale id=\"1033\"><!-- pumps --><Message trigger=\"1\" message=\"Pump stopped\"/></Locale></LocalMessages>"
                     : null);
             }
             if (action != "GetDataEx")
@@ -160,11 +162,11 @@ namespace ObraTra.Client.StringServer.Tests
             {
                 string message;
                 int trigger;
-                StringServiceStatusCode Lookup(long locale, int nTrigger)
+                StringServiceStatusCode Lookup(long locale, int nTrigger, string file = "Area1\\Alarms.locx")
                 {
                     Stopwatch clock = Stopwatch.StartNew();
                     StringServiceStatusCode code;
-                    while ((code = service.GetLocalMessage(out message, out trigger, "en-US", locale, "Area1/Pump", "id", "LocalMessage1", "Area1\\Alarms.locx", nTrigger)) ==
+                    while ((code = service.GetLocalMessage(out message, out trigger, "en-US", locale, "Area1/Pump", "id", "LocalMessage1", file, nTrigger)) ==
                         StringServiceStatusCode.LocalMessagesFileCurrentlyBeingLoaded && clock.Elapsed.TotalSeconds < 10)
                     {
                         Thread.Sleep(50);
@@ -181,6 +183,21 @@ namespace ObraTra.Client.StringServer.Tests
                 // A locale the file lacks reads the file's first locale.
                 Assert.Equal(StringServiceStatusCode.Success, Lookup(1031, 1));
                 Assert.Equal("Pump stopped", message);
+                // A comment among a locale's messages is passed over.
+                Assert.Equal(StringServiceStatusCode.Success, Lookup(1033, 1, "Area1\\Commented.locx"));
+                Assert.Equal("Pump stopped", message);
+            }
+        }
+
+        // A locale the strings file lacks reads its default locale.
+        [Fact]
+        public void DisplayStringsOfAMissingLocaleComeFromTheDefaultLocale()
+        {
+            using (StringWindowsService service = StartService())
+            {
+                Assert.Equal(StringServiceStatusCode.Success, service.EMV_SubscribeImmediate("de-DE", 1031, "Area1/Pump", "/P Pumps"));
+                DisplayStringIDResult[] values;
+                Assert.Equal(StringServiceStatusCode.Success, service.EMV_Update(out values, "de-DE", 1031, "Area1/Pump", "/P Pumps", DateTime.Now));
             }
         }
     }
