@@ -48,7 +48,7 @@ namespace ObraTra.Client.StringServer.Tests
 
     public class StringServiceTests : IClassFixture<PanelServer>
     {
-        // A display's strings file (.strn), as 005 takes it from the display package.
+        // A display's strings file (.strn), as ObraTra.Client.Framework takes it from the display package.
         private const string StringsFile =
             "<Strings context=\"/Area1\" default=\"1033\" rate=\"PT1.0S\"><Locale id=\"1033\">" +
             "<String object=\"Label1\" property=\"Text\" evaluate=\"Immediate\"><StringTokens><StringToken contents=\"Level \"/>" +
@@ -71,7 +71,7 @@ namespace ObraTra.Client.StringServer.Tests
             m_server = panelServer.Server;
         }
 
-        // As 005's DisplayManager and LocalStringServiceProxy start it for the page http://host/vp/ObraTra.aspx.
+        // As the framework's DisplayManager and LocalStringServiceProxy start it for the page http://host/vp/ObraTra.aspx.
         private StringWindowsService StartService()
         {
             StringWindowsService service = new StringWindowsService(m_server.Url.TrimEnd('/'), "vp/");
@@ -80,7 +80,7 @@ namespace ObraTra.Client.StringServer.Tests
             return service;
         }
 
-        // EMV_Update is polled by 005's timer; tag values arrive with the pool's next poll.
+        // EMV_Update is polled by the framework's timer; tag values arrive with the pool's next poll.
         private static DisplayStringIDResult[] UpdateUntilGood(StringWindowsService service, string culture, int expected)
         {
             Stopwatch clock = Stopwatch.StartNew();
@@ -154,7 +154,7 @@ namespace ObraTra.Client.StringServer.Tests
             }
         }
 
-        // As 004's LocalMessageDisplay asks: the first lookup starts the file's download, later ones find the text.
+        // As the controls' LocalMessageDisplay asks: the first lookup starts the file's download, later ones find the text.
         [Fact]
         public void LocalMessageIsLookedUpByTriggerOnceItsFileIsLoaded()
         {
