@@ -432,7 +432,7 @@ namespace ObraTra.Client.Alarm
                             if (!m_presentedItems.Contains(m_items[j]))
                             {
                                 // Now find where to insert into the containing collection
-                                AlarmSummaryItem lastItem = null;
+                                AlarmSummaryItem followingItem = null;
                                 foreach (AlarmSummaryItem item in m_presentedItems)
                                 {
                                     // The item is inserted before the first presented item that
@@ -442,13 +442,13 @@ namespace ObraTra.Client.Alarm
                                     if ((m_sortSettings.IsEnabled && Compare(item, m_items[j]) > 0) ||
                                         (!m_sortSettings.IsEnabled && item.LastUpdateTime < m_items[j].LastUpdateTime))
                                     {
-                                        lastItem = item;
+                                        followingItem = item;
                                         break;
                                     }
                                 }
-                                if (lastItem != null)
+                                if (followingItem != null)
                                 {
-                                    m_presentedItems.Insert(m_presentedItems.IndexOf(lastItem), m_items[j]);
+                                    m_presentedItems.Insert(m_presentedItems.IndexOf(followingItem), m_items[j]);
                                 }
                                 else
                                 {
@@ -550,18 +550,18 @@ namespace ObraTra.Client.Alarm
                 }
                 else
                 {
-                    AlarmSummaryItem lastItem = null;
+                    AlarmSummaryItem followingItem = null;
                     foreach (AlarmSummaryItem item in m_presentedItems)
                     {
                         if (Compare(item, newItem) > 0)
                         {
-                            lastItem = item;
+                            followingItem = item;
                             break;
                         }
                     }
-                    if (lastItem != null)
+                    if (followingItem != null)
                     {
-                        m_presentedItems.Insert(m_presentedItems.IndexOf(lastItem), newItem);
+                        m_presentedItems.Insert(m_presentedItems.IndexOf(followingItem), newItem);
                     }
                     else
                     {
@@ -656,8 +656,8 @@ namespace ObraTra.Client.Alarm
                 return;
             }
             GeneralTransform compositionMatrix = m_filterButton.TransformToVisual(m_controlRootCanvas);
-            Point myPos = compositionMatrix.Transform(new Point(0, m_filterButton.ActualHeight + 4));
-            m_filterMenu.Show(m_alarmFilters, m_currentFilter, myPos);
+            Point leftTop = compositionMatrix.Transform(new Point(0, m_filterButton.ActualHeight + 4));
+            m_filterMenu.Show(m_alarmFilters, m_currentFilter, leftTop);
         }
 
         void ShowCustomFilter(CustomAlarmFilter filter)

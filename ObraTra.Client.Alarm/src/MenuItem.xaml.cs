@@ -34,7 +34,7 @@ namespace ObraTra.Client.Alarm
     {
       // Checked is read from the mark's stroke, so it needs a SolidColorBrush stroke; any stroke
       // colour other than Transparent reads as checked.
-      get { return (((Color)(m_checkMark.Stroke as SolidColorBrush).Color != Colors.Transparent)); }
+      get { return (((m_checkMark.Stroke as SolidColorBrush).Color != Colors.Transparent)); }
       set { m_checkMark.Stroke = (value == true? m_text.Foreground : new SolidColorBrush(Colors.Transparent)); }
     }
 

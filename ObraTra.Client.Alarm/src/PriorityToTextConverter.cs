@@ -19,13 +19,13 @@ namespace ObraTra.Client.Alarm
       int intValue = (int)value;
       switch(intValue)
       {
-        case 1:
+        case (int)Priorities.Low:
           return Resource.ResourceManager.GetString("priorityLow");
-        case 2:
+        case (int)Priorities.Medium:
           return Resource.ResourceManager.GetString("priorityMedium");
-        case 3:
+        case (int)Priorities.High:
           return Resource.ResourceManager.GetString("priorityHigh");
-        case 4:
+        case (int)Priorities.Urgent:
           return Resource.ResourceManager.GetString("priorityUrgent");
       }
       return "?";

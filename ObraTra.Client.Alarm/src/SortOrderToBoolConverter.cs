@@ -14,8 +14,8 @@ namespace ObraTra.Client.Alarm
 
       // parameter names which button asks, "asc" or "desc" (ordinal, case-sensitive); the bound
       // int 0 is ascending and 1 is descending. Any other value gives false.
-      if ((stringParam.Equals("asc", StringComparison.Ordinal) && ((int)value == 0))
-        || (stringParam.Equals("desc", StringComparison.Ordinal) && ((int)value == 1)))
+      if ((stringParam.Equals("asc", StringComparison.Ordinal) && ((int)value == (int)SortOrders.Asc))
+        || (stringParam.Equals("desc", StringComparison.Ordinal) && ((int)value == (int)SortOrders.Desc)))
         return true;
       else
         return false;

@@ -16,9 +16,9 @@ namespace ObraTra.Client.Alarm
     {
       // The binding must pass the whole AlarmSummaryItem, not one property, since two of its
       // fields are read.
-      AlarmSummaryItem obj = (AlarmSummaryItem)value;
+      AlarmSummaryItem item = (AlarmSummaryItem)value;
 
-      if (obj.IsActive && obj.Priority == 4)
+      if (item.IsActive && item.Priority == (int)Priorities.Urgent)
         return "Bold";
       else
         return "Normal";

@@ -14,20 +14,20 @@ namespace ObraTra.Client.Alarm
     /// </summary>
     object IValueConverter.Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
     {
-      AlarmSummaryItem obj = (AlarmSummaryItem)value;
+      AlarmSummaryItem item = (AlarmSummaryItem)value;
 
       string strState = String.Empty;
 
-      if (!obj.IsInScope)
+      if (!item.IsInScope)
         strState += "OutOfScope, ";
 
-      if (obj.IsActive)
+      if (item.IsActive)
         strState += "InAlarm, ";
       else
         strState += "Normal, ";
 
       // The ack part comes last, so the string never ends with a separator.
-      if (obj.IsAcked)
+      if (item.IsAcked)
         strState += "Acked";
       else
         strState += "Unacked";

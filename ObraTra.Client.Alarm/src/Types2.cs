@@ -164,10 +164,10 @@ namespace ObraTra.Client.Alarm
         Object IValueConverter.Convert(Object value,
                   Type targetType, Object parameter, CultureInfo culture)
         {
-            AlarmSummaryItem x = (AlarmSummaryItem)value;
-            if (x.IsAcked)
+            AlarmSummaryItem item = (AlarmSummaryItem)value;
+            if (item.IsAcked)
             {
-                if (x.Priority == 1 || x.Priority == 2 || x.Priority == 3)
+                if (item.Priority == (int)Priorities.Low || item.Priority == (int)Priorities.Medium || item.Priority == (int)Priorities.High)
                 {
                     return new SolidColorBrush(Colors.Black);
                 }
