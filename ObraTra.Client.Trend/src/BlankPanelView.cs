@@ -51,9 +51,7 @@ namespace ObraTra.Client.Trend
         public override bool Redraw(ChartRedrawReason reason, object info)
         {
             // nothing to draw, this is a blank or unconfigured panel
-            bool drew = true;
-           
-            return drew;
+            return true;
         }
 
         #region IView implementation

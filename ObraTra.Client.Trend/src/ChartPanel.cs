@@ -332,13 +332,13 @@ namespace ObraTra.Client.Trend
                     ChartTop = area.Top;
                     DisplayWidth = area.Width;
                     // 10 pixels of the chart height are held back for the panel margins.
-                    DisplayHeight = area.Height - 10;
+                    DisplayHeight = area.Height - HeightDelta;
                     double ydisplayHeight = DisplayHeight;
                     // TopOfPanel and HeightPercent are percentages of the usable height. Example:
                     // area top 0, height 410, TopOfPanel 50 and HeightPercent 50 give y = 200 and
                     // a panel height of 200.
                     double y = ChartTop + (TopOfPanel / 100) * ydisplayHeight;
-                    DisplayHeight = ((area.Height - 10) * heightPercent / 100);
+                    DisplayHeight = ((area.Height - HeightDelta) * heightPercent / 100);
 
                     MinYDisplayValue = y + _YLegendMarkerHeight; //5 margin so legend text doesn't get cut off.
                     MaxYDisplayValue = MinYDisplayValue + DisplayHeight;
@@ -445,20 +445,20 @@ namespace ObraTra.Client.Trend
                 _panelBackground.Opacity = _chartViewInfo.LegendOpacity;
                 _panelBackground.Stroke = new SolidColorBrush(Colors.Transparent);
                 _panelBackground.Width = width;
-                _panelBackground.Height = height + 10;
+                _panelBackground.Height = height + HeightDelta;
                 _panelBackground.Fill = ChartView.Fill;
                 // The background lives on ChartCanvas, not on the glyphs canvas, so the top is
                 // shifted by ChartCanvas's own offset. It starts 5 pixels above the panel and is
                 // 10 pixels taller, so it covers the legend margin.
-                _panelBackground.SetValue(Canvas.TopProperty, top - 5 - (double)trendControl.ChartCanvas.GetValue(Canvas.TopProperty));
+                _panelBackground.SetValue(Canvas.TopProperty, top - TopDelta - (double)trendControl.ChartCanvas.GetValue(Canvas.TopProperty));
                 trendControl.ChartCanvas.Children.Add(_panelBackground);
             }
             else
             {
-                _panelBackground.SetValue(Canvas.TopProperty, top - 5 - (double)trendControl.ChartCanvas.GetValue(Canvas.TopProperty));
+                _panelBackground.SetValue(Canvas.TopProperty, top - TopDelta - (double)trendControl.ChartCanvas.GetValue(Canvas.TopProperty));
                 _panelBackground.Fill = ChartView.Fill;
                 _panelBackground.Width = width;
-                _panelBackground.Height = height + 10;
+                _panelBackground.Height = height + HeightDelta;
                 _panelBackground.UpdateLayout();
             }
                        
@@ -968,8 +968,7 @@ namespace ObraTra.Client.Trend
         public virtual double GetXValue(double ticks)
         {
             // new Value =  0 - Min / max - Min * Display
-            double val = this.MaxXDisplayValue - (((StartTicks - ticks) * XDisplayRange) / Math.Abs(DurationTicks));
-            return val;
+            return this.MaxXDisplayValue - (((StartTicks - ticks) * XDisplayRange) / Math.Abs(DurationTicks));
         }
 
         /// <summary>
@@ -1263,8 +1262,7 @@ namespace ObraTra.Client.Trend
             // When YRange is zero this is a double division by zero, which yields NaN or infinity
             // rather than throwing. DrawYMajorLines checks YRange > 0 before it shows lines or
             // labels.
-            double y = MaxYDisplayValue - ((flyYValue - YMin) * YDisplayRange / YRange);
-            return y;
+            return MaxYDisplayValue - ((flyYValue - YMin) * YDisplayRange / YRange);
         }
     }
 }

@@ -577,12 +577,12 @@ namespace ObraTra.Client.Trend {
             StackPanel lastStackPanel = trendControl.ChartGlyphs.Children.OfType<StackPanel>().FirstOrDefault(sp => sp.Name == "LastXLineSP");
             // Positions are taken in root visual coordinates so they can be compared with the
             // click position.
-            GeneralTransform transform = firstStackPanel.TransformToVisual(Application.Current.RootVisual as UIElement);
+            GeneralTransform transform = firstStackPanel.TransformToVisual(Application.Current.RootVisual);
             Point point = transform.Transform(new Point(0, 0));
             double firstYPosition = point.Y;
             double firstXPosition = point.X;
 
-            transform = lastStackPanel.TransformToVisual(Application.Current.RootVisual as UIElement);
+            transform = lastStackPanel.TransformToVisual(Application.Current.RootVisual);
             point = transform.Transform(new Point(0, 0));
             double lastYPosition = point.Y;
             double lastXPosition = point.X;
@@ -599,19 +599,18 @@ namespace ObraTra.Client.Trend {
             double right = lastXPosition + lastStackPanel.ActualWidth;
             double bottom = firstYPosition + firstStackPanel.ActualHeight;
 
-            Thickness range = new Thickness(left, top, right, bottom);
-            return range;
+            return new Thickness(left, top, right, bottom);
         }
         private Thickness CalculateDoubleClickRangeForValueBar() {
             Canvas canvas = trendControl.ChartCanvas;
             StackPanel firstStackPanel = trendControl.ChartGlyphs.Children.OfType<StackPanel>().FirstOrDefault(sp => sp.Name == "FirstXLineSP");
             StackPanel lastStackPanel = trendControl.ChartGlyphs.Children.OfType<StackPanel>().FirstOrDefault(sp => sp.Name == "LastXLineSP");
-            GeneralTransform transform = canvas.TransformToVisual(Application.Current.RootVisual as UIElement);
+            GeneralTransform transform = canvas.TransformToVisual(Application.Current.RootVisual);
             Point point = transform.Transform(new Point(0, 0));
             double firstYPosition = point.Y;
             double firstXPosition = point.X;
 
-            transform = lastStackPanel.TransformToVisual(Application.Current.RootVisual as UIElement);
+            transform = lastStackPanel.TransformToVisual(Application.Current.RootVisual);
             point = transform.Transform(new Point(0, 0));
             double lastYPosition = point.Y;
             double lastXPosition = point.X;
@@ -626,8 +625,7 @@ namespace ObraTra.Client.Trend {
             // last X legend panel.
             double bottom = lastYPosition;
 
-            Thickness range = new Thickness(left, top, right, bottom);
-            return range;
+            return new Thickness(left, top, right, bottom);
         }
         private void ShowStatus(string text) {
 

@@ -380,8 +380,7 @@ using ObraTra.Client.API;
                 return dpNear1;
             }
             else {
-                DataPoint dpNear1 = DataPoint.FindNearest(theTime, trendDataPoints[trendName]);
-                return dpNear1;
+                return DataPoint.FindNearest(theTime, trendDataPoints[trendName]);
             }
         }
         /// <summary>

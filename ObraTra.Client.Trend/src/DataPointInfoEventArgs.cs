@@ -57,7 +57,7 @@ namespace ObraTra.Client.Trend
             TrendName = trendName;
             // The error is taken from the point itself, so this form requires a non-null
             // dataPoint.
-            Error = (DataErrorCode)dataPoint.Error;
+            Error = dataPoint.Error;
         }
 
         /// <summary>

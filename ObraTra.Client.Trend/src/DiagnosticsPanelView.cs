@@ -19,8 +19,7 @@ namespace ObraTra.Client.Trend {
         }
 
         public override bool Redraw(ChartRedrawReason reason, object info) {
-            var result = base.Redraw(reason, info);
-            return result;
+            return base.Redraw(reason, info);
         }
 
         public override void Resize() {

@@ -199,7 +199,7 @@ namespace ObraTra.Client.Trend
                 btnApply.IsEnabled = false;
                 // Closes the dialog by removing it from the trend's LayoutRoot, which must be a
                 // Canvas. The Contains check makes a repeated close harmless.
-                Canvas myCanvas = m_trendControl.LayoutRoot as Canvas;
+                Canvas myCanvas = m_trendControl.LayoutRoot;
                 if (myCanvas.Children.Contains(this))
                 {
                     myCanvas.Children.Remove(this);
@@ -215,7 +215,7 @@ namespace ObraTra.Client.Trend
         private void m_LocalCacheSettingCancel_Click(object sender, RoutedEventArgs e)
         {
 
-                Canvas myCanvas = m_trendControl.LayoutRoot as Canvas;
+                Canvas myCanvas = m_trendControl.LayoutRoot;
                 if (myCanvas.Children.Contains(this))
                 {
                     myCanvas.Children.Remove(this);

@@ -301,9 +301,9 @@ namespace ObraTra.Client.Trend
             // parsed the parameters.
             if ((DisplayManager.Current.StringManager.m_bParseParameterFinished) && (!m_bGetParameterFinished))
             {
-                string ststrCommandWithReplacedTags = string.Empty;
-                ReplaceParameterizedTags(_penView.Pen.ParsedExpression.ToString(), out ststrCommandWithReplacedTags);
-                _penView.Pen.ParsedExpression = ststrCommandWithReplacedTags;
+                string strCommandWithReplacedTags = string.Empty;
+                ReplaceParameterizedTags(_penView.Pen.ParsedExpression.ToString(), out strCommandWithReplacedTags);
+                _penView.Pen.ParsedExpression = strCommandWithReplacedTags;
                 m_bGetParameterFinished = true;
             }
         }
@@ -386,9 +386,9 @@ namespace ObraTra.Client.Trend
             while (index < strCommandIn.Length)
             {
                 int nDigit = 0;
-                bool bTest = int.TryParse(strCommandIn[index].ToString(), out nDigit);
+                bool bIsDigit = int.TryParse(strCommandIn[index].ToString(), out nDigit);
                 //Check if we found a char
-                if (!bTest)
+                if (!bIsDigit)
                 {
                     bFoundChar = true;
 
@@ -433,9 +433,7 @@ namespace ObraTra.Client.Trend
             }
 
             //lookup the substution now
-            bool bFoundParam = m_currentDisplay.ParseParameterTagName.TryGetValue(nIndex, out strsubstitution);
-
-            return bFoundParam;
+            return m_currentDisplay.ParseParameterTagName.TryGetValue(nIndex, out strsubstitution);
         }
 
         /// <summary>
@@ -535,13 +533,13 @@ namespace ObraTra.Client.Trend
                     tagNameOut = tagName.Substring(dot + 1);
                 }
 
-                if (tagNameOut.Length <= 12)
+                if (tagNameOut.Length <= MaxCharacters)
                 {
                     return tagNameOut;
                 }
                 else
                 {
-                    return tagNameOut.Substring(tagNameOut.Length - 12, 12);
+                    return tagNameOut.Substring(tagNameOut.Length - MaxCharacters, MaxCharacters);
                 }
             }
             catch (Exception e)

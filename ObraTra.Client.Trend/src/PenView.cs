@@ -376,7 +376,7 @@ namespace ObraTra.Client.Trend
                     Diag.LogStatus("Created Trend for pen " + pen.Title + " with Tag" + pen.Tag + " in group " + pen.Group);
                     if (pen.Group != null)
                     {
-                        ((ITrendData)(trend)).AddGroup(pen.Group);
+                        trend.AddGroup(pen.Group);
                     }
                     if (pen.Tag != null)
                         trend.AddTag(pen.Tag, pen.Expression,pen.Area,pen.Group);
@@ -484,8 +484,7 @@ namespace ObraTra.Client.Trend
             get
             {
                 FrameworkElement rootVisual = (FrameworkElement)(Application.Current.RootVisual);
-                ScaleTransform ctrlScale = (ScaleTransform)(rootVisual.FindName("CtrlScale"));
-                return ctrlScale;
+                return (ScaleTransform)(rootVisual.FindName("CtrlScale"));
             }
         }
         /// <summary>
@@ -641,7 +640,7 @@ namespace ObraTra.Client.Trend
                 List<FrameworkElement> markers = null;
 
                 // create any new markers, which should not really ever happen
-                switch ((PenMarker)(pen.PenMarker))
+                switch (pen.PenMarker)
                 {
                     case PenMarker.LineNumber:
                     case PenMarker.Custom:
@@ -906,7 +905,7 @@ namespace ObraTra.Client.Trend
 
         protected void UpdateMarker(FrameworkElement widget, Point pointToShowMarker)
         {
-            switch ((PenMarker)(pen.PenMarker))
+            switch (pen.PenMarker)
             {
                 case PenMarker.LineNumber: // fall through
                 case PenMarker.Custom:
@@ -1170,9 +1169,7 @@ namespace ObraTra.Client.Trend
                 else
                 {
                     Diag.LogError("No trend exists for " + name);
-                    TrendStat ts = new TrendStat();
-
-                    return ts;
+                    return new TrendStat();
                 }
             }
         }

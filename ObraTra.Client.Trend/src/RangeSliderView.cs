@@ -612,7 +612,7 @@ namespace ObraTra.Client.Trend
         /// </summary>
         void DisplayManager_TotalTimeSpanUpdateFinish(object sender, GetTotalHistoricalTimeSpanCompletedEventArgs e)
         {
-            string str = ((GetTotalHistoricalTimeSpanCompletedEventArgs)e).UserState.ToString();
+            string str = e.UserState.ToString();
             if( System.String.Compare(viewManager.HisRequestManager.strClientID,str, StringComparison.OrdinalIgnoreCase) == 0 )
             {
                 if( e.Error != null )
@@ -750,7 +750,7 @@ namespace ObraTra.Client.Trend
             // Stopped first, so a failing request can't leave the timer running.
             m_TimerToCheckMouseWheel.Stop();
 
-            if (m_dCheckMouseWheelTotalTicks > TimeSpan.FromMilliseconds(350).Ticks)
+            if (m_dCheckMouseWheelTotalTicks > TimeSpan.FromMilliseconds(CommonConstants.MOUSE_WHEEL_FREE_TIME_MILSECOND_FOR_SILDERBAR_DRAG).Ticks)
             {
                 try
                 {
@@ -1082,9 +1082,7 @@ namespace ObraTra.Client.Trend
 
 		public override bool Redraw(ChartRedrawReason reason, object info)
 		{
-			bool renderedOK = true;
-
-			return renderedOK;
+			return true;
 		}
     }
   

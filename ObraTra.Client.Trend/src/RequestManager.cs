@@ -82,7 +82,7 @@ namespace ObraTra.Client.Trend {
 
             // Poll period of 1.1 s; the timer is stopped on each tick and restarted only when a
             // request ends, so polls never overlap.
-            m_tmrPollHistoricalData.Interval = TimeSpan.FromMilliseconds(1100);
+            m_tmrPollHistoricalData.Interval = TimeSpan.FromMilliseconds(CommonConstants.POLL_HISTORICAL_DATA_TIMEER_INTERVAL);
             m_tmrPollHistoricalData.Tick += PollHistoricalDataRequest_Tick;
 
             // Retries every 300 ms until no historical request is in flight.
@@ -96,19 +96,19 @@ namespace ObraTra.Client.Trend {
         private void AddHisSubToDisplay() {
             // Add the penes' subscribtion to display.
             try {
-                // Any subscription that does not cast to VPHisSubscription leaves temp null, and
-                // the following temp.Id throws; the catch then ends the loop early.
-                var temp = new VPHisSubscription();
+                // Any subscription that does not cast to VPHisSubscription leaves hisSubscription null, and
+                // the following hisSubscription.Id throws; the catch then ends the loop early.
+                var hisSubscription = new VPHisSubscription();
                 var dictGetSubscriptions = m_dataManager.Subscriptions;
                 var enumSubscription = dictGetSubscriptions.GetEnumerator();
                 while (enumSubscription.MoveNext()) {
                     var sub = enumSubscription.Current.Value;
                     if (sub.Options == SubscriptionOptions.SupportHistoryData) {
-                        temp = sub as VPHisSubscription;
-                        IHisTagValueUpdateSubscriber dictTemp = null;
+                        hisSubscription = sub as VPHisSubscription;
+                        IHisTagValueUpdateSubscriber existingSubscriber = null;
                         // A duplicate Id is skipped, so repeated calls do not throw on Add.
-                        if (!m_currentDisplay.HistoricalConnections.TryGetValue(temp.Id, out dictTemp)) {
-                            m_currentDisplay.HistoricalConnections.Add(temp.Id, temp);
+                        if (!m_currentDisplay.HistoricalConnections.TryGetValue(hisSubscription.Id, out existingSubscriber)) {
+                            m_currentDisplay.HistoricalConnections.Add(hisSubscription.Id, hisSubscription);
                         }
                     }
                 }
@@ -138,9 +138,7 @@ namespace ObraTra.Client.Trend {
             m_strRNAAppURL = m_currentDisplayManager.strCurrentApplicatin;
 
 
-            string strToolName = m_strRNAAppURL + m_DisplayName;
-
-            return strToolName;
+            return m_strRNAAppURL + m_DisplayName;
         }
 
         /// <summary>
@@ -280,10 +278,10 @@ namespace ObraTra.Client.Trend {
                     // Back-off while the server buffer is busy: each retry waits 350 ms longer, up
                     // to 1000 ms. The value is never reset, so later busy replies start at the
                     // cap.
-                    m_IGetDataTimerInterval += 350;
+                    m_IGetDataTimerInterval += CommonConstants.GET_HISTORICAL_DATA_TIMEER_ADD_UP;
 
-                    if (m_IGetDataTimerInterval > 1000) {
-                        m_IGetDataTimerInterval = 1000;
+                    if (m_IGetDataTimerInterval > CommonConstants.GET_HISTORICAL_DATA_TIMEER_INTERVAL_LIMIT) {
+                        m_IGetDataTimerInterval = CommonConstants.GET_HISTORICAL_DATA_TIMEER_INTERVAL_LIMIT;
                     }
 
                     m_tmrGetHistoricalData.Interval = TimeSpan.FromMilliseconds(m_IGetDataTimerInterval);
@@ -306,10 +304,9 @@ namespace ObraTra.Client.Trend {
         /// <param name="sender">The object.</param>
         /// <param name="e">Arguments.</param>
         private void EventHandler_evGetRunningViewApplicationFinish(object sender, HistoricalStatusEvent e) {
-            var temp = e.UserStatusDisplay;
             // Matched by display settings Id rather than client ID, since this event is per
             // display.
-            if (string.Compare(temp.DisplaySettings.Id, m_currentDisplay.DisplaySettings.Id, StringComparison.OrdinalIgnoreCase) == 0) {
+            if (string.Compare(e.UserStatusDisplay.DisplaySettings.Id, m_currentDisplay.DisplaySettings.Id, StringComparison.OrdinalIgnoreCase) == 0) {
                 if(e.Error) {
                     m_viewManager.HistoricalUpdateViewAndBar(false);
                     return;
@@ -446,10 +443,8 @@ namespace ObraTra.Client.Trend {
 
             // Waits for any running request to end so the two do not share the client ID at once.
             if (!m_bIsHisRequestinProcess) {
-                var strLocalClientID = m_strClientID;
-
                 // Do the request for getting the total time span.
-                m_currentDisplayManager.GetTotalHistoricalTimespan(m_strClientID, strLocalClientID);
+                m_currentDisplayManager.GetTotalHistoricalTimespan(m_strClientID, m_strClientID);
             } else {
                 m_tmrGetTotalTimeSpan.Start();
             }

@@ -412,23 +412,23 @@ namespace ObraTra.Client.Trend
             set
             {
                 _requestedWidth = value;
-                double foowidth = value;
-                if (foowidth - _widthHack > 100)
-                    foowidth = foowidth - _widthHack;
-                LayoutRoot.Width = foowidth;
-                base.Width = _header.Width = MainBorder.Width = foowidth;
-                MainRect.Width = foowidth + 30;
+                double outerWidth = value;
+                if (outerWidth - _widthHack > 100)
+                    outerWidth = outerWidth - _widthHack;
+                LayoutRoot.Width = outerWidth;
+                base.Width = _header.Width = MainBorder.Width = outerWidth;
+                MainRect.Width = outerWidth + 30;
 
-                double foo = foowidth - chromeWidthDelta;
-                if (foo > 20)
-                    foo -= 20;
-                _chart.Width = _chartCanvas.Width = NoChromeMainRect.Width = foo;
+                double chartWidth = outerWidth - chromeWidthDelta;
+                if (chartWidth > 20)
+                    chartWidth -= 20;
+                _chart.Width = _chartCanvas.Width = NoChromeMainRect.Width = chartWidth;
 
                 // Keeps the chart header right-aligned with the chart. This must come after
                 // _chart.Width is updated.
                 ChartHeader.SetValue(Canvas.LeftProperty, (double)_chart.GetValue(Canvas.LeftProperty) + _chart.Width - ChartHeader.Width);
 
-                SetValue(FrameworkElement.WidthProperty, foowidth);
+                SetValue(FrameworkElement.WidthProperty, outerWidth);
             }
         }
 
@@ -881,12 +881,12 @@ namespace ObraTra.Client.Trend
                 IViewManager viewManager = new ViewManager();
                 if (viewManager != null)
                 {
-                    IViewManager _viewManager_temp = (IViewManager)viewManager;
+                    IViewManager _viewManager_temp = viewManager;
                     if (_viewManager_temp != null)
                     {
                         _viewManager = _viewManager_temp;
                         DataManager dataManager = new DataManager();
-                        _dataManager = (IDataManager)dataManager;
+                        _dataManager = dataManager;
                         if (_dataManager != null)
                         {
                             StartTrend();
@@ -1430,13 +1430,13 @@ namespace ObraTra.Client.Trend
                 trend.DataServer = (int)eventArguments.NewValue;
             }
         }
-        private void ShowMaximized(bool useScaleing)
+        private void ShowMaximized(bool useScaling)
         {
-            ShowMaximizedFullscreen(useScaleing, false);
+            ShowMaximizedFullscreen(useScaling, false);
         }
-        private void ShowFullscreen(bool useScaleing)
+        private void ShowFullscreen(bool useScaling)
         {
-            ShowMaximizedFullscreen(useScaleing, true);
+            ShowMaximizedFullscreen(useScaling, true);
         }
 
         private bool fullScreenUsesScaling;
@@ -1446,11 +1446,11 @@ namespace ObraTra.Client.Trend
         /// host content and saves the old size. The scaled path keeps the size and stretches it
         /// through CtrlScale. Each path returns early if already in its own maximized state.
         /// </summary>
-        private void ShowMaximizedFullscreen(bool useScaleing, bool showFullscreen)
+        private void ShowMaximizedFullscreen(bool useScaling, bool showFullscreen)
         {
             try
             {
-                if (!useScaleing)
+                if (!useScaling)
                 {
                     if (viewState == ControlViewState.Maximized)
                         return;
@@ -1467,7 +1467,7 @@ namespace ObraTra.Client.Trend
                         return;
                 }
                 // ShowNormal reads this flag to decide whether a saved size must be restored.
-                fullScreenUsesScaling = useScaleing;
+                fullScreenUsesScaling = useScaling;
 
                 // The button text works as a state marker. "1" means the control is in the normal
                 // view, so a click maximizes it. "2" means a click restores the normal view.
@@ -1502,11 +1502,11 @@ namespace ObraTra.Client.Trend
                     base.SetValue(Canvas.LeftProperty, (double)0);
                     base.UpdateLayout();
                     if (showFullscreen)
-                        viewState = useScaleing ? ControlViewState.FullscreenScaled : ControlViewState.Fullscreen;
+                        viewState = useScaling ? ControlViewState.FullscreenScaled : ControlViewState.Fullscreen;
                     else
-                        viewState = useScaleing ? ControlViewState.MaximizedScaled : ControlViewState.Maximized;
+                        viewState = useScaling ? ControlViewState.MaximizedScaled : ControlViewState.Maximized;
                 }
-                else if (!useScaleing)
+                else if (!useScaling)
                     viewState = ControlViewState.Maximized;
             }
             catch (Exception e)

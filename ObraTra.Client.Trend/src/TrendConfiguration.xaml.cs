@@ -161,8 +161,8 @@ namespace ObraTra.Client.Trend
             // Ticks / 10000000 gives whole seconds, truncated. If the slider span is within 2
             // seconds of the dialog span, the dialog span is shown instead, e.g. 3599.5 s against
             // 3600 s shows 1 Hours.
-            lTimeSpanCheck = Math.Abs(dCurrentDialogTimeSpan.Subtract(lCurrentTimeSpan).Ticks/10000000);
-            lDefaultTimeSpan = TimeSpan.FromSeconds(2.0).Ticks/10000000;
+            lTimeSpanCheck = Math.Abs(dCurrentDialogTimeSpan.Subtract(lCurrentTimeSpan).Ticks/TimeSpan.TicksPerSecond);
+            lDefaultTimeSpan = TimeSpan.FromSeconds(2.0).Ticks/TimeSpan.TicksPerSecond;
 
             if ( lTimeSpanCheck <= lDefaultTimeSpan )
                 lCurrentTimeSpan = dCurrentDialogTimeSpan;

@@ -76,8 +76,8 @@ namespace ObraTra.Client.Trend
                 if (parent != null)
                 {
 
-                    bool bb = vp.Subscribe(parent, vpsi, subscriptionName);
-                    Diag.LogStatus("Subscribing to VPLive Data " + subscriptionName + " result = " + (bb ? " Success" : "Failure"));
+                    bool bSubscribed = vp.Subscribe(parent, vpsi, subscriptionName);
+                    Diag.LogStatus("Subscribing to VPLive Data " + subscriptionName + " result = " + (bSubscribed ? " Success" : "Failure"));
                 }
                 else
                 {

@@ -73,8 +73,7 @@ namespace ObraTra.Client.Trend
                     }
                     else
                     {
-                        string ds = "Bad Quality on live data item " + item.ItemName;
-                        subscription.TrendData.GenerateInvalidDataError(DataErrorCode.BadQualityOPC, "Quality", ds);
+                        subscription.TrendData.GenerateInvalidDataError(DataErrorCode.BadQualityOPC, "Quality", "Bad Quality on live data item " + item.ItemName);
 
                         // On bad quality, the last good value is repeated at the current local
                         // time so the line continues. Nothing is added before the first good value

@@ -112,7 +112,7 @@ namespace ObraTra.Client.Trend
 
                     // Time is read as DateTime ticks (100 ns units), then converted to local time.
                     // For example, 10,000,000 ticks is one second.
-                    stamp = _item != null ? new DateTime((long)_item.Time).ToLocalTime() : DateTime.Now;
+                    stamp = _item != null ? new DateTime(_item.Time).ToLocalTime() : DateTime.Now;
 
                     // A zero or negative time falls back to the client clock.
                     if (_item != null && _item.Time > 0)
@@ -131,8 +131,7 @@ namespace ObraTra.Client.Trend
                     }
                     else
                     {
-                        string ds = "Bad Quality on Realtime data item ";
-                        this.m_trend.GenerateInvalidDataError(DataErrorCode.BadQualityOPC, "Quality", ds);
+                        this.m_trend.GenerateInvalidDataError(DataErrorCode.BadQualityOPC, "Quality", "Bad Quality on Realtime data item ");
 
                         if (m_lastGoodItem != null)
                         {
@@ -153,8 +152,7 @@ namespace ObraTra.Client.Trend
             }
             else
             {
-                string ds = "Bad Quality on RealTime data item ";
-                this.TrendData.GenerateInvalidDataError(DataErrorCode.BadQualityOPC, "Quality", ds);
+                this.TrendData.GenerateInvalidDataError(DataErrorCode.BadQualityOPC, "Quality", "Bad Quality on RealTime data item ");
 
                 if (m_lastGoodItem != null)
                 {
@@ -192,8 +190,8 @@ namespace ObraTra.Client.Trend
                     {
                         // This object itself receives the real-time callbacks through
                         // IHisTagValueUpdateSubscriber.
-                        bool bb = vp.FTHRealTimeSubscribe(m_oParent, this, this.m_strSubscriptionName);
-                        Diag.LogStatus("Subscribing to Historian RealTime Data " + this.m_strSubscriptionName + " result = " + (bb ? " Success" : "Failure"));
+                        bool bSubscribed = vp.FTHRealTimeSubscribe(m_oParent, this, this.m_strSubscriptionName);
+                        Diag.LogStatus("Subscribing to Historian RealTime Data " + this.m_strSubscriptionName + " result = " + (bSubscribed ? " Success" : "Failure"));
                     }
                     else
                     {

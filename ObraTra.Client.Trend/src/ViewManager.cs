@@ -329,7 +329,7 @@ namespace ObraTra.Client.Trend
                 trend.MainRect.Opacity = 1;
             }
         }
-        private void RusumeNeedLoadHistoricalData()
+        private void ResumeNeedLoadHistoricalData()
         {
             if (HasHistoricalDataPens && _rangeSliderView != null)
             {
@@ -587,7 +587,7 @@ namespace ObraTra.Client.Trend
             {
                 ChartPanelView panelView = new ChartPanelView();
                 panelView.Initialize(this, dataManager, trendControl);
-                _panels.Add(panelView); _chartPanels.Add(panelView as ChartPanelView);
+                _panels.Add(panelView); _chartPanels.Add(panelView);
             }
 
             // Initialized is called only after every panel exists, so panels can depend on one
@@ -1232,7 +1232,7 @@ namespace ObraTra.Client.Trend
             state = RuntimeMachineStatus.Active;
 
             //check historical pens
-            RusumeNeedLoadHistoricalData();
+            ResumeNeedLoadHistoricalData();
             if (2 == _trendControl.DataServer)//poll mode
             {
                 _hisRequestManager.StartGetPollHistoricalData();
