@@ -121,7 +121,7 @@ namespace ObraTra.Client.Toolkit.Controls
 
                 double length;
                 double width;
-                RectangleGeometry unavailarleGeometry;
+                RectangleGeometry unavailableGeometry;
                 // Example for Bottom, with an 800x600 window and a 400x100 viewport: the strip is
                 // Rect(-200, -500, 800, 500). It spans the full window width and covers everything
                 // above the viewport. For Top it starts at y = 100 and covers everything below.
@@ -131,14 +131,14 @@ namespace ObraTra.Client.Toolkit.Controls
                     width = currentWindow.Width;
                     if (this.Dock == System.Windows.Controls.Dock.Bottom)
                     {
-                        unavailarleGeometry = new RectangleGeometry()
+                        unavailableGeometry = new RectangleGeometry()
                         {
                             Rect = new Rect(-(currentWindow.Width - _displayViewport.ActualWidth) / 2, _displayViewport.ActualHeight - currentWindow.Height, width, length)
                         };
                     }
                     else
                     {
-                        unavailarleGeometry = new RectangleGeometry()
+                        unavailableGeometry = new RectangleGeometry()
                         {
                             Rect = new Rect(-(currentWindow.Width - _displayViewport.ActualWidth) / 2, _displayViewport.ActualHeight, width, length)
                         };
@@ -150,14 +150,14 @@ namespace ObraTra.Client.Toolkit.Controls
                     width = currentWindow.Width - _displayViewport.ActualWidth;
                     if (this.Dock == System.Windows.Controls.Dock.Left)
                     {
-                        unavailarleGeometry = new RectangleGeometry()
+                        unavailableGeometry = new RectangleGeometry()
                         {
                             Rect = new Rect(_displayViewport.ActualWidth, -(currentWindow.Height - _displayViewport.Height) / 2, width, length)
                         };
                     }
                     else
                     {
-                        unavailarleGeometry = new RectangleGeometry()
+                        unavailableGeometry = new RectangleGeometry()
                         {
                             Rect = new Rect(_displayViewport.ActualWidth - currentWindow.Width, -(currentWindow.Height - _displayViewport.Height) / 2, width, length)
                         };
@@ -165,7 +165,7 @@ namespace ObraTra.Client.Toolkit.Controls
                 }
                 else
                 {
-                    unavailarleGeometry = new RectangleGeometry()
+                    unavailableGeometry = new RectangleGeometry()
                     {
                         Rect = new Rect(0, 0, 0, 0)
                     };
@@ -176,7 +176,7 @@ namespace ObraTra.Client.Toolkit.Controls
                 {
                     Children =
                     {
-                        viewportGeom, unavailarleGeometry
+                        viewportGeom, unavailableGeometry
                     }
                 };
             }

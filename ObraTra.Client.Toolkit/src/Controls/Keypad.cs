@@ -189,29 +189,29 @@ namespace ObraTra.Client.Toolkit.Controls
                 // the mouse comes back past the limit point.
                 virtualWidth += delta.X;
                 virtualHeight += delta.Y;
-                Point d = new Point(BoundWidth(virtualWidth) - Width,
-                                    BoundHeight(virtualHeight) - Height);
+                Point actualDelta = new Point(BoundWidth(virtualWidth) - Width,
+                                              BoundHeight(virtualHeight) - Height);
 
-                Width += d.X;
-                Height += d.Y;
+                Width += actualDelta.X;
+                Height += actualDelta.Y;
                 // When dragging the left or top edge, the position moves opposite to the size
                 // change, so the right and bottom edges stay put.
                 if (resizeDir.X < 0)
                 {
-                    Left -= d.X;
+                    Left -= actualDelta.X;
                 }
 
                 if (resizeDir.Y < 0)
                 {
-                    Top -= d.Y;
+                    Top -= actualDelta.Y;
                 }
 
                 // The reference point is shifted by the applied change on left and top edges,
                 // because moving the keypad also moves m_resize's coordinate space under the
                 // mouse.
                 previousPos = new Point(
-                    pos.X + (resizeDir.X < 0 ? d.X : 0),
-                    pos.Y + (resizeDir.Y < 0 ? d.Y : 0));
+                    pos.X + (resizeDir.X < 0 ? actualDelta.X : 0),
+                    pos.Y + (resizeDir.Y < 0 ? actualDelta.Y : 0));
             }
             else
             {
@@ -518,24 +518,24 @@ namespace ObraTra.Client.Toolkit.Controls
 
         private void InitializeDragPart()
         {
-            MouseHelper handler = new MouseHelper(m_drag);
+            MouseHelper dragHelper = new MouseHelper(m_drag);
             // The mouse is measured on the popup's canvas, as the position in the handler is.
-            handler.RelativeTo = _canvas;
-            handler.MouseDragMove += (s, e) =>
+            dragHelper.RelativeTo = _canvas;
+            dragHelper.MouseDragMove += (s, e) =>
             {
                 // Drag movement is clamped to the canvas, so the part of the mouse movement
                 // outside it does not move the keypad. For example, once the mouse passes the
                 // right edge, further movement to the right has no effect.
-                Size target = new Size(_canvas.ActualWidth,
+                Size parentSize = new Size(_canvas.ActualWidth,
                         _canvas.ActualHeight);
-                var cp = e.GetPosition(_canvas);
-                Point pp = e.PreviousPosition;
+                var pos = e.GetPosition(_canvas);
+                Point prev = e.PreviousPosition;
 
-                Left += (Math.Min(target.Width, Math.Max(cp.X, 0)))
-                    - (Math.Min(target.Width, Math.Max(pp.X, 0)));
+                Left += (Math.Min(parentSize.Width, Math.Max(pos.X, 0)))
+                    - (Math.Min(parentSize.Width, Math.Max(prev.X, 0)));
 
-                Top += (Math.Min(target.Height, Math.Max(cp.Y, 0)))
-                    - (Math.Min(target.Height, Math.Max(pp.Y, 0)));
+                Top += (Math.Min(parentSize.Height, Math.Max(pos.Y, 0)))
+                    - (Math.Min(parentSize.Height, Math.Max(prev.Y, 0)));
 
                 this.InvalidateMeasure();
             };
@@ -889,8 +889,7 @@ namespace ObraTra.Client.Toolkit.Controls
                 // such as the StringValue setter. The keypad closes and reports the value only if
                 // no validation error remains on the box. This assumes the template binds
                 // Input.Text.
-                BindingExpression be = m_input.GetBindingExpression(TextBox.TextProperty);
-                be.UpdateSource();
+                m_input.GetBindingExpression(TextBox.TextProperty).UpdateSource();
                 if (!Validation.GetHasError(m_input))
                 {
                     // _keyPadEnter marks that the close came from Enter, so OnCloseComplete

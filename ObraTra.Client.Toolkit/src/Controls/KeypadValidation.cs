@@ -30,8 +30,7 @@ namespace ObraTra.Client.Toolkit.Controls
             Keypad keypad = context.ObjectInstance as Keypad;
             // Parsing uses the invariant culture, as the keypad always types "." as its decimal
             // point.
-            bool result = double.TryParse(value, System.Globalization.CultureInfo.InvariantCulture, out doubleValue);
-            if (!result)
+            if (!double.TryParse(value, System.Globalization.CultureInfo.InvariantCulture, out doubleValue))
             {
                 errorMessage = "Value entered in not a valid type";
             }

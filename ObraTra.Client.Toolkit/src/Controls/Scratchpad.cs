@@ -618,8 +618,7 @@ namespace ObraTra.Client.Toolkit.Controls
         {
             // Pushes the text to its bound source at once so validation errors appear while
             // typing; this needs the template to bind Text.
-            var txtBinding = m_input.GetBindingExpression(System.Windows.Controls.TextBox.TextProperty);
-            txtBinding.UpdateSource();
+            m_input.GetBindingExpression(System.Windows.Controls.TextBox.TextProperty).UpdateSource();
         }
 
         private void ValidateMaskInput()
@@ -627,8 +626,7 @@ namespace ObraTra.Client.Toolkit.Controls
             // WPF's PasswordBox.Password cannot be bound, so the template binds Tag, which takes
             // the password here before it is pushed to its source.
             m_maskInput.SetCurrentValue(FrameworkElement.TagProperty, m_maskInput.Password);
-            var txtBinding = m_maskInput.GetBindingExpression(FrameworkElement.TagProperty);
-            txtBinding.UpdateSource();
+            m_maskInput.GetBindingExpression(FrameworkElement.TagProperty).UpdateSource();
         }
 
         /// <summary>
@@ -1021,8 +1019,8 @@ namespace ObraTra.Client.Toolkit.Controls
                     // NumPad7 - NumPad0 = 7.
                     if ((Key.D0 <= InitialKeyStroke && InitialKeyStroke <= Key.D9) || (Key.NumPad0 <= InitialKeyStroke && InitialKeyStroke <= Key.NumPad9))
                     {
-                        int key = ((Key.D0 <= InitialKeyStroke && InitialKeyStroke <= Key.D9) ? (InitialKeyStroke - Key.D0) : (InitialKeyStroke - Key.NumPad0));
-                        m_input.Text = key.ToString();
+                        int digit = ((Key.D0 <= InitialKeyStroke && InitialKeyStroke <= Key.D9) ? (InitialKeyStroke - Key.D0) : (InitialKeyStroke - Key.NumPad0));
+                        m_input.Text = digit.ToString();
                         m_input.SelectionStart = m_input.Text.Length;
                     }
                 }

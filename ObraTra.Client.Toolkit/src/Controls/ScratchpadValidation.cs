@@ -18,8 +18,7 @@ namespace ObraTra.Client.Toolkit.Controls
       Scratchpad scratchpad = context.ObjectInstance as Scratchpad;
       if (scratchpad.IsNumericScratchPad)
       {
-        bool tryResult = double.TryParse(value, out doubleValue);
-        if (!tryResult)
+        if (!double.TryParse(value, out doubleValue))
         {
           errorMessage = "Value entered in not a valid type";
         }

@@ -723,20 +723,20 @@ namespace ObraTra.Client.Toolkit.Controls {
                 Point change = new Point(resizeDir.X * (pos.X - previousPos.X), resizeDir.Y * (pos.Y - previousPos.Y));
                 virtualWidth += change.X;
                 virtualHeight += change.Y;
-                Point change2 = new Point(BoundWidth(virtualWidth) - Width, BoundHeight(virtualHeight) - Height);
-                Width += change2.X;
-                Height += change2.Y;
+                Point actualChange = new Point(BoundWidth(virtualWidth) - Width, BoundHeight(virtualHeight) - Height);
+                Width += actualChange.X;
+                Height += actualChange.Y;
                 if(resizeDir.X < 0.0) {
-                    Left -= change2.X;
+                    Left -= actualChange.X;
                 }
 
                 if(resizeDir.Y < 0.0) {
-                    Top -= change2.Y;
+                    Top -= actualChange.Y;
                 }
                 // The element under the mouse moves along with a left or top resize, so the stored
                 // mouse position is shifted by the applied change. Otherwise the next move event
                 // would count that same movement again.
-                previousPos = new Point(pos.X + (resizeDir.X < 0.0 ? change2.X : 0.0), pos.Y + (resizeDir.Y < 0.0 ? change2.Y : 0.0));
+                previousPos = new Point(pos.X + (resizeDir.X < 0.0 ? actualChange.X : 0.0), pos.Y + (resizeDir.Y < 0.0 ? actualChange.Y : 0.0));
             }
             else {
                 Point dir = ResizeDir(pos);
@@ -994,9 +994,9 @@ namespace ObraTra.Client.Toolkit.Controls {
         /// </summary>
         public void OnCloseComplete(object sender, EventArgs e) {
             if(Closing != null) {
-                CancelEventArgs ee = new CancelEventArgs();
-                Closing(this, ee);
-                if(ee.Cancel) {
+                CancelEventArgs cancelArgs = new CancelEventArgs();
+                Closing(this, cancelArgs);
+                if(cancelArgs.Cancel) {
                     DialogResult = MessageBoxResult.None;
                     _isClosing = false;
                     ChangeVisualStateOpen(true);
