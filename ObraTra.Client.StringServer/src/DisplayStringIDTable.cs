@@ -223,7 +223,7 @@ namespace ObraTra.Client.StringServer
 
                     if (m_DataItemTable != null)
                     {
-                        ((IDisposable)m_DataItemTable).Dispose();
+                        m_DataItemTable.Dispose();
                     }
                 }
     
@@ -438,8 +438,7 @@ namespace ObraTra.Client.StringServer
             }
 
             // Iterate thru locale's children processing all children that are Strings elements.
-            IEnumerable<XNode> allChildNodes = localeElement.Nodes();
-            foreach (XNode child in allChildNodes)
+            foreach (XNode child in localeElement.Nodes())
             {
                 // Each child node is cast to XElement. For a text or comment node this gives null,
                 // and the null is passed on as stringElement.
@@ -507,31 +506,31 @@ namespace ObraTra.Client.StringServer
                     values[nCurrentlyActivatedIndex].displayStringID = kvp.Value.displayStringID;
 
                     // An activated entry whose evTokenList is null throws here.
-                    int nCount2 = kvp.Value.evTokenList.Count;
-                    values[nCurrentlyActivatedIndex].strEmbeddedVariableStringValues = new String[nCount2];
-                    values[nCurrentlyActivatedIndex].statusCodes = new DisplayStringIDStatusCode[nCount2];
-                    values[nCurrentlyActivatedIndex].opcQualityValues = new Int16[nCount2];
+                    int nTokenCount = kvp.Value.evTokenList.Count;
+                    values[nCurrentlyActivatedIndex].strEmbeddedVariableStringValues = new String[nTokenCount];
+                    values[nCurrentlyActivatedIndex].statusCodes = new DisplayStringIDStatusCode[nTokenCount];
+                    values[nCurrentlyActivatedIndex].opcQualityValues = new Int16[nTokenCount];
 
-                    int i2 = 0;
+                    int nTokenIndex = 0;
                     Int16? nOpcQualityValue;
                     foreach (EVToken embeddedVariableStringToken in kvp.Value.evTokenList)
                     {
                         // Evaluate fills the value and the quality output directly in the result
                         // arrays. The status returned by each token is kept per token.
-                        values[nCurrentlyActivatedIndex].statusCodes[i2] = embeddedVariableStringToken.Evaluate(currentClientDateTime, out values[nCurrentlyActivatedIndex].strEmbeddedVariableStringValues[i2], out nOpcQualityValue);
+                        values[nCurrentlyActivatedIndex].statusCodes[nTokenIndex] = embeddedVariableStringToken.Evaluate(currentClientDateTime, out values[nCurrentlyActivatedIndex].strEmbeddedVariableStringValues[nTokenIndex], out nOpcQualityValue);
                         if (nOpcQualityValue.HasValue)
                         {
-                            values[nCurrentlyActivatedIndex].opcQualityValues[i2] = nOpcQualityValue.Value;
+                            values[nCurrentlyActivatedIndex].opcQualityValues[nTokenIndex] = nOpcQualityValue.Value;
                         }
                         else
                         {
                             // Good OPC quality when the token provides no quality.
-                            values[nCurrentlyActivatedIndex].opcQualityValues[i2] = 192;
+                            values[nCurrentlyActivatedIndex].opcQualityValues[nTokenIndex] = (short)OPCQuality.Good;
                         }
 
-                        // i2 moves in step with the token list, so index k in the three arrays
-                        // always refers to token k.
-                        i2++;
+                        // nTokenIndex moves in step with the token list, so index k in the three
+                        // arrays always refers to token k.
+                        nTokenIndex++;
                     }
 
                     nCurrentlyActivatedIndex++;
@@ -1619,17 +1618,17 @@ namespace ObraTra.Client.StringServer
         /// Checks if the child nodes of an element contain more than one Literal or
         /// Parameter element, which means the value is concatenated from several pieces.
         /// </summary>
-        /// <param name="iEnumerable">
+        /// <param name="childNodes">
         /// The child nodes to be checked.
         /// </param>
         /// <returns>
         /// Returns true if there are at least two Literal or Parameter elements.
         /// </returns>
-        private bool IsConcatinationNeeded(IEnumerable<XNode> iEnumerable)
+        private bool IsConcatinationNeeded(IEnumerable<XNode> childNodes)
         {
             // Only Literal and Parameter elements count. Other element names are ignored.
             int nCount = 0;
-            foreach (XNode childNode in iEnumerable)
+            foreach (XNode childNode in childNodes)
             {
                 XElement element = childNode as XElement;
                 if (String.Compare(element.Name.LocalName, "Literal", StringComparison.InvariantCultureIgnoreCase) == 0)
@@ -3379,11 +3378,11 @@ namespace ObraTra.Client.StringServer
 
             // Find the Strings object whose has the context attribute and the default attribute values.
             XElement stringObject = null;
-            var i = stringsFileDocument.Descendants("Strings");
-            if (i.Count<XElement>() > 0)
+            var stringsElements = stringsFileDocument.Descendants("Strings");
+            if (stringsElements.Count<XElement>() > 0)
             {
                 // Only the first Strings element supplies context, default locale and rate.
-                stringObject = i.First<XElement>();
+                stringObject = stringsElements.First<XElement>();
             }
 
             if (stringObject == null)
@@ -3424,10 +3423,10 @@ namespace ObraTra.Client.StringServer
                 return StringServiceStatusCode.DefaultLocaleIDNotFoundInStringsFile;
             }
 
-            String r = GetAttribute(stringObject, "rate");
+            String strRate = GetAttribute(stringObject, "rate");
             // A missing rate is logged but is not an error, and the load continues with the
             // default.
-            if (String.IsNullOrEmpty(r))
+            if (String.IsNullOrEmpty(strRate))
             { 
                 // If there wasn't a rate attribute, we will just keep the
                 // default update rate, but we will log the problem:
@@ -3436,7 +3435,7 @@ namespace ObraTra.Client.StringServer
             }
             else
             {
-                strUpdateRate = r;
+                strUpdateRate = strRate;
             }
 
             return StringServiceStatusCode.Success;
@@ -3469,8 +3468,7 @@ namespace ObraTra.Client.StringServer
 
             // Intiialize the connection file as a new XML document with utf-8 encoding.
             connectionsFileDocument = new XDocument();
-            XDeclaration declaration = new XDeclaration("1.0", "utf-8", "yes");
-            connectionsFileDocument.Declaration = declaration;
+            connectionsFileDocument.Declaration = new XDeclaration("1.0", "utf-8", "yes");
 
             // <namespace:connections version="1.0" context="XXXXX">
             XElement connectionsElement = new XElement(xmlNameSpace + ConnectionFileStrings.CONNECTIONS_ELEMENT_NAME,

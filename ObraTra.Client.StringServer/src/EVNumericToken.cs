@@ -55,27 +55,27 @@ namespace ObraTra.Client.StringServer
 
             // Only a quality of exactly 192 is accepted; a null quality also fails, because the
             // inequality is already true for null.
-            if ((opcQuality != 192) || (opcQuality == null))
+            if ((opcQuality != (short)OPCQuality.Good) || (opcQuality == null))
                 return DisplayStringIDStatusCode.DataItemBadQuality;
 
             // Try a cast to double or boolean is required at time of booleans
-            double dTemp = 0.0;
+            double dValue = 0.0;
 
             // The value is parsed from its text form, so a number stored as a string is accepted
             // too; for example "12.5" gives 12.5.
-            if (double.TryParse(DIVOPC.Value.ToString(), out dTemp) == false)
+            if (double.TryParse(DIVOPC.Value.ToString(), out dValue) == false)
             {
-                bool temp;
+                bool bValue;
 
                 // Handle boolean type - true == 1.0 and false == 0.0
-                if (bool.TryParse(DIVOPC.Value.ToString(), out temp) == true)
+                if (bool.TryParse(DIVOPC.Value.ToString(), out bValue) == true)
                 {
                     // A boolean maps to 1.0 or 0.0, so "True" is shown as a number formatted like
                     // 1.
-                    if (temp == true)
-                        dTemp = 1.0;
+                    if (bValue == true)
+                        dValue = 1.0;
                     else
-                        dTemp = 0.0;
+                        dValue = 0.0;
                 }
                 else
                 {
@@ -85,7 +85,7 @@ namespace ObraTra.Client.StringServer
                 }
             } 
 
-            return NumericFormatter.Format(m_nNumberOfDigits, m_nDecimalPlaces, m_fillType, dTemp, out strValue);
+            return NumericFormatter.Format(m_nNumberOfDigits, m_nDecimalPlaces, m_fillType, dValue, out strValue);
         }
 
         public override bool ContainsTag

@@ -62,7 +62,7 @@ namespace ObraTra.Client.StringServer
             opcQuality = DIVOPC.ItemQuality;
 
             // Only quality 192 passes; a null quality is rejected as well.
-            if ((opcQuality != 192) || (opcQuality == null))
+            if ((opcQuality != (short)OPCQuality.Good) || (opcQuality == null))
                 return DisplayStringIDStatusCode.DataItemBadQuality;
 
             // Without a fixed width the value's full text is used as is.

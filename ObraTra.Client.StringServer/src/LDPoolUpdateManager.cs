@@ -150,12 +150,12 @@ namespace ObraTra.Client.StringServer
 
                 // The names are copied first because RemoveCollection removes entries from
                 // m_Table. Removing entries while enumerating m_Table directly would throw.
-                Dictionary<string, bool> strings = new Dictionary<string, bool>();
+                Dictionary<string, bool> collectionNames = new Dictionary<string, bool>();
                 foreach (KeyValuePair<string, DataItemTableInformation> kvp in m_Table)
                 {
-                    strings.Add(kvp.Key, true);
+                    collectionNames.Add(kvp.Key, true);
                 }
-                foreach (string strCollectionName in strings.Keys)
+                foreach (string strCollectionName in collectionNames.Keys)
                 {
                     RemoveCollection(strCollectionName);
                 }
@@ -642,7 +642,7 @@ namespace ObraTra.Client.StringServer
             // Both limits are int.MaxValue. In buffered transfer mode the buffer size must match
             // the maximum message size, and keeping both at the maximum lets large data batches
             // through.
-            binding.MaxReceivedMessageSize = 2147483647;
+            binding.MaxReceivedMessageSize = int.MaxValue;
             binding.MaxBufferSize = int.MaxValue;
             binding.OpenTimeout = TimeSpan.FromSeconds(5.0);
             binding.SendTimeout = TimeSpan.FromSeconds(m_WebRequestCommandTimeout);
@@ -652,8 +652,8 @@ namespace ObraTra.Client.StringServer
             // Function to invoke the service
             try
             {
-                ChannelFactory<RocketLiveDataServiceSoap> objLiveDataService = new ChannelFactory<RocketLiveDataServiceSoap>(binding, address);
-                m_liveDataService = objLiveDataService.CreateChannel();
+                ChannelFactory<RocketLiveDataServiceSoap> liveDataServiceFactory = new ChannelFactory<RocketLiveDataServiceSoap>(binding, address);
+                m_liveDataService = liveDataServiceFactory.CreateChannel();
                 ((IClientChannel)m_liveDataService).GetProperty<IHttpCookieContainerManager>().CookieContainer = ObraTraHelperClient.Cookies;
             }
             catch (Exception e)
@@ -698,17 +698,17 @@ namespace ObraTra.Client.StringServer
             }
             catch (Exception e)
             {
-                StringBuilder strbColloectionDescription = new StringBuilder(collectionDesc.bstrCollectionName);
+                StringBuilder strbCollectionDescription = new StringBuilder(collectionDesc.bstrCollectionName);
                 if (false == string.IsNullOrEmpty(collectionDesc.bstrParameters))
                 {
-                    strbColloectionDescription.Append("[");
-                    strbColloectionDescription.Append(collectionDesc.bstrParameters);
-                    strbColloectionDescription.Append("]");
+                    strbCollectionDescription.Append("[");
+                    strbCollectionDescription.Append(collectionDesc.bstrParameters);
+                    strbCollectionDescription.Append("]");
                 }
                 string strMessage = string.Format(
                     CultureInfo.CurrentCulture,
                     ResourceStrings.IDS_LDPOOL_DEFINE_COLLECTION_FAILED_WITH_EXCEPTION,
-                    strbColloectionDescription.ToString(),
+                    strbCollectionDescription.ToString(),
                     e.Message);
                 TraceAndDiagnosticsHelper.LogMessage(strMessage, RNADiagSeverity.Error);
                 return StringServiceStatusCode.LiveDataPoolDefineCollectionFailed;
@@ -743,17 +743,17 @@ namespace ObraTra.Client.StringServer
             }
             catch (Exception e)
             {
-                StringBuilder strbColloectionDescription = new StringBuilder(collectionDesc.bstrCollectionName);
+                StringBuilder strbCollectionDescription = new StringBuilder(collectionDesc.bstrCollectionName);
                 if (false == string.IsNullOrEmpty(collectionDesc.bstrParameters))
                 {
-                    strbColloectionDescription.Append("[");
-                    strbColloectionDescription.Append(collectionDesc.bstrParameters);
-                    strbColloectionDescription.Append("]");
+                    strbCollectionDescription.Append("[");
+                    strbCollectionDescription.Append(collectionDesc.bstrParameters);
+                    strbCollectionDescription.Append("]");
                 }
                 string strMessage = string.Format(
                     CultureInfo.CurrentCulture,
                     ResourceStrings.IDS_LDPOOL_START_COLLECTION_FAILED_WITH_EXCEPTION,
-                    strbColloectionDescription.ToString(),
+                    strbCollectionDescription.ToString(),
                     e.Message);
                 TraceAndDiagnosticsHelper.LogMessage(strMessage, RNADiagSeverity.Error);
                 return StringServiceStatusCode.LiveDataPoolStartCollectionFailed;
@@ -788,17 +788,17 @@ namespace ObraTra.Client.StringServer
             }
             catch (Exception e)
             {
-                StringBuilder strbColloectionDescription = new StringBuilder(collectionDesc.bstrCollectionName);
+                StringBuilder strbCollectionDescription = new StringBuilder(collectionDesc.bstrCollectionName);
                 if (false == string.IsNullOrEmpty(collectionDesc.bstrParameters))
                 {
-                    strbColloectionDescription.Append("[");
-                    strbColloectionDescription.Append(collectionDesc.bstrParameters);
-                    strbColloectionDescription.Append("]");
+                    strbCollectionDescription.Append("[");
+                    strbCollectionDescription.Append(collectionDesc.bstrParameters);
+                    strbCollectionDescription.Append("]");
                 }
                 string strMessage = string.Format(
                     CultureInfo.CurrentCulture,
                     ResourceStrings.IDS_LDPOOL_STOP_COLLECTION_FAILED_WITH_EXCEPTION,
-                    strbColloectionDescription.ToString(),
+                    strbCollectionDescription.ToString(),
                     e.Message);
                 TraceAndDiagnosticsHelper.LogMessage(strMessage, RNADiagSeverity.Error);
                 return StringServiceStatusCode.LiveDataPoolStopCollectionFailed;
@@ -817,13 +817,13 @@ namespace ObraTra.Client.StringServer
                 return StringServiceStatusCode.FailedToConnectToLiveDataPoolService;
             }
 
-            ObservableCollection<DataItemDescEx> dataItems2 = new ObservableCollection<DataItemDescEx>();
+            ObservableCollection<DataItemDescEx> dataItemCollection = new ObservableCollection<DataItemDescEx>();
             foreach (DataItemDescEx dataItemDesc in dataItems)
             {
-                dataItems2.Add(dataItemDesc);
+                dataItemCollection.Add(dataItemDesc);
             }
 
-            AddDataItemsToCollectionExRequestBody requestBody = new AddDataItemsToCollectionExRequestBody(collectionDesc, dataItems2, bNormalize);
+            AddDataItemsToCollectionExRequestBody requestBody = new AddDataItemsToCollectionExRequestBody(collectionDesc, dataItemCollection, bNormalize);
             AddDataItemsToCollectionExRequest request = new AddDataItemsToCollectionExRequest(requestBody);
             try
             {
@@ -846,17 +846,17 @@ namespace ObraTra.Client.StringServer
             }
             catch (Exception e)
             {
-                StringBuilder strbColloectionDescription = new StringBuilder(collectionDesc.bstrCollectionName);
+                StringBuilder strbCollectionDescription = new StringBuilder(collectionDesc.bstrCollectionName);
                 if (false == string.IsNullOrEmpty(collectionDesc.bstrParameters))
                 {
-                    strbColloectionDescription.Append("[");
-                    strbColloectionDescription.Append(collectionDesc.bstrParameters);
-                    strbColloectionDescription.Append("]");
+                    strbCollectionDescription.Append("[");
+                    strbCollectionDescription.Append(collectionDesc.bstrParameters);
+                    strbCollectionDescription.Append("]");
                 }
                 string strMessage = string.Format(
                     CultureInfo.CurrentCulture,
                     ResourceStrings.IDS_ADD_DATA_ITEMS_TO_COLLECTION_FAILED_WITH_EXCEPTION,
-                    strbColloectionDescription.ToString(),
+                    strbCollectionDescription.ToString(),
                     e.Message);
                 TraceAndDiagnosticsHelper.LogMessage(strMessage, RNADiagSeverity.Error);
                 return StringServiceStatusCode.LiveDataPoolAddDataItemsToCollectionFailed;

@@ -78,8 +78,7 @@ namespace ObraTra.Client.StringServer
             {
                 m_Table.Remove(strLocalMessagesFileRelativePath);
             }
-            LocalMessagesFileRelativePathData localMessagesFileRelativePathData = new LocalMessagesFileRelativePathData(triggerTable);
-            m_Table.Add(strLocalMessagesFileRelativePath, localMessagesFileRelativePathData);
+            m_Table.Add(strLocalMessagesFileRelativePath, new LocalMessagesFileRelativePathData(triggerTable));
         } // Add
 
         /// <summary>
@@ -101,8 +100,7 @@ namespace ObraTra.Client.StringServer
             bool bFound;
             if (m_Table.ContainsKey(strLocalMessagesFileRelativePath))
             {
-                LocalMessagesFileRelativePathData localMessagesFileRelativePathData = m_Table[strLocalMessagesFileRelativePath];
-                triggerTable = localMessagesFileRelativePathData.TriggerTable;
+                triggerTable = m_Table[strLocalMessagesFileRelativePath].TriggerTable;
                 bFound = true;
             }
             else
@@ -219,17 +217,17 @@ namespace ObraTra.Client.StringServer
             }
         }
 
-        public bool Get(long nLocaleId, out LocalMessagesFileRelativePathTable LocalMessagesFileRelativePath)
+        public bool Get(long nLocaleId, out LocalMessagesFileRelativePathTable localMessagesFileRelativePathTable)
         {
             bool bFound;
             if (m_Table.ContainsKey(nLocaleId))
             {
-                LocalMessagesFileRelativePath = m_Table[nLocaleId];
+                localMessagesFileRelativePathTable = m_Table[nLocaleId];
                 bFound = true;
             }
             else
             {
-                LocalMessagesFileRelativePath = null;
+                localMessagesFileRelativePathTable = null;
                 bFound = false;
             }
             return bFound;

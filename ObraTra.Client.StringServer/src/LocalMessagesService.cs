@@ -413,7 +413,7 @@ namespace ObraTra.Client.StringServer
             {
                 using (HttpWebResponse response = (HttpWebResponse)clientInfo.WebRequest.EndGetResponse(ar))
                 {
-                    if (response != null && (int)response.StatusCode == 200)
+                    if (response != null && response.StatusCode == HttpStatusCode.OK)
                     {
                         using (StreamReader reader = new StreamReader(response.GetResponseStream()))
                         {
@@ -426,7 +426,7 @@ namespace ObraTra.Client.StringServer
             catch (WebException webException)
             {
                 HttpWebResponse httpResponse = webException.Response as HttpWebResponse;
-                if (httpResponse != null && (int)httpResponse.StatusCode == 404)
+                if (httpResponse != null && httpResponse.StatusCode == HttpStatusCode.NotFound)
                 {
                     // This Add runs outside m_SynchronizationObject, unlike the other accesses to
                     // this dictionary.

@@ -284,7 +284,7 @@ namespace ObraTra.Client.StringServer
             {
                 WebException webException = exception as WebException;
                 HttpWebResponse httpResponse = (webException != null) ? webException.Response as HttpWebResponse : null;
-                if (httpResponse != null && (int)httpResponse.StatusCode == 404)
+                if (httpResponse != null && httpResponse.StatusCode == HttpStatusCode.NotFound)
                 {
                     TraceAndDiagnosticsHelper.LogMessage(ResourceStrings.IDS_FAILED_TO_DOWNLOAD_PARAMETERS_FILE, RNADiagSeverity.Warning);
                     return StringServiceStatusCode.Success;
