@@ -143,13 +143,11 @@ namespace ObraTra.Client.Controls
                 // Solid and gradient styles both currently produce a solid brush of BackColor.
                 if (BackStyle.Equals(BACK_STYLE_SOLID, StringComparison.OrdinalIgnoreCase))
                 {
-                    SolidColorBrush backColorBrush = ControlUtilities.GetSolidColorBrush(BackColor);
-                    m_rootElement.Background = backColorBrush;
+                    m_rootElement.Background = ControlUtilities.GetSolidColorBrush(BackColor);
                 }
                 else if (BackStyle.Equals(BACK_STYLE_GRADIENT, StringComparison.OrdinalIgnoreCase))
                 {
-                    SolidColorBrush backGroundColorBrush = ControlUtilities.GetSolidColorBrush(BackColor);
-                    m_rootElement.Background = backGroundColorBrush;
+                    m_rootElement.Background = ControlUtilities.GetSolidColorBrush(BackColor);
                 }
                 else
                 {
@@ -219,8 +217,7 @@ namespace ObraTra.Client.Controls
                 if (0 == NumberOfThresholds || string.IsNullOrEmpty(ThresholdValues) || string.IsNullOrEmpty(ThresholdBlinks) || string.IsNullOrEmpty(ThresholdColors))
                 {
                     // If no thresholds is defined, use the default solid color brush
-                    SolidColorBrush colorBrush = ControlUtilities.GetSolidColorBrush(FillColor);
-                    m_fillElement.Fill = colorBrush;
+                    m_fillElement.Fill = ControlUtilities.GetSolidColorBrush(FillColor);
                 }
                 else
                 {
@@ -361,13 +358,11 @@ namespace ObraTra.Client.Controls
 
             if (BackStyle.Equals(BACK_STYLE_SOLID, StringComparison.OrdinalIgnoreCase))
             {
-                SolidColorBrush backColorBrush = ControlUtilities.GetSolidColorBrush(BackColor);
-                m_rootElement.Background = backColorBrush;
+                m_rootElement.Background = ControlUtilities.GetSolidColorBrush(BackColor);
             }
             else if (BackStyle.Equals(BACK_STYLE_GRADIENT, StringComparison.OrdinalIgnoreCase))
             {
-                SolidColorBrush backGroundColorBrush = ControlUtilities.GetSolidColorBrush(BackColor);
-                m_rootElement.Background = backGroundColorBrush;
+                m_rootElement.Background = ControlUtilities.GetSolidColorBrush(BackColor);
             }
         }
 

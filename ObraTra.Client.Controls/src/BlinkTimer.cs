@@ -116,15 +116,14 @@ namespace ObraTra.Client.Controls
         /// <returns></returns>
         public static Brush GetBrush(Brush brush)
         {
-            SolidColorBrush temp = brush as SolidColorBrush;
-            if (null != temp)
+            SolidColorBrush solidBrush = brush as SolidColorBrush;
+            if (null != solidBrush)
             {
-                Color oldColor = temp.Color;
+                Color oldColor = solidBrush.Color;
                 // Flips alpha across the midpoint by adding or subtracting 128, e.g. 255 becomes
                 // 127 and 100 becomes 228; the brush passed in is changed and returned.
-                Color newColor = Color.FromArgb((byte)(oldColor.A + ((oldColor.A > 127 ? -1 : 1) * 128)), oldColor.R, oldColor.G, oldColor.B);
-                temp.Color = newColor;
-                return temp;
+                solidBrush.Color = Color.FromArgb((byte)(oldColor.A + ((oldColor.A > 127 ? -1 : 1) * 128)), oldColor.R, oldColor.G, oldColor.B);
+                return solidBrush;
             }
             else
             {
@@ -142,8 +141,7 @@ namespace ObraTra.Client.Controls
         {
             // Channel sums wrap around in the byte cast, e.g. R 200 becomes 72, and alpha is
             // always 136.
-            Color newColor = Color.FromArgb((byte)136, (byte)(color.R + 128), (byte)(color.G + 128), (byte)(color.B + 128));
-            return newColor;
+            return Color.FromArgb(136, (byte)(color.R + 128), (byte)(color.G + 128), (byte)(color.B + 128));
         }
 
         public static double GetOpacity(bool blinkOn)

@@ -279,7 +279,7 @@ namespace ObraTra.Client.Controls
                     }
 
                     //Last, record the state of the text currently.
-                    m_previousText = (string)changedText;
+                    m_previousText = changedText;
 
                 }//End-If multiline control format function
 
@@ -290,7 +290,7 @@ namespace ObraTra.Client.Controls
         #region Focus and Validation Visual State Controls
         void CommandControl_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
         {
-            ((Control)m_cmdline).Focus();
+            m_cmdline.Focus();
         }
 
         void CommandControl_LostFocus(object sender, RoutedEventArgs e)

@@ -127,12 +127,12 @@ namespace ObraTra.Client.Controls
             double value = state.Value;
 
             string instanceID = DisplayManager.GetOperationInstanceID();
-            System.Collections.ObjectModel.ObservableCollection<WRI> w = new System.Collections.ObjectModel.ObservableCollection<WRI>();
-            w.Add(new WRI { ObjectReference = new OR { IID = this.Name, PID = "Value" }, OperationInstanceID = instanceID, Value = value });
+            System.Collections.ObjectModel.ObservableCollection<WRI> writeValues = new System.Collections.ObjectModel.ObservableCollection<WRI>();
+            writeValues.Add(new WRI { ObjectReference = new OR { IID = this.Name, PID = "Value" }, OperationInstanceID = instanceID, Value = value });
 
             try
             {
-                m_displayManager.WriteValues(m_display, w);
+                m_displayManager.WriteValues(m_display, writeValues);
             }
             catch (Exception ex)
             {
@@ -159,8 +159,8 @@ namespace ObraTra.Client.Controls
                     {
                         try
                         {
-                            int curIndex = Convert.ToInt32(curStr, NumberFormatInfo.InvariantInfo);
-                            m_stateIndexLookup.Add(curIndex, index);
+                            int stateValue = Convert.ToInt32(curStr, NumberFormatInfo.InvariantInfo);
+                            m_stateIndexLookup.Add(stateValue, index);
                         }
                         catch (Exception ex)
                         {
@@ -177,11 +177,11 @@ namespace ObraTra.Client.Controls
         private void ChangeState(int newStateValue)
         {
             int newStateIndex;
-            bool value = m_stateIndexLookup.TryGetValue(newStateValue, out newStateIndex);
+            bool found = m_stateIndexLookup.TryGetValue(newStateValue, out newStateIndex);
 
             // An unknown value, or one whose position is past the last item, puts the control in
             // the error state with nothing selected.
-            if (value && newStateIndex < Items.Count && newStateIndex >= 0)
+            if (found && newStateIndex < Items.Count && newStateIndex >= 0)
             {
                 SetState(newStateIndex);
             }

@@ -84,8 +84,7 @@ namespace ObraTra.Client.Controls
             {
                 solidColorBrush = new SolidColorBrush();
                 // Returns null for a null or empty string, so callers must handle a missing brush.
-                Color color = FrameworkUtils.ConvertColorFromString(colorValue);
-                solidColorBrush.Color = color;
+                solidColorBrush.Color = FrameworkUtils.ConvertColorFromString(colorValue);
             }
 
             return solidColorBrush;
@@ -173,11 +172,11 @@ namespace ObraTra.Client.Controls
                 double bottom = - MAX_VALUE_FOR_POINT;
 
                 foreach (Point point in points){
-                    Point temp = matrix.Transform (point);
-                    left = Math.Min(left, temp.X);
-                    top = Math.Min(top, temp.Y);
-                    right = Math.Max(right, temp.X);
-                    bottom = Math.Max(bottom, temp.Y);
+                    Point transformed = matrix.Transform (point);
+                    left = Math.Min(left, transformed.X);
+                    top = Math.Min(top, transformed.Y);
+                    right = Math.Max(right, transformed.X);
+                    bottom = Math.Max(bottom, transformed.Y);
                 }
 
                 return new Rect(new Point(left, top), new Point(right, bottom));
@@ -196,8 +195,8 @@ namespace ObraTra.Client.Controls
 							// provide the flexiblity we need.
 							// must do manual reduction of decimals here...
 
-						string ns = bIsValueCultureInvariant ? CultureInfo.InvariantCulture.NumberFormat.NumberDecimalSeparator : CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
-						int decimalAt = value.IndexOf(ns);
+						string decimalSeparator = bIsValueCultureInvariant ? CultureInfo.InvariantCulture.NumberFormat.NumberDecimalSeparator : CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
+						int decimalAt = value.IndexOf(decimalSeparator);
 						if (decimalAt == -1) {
 							if (value.Length > numDigits) {
 								result = false;
@@ -206,20 +205,20 @@ namespace ObraTra.Client.Controls
 										// Values with no separator get one plus numDecimals zeros,
 										// then pass through the decimal branch, e.g. "12" with 2
 										// decimals becomes "12.00" before rounding.
-										value = value + ns + new string('0', numDecimals);
+										value = value + decimalSeparator + new string('0', numDecimals);
 										result = FormatFloatValue(ref value, numDigits, numDecimals, bIsValueCultureInvariant);
 									}
 
 							}
 						} else if (numDigits >= decimalAt) {
-								var fourthPosition = decimalAt + 1;
+								var positionAfterSeparator = decimalAt + 1;
 								var num = double.Parse(value, bIsValueCultureInvariant ? CultureInfo.InvariantCulture : CultureInfo.CurrentCulture);
-								var f = "#0.";
+								var format = "#0.";
 								// Example: "12.345" with numDigits 5 and numDecimals 3 gives
 								// decimalAt 2, 5-3 = 2 decimals, so the result is "12.35".
-								var rightOfDecimal = numDigits > fourthPosition ? numDigits - fourthPosition : 0;
-								f += new string('0', Math.Min(numDecimals, rightOfDecimal));
-								value = num.ToString(f, CultureInfo.CurrentCulture);
+								var rightOfDecimal = numDigits > positionAfterSeparator ? numDigits - positionAfterSeparator : 0;
+								format += new string('0', Math.Min(numDecimals, rightOfDecimal));
+								value = num.ToString(format, CultureInfo.CurrentCulture);
 						} else {
 							result = false;
 						}
@@ -241,28 +240,27 @@ namespace ObraTra.Client.Controls
             double X = boundingBox.Left;
             double Y = boundingBox.Top;
 
-            Border m_focusHighlight = new Border();
+            Border focusHighlight = new Border();
             // The border is 2 wider on each side and is shifted left and up by 2 to stay centred
             // on the element.
-            m_focusHighlight.Width = boundingBox.Width + 4;
-            m_focusHighlight.Height = boundingBox.Height + 4;
-            m_focusHighlight.Visibility = Visibility.Visible;
-            m_focusHighlight.BorderThickness = new Thickness(2);
+            focusHighlight.Width = boundingBox.Width + 4;
+            focusHighlight.Height = boundingBox.Height + 4;
+            focusHighlight.Visibility = Visibility.Visible;
+            focusHighlight.BorderThickness = new Thickness(2);
 
             Display display = DisplayManager.Current.CurrentDisplay;
             if (display != null) {
-                m_focusHighlight.BorderBrush = new SolidColorBrush(FrameworkUtils.ConvertColorFromString(display.DisplaySettings.FocusHighlightColor));
+                focusHighlight.BorderBrush = new SolidColorBrush(FrameworkUtils.ConvertColorFromString(display.DisplaySettings.FocusHighlightColor));
             } else {
                 // display should never be null... if it ever is, issue GREEN
-                Color temp = Color.FromArgb((byte)255, (byte)0, (byte)255, (byte)0);
-                m_focusHighlight.BorderBrush = new SolidColorBrush(temp);
+                focusHighlight.BorderBrush = new SolidColorBrush(Color.FromArgb(255, 0, 255, 0));
             }
             
-            m_focusHighlight.Margin = new Thickness(0, 0, 0, 0);
-            m_focusHighlight.SetValue(Canvas.LeftProperty, X - 2);
-            m_focusHighlight.SetValue(Canvas.TopProperty, Y - 2);
-            m_focusHighlight.SetValue(Control.NameProperty, element.Name + "_green_box");
-            return m_focusHighlight;
+            focusHighlight.Margin = new Thickness(0, 0, 0, 0);
+            focusHighlight.SetValue(Canvas.LeftProperty, X - 2);
+            focusHighlight.SetValue(Canvas.TopProperty, Y - 2);
+            focusHighlight.SetValue(Control.NameProperty, element.Name + "_green_box");
+            return focusHighlight;
         }
 
         public static void RemoveFocusFromCurrentControl()
@@ -305,7 +303,7 @@ namespace ObraTra.Client.Controls
             {
                 // Hit testing is turned on only when a tooltip is attached, so elements without
                 // one let clicks pass through.
-                element.IsHitTestVisible = (ToolTipService.GetToolTip((DependencyObject)element) != null);
+                element.IsHitTestVisible = (ToolTipService.GetToolTip(element) != null);
             }
         }
 

@@ -215,7 +215,7 @@ namespace ObraTra.Client.Controls
             for (int i = 0; i < dataItems.Count; i++)
             {
                 dataItem = dataItems[i];
-                if (dataItem != null && dataItem.Quality == 192)
+                if (dataItem != null && dataItem.Quality == CommonClientAPIUtilities.OPC_QUALITY_GOOD)
                 {
                     try
                     {

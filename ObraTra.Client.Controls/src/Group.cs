@@ -233,13 +233,9 @@ namespace ObraTra.Client.Controls
             }
             else
             {
-                UIElement child;
-
                 // Show animation again
-                foreach (UIElement c in Children)
+                foreach (UIElement child in Children)
                 {
-                    child = c;
-
                     FrameworkElement fChild = child as FrameworkElement;
                     if (display != null && fChild != null)
                     {
@@ -274,7 +270,7 @@ namespace ObraTra.Client.Controls
                                 }
                                 else
                                 {
-                                    // Fix bug Id=108142: After a screen touch, wires are still black
+                                    // Without this, wires are still black after a screen touch
                                     DisableWireFrame(child, WireframeSource.ObjectAnimationWireframe);
 
                                     if (childCC != null && childCC.IsGroup)

@@ -160,7 +160,7 @@ namespace ObraTra.Client.Controls
           m_buttonStateInitialized = true;
         }
 
-        if (handshake.Quality == 192 &&
+        if (handshake.Quality == CommonClientAPIUtilities.OPC_QUALITY_GOOD &&
         handshake.Value != null)
         {
           if (handshake.Value is bool)

@@ -468,8 +468,7 @@ namespace ObraTra.Client.Controls
             // unchanged.
             if (stateIndex >= 0 && stateIndex < Items.Count)
             {
-                object item = Items[stateIndex];
-                CurrentlySelectedItem = (ListStateData)item;
+                CurrentlySelectedItem = (ListStateData)Items[stateIndex];
                 SelectedItem = CurrentlySelectedItem;
 
                 ScrollIntoView();
@@ -610,10 +609,8 @@ namespace ObraTra.Client.Controls
         /// </summary>
         protected virtual void SetErrorState()
         {
-            ListStateData errorStateItem = null;
-
             CurrentlySelectedItem = null;
-            SelectedItem = errorStateItem;
+            SelectedItem = null;
             m_scrollViewer.ScrollToVerticalOffset(0.0);
         }
 
@@ -670,10 +667,10 @@ namespace ObraTra.Client.Controls
                 }
 
                 StringManager.RequestDeferredStringStatus[] deferStatuses;
-                string[] optToken;
-                stringManager.RequestDeferredStrings(displayManager.CurrentLanguageID, parentDisplay, sids, out deferStatuses, out optToken);
+                string[] values;
+                stringManager.RequestDeferredStrings(displayManager.CurrentLanguageID, parentDisplay, sids, out deferStatuses, out values);
 
-                if (deferStatuses != null && optToken != null)
+                if (deferStatuses != null && values != null)
                 {
                     for (int i = 0; i < deferStatuses.Length; i++)
                     {
@@ -683,7 +680,7 @@ namespace ObraTra.Client.Controls
                         if (deferStatuses[i] == StringManager.RequestDeferredStringStatus.InitialStringReturned)
                         {
                             // Fire the value changed event
-                            OnValueChanged(sids[i].PN, sids[i].S, optToken[i]);
+                            OnValueChanged(sids[i].PN, sids[i].S, values[i]);
                         }
                     }
                 }
@@ -788,7 +785,7 @@ namespace ObraTra.Client.Controls
 
             // States below 0 or above NumberOfStates are dropped. The Items.Count check below also
             // guards the indexer.
-            if (nState < (long)0 || nState > NumberOfStates)
+            if (nState < 0 || nState > NumberOfStates)
             {
                 return;
             }

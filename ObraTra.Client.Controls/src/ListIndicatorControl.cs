@@ -198,11 +198,11 @@ namespace ObraTra.Client.Controls
                             {
                                 // Valid values are integers between 0 and (2^31)-1, like: 1,2,4,8,16,32,64,128 etc.
                                 valueValid = true;
-                                string myString = dataItem.Value.ToString();
+                                string valueStr = dataItem.Value.ToString();
                                 // The value is parsed with the current culture, so the decimal
                                 // separator depends on the client locale. Rounding then turns, for
                                 // example, 3.6 into 4.
-                                double doubleValue = Double.Parse(myString, System.Globalization.NumberFormatInfo.CurrentInfo);
+                                double doubleValue = Double.Parse(valueStr, System.Globalization.NumberFormatInfo.CurrentInfo);
                                 intValue = System.Convert.ToInt32(Math.Round(doubleValue));
 
                                 // if this is a non value trigger indicator (isValueTriggerType == false)

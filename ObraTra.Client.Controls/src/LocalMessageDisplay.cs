@@ -229,14 +229,12 @@ namespace ObraTra.Client.Controls
         if (BackStyle.Equals("solid"))
         {
 
-          SolidColorBrush brush = ControlUtilities.GetSolidColorBrush(BackColor);
-          m_rootElement.Background = brush;
+          m_rootElement.Background = ControlUtilities.GetSolidColorBrush(BackColor);
 
         }
         else if (BackStyle.Equals("gradient"))
         {
-          SolidColorBrush brush = ControlUtilities.GetSolidColorBrush(BackColor);
-          m_rootElement.Background = brush;
+          m_rootElement.Background = ControlUtilities.GetSolidColorBrush(BackColor);
 
         }
         else
@@ -354,14 +352,12 @@ namespace ObraTra.Client.Controls
       if (this.BackStyle.Equals("solid"))
       {
 
-        SolidColorBrush brush = ControlUtilities.GetSolidColorBrush(BackColor);
-        m_rootElement.Background = brush;
+        m_rootElement.Background = ControlUtilities.GetSolidColorBrush(BackColor);
 
       }
       else if (this.BackStyle.Equals("gradient"))
       {
-        SolidColorBrush brush = ControlUtilities.GetSolidColorBrush(BackColor);
-        m_rootElement.Background = brush;
+        m_rootElement.Background = ControlUtilities.GetSolidColorBrush(BackColor);
       }
     }
 
@@ -601,9 +597,9 @@ namespace ObraTra.Client.Controls
       else if (wireframeSource == WireframeSource.GroupAnimationWireframe)
         m_groupAnimationWireframe = false;
 
-      bool bisWireframed = IsWireframed();
+      bool newIsWireframed = IsWireframed();
 
-      if (m_rootElement != null && bisWireframed == false &&
+      if (m_rootElement != null && newIsWireframed == false &&
           oldIsWireframed == true)
       {
         // HandleAppearing makes the text and border visible again, undoing what WireframeControl
@@ -628,11 +624,11 @@ namespace ObraTra.Client.Controls
       else if (wireframeSource == WireframeSource.GroupAnimationWireframe && m_groupAnimationWireframe == false)
         m_groupAnimationWireframe = true;
 
-      bool bisWireframed = IsWireframed();
+      bool newIsWireframed = IsWireframed();
 
       // The wireframe is redrawn only on a change from unwired to wired, not for every source that
       // is added.
-      if (m_rootElement != null && bisWireframed == true && oldIsWireframed == false)
+      if (m_rootElement != null && newIsWireframed == true && oldIsWireframed == false)
       {
         WireframeControl();
       }
@@ -706,7 +702,7 @@ namespace ObraTra.Client.Controls
         // Only items whose Quality is exactly 192 are turned into a trigger; any other quality, a
         // null value, or a value that fails to parse leaves bHasValue false and clears
         // DisplayValue, which wireframes the control.
-        if (dataItem.Quality == 192)
+        if (dataItem.Quality == CommonClientAPIUtilities.OPC_QUALITY_GOOD)
         {
           if (dataItem.Value != null)
           {
@@ -723,9 +719,9 @@ namespace ObraTra.Client.Controls
                 // client locale. Convert.ToInt32 then rounds half to even, so 2.5 becomes 2 and
                 // 3.5 becomes 4; values beyond the int range throw OverflowException and count as
                 // no value.
-                double temp = double.Parse(dataItem.Value.ToString(),
+                double doubleValue = double.Parse(dataItem.Value.ToString(),
                                              System.Globalization.NumberFormatInfo.InvariantInfo);
-                nValue = Convert.ToInt32(temp);
+                nValue = Convert.ToInt32(doubleValue);
                 bHasValue = true;
               }
               catch (ArgumentNullException)
@@ -776,10 +772,10 @@ namespace ObraTra.Client.Controls
             // and a display were found. Before that, cache misses are silently dropped.
             if (m_iStringService != null)
             {
-              string displayArea = RelativePathMessageFile();
+              string messageFilePath = RelativePathMessageFile();
               m_iStringService.GetLocalMessageAsync(CultureInfo.CurrentCulture.ToString(), nLanguageID,
                           string.Empty, string.Empty, string.Empty,
-                        displayArea, nValue, null);
+                        messageFilePath, nValue, null);
 
 
             }

@@ -33,7 +33,7 @@ namespace ObraTra.Client.Controls
 
         private void InitializeToggle()
         {
-            ButtonToggle = (m_currentVisualStateIndex == UP_STATE_INDEX) ? Toggle.UP : ((m_currentVisualStateIndex == 0) ? Toggle.ERROR : Toggle.DOWN);
+            ButtonToggle = (m_currentVisualStateIndex == UP_STATE_INDEX) ? Toggle.UP : ((m_currentVisualStateIndex == ERROR_STATE_INDEX) ? Toggle.ERROR : Toggle.DOWN);
             
         }
 

@@ -224,14 +224,13 @@ namespace ObraTra.Client.Controls
                 // Background and blink changes are applied only when no wireframe source is
                 // active. Applying them while wireframed would repaint the fill that the
                 // outline-only view has cleared.
-                bool hideEditableFields = (!IsWireframed());
+                bool isNotWireframed = (!IsWireframed());
 
-                if (m_rootElement != null && hideEditableFields)
+                if (m_rootElement != null && isNotWireframed)
                 {
                     if (m_BackStyleSolid)
                     {
-                        SolidColorBrush scb = ControlUtilities.GetSolidColorBrush(m_BackColorArray[stateIndex]);
-                        m_rootElement.Background = scb;
+                        m_rootElement.Background = ControlUtilities.GetSolidColorBrush(m_BackColorArray[stateIndex]);
                     }
 
                     if (!String.IsNullOrEmpty(m_BlinkArray[stateIndex]))
@@ -338,7 +337,7 @@ namespace ObraTra.Client.Controls
                 // translations to reach the right control.
                 embeddedSID[0].ON = this.Name;
                 embeddedSID[0].PN = CAPTION_PROPERTY;
-                embeddedSID[0].S = (long)stateIndex;
+                embeddedSID[0].S = stateIndex;
 
                 StringManager.RequestDeferredStringStatus[] status = null;
                 String[] strings = null;
@@ -514,8 +513,7 @@ namespace ObraTra.Client.Controls
             // WireframeControl set the shared brush to transparent.
             if (m_BackStyleSolid)
             {
-                SolidColorBrush scb = ControlUtilities.GetSolidColorBrush(m_BackColorArray[m_currentStateIndex]);
-                m_rootElement.Background = scb;
+                m_rootElement.Background = ControlUtilities.GetSolidColorBrush(m_BackColorArray[m_currentStateIndex]);
             }
         }
 

@@ -36,10 +36,10 @@ namespace ObraTra.Client.Controls
             {
                 try
                 {
-                    int x;
+                    int stateValue;
                     if(dataItem.Value is bool)
                     {
-                        x= (bool)dataItem.Value ? 1:0;
+                        stateValue= (bool)dataItem.Value ? 1:0;
                     }
                     else
                     {
@@ -47,7 +47,7 @@ namespace ObraTra.Client.Controls
                         // Parsed with the invariant culture so "2.5" reads the same on any client
                         // locale; it rounds to even, so 2.5 gives 2 and 3.5 gives 4.
                         double value = double.Parse(svalue, CultureInfo.InvariantCulture);
-                        x = Convert.ToInt32(Math.Round(value));
+                        stateValue = Convert.ToInt32(Math.Round(value));
                         // An unset TriggerType is treated as a plain value, not LSB mode.
                         if (string.Equals(TriggerType, "lsb", StringComparison.OrdinalIgnoreCase))
                         {
@@ -55,17 +55,17 @@ namespace ObraTra.Client.Controls
                             // state 0.
                             if (!(dataItem.Value is int))
                             {
-                                SetVisualState(0);
+                                SetVisualState(ERROR_STATE_INDEX);
                                 return;
                             }
-                            x = ControlUtilities.LeastSignificantBit(x);
+                            stateValue = ControlUtilities.LeastSignificantBit(stateValue);
                         }
                     }
-                    ChangeStateOnValue(x);
+                    ChangeStateOnValue(stateValue);
                 }
                 catch (Exception)
                 {
-                   SetVisualState(0);
+                   SetVisualState(ERROR_STATE_INDEX);
                 }
             }
         }

@@ -125,17 +125,17 @@ namespace ObraTra.Client.Controls
             cultureReadyValue = string.Empty;
             if (NumericFormatType == FormatType.FloatingPoint)
             {
-                double tempvalue = double.Parse(stringValue, CultureInfo.InvariantCulture);
-                if (double.IsNegativeInfinity(tempvalue)) cultureReadyValue = float.NegativeInfinity.ToString(CultureInfo.CurrentCulture);
-                else if (double.IsPositiveInfinity(tempvalue)) cultureReadyValue = float.PositiveInfinity.ToString(CultureInfo.CurrentCulture);
-                else if (double.IsNaN(tempvalue)) cultureReadyValue = float.NaN.ToString(CultureInfo.CurrentCulture);
+                double doubleValue = double.Parse(stringValue, CultureInfo.InvariantCulture);
+                if (double.IsNegativeInfinity(doubleValue)) cultureReadyValue = float.NegativeInfinity.ToString(CultureInfo.CurrentCulture);
+                else if (double.IsPositiveInfinity(doubleValue)) cultureReadyValue = float.PositiveInfinity.ToString(CultureInfo.CurrentCulture);
+                else if (double.IsNaN(doubleValue)) cultureReadyValue = float.NaN.ToString(CultureInfo.CurrentCulture);
 
                 if (!string.IsNullOrEmpty(cultureReadyValue))
                 {
                     if (cultureReadyValue.Length > FieldLength)
                     {
                         if (NumericOverFlowType == OverFlowType.fillWithAsterisks)
-                            cultureReadyValue = new string('*', FieldLength);
+                            cultureReadyValue = new string(CHAR_TO_REPLACE, FieldLength);
                         else
                             cultureReadyValue = cultureReadyValue.Substring(0, FieldLength);
                     }
@@ -195,11 +195,11 @@ namespace ObraTra.Client.Controls
         {
             if (NumericFormatType == FormatType.FloatingPoint)
             {
-                string tempValue = string.Copy(value);
-                bool success = ControlUtilities.FormatFloatValue(ref tempValue, FieldLength, DecimalPlaces, true);
+                string formattedValue = string.Copy(value);
+                bool success = ControlUtilities.FormatFloatValue(ref formattedValue, FieldLength, DecimalPlaces, true);
                 if (success)
                 {
-                    double doubleValue = Double.Parse(tempValue, CultureInfo.CurrentCulture);
+                    double doubleValue = Double.Parse(formattedValue, CultureInfo.CurrentCulture);
                     double orginalValue = Double.Parse(value, CultureInfo.InvariantCulture);
 
                     if (-1.00 < orginalValue && orginalValue < 1.00 && orginalValue != 0.00)
@@ -240,7 +240,7 @@ namespace ObraTra.Client.Controls
                 }
                 else
                 {
-                    value = tempValue;
+                    value = formattedValue;
                 }
             }
             else
@@ -253,7 +253,7 @@ namespace ObraTra.Client.Controls
                         {
                             if (value.Substring(value.Length - FieldLength, 1) != "1")
                             {
-                                value = new string('*', FieldLength);
+                                value = new string(CHAR_TO_REPLACE, FieldLength);
                             }
                             else
                             {
@@ -262,12 +262,12 @@ namespace ObraTra.Client.Controls
                         }
                         else
                         {
-                            value = new string('*', FieldLength);
+                            value = new string(CHAR_TO_REPLACE, FieldLength);
                         }
                     }
                     else
                     {
-                        value = new string('*', FieldLength);
+                        value = new string(CHAR_TO_REPLACE, FieldLength);
                     }
                 }
             }
@@ -289,25 +289,25 @@ namespace ObraTra.Client.Controls
             {
                 try
                 {
-                    double tempValue = Double.Parse(value, CultureInfo.InvariantCulture);
-                    double d = Math.Log10(Math.Abs(tempValue));
+                    double doubleValue = Double.Parse(value, CultureInfo.InvariantCulture);
+                    double d = Math.Log10(Math.Abs(doubleValue));
                     Int32 n = Convert.ToInt32(Math.Floor(d));
-                    var minusSymbol = n < 0 ? 4 : 3; //a negative exponent needs one more character
+                    var fixedCharacters = n < 0 ? 4 : 3; //a negative exponent needs one more character
 
                     n = Math.Abs(n);
                     Int32 m = n.ToString(CultureInfo.InvariantCulture).Length;
-                    int decimalPlaces = FieldLength - minusSymbol - m;
+                    int decimalPlaces = FieldLength - fixedCharacters - m;
                     decimalPlaces = decimalPlaces > DecimalPlaces ? DecimalPlaces : decimalPlaces;
                     if (decimalPlaces > 0)
                     {
-                        expValue = tempValue.ToString("0." + new string('0', decimalPlaces) + "E0", CultureInfo.CurrentCulture);
+                        expValue = doubleValue.ToString("0." + new string('0', decimalPlaces) + "E0", CultureInfo.CurrentCulture);
                     }
                     else
                     {
-                        expValue = tempValue.ToString("0.E0", CultureInfo.CurrentCulture);
+                        expValue = doubleValue.ToString("0.E0", CultureInfo.CurrentCulture);
                         if (expValue.Length > FieldLength)
                         {
-                            expValue = new string('*', FieldLength);
+                            expValue = new string(CHAR_TO_REPLACE, FieldLength);
                         }
                     }
 
@@ -383,8 +383,7 @@ namespace ObraTra.Client.Controls
                 {
                     if (tagItem.Value is float || tagItem.Value is double)
                     {
-                        double tempValue = Convert.ToDouble(tagItem.Value);
-                        DisplayValue = tempValue.ToString(CultureInfo.InvariantCulture);
+                        DisplayValue = Convert.ToDouble(tagItem.Value).ToString(CultureInfo.InvariantCulture);
                     }
                     else
                     {

@@ -97,13 +97,11 @@ namespace ObraTra.Client.Controls
 
                 if (this.BackStyle.Equals("solid"))
                 {
-                    var brush = ControlUtilities.GetSolidColorBrush(BackColor);
-                    this.m_rootElement.Background = brush;
+                    this.m_rootElement.Background = ControlUtilities.GetSolidColorBrush(BackColor);
                 }
                 else if (this.BackStyle.Equals("gradient"))
                 {
-                    var brush = ControlUtilities.GetSolidColorBrush(BackColor);
-                    this.m_rootElement.Background = brush;
+                    this.m_rootElement.Background = ControlUtilities.GetSolidColorBrush(BackColor);
                 }
                 else
                 {
@@ -197,8 +195,8 @@ namespace ObraTra.Client.Controls
                     // BorderWidth 2 gives a text width of 96 at Left 2.
                     this.m_textElement.Width = this.Width - 2 * this.BorderWidth;
                     this.m_textElement.Height = this.Height - 2 * this.BorderWidth;
-                    this.m_textElement.SetValue(Canvas.TopProperty, (double)this.BorderWidth);
-                    this.m_textElement.SetValue(Canvas.LeftProperty, (double)this.BorderWidth);
+                    this.m_textElement.SetValue(Canvas.TopProperty, this.BorderWidth);
+                    this.m_textElement.SetValue(Canvas.LeftProperty, this.BorderWidth);
                 }
             }
 
@@ -220,13 +218,11 @@ namespace ObraTra.Client.Controls
             // transparent.
             if (this.BackStyle.Equals("solid"))
             {
-                var brush = ControlUtilities.GetSolidColorBrush(BackColor);
-                this.m_rootElement.Background = brush;
+                this.m_rootElement.Background = ControlUtilities.GetSolidColorBrush(BackColor);
             }
             else if (this.BackStyle.Equals("gradient"))
             {
-                var brush = ControlUtilities.GetSolidColorBrush(BackColor);
-                this.m_rootElement.Background = brush;
+                this.m_rootElement.Background = ControlUtilities.GetSolidColorBrush(BackColor);
             }
         }
 
@@ -333,7 +329,7 @@ namespace ObraTra.Client.Controls
         /// </summary>
         public void OnPolarityChanged(ObraTraDataItem tagItem)
         {
-            if ((null != tagItem) && (tagItem.Quality == 192) && (null != tagItem.Value)) // Good
+            if ((null != tagItem) && (tagItem.Quality == CommonClientAPIUtilities.OPC_QUALITY_GOOD) && (null != tagItem.Value)) // Good
             {
                 if (tagItem.Value is bool)
                 {
@@ -345,8 +341,8 @@ namespace ObraTra.Client.Controls
                     {
                         // A value that is not IFormattable gives an empty string, which fails to
                         // parse and ends as unknown polarity.
-                        string sngVal = tagItem.Value is IFormattable ? ((IFormattable)tagItem.Value).ToString(null, CultureInfo.InvariantCulture) : String.Empty;
-                        double val = double.Parse(sngVal, CultureInfo.InvariantCulture);
+                        string valueText = tagItem.Value is IFormattable ? ((IFormattable)tagItem.Value).ToString(null, CultureInfo.InvariantCulture) : String.Empty;
+                        double val = double.Parse(valueText, CultureInfo.InvariantCulture);
                         m_Polarity = (val >= 0.5);
                     }
                     catch
@@ -370,7 +366,7 @@ namespace ObraTra.Client.Controls
         public void OnValueChanged(List<ObraTraDataItem> dataItems)
         {
             ObraTraDataItem tagItem = CommonClientAPIUtilities.GetDataItemForDefaultProperty(dataItems);
-            if ((null != tagItem) && (tagItem.Quality == 192) && (null != tagItem.Value)) // Good
+            if ((null != tagItem) && (tagItem.Quality == CommonClientAPIUtilities.OPC_QUALITY_GOOD) && (null != tagItem.Value)) // Good
             {
                 if (tagItem.Value is bool)
                 {
@@ -380,8 +376,8 @@ namespace ObraTra.Client.Controls
                 {
                     try
                     {
-                        string sngVal = tagItem.Value is IFormattable ? ((IFormattable)tagItem.Value).ToString(null, CultureInfo.InvariantCulture) : String.Empty;
-                        double val = double.Parse(sngVal, CultureInfo.InvariantCulture);
+                        string valueText = tagItem.Value is IFormattable ? ((IFormattable)tagItem.Value).ToString(null, CultureInfo.InvariantCulture) : String.Empty;
+                        double val = double.Parse(valueText, CultureInfo.InvariantCulture);
                         DisplayValue = val.ToString("#0." + new string('0', DecimalPlaces), CultureInfo.InvariantCulture);
                     }
                     catch
@@ -496,11 +492,11 @@ namespace ObraTra.Client.Controls
                 this.m_groupAnimationWireframe = false;
             }
 
-            bool newWireframe = !IsWireframed();
+            bool wireframeCleared = !IsWireframed();
 
             // prevWireframe is always true at this point because of the early return above, so the
             // test rests on whether every flag is now clear.
-            if ((null != this.m_rootElement) && (newWireframe != false) && (prevWireframe != false))
+            if ((null != this.m_rootElement) && (wireframeCleared != false) && (prevWireframe != false))
             {
                 this.m_wireframeElement.Visibility = Visibility.Collapsed;
 

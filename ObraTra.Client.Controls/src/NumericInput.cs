@@ -106,7 +106,7 @@ namespace ObraTra.Client.Controls
             m_displayManager = DisplayManager.Current;
             m_display = m_displayManager.GetDisplayByChild(this);
 
-            // Check to see if this input control should be readonly (DPE 327677)
+            // Check to see if this input control should be readonly
             if (WallPaper)
             {
                 // A wallpaper control becomes read-only, and OnValueChanged ignores all updates
@@ -590,7 +590,7 @@ namespace ObraTra.Client.Controls
             }
             else
             {
-                return (long)value;
+                return value;
             }
 
         }
@@ -723,7 +723,7 @@ namespace ObraTra.Client.Controls
         {
             if (WallPaper)
             {
-                // Checking WallPaper mode in an optimized manner (DPE 327268)
+                // Checking WallPaper mode in an optimized manner
                 return;
             }
 
@@ -733,7 +733,7 @@ namespace ObraTra.Client.Controls
             // Quality 192 is required before a limit is taken. A limit stays NaN, meaning no
             // check, until a good value arrives.
             if (dataItem != null &&
-                dataItem.Quality == 192 &&
+                dataItem.Quality == CommonClientAPIUtilities.OPC_QUALITY_GOOD &&
                 dataItem.Value != null)
             {
                 double minimum = 0.0;
@@ -746,7 +746,7 @@ namespace ObraTra.Client.Controls
             dataItem = CommonClientAPIUtilities.GetDataItemForProperty(dataItems, MAXIMUM_VALUE_PROPERTY_NAME);
 
             if (dataItem != null &&
-                dataItem.Quality == 192 &&
+                dataItem.Quality == CommonClientAPIUtilities.OPC_QUALITY_GOOD &&
                 dataItem.Value != null)
             {
                 double maximum = 0.0;
@@ -759,7 +759,7 @@ namespace ObraTra.Client.Controls
             dataItem = CommonClientAPIUtilities.GetDataItemForProperty(dataItems, ConnectionName);
 
             if (dataItem != null &&
-                dataItem.Quality == 192 &&
+                dataItem.Quality == CommonClientAPIUtilities.OPC_QUALITY_GOOD &&
                 dataItem.Value != null)
             {
                 // An incoming tag value never overwrites text the operator is editing or has left
@@ -971,13 +971,12 @@ namespace ObraTra.Client.Controls
             double actualHeight = 0;
             double actualWidth = 0;
 
-            // The two names are crossed: textHeight takes CharWidth and textWidth takes
-            // CharHeight. The font size is derived from textWidth.
-            double textHeight = this.CharWidth;
-            double textWidth = this.CharHeight;
+            // The font size is derived from the character height.
+            double textWidth = this.CharWidth;
+            double textHeight = this.CharHeight;
 
             // set the font size as close to the desired width as possible
-            m_input.FontSize = textWidth / ControlUtilities.FONT_SIZE_SCALE_FACTOR;
+            m_input.FontSize = textHeight / ControlUtilities.FONT_SIZE_SCALE_FACTOR;
 
             // update the layout of the text box
             m_input.UpdateLayout();

@@ -157,8 +157,7 @@ namespace ObraTra.Client.Controls
                 // the field shows asterisks instead of a truncated number.
                 if (!valid)
                 {
-                    value = this.BlankDisplay;
-                    return value;
+                    return this.BlankDisplay;
                 }
 
                 int len = value.Length;
@@ -274,7 +273,7 @@ namespace ObraTra.Client.Controls
 
                 // Items with a quality other than 192 are skipped, so the display falls back to
                 // the blank marker when no good item arrives.
-                if ((dataItem != null) && (dataItem.Quality == 192))
+                if ((dataItem != null) && (dataItem.Quality == CommonClientAPIUtilities.OPC_QUALITY_GOOD))
                 {
                     try
                     {

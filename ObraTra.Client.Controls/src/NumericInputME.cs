@@ -831,19 +831,19 @@ namespace ObraTra.Client.Controls
                 if (FixedPosition.Equals("stripped", StringComparison.OrdinalIgnoreCase))//  Fixed Stripped
                 {
                     // Strip off trailing 0, and any decimal places if there are not any after decimal 
-                    string v = value.ToString("F99", CultureInfo.InvariantCulture).TrimEnd('0');
-                    string[] vv = v.Split('.');
+                    string valueText = value.ToString("F99", CultureInfo.InvariantCulture).TrimEnd('0');
+                    string[] parts = valueText.Split('.');
                     // In case nothing is returned we default to 0 as string.empty fails parse
-                    long vvi = string.IsNullOrEmpty(vv[0]) ? 0 : Convert.ToInt64(vv[0]);
-                    value = vvi / Math.Pow(10, (double)DigitsAfterDecimalPoint);
+                    long integerPart = string.IsNullOrEmpty(parts[0]) ? 0 : Convert.ToInt64(parts[0]);
+                    value = integerPart / Math.Pow(10, DigitsAfterDecimalPoint);
                 }
                 else // Fixed Decimal
                 {
                     precisionFormat = "0." + new string('0', DigitsAfterDecimalPoint);
-                    String v = value.ToString(precisionFormat, CultureInfo.InvariantCulture);
+                    String valueText = value.ToString(precisionFormat, CultureInfo.InvariantCulture);
                     // Both formatting and parsing use the invariant culture, so the '.' separator
                     // round-trips whatever the user culture is.
-                    value = Double.Parse(v, CultureInfo.InvariantCulture);
+                    value = Double.Parse(valueText, CultureInfo.InvariantCulture);
                 }
             }
             catch (Exception e)
@@ -865,11 +865,11 @@ namespace ObraTra.Client.Controls
                 {
                     // "F99" writes every decimal digit without an exponent, and TrimEnd removes
                     // the trailing zeros, so only significant digits are joined.
-                    string v = value.ToString("F99", CultureInfo.InvariantCulture).TrimEnd('0');
-                    string[] vv = v.Split('.');
+                    string valueText = value.ToString("F99", CultureInfo.InvariantCulture).TrimEnd('0');
+                    string[] parts = valueText.Split('.');
                     // strip the '.' leaving an integer for processing
-                    v = String.Join("", vv);
-                   value = Double.Parse(v, CultureInfo.InvariantCulture);
+                    valueText = String.Join("", parts);
+                   value = Double.Parse(valueText, CultureInfo.InvariantCulture);
                 }
             }
             WriteValue(value);
@@ -1023,7 +1023,7 @@ namespace ObraTra.Client.Controls
             for (int i = 0; i < dataItems.Count; i++)
             {
                 dataItem = dataItems[i];
-                if (null != dataItem && dataItem.Quality == 0xC0)
+                if (null != dataItem && dataItem.Quality == CommonClientAPIUtilities.OPC_QUALITY_GOOD)
                 {
                     try
                     {

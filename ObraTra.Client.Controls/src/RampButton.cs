@@ -574,7 +574,7 @@ namespace ObraTra.Client.Controls
 
                 // Items whose quality is not 192 are skipped, so Ramp, Limit and Value keep their
                 // last good readings.
-                if (dataItem != null && dataItem.Quality == 192)
+                if (dataItem != null && dataItem.Quality == CommonClientAPIUtilities.OPC_QUALITY_GOOD)
                 {
                     try
                     {

@@ -652,8 +652,7 @@ namespace ObraTra.Client.Controls
                     break;
                 case ActionType.Toggle:
                     // A toggle writes the opposite of its current state: UP sends 1, DOWN sends 0.
-                    var toggleValue = (StateType == SEButtonStateType.UP) ? ONE_VALUE : ZERO_VALUE;
-                    SendValue(toggleValue);
+                    SendValue((StateType == SEButtonStateType.UP) ? ONE_VALUE : ZERO_VALUE);
                     break;
                 case ActionType.RunCommand:
                     SendCommand(PressAction);
@@ -910,12 +909,12 @@ namespace ObraTra.Client.Controls
             {
                 if (WallPaper)
                     return;
-                int nINT = Convert.ToInt32(nState);
+                int nStateIndex = Convert.ToInt32(nState);
                 if (string.Compare(strPropertyName, CAPTION_PROPERTY, StringComparison.OrdinalIgnoreCase) != 0)
                 {
                     return;
                 }                
-                SEButtonState btnState = States[nINT];
+                SEButtonState btnState = States[nStateIndex];
                 if (btnState == null)
                 {
                     return;

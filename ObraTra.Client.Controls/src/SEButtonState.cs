@@ -89,8 +89,7 @@ namespace ObraTra.Client.Controls
                 // The setter strips a trailing carriage return before storing, so the stored
                 // caption can differ from the assigned value; what happens on null depends on
                 // ControlUtilities.
-                string newValue = ControlUtilities.RemoveTrailingCarriageReturn(value);
-                m_caption = newValue;
+                m_caption = ControlUtilities.RemoveTrailingCarriageReturn(value);
                 // Caption and ImageSource are the only properties that raise PropertyChanged;
                 // changes to colours, font, styling or Image are not pushed to bound views and are
                 // picked up only when the binding is read again.

@@ -435,8 +435,7 @@ namespace ObraTra.Client.Controls
             // The path data is spliced into XAML text and parsed so the mini-language string
             // becomes Geometry; every coordinate is formatted with invariant culture because a
             // comma decimal separator would break the "x,y" pairs.
-            Path p = (Path)XamlReader.Parse(xaml);
-            return p;
+            return (Path)XamlReader.Parse(xaml);
         }
         #endregion
 

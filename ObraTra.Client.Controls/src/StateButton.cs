@@ -263,7 +263,7 @@ namespace ObraTra.Client.Controls
 
         // Quality 192 is treated as the only good quality; any other code goes down the
         // bad-quality branch.
-        isQualityGood = dataItem.Quality == 192;
+        isQualityGood = dataItem.Quality == CommonClientAPIUtilities.OPC_QUALITY_GOOD;
         if (isQualityGood == true)
         {
           // assign bool[false] to enum[0] bool[true] to enum[1]
@@ -751,37 +751,35 @@ namespace ObraTra.Client.Controls
 
     private Text SetCaption(State state)
     {
-      // This local variable shadows the m_text field; the field keeps pointing at the template
-      // text element.
-      Text m_text = new Text();
-      m_text.Width = this.Width - 2 * this.BorderThickness.Bottom;
-      m_text.Height = this.Height - 2 * this.BorderThickness.Bottom;
-      m_text.ForeColor = state.CaptionColor.Color.ToString();
-      m_text.BackColor = state.CaptionBackColor.Color.ToString();
-      m_text.BackStyle = state.CaptionBackColor.Color != Colors.Transparent ? "solid" : "";
-      m_text.Bold = state.CaptionBold;
-      m_text.Italic = state.CaptionItalic;
-      m_text.Underline = state.CaptionUnderline;
-      m_text.FontSize = state.CaptionFontSize;
-      m_text.WordWrap = state.CaptionWordWrap;
-      m_text.FontFamily = state.CaptionFontFamily;
-      m_text.Blink = state.CaptionBlink;
-      m_text.Caption = state.CaptionText;
+      Text captionElement = new Text();
+      captionElement.Width = this.Width - 2 * this.BorderThickness.Bottom;
+      captionElement.Height = this.Height - 2 * this.BorderThickness.Bottom;
+      captionElement.ForeColor = state.CaptionColor.Color.ToString();
+      captionElement.BackColor = state.CaptionBackColor.Color.ToString();
+      captionElement.BackStyle = state.CaptionBackColor.Color != Colors.Transparent ? "solid" : "";
+      captionElement.Bold = state.CaptionBold;
+      captionElement.Italic = state.CaptionItalic;
+      captionElement.Underline = state.CaptionUnderline;
+      captionElement.FontSize = state.CaptionFontSize;
+      captionElement.WordWrap = state.CaptionWordWrap;
+      captionElement.FontFamily = state.CaptionFontFamily;
+      captionElement.Blink = state.CaptionBlink;
+      captionElement.Caption = state.CaptionText;
 
       // The Text is measured before it is added to the tree (ControlUtilities.GetTextSize).
-      double frameWidth = ControlUtilities.GetTextSize(m_text.TextTextBlock).Width;
-      double frameHeight = ControlUtilities.GetTextSize(m_text.TextTextBlock).Height;
-      m_text.Width = frameWidth;
-      m_text.Height = frameHeight;
+      double frameWidth = ControlUtilities.GetTextSize(captionElement.TextTextBlock).Width;
+      double frameHeight = ControlUtilities.GetTextSize(captionElement.TextTextBlock).Height;
+      captionElement.Width = frameWidth;
+      captionElement.Height = frameHeight;
 
       double textTop, textLeft;
-      ControlUtilities.HandleAlignment(state.CaptionAlignment, out textTop, out textLeft, ControlUtilities.GetTextSize(m_text.TextTextBlock).Height, ControlUtilities.GetTextSize(m_text.TextTextBlock).Width,
+      ControlUtilities.HandleAlignment(state.CaptionAlignment, out textTop, out textLeft, ControlUtilities.GetTextSize(captionElement.TextTextBlock).Height, ControlUtilities.GetTextSize(captionElement.TextTextBlock).Width,
                                                                                           this.Height, this.Width, this.BorderThickness);
-      m_text.TextTextBlock.SetValue(Canvas.TopProperty, 0.0);
-      m_text.TextTextBlock.SetValue(Canvas.LeftProperty, 0.0);
-      m_text.SetValue(Canvas.TopProperty, textTop);
-      m_text.SetValue(Canvas.LeftProperty, textLeft);
-      return m_text;
+      captionElement.TextTextBlock.SetValue(Canvas.TopProperty, 0.0);
+      captionElement.TextTextBlock.SetValue(Canvas.LeftProperty, 0.0);
+      captionElement.SetValue(Canvas.TopProperty, textTop);
+      captionElement.SetValue(Canvas.LeftProperty, textLeft);
+      return captionElement;
     }
 
     protected void SendStateValue(State state)
@@ -876,12 +874,12 @@ namespace ObraTra.Client.Controls
     {
       // FindStateIndexOnValue returns -1 when no state matches, and -1 is mapped to the error
       // state at index 0.
-      int newStateID = FindStateIndexOnValue(tagValue);
+      int newStateIndex = FindStateIndexOnValue(tagValue);
 
       // Enabled the lower index or interpret no-suitable-value-found as a 'default/null'
-      newStateID = (newStateID == -1) ? 0 : newStateID;
+      newStateIndex = (newStateIndex == -1) ? ERROR_STATE_INDEX : newStateIndex;
 
-      SetVisualState(newStateID);
+      SetVisualState(newStateIndex);
     }
 
     protected int FindStateIndexOnValue(int value)

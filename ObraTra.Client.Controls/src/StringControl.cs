@@ -81,13 +81,13 @@ namespace ObraTra.Client.Controls
                 {
                     // Each break lands after j full rows plus the j-1 breaks already inserted;
                     // width 4 gives positions 4, 9, 14.
-                    int y = j * DimensionsWidth + (j - 1);
+                    int breakIndex = j * DimensionsWidth + (j - 1);
 
                     // The loop stops once the text is too short for another break, so no trailing
                     // newline is added and at most DimensionsHeight breaks go in.
-                    if (sb.Length > y)
+                    if (sb.Length > breakIndex)
                     {
-                        sb.Insert(y, "\n");
+                        sb.Insert(breakIndex, "\n");
                     }
                     else
                     {
@@ -168,7 +168,7 @@ namespace ObraTra.Client.Controls
 
             // Bad quality, a missing item or a null value all become a null DisplayValue, which
             // shows the wireframe.
-            if (tagItem != null && tagItem.Quality == 192 && tagItem.Value != null)
+            if (tagItem != null && tagItem.Quality == CommonClientAPIUtilities.OPC_QUALITY_GOOD && tagItem.Value != null)
             {
                 // handle the result based on whether the tag item is of bool or string data type
                 HandleTagItem(tagItem);

@@ -134,14 +134,12 @@ namespace ObraTra.Client.Controls
                     // the transparent branch. The "gradient" branch also paints a solid colour.
                     if (this.BackStyle.Equals("solid"))
                     {
-                        SolidColorBrush backColorBrush = ControlUtilities.GetSolidColorBrush(this.BackColor);
-                        m_rootElement.Background = backColorBrush;
+                        m_rootElement.Background = ControlUtilities.GetSolidColorBrush(this.BackColor);
                     }
 
                     else if (this.BackStyle.Equals("gradient"))
                     {
-                        SolidColorBrush backColorBrush = ControlUtilities.GetSolidColorBrush(this.BackColor);
-                        m_rootElement.Background = backColorBrush;
+                        m_rootElement.Background = ControlUtilities.GetSolidColorBrush(this.BackColor);
                     }
 
                     else
@@ -207,7 +205,7 @@ namespace ObraTra.Client.Controls
                     // and HandleAppearing collapses the element.
                     if (!this.IsBorderOff)
                     {
-                        m_borderElement.BorderThickness = new Thickness((double)this.BorderWidth);
+                        m_borderElement.BorderThickness = new Thickness(this.BorderWidth);
                         m_borderElement.BorderBrush = ControlUtilities.GetSolidColorBrush(this.BorderColor);
                         m_borderElement.BorderBrushL = ControlUtilities.GetSolidColorBrush(this.BorderColorL);
                         m_borderElement.BorderBrushH = ControlUtilities.GetSolidColorBrush(this.BorderColorH);
@@ -280,14 +278,12 @@ namespace ObraTra.Client.Controls
 
                 if (BackStyle.Equals("solid"))
                 {
-                    SolidColorBrush backColorBrush = ControlUtilities.GetSolidColorBrush(BackColor);
-                    m_rootElement.Background = backColorBrush;
+                    m_rootElement.Background = ControlUtilities.GetSolidColorBrush(BackColor);
                 }
 
                 else if (BackStyle.Equals("gradient"))
                 {
-                    SolidColorBrush backColorBrush = ControlUtilities.GetSolidColorBrush(BackColor);
-                    m_rootElement.Background = backColorBrush;
+                    m_rootElement.Background = ControlUtilities.GetSolidColorBrush(BackColor);
                 }
 
             }
@@ -329,8 +325,7 @@ namespace ObraTra.Client.Controls
                 }
 
                 /// <summary>
-                /// The visual reset happens only when this call clears the last active source. The
-                /// isStillInWireframe name holds the opposite of what it says.
+                /// The visual reset happens only when this call clears the last active source.
                 /// </summary>
                 public void DisableWireframe(WireframeSource wireframeSource)
                 {
@@ -353,9 +348,9 @@ namespace ObraTra.Client.Controls
                         m_groupAnimationWireframe = false;
                     }
 
-                    bool isStillInWireframe = !IsWireframed();
+                    bool isOutOfWireframe = !IsWireframed();
                     // m_wireframeElement is dereferenced with only the root part checked for null.
-                    if (m_rootElement != null && isStillInWireframe && isInWireframe)
+                    if (m_rootElement != null && isOutOfWireframe && isInWireframe)
                     {
                         m_wireframeElement.Visibility = Visibility.Collapsed;
                         HandleAppearing();

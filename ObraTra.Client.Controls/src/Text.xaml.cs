@@ -408,37 +408,37 @@ namespace ObraTra.Client.Controls
 
         private void HandleTextTruncation()
         {
-            TextBlock temp = new TextBlock();
+            TextBlock measureBlock = new TextBlock();
 
             // Ensure font size of this control fits vertically in this box
             double fontSize = _textBlock.FontSize;
-            temp.FontSize = fontSize;
-            temp.FontFamily = _textBlock.FontFamily;
-            temp.FontStyle = _textBlock.FontStyle;
-            temp.FontWeight = _textBlock.FontWeight;
-            temp.TextDecorations = _textBlock.TextDecorations;
-            temp.Text = "A";
+            measureBlock.FontSize = fontSize;
+            measureBlock.FontFamily = _textBlock.FontFamily;
+            measureBlock.FontStyle = _textBlock.FontStyle;
+            measureBlock.FontWeight = _textBlock.FontWeight;
+            measureBlock.TextDecorations = _textBlock.TextDecorations;
+            measureBlock.Text = "A";
 
             // Decrease the font size moving half a point at a time
-            double increaseAmount = .5;
+            double decreaseAmount = .5;
             // Shrinks by half a point while a single "A" is taller than the control; stops once
             // fontSize is 0.5 or less, so the size never reaches zero or goes negative. Example:
             // size 12 in a 10-high box steps 11.5, 11, ... until "A" fits.
-            while (Height < ControlUtilities.GetTextSize(temp).Height && fontSize > increaseAmount)
+            while (Height < ControlUtilities.GetTextSize(measureBlock).Height && fontSize > decreaseAmount)
             {
-                fontSize -= increaseAmount;
-                temp.FontSize = fontSize;
+                fontSize -= decreaseAmount;
+                measureBlock.FontSize = fontSize;
             }
 
             _textBlock.FontSize = fontSize;
 
             // Generally the height will be too large for the control.
             // Keep track of this error so we can decrease the limits we are checking against
-            double errorAmount = ControlUtilities.GetTextSize(temp).Height / 2;
+            double errorAmount = ControlUtilities.GetTextSize(measureBlock).Height / 2;
 
             // If even one "A" is wider than the control, nothing can be shown, so the caption is
             // cleared rather than truncated.
-            if (Width < ControlUtilities.GetTextSize(temp).Width)
+            if (Width < ControlUtilities.GetTextSize(measureBlock).Width)
             {
                 _textBlock.Text = String.Empty;
             }
@@ -763,8 +763,7 @@ namespace ObraTra.Client.Controls
                     
                     // Stores the "off" blink brush here so OnBlink only swaps brushes and does no
                     // colour work on each tick.
-                    Color color = BlinkTimer.GetColor(scb.Color);
-                    m_StrokeOffBrush = new SolidColorBrush(color);
+                    m_StrokeOffBrush = new SolidColorBrush(BlinkTimer.GetColor(scb.Color));
                     m_StrokeBrush = scb;
                 }
             }
@@ -869,7 +868,7 @@ namespace ObraTra.Client.Controls
         {
             // Captures the state before this source's flag changes, so the visuals are switched
             // only when the first source turns wireframe on.
-            bool isWireframed = ((IWireframe)this).IsWireframed();
+            bool isWireframed = IsWireframed();
 
             if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
@@ -896,7 +895,7 @@ namespace ObraTra.Client.Controls
 
             // Event if wireframe is not applied, still need to keep track of
             // the correct wireframe value.
-            if (((IWireframe)this).IsWireframed() && !isWireframed)
+            if (IsWireframed() && !isWireframed)
             {
                 _rectangle.Stroke = ControlUtilities.BlackBrush;
 
@@ -917,7 +916,7 @@ namespace ObraTra.Client.Controls
 
         public void DisableWireframe(WireframeSource wireframeSource)
         {
-            bool isWireframed = ((IWireframe)this).IsWireframed();
+            bool isWireframed = IsWireframed();
 
             // Nothing to undo if no source has wireframe on.
             if (!isWireframed) 
@@ -940,7 +939,7 @@ namespace ObraTra.Client.Controls
 
             // Event if wireframe is not applied, still need to keep track of
             // the correct wireframe value.
-            if (!((IWireframe)this).IsWireframed() && isWireframed)
+            if (!IsWireframed() && isWireframed)
             {
                 _rectangle.Stroke = ControlUtilities.TransparentBrush;
                 _textBlock.Visibility = Visibility.Visible;

@@ -183,13 +183,11 @@ namespace ObraTra.Client.Controls
 
                 if (BackStyle.Equals("solid"))
                 {
-                    System.Windows.Media.SolidColorBrush scb = ControlUtilities.GetSolidColorBrush(BackColor);
-                    m_rootElement.Background = scb;
+                    m_rootElement.Background = ControlUtilities.GetSolidColorBrush(BackColor);
                 }
                 else if (BackStyle.Equals("gradient"))
                 {
-                    System.Windows.Media.SolidColorBrush scb = ControlUtilities.GetSolidColorBrush(BackColor);
-                    m_rootElement.Background = scb;
+                    m_rootElement.Background = ControlUtilities.GetSolidColorBrush(BackColor);
                 }
                 else // transparent
                 {
@@ -303,13 +301,11 @@ namespace ObraTra.Client.Controls
             // guarantees.
             if (BackStyle.Equals("solid"))
             {
-                System.Windows.Media.SolidColorBrush scb = ControlUtilities.GetSolidColorBrush(BackColor);
-                m_rootElement.Background = scb;
+                m_rootElement.Background = ControlUtilities.GetSolidColorBrush(BackColor);
             }
             else if (BackStyle.Equals("gradient"))
             {
-                System.Windows.Media.SolidColorBrush scb = ControlUtilities.GetSolidColorBrush(BackColor);
-                m_rootElement.Background = scb;
+                m_rootElement.Background = ControlUtilities.GetSolidColorBrush(BackColor);
             }
         }
 

@@ -115,12 +115,12 @@ namespace ObraTra.Client.Controls.Command
                     // without a class attribute are skipped instead of throwing.
                     if( (string)ch.Attribute("class")  == "{561FD148-CB64-4A04-B1A3-44839F808CEB}" )
                     {
-                        FolderItem froot = new FolderItem();
+                        FolderItem rootFolder = new FolderItem();
                         // TagBrowserTreeControl finds this node by the name "Root" and expands it,
                         // so the name must stay in step with that check.
-                        froot.Name = "Root";
-                        tree.Add( froot );
-                        EnumerateFromThisRoot( ch, froot );
+                        rootFolder.Name = "Root";
+                        tree.Add( rootFolder );
+                        EnumerateFromThisRoot( ch, rootFolder );
                     }
                 }
             }
@@ -144,10 +144,10 @@ namespace ObraTra.Client.Controls.Command
             {
                 if ((string)element.Attribute("class") == "DataBranch")
                 {
-                    FolderItem frel = new FolderItem();
-                    frel.Name = (string)element.Attribute("name");
-                    thisroot.Items.Add(frel);
-                    EnumerateFromThisRoot(element, frel);
+                    FolderItem branchFolder = new FolderItem();
+                    branchFolder.Name = (string)element.Attribute("name");
+                    thisroot.Items.Add(branchFolder);
+                    EnumerateFromThisRoot(element, branchFolder);
                 }
                 else if ((string)element.Attribute("class") == "DataItem")
                 {
