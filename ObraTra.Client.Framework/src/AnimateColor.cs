@@ -217,20 +217,20 @@ namespace ObraTra.Client.Framework
             }
             else
             {
-                bool flag = false;
+                bool colorItemChanged = false;
                 if (m_CurrentColorItem == null)
                 {
-                    flag = true;
+                    colorItemChanged = true;
                 }
                 else
                 {
                     // Colors are reapplied only when the matched range changes by name, compared
                     // case-insensitively. Repeated values in the same range leave a running blink
                     // undisturbed.
-                    flag = !FrameworkUtils.QuickStringEquals(colorItem.Name, m_CurrentColorItem.Name, true);
+                    colorItemChanged = !FrameworkUtils.QuickStringEquals(colorItem.Name, m_CurrentColorItem.Name, true);
                 }
 
-                if (flag)
+                if (colorItemChanged)
                 {
                     m_CurrentColorItem = colorItem;
 
@@ -280,17 +280,17 @@ namespace ObraTra.Client.Framework
             }
             else
             {
-                bool flag = false;
+                bool colorItemChanged = false;
                 if (m_CurrentColorItem == null)
                 {
-                    flag = true;
+                    colorItemChanged = true;
                 }
                 else
                 {
-                    flag = !FrameworkUtils.QuickStringEquals(colorItem.Name, m_CurrentColorItem.Name, true);
+                    colorItemChanged = !FrameworkUtils.QuickStringEquals(colorItem.Name, m_CurrentColorItem.Name, true);
                 }
 
-                if (flag)
+                if (colorItemChanged)
                 {
                     m_CurrentColorItem = colorItem;
 
@@ -633,7 +633,7 @@ namespace ObraTra.Client.Framework
         {
             Color shadedColor = original;
 
-            Byte temp;
+            Byte averageBrightness;
             Boolean shadedColorCalculated = true;
 
             // Black, white and transparent are returned unchanged rather than shaded.
@@ -647,11 +647,11 @@ namespace ObraTra.Client.Framework
                 // The average brightness of the original color picks the blend. For example, an
                 // average of 64 blends black toward the target by 500/1000. An average of 192
                 // blends the target toward white by 500/1000.
-                temp = (Byte)((original.R + original.G + original.B) / 3);
+                averageBrightness = (Byte)((original.R + original.G + original.B) / 3);
 
-                shadedColor = (temp < 128)
-                    ? GetInterpolatedColor(Colors.Black, target, 1000 * temp / 128)
-                    : GetInterpolatedColor(target, Colors.White, 1000 * (temp - 128) / 128);
+                shadedColor = (averageBrightness < 128)
+                    ? GetInterpolatedColor(Colors.Black, target, 1000 * averageBrightness / 128)
+                    : GetInterpolatedColor(target, Colors.White, 1000 * (averageBrightness - 128) / 128);
             }
 
 
@@ -684,7 +684,7 @@ namespace ObraTra.Client.Framework
             byte bWeight = (byte)(from.B + (mills * (to.B - from.B) / 1000));
 
             // Alpha is always opaque, whatever the alpha of the inputs.
-            return new Color() { A = (byte)(255), R = rWeight, G = gWeight, B = bWeight };
+            return new Color() { A = 255, R = rWeight, G = gWeight, B = bWeight };
         }
 
 

@@ -321,7 +321,7 @@ namespace ObraTra.Client.Framework
 
             m_BoundingBox.SetValue(Rectangle.NameProperty, m_TargetCtrl.Name + "_bounding_box");
             m_BoundingBox.StrokeThickness = 2.0;
-            m_BoundingBox.Stroke = (SolidColorBrush)InteractiveHighlightColor;
+            m_BoundingBox.Stroke = InteractiveHighlightColor;
             m_BoundingBox.Opacity = 0.0;
 
 

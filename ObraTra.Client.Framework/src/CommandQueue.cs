@@ -254,9 +254,9 @@ namespace ObraTra.Client.Framework
         /// </summary>
         public void ProcessQueueForPopUp()
         {
-            Queue<VPCommmand> cc = this.m_Queue;
+            Queue<VPCommmand> previousQueue = this.m_Queue;
             this.m_Queue = new Queue<VPCommmand>();
-            foreach (var c in cc)
+            foreach (var c in previousQueue)
             {
                 if (!c.Display.Initialized && VPCommandStatus.Failed != c.Status)
                 {
@@ -1066,7 +1066,7 @@ namespace ObraTra.Client.Framework
         {
             if (DisplayManager.Current.DisplayRoot.Dispatcher.CheckAccess())
             {
-                DialogBox sme = new DialogBox((object)message, type, DialogBoxButtons.Ok);
+                DialogBox sme = new DialogBox(message, type, DialogBoxButtons.Ok);
                 sme.IsResizable = false;
                 sme.CenterOnScreen();
                 sme.ShowModal();

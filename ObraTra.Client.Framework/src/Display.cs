@@ -1662,8 +1662,8 @@ namespace ObraTra.Client.Framework
                     left = container.Width - PopupMargin;
                 }
                 ParseQuadrantPosition(container, m_containerPanel.Width, m_containerPanel.Height, ref top, ref left);
-                m_containerPanel.SetValue(Canvas.TopProperty, (double)top);
-                m_containerPanel.SetValue(Canvas.LeftProperty, (double)left);
+                m_containerPanel.SetValue(Canvas.TopProperty, top);
+                m_containerPanel.SetValue(Canvas.LeftProperty, left);
 
                 popup.Width = m_containerPanel.Width;
                 popup.Height = m_containerPanel.Height;
@@ -1955,9 +1955,7 @@ namespace ObraTra.Client.Framework
         {
             if (m_connections.ContainsKey(tagName))
             {
-                string returnedVal = m_connections[tagName].ToString();
-
-                return returnedVal;
+                return m_connections[tagName].ToString();
             }
             else
                 return "Error";

@@ -32,7 +32,7 @@ namespace ObraTra.Client.Framework
     public class DisplayManager : IDisposable
     {
         // Frames request timeout: 30 sec; 1 tick = 100 ns; 10,000 ticks/ms; 10,000,000 ticks/sec
-        private const int GET_PROPERTIES_TIME_OUT = (30 * 10000000);
+        private const int GET_PROPERTIES_TIME_OUT = (30 * TICKS_FOR_A_SECOND);
         private const int TICKS_FOR_A_SECOND = 10000000;
 
         // Constant representing locale ID of US English

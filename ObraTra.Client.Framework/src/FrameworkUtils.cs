@@ -725,24 +725,22 @@ namespace ObraTra.Client.Framework
             {
                 foreach (var p in points)
                 {
-                    var item = p;
-                    minX = Math.Min(minX, item.X);
-                    minY = Math.Min(minY, item.Y);
-                    maxX = Math.Max(maxX, item.X);
-                    maxY = Math.Max(maxY, item.Y);
+                    minX = Math.Min(minX, p.X);
+                    minY = Math.Min(minY, p.Y);
+                    maxX = Math.Max(maxX, p.X);
+                    maxY = Math.Max(maxY, p.Y);
                 }
             }
             else
             {
                 foreach (var p in points)
                 {
-                    var item = p;
-                    var temp = m.Transform(item);
+                    var transformedPoint = m.Transform(p);
 
-                    minX = Math.Min(minX, temp.X);
-                    minY = Math.Min(minY, temp.Y);
-                    maxX = Math.Max(maxX, temp.X);
-                    maxY = Math.Max(maxY, temp.Y);
+                    minX = Math.Min(minX, transformedPoint.X);
+                    minY = Math.Min(minY, transformedPoint.Y);
+                    maxX = Math.Max(maxX, transformedPoint.X);
+                    maxY = Math.Max(maxY, transformedPoint.Y);
                 }
             }
 
@@ -756,14 +754,14 @@ namespace ObraTra.Client.Framework
         public static List<Point> GetVertex(Path path)
         {
             var geoData = path.Data;
-            var temp = new List<Point>();
+            var vertices = new List<Point>();
             var rectangleGeometry = geoData as RectangleGeometry;
             if (rectangleGeometry != null)
             {
-                temp.Add(new Point(rectangleGeometry.Rect.Left, rectangleGeometry.Rect.Top));
-                temp.Add(new Point(rectangleGeometry.Rect.Left, rectangleGeometry.Rect.Bottom));
-                temp.Add(new Point(rectangleGeometry.Rect.Right, rectangleGeometry.Rect.Top));
-                temp.Add(new Point(rectangleGeometry.Rect.Right, rectangleGeometry.Rect.Bottom));
+                vertices.Add(new Point(rectangleGeometry.Rect.Left, rectangleGeometry.Rect.Top));
+                vertices.Add(new Point(rectangleGeometry.Rect.Left, rectangleGeometry.Rect.Bottom));
+                vertices.Add(new Point(rectangleGeometry.Rect.Right, rectangleGeometry.Rect.Top));
+                vertices.Add(new Point(rectangleGeometry.Rect.Right, rectangleGeometry.Rect.Bottom));
             }
             else if (geoData is EllipseGeometry)
             {
@@ -780,14 +778,14 @@ namespace ObraTra.Client.Framework
                 }
 
                 // Points are on the unit circle and ignore the ellipse's centre and radii.
-                temp = pointsForEllipse;
+                vertices = pointsForEllipse;
             }
             else
             {
                 PathGeometry pathGeometry = path.Data as PathGeometry;
                 foreach (var pathFigure in pathGeometry.Figures)
                 {
-                    temp.Add(pathFigure.StartPoint);
+                    vertices.Add(pathFigure.StartPoint);
 
                     if (pathFigure.Segments != null && pathFigure.Segments.Count > 0)
                     {
@@ -802,7 +800,7 @@ namespace ObraTra.Client.Framework
 
                             angle_for_end = Convert.ToInt16(Math.Acos(arc.Point.X) * 180 / Math.PI);
 
-                            temp.Add(arc.Point);
+                            vertices.Add(arc.Point);
 
                             if (pathFigure.StartPoint.Y < 0)
                             {
@@ -857,14 +855,14 @@ namespace ObraTra.Client.Framework
                             {
                                 // get coordinate for each degree from (angle_for_start) to (angle_for_end) and store them
                                 Point p = new Point(Math.Cos((i * Math.PI) / 180), Math.Sin((i * Math.PI) / 180));
-                                temp.Add(p);
+                                vertices.Add(p);
                             }
 
                             // A figure with exactly two segments is taken as a pie slice, so the
                             // origin is added as its apex.
                             if (pathFigure.Segments.Count == 2)
                             {
-                                temp.Add(new Point(0, 0));
+                                vertices.Add(new Point(0, 0));
                             }
                         }
                         else
@@ -874,7 +872,7 @@ namespace ObraTra.Client.Framework
                                 var lineSegment = pathSegment as LineSegment;
                                 if (lineSegment != null)
                                 {
-                                    temp.Add(lineSegment.Point);
+                                    vertices.Add(lineSegment.Point);
                                 }
                             }
                         }
@@ -882,7 +880,7 @@ namespace ObraTra.Client.Framework
                 }
             }
 
-            return temp;
+            return vertices;
         }
 
         /// <summary>
@@ -894,12 +892,12 @@ namespace ObraTra.Client.Framework
             var commands = action.Split(new[] { ';', '\n' }, StringSplitOptions.RemoveEmptyEntries);
             foreach (var comm in commands)
             {
-                var temp = comm.Trim();
+                var commandText = comm.Trim();
 
-                var cmd = new VPCommmand(temp, (Display)null);
-                if (cmd.CommandType == VPCommandType.Macro || temp.StartsWith("display", StringComparison.OrdinalIgnoreCase) || temp.StartsWith("abort", StringComparison.OrdinalIgnoreCase))
+                var cmd = new VPCommmand(commandText, null);
+                if (cmd.CommandType == VPCommandType.Macro || commandText.StartsWith("display", StringComparison.OrdinalIgnoreCase) || commandText.StartsWith("abort", StringComparison.OrdinalIgnoreCase))
                 {
-                    revisedAction += temp + ";";
+                    revisedAction += commandText + ";";
                 }
             }
         }

@@ -498,39 +498,39 @@ namespace ObraTra.Client.Framework
 
 			// An empty collection, rather than null, is passed to subscribers when the service
 			// returns no results.
-			ObservableCollection<Framework.ObraTraStringService.SIDR> displayStringIDResults2 = new ObservableCollection<Framework.ObraTraStringService.SIDR>();
+			ObservableCollection<Framework.ObraTraStringService.SIDR> obraTraStringServiceDisplayStringIDResults = new ObservableCollection<Framework.ObraTraStringService.SIDR>();
 			if (displayStringIDResults != null)
 			{
 				foreach (Client.StringServer.DisplayStringIDResult displayStringIDResult in displayStringIDResults)
 				{
-					Framework.ObraTraStringService.SIDR displayStringIDResult2 = new Framework.ObraTraStringService.SIDR();
-					displayStringIDResult2.SID = new Framework.ObraTraStringService.SID();
-					displayStringIDResult2.SID.IsMulti = displayStringIDResult.displayStringID.bIsMultiState;
-					displayStringIDResult2.SID.ON = displayStringIDResult.displayStringID.strObjectName;
-					displayStringIDResult2.SID.PN = displayStringIDResult.displayStringID.strPropertyName;
-					displayStringIDResult2.SID.S = displayStringIDResult.displayStringID.nState;
+					Framework.ObraTraStringService.SIDR obraTraStringServiceDisplayStringIDResult = new Framework.ObraTraStringService.SIDR();
+					obraTraStringServiceDisplayStringIDResult.SID = new Framework.ObraTraStringService.SID();
+					obraTraStringServiceDisplayStringIDResult.SID.IsMulti = displayStringIDResult.displayStringID.bIsMultiState;
+					obraTraStringServiceDisplayStringIDResult.SID.ON = displayStringIDResult.displayStringID.strObjectName;
+					obraTraStringServiceDisplayStringIDResult.SID.PN = displayStringIDResult.displayStringID.strPropertyName;
+					obraTraStringServiceDisplayStringIDResult.SID.S = displayStringIDResult.displayStringID.nState;
 
-					displayStringIDResult2.SC = new ObservableCollection<Framework.ObraTraStringService.SC>();
+					obraTraStringServiceDisplayStringIDResult.SC = new ObservableCollection<Framework.ObraTraStringService.SC>();
 					// statusCodes, opcQualityValues and strEmbeddedVariableStringValues on each
 					// result must be non-null, or the foreach loops throw on the worker thread.
 					foreach(Client.StringServer.DisplayStringIDStatusCode displayStringIDStatusCode in displayStringIDResult.statusCodes)
 					{
-						displayStringIDResult2.SC.Add((Framework.ObraTraStringService.SC)displayStringIDStatusCode);
+						obraTraStringServiceDisplayStringIDResult.SC.Add((Framework.ObraTraStringService.SC)displayStringIDStatusCode);
 					}
 
-					displayStringIDResult2.Q = new ArrayOfShort();
+					obraTraStringServiceDisplayStringIDResult.Q = new ArrayOfShort();
 					foreach (short s in displayStringIDResult.opcQualityValues)
 					{
-						displayStringIDResult2.Q.Add(s);
+						obraTraStringServiceDisplayStringIDResult.Q.Add(s);
 					}
 
-					displayStringIDResult2.V = new ArrayOfString();
+					obraTraStringServiceDisplayStringIDResult.V = new ArrayOfString();
 					foreach (string s in displayStringIDResult.strEmbeddedVariableStringValues)
 					{
-						displayStringIDResult2.V.Add(s);
+						obraTraStringServiceDisplayStringIDResult.V.Add(s);
 					}
 
-					displayStringIDResults2.Add(displayStringIDResult2);
+					obraTraStringServiceDisplayStringIDResults.Add(obraTraStringServiceDisplayStringIDResult);
 				}
 			}
 
@@ -540,7 +540,7 @@ namespace ObraTra.Client.Framework
 					null,
 					stringServiceStatusCode,
 					emvUpdateAsyncCallInfo.objClientInfo,
-					displayStringIDResults2);
+					obraTraStringServiceDisplayStringIDResults);
 			}
 		}
 
@@ -586,10 +586,10 @@ namespace ObraTra.Client.Framework
 			string strLocalMessageText = null;
 			// Both out values are passed to subscribers as they are, whatever status code is
 			// returned.
-			int nServiceExceptionNumber = 0;
+			int nTriggerReturned = 0;
 			SSSC stringServiceStatusCode = (SSSC)iStringService.GetLocalMessage(
 				out strLocalMessageText,
-				out nServiceExceptionNumber,
+				out nTriggerReturned,
 				getLocalMessageAsyncCallInfo.strClientCultureName,
 				getLocalMessageAsyncCallInfo.nLocaleID,
 				getLocalMessageAsyncCallInfo.strDisplayPath,
@@ -605,7 +605,7 @@ namespace ObraTra.Client.Framework
 					stringServiceStatusCode,
 					getLocalMessageAsyncCallInfo.objClientInfo,
 					strLocalMessageText,
-					nServiceExceptionNumber);
+					nTriggerReturned);
 			}
 		}
 

@@ -325,7 +325,7 @@ namespace ObraTra.Client.Framework
 			{
 				string[] tokens = m_Content.Replace( ';', '\n' ).Split( '\n' );
 
-				List<string> stuffToReturn = new List<string>();
+				List<string> commands = new List<string>();
 
 				foreach( string token in tokens )
 				{
@@ -333,10 +333,10 @@ namespace ObraTra.Client.Framework
 					if( !string.IsNullOrEmpty( trimmed ) &&
 						!trimmed.StartsWith( "!", StringComparison.CurrentCulture ) )
 					{
-						stuffToReturn.Add( trimmed );
+						commands.Add( trimmed );
 					}
 				}
-				return stuffToReturn.ToArray();
+				return commands.ToArray();
 			}
 		}
 
@@ -458,8 +458,8 @@ namespace ObraTra.Client.Framework
 
 		public Uri FormatFullParameterFileUri()
 		{
-			string macroname = DisplayManager.BaseURL + "Raml/" + (null != m_Display.AreaName ? (m_Display.AreaName + "/") : string.Empty) + "Parameters/" + m_Display.ParameterFileName + PARAMETERFILE_EXTENSION;
-			return new Uri( macroname );
+			string parameterFilePath = DisplayManager.BaseURL + "Raml/" + (null != m_Display.AreaName ? (m_Display.AreaName + "/") : string.Empty) + "Parameters/" + m_Display.ParameterFileName + PARAMETERFILE_EXTENSION;
+			return new Uri( parameterFilePath );
 		}
 	}
 }

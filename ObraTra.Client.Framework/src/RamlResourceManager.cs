@@ -102,10 +102,10 @@ namespace ObraTra.Client.Framework
                             }
                         }
                     }
-                    var tmc = child as IRamlResourceItem;
-                    if (tmc != null)
+                    var childResourceItem = child as IRamlResourceItem;
+                    if (childResourceItem != null)
                     {
-                        tmc.InitializeRamlResource(displaySettings, child.Parent as FrameworkElement);
+                        childResourceItem.InitializeRamlResource(displaySettings, child.Parent as FrameworkElement);
                     }
                     var panelGrandchild = child as Panel;
                     if (panelGrandchild != null)

@@ -280,8 +280,8 @@ namespace ObraTra.Client.Framework
             VPDockingPanel parent = ParentDock as VPDockingPanel;
             if (null == parent)
             {
-                (ParentDock as Panel).Children.Remove(this);
-                (ParentDock as Panel).Children.Add(de);
+                ParentDock.Children.Remove(this);
+                ParentDock.Children.Add(de);
             }
             else
             {
@@ -679,19 +679,19 @@ namespace ObraTra.Client.Framework
 
             if (null == dp)
             {
-                ScaleTransform @as = (p as Panel).RenderTransform as ScaleTransform;
+                ScaleTransform scaleTransform = p.RenderTransform as ScaleTransform;
 
-                if (null == @as)
+                if (null == scaleTransform)
                 {
-                    @as = new ScaleTransform();
-                    @as.ScaleX = scaleX;
-                    @as.ScaleY = scaleY;
-                    p.RenderTransform = @as;
+                    scaleTransform = new ScaleTransform();
+                    scaleTransform.ScaleX = scaleX;
+                    scaleTransform.ScaleY = scaleY;
+                    p.RenderTransform = scaleTransform;
                 }
                 else
                 {
-                    @as.ScaleX *= scaleX;
-                    @as.ScaleY *= scaleY;
+                    scaleTransform.ScaleX *= scaleX;
+                    scaleTransform.ScaleY *= scaleY;
                 }
 
             }
