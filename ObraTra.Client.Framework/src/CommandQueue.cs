@@ -1085,9 +1085,9 @@ namespace ObraTra.Client.Framework
         private void Renavigate()
         {
             string s = String.Format(CultureInfo.InvariantCulture, "{0}ObraTra.aspx?area={1}&cmd={2}{3}", DisplayManager.BaseURL, this.m_CurrentArea, this.Commands2Url(), this.LegacyParameters2Url());
-            if (2048 < s.Length)
+            if (ObraTra.Common.Constants.MAXIMUM_URL_LENGTH < s.Length)
             {
-                ShowDialogMessage(String.Format(Resource.MaxUrlErrorMsg, 2048), MessageType.Error);
+                ShowDialogMessage(String.Format(Resource.MaxUrlErrorMsg, ObraTra.Common.Constants.MAXIMUM_URL_LENGTH), MessageType.Error);
                 CommandProcessor.Reset();
             }
             else

@@ -1193,10 +1193,10 @@ namespace ObraTra.Client.Framework
                 Uri display = new Uri(string.Format(CultureInfo.InvariantCulture, "{0}VPWebHandler.ashx?op=checkdisplay&display={1}&parameters={2}{3}", DisplayManager.BaseURL, HttpUtility.UrlEncode(strDisplay), HttpUtility.UrlEncode(m_displayParameters), strClientIdParam));
 
                 // IE8 fails if the string is too long - ?Error: Network_UriIsTooLong?
-                if (2048 < display.AbsoluteUri.Length)
+                if (ObraTra.Common.Constants.MAXIMUM_URL_LENGTH < display.AbsoluteUri.Length)
                 {
                     throw new UriFormatException(
-                        String.Format(Resource.MaxUrlErrorMsg, 2048));
+                        String.Format(Resource.MaxUrlErrorMsg, ObraTra.Common.Constants.MAXIMUM_URL_LENGTH));
                 }
 
                 HttpWebRequest request = WebRequest.Create(display) as HttpWebRequest;
