@@ -38,7 +38,6 @@ namespace ObraTra.Client.Trend
         private string _expression;
         private TrendManagementInfo _trendManagement;
         private string _tag;
-        private string _valueDisplayFormatString;
 
         #endregion
 
@@ -464,21 +463,6 @@ namespace ObraTra.Client.Trend
             _valueFormat = ".####";
             _app = "$App";
             _description = "<Description not entered>";
-            _valueDisplayFormatString = ("0.0000");
-
-            // ChartView was just created above, so its defaults decide this format. For example, 3
-            // decimal places give "0.000", and 0 gives "0.".
-            if (ChartView.ValueDisplayFormat == NumberFormat.Decimal)
-            {
-                var valueDisplayBuilder = new StringBuilder();
-                valueDisplayBuilder.Append("0.");
-                for (int i = 0; i < ChartView.DecimalPlaces; i++)
-                {
-                    valueDisplayBuilder.AppendFormat(CultureInfo.InvariantCulture, "0");
-                }
-
-                _valueDisplayFormatString = valueDisplayBuilder.ToString().ToString(CultureInfo.InvariantCulture);
-            }
         }
 
         /// <summary>
@@ -488,10 +472,9 @@ namespace ObraTra.Client.Trend
         /// <returns>the text to display, formatted according to configuration</returns>
         public string ValueText(double value)
         {
-            // The decimal format string is built on each call from the current DecimalPlaces, so
-            // later changes to DecimalPlaces or ValueDisplayFormat are shown.
-            string formatString = ChartView.ValueDisplayFormat == NumberFormat.Decimal ? "0." + new string('0', ChartView.DecimalPlaces) : _valueDisplayFormatString;
-            return UIUtility.DisplayValueAsText(value, ChartView.ValueDisplayFormat, formatString, ChartView.CutoverToExpValue, ChartView.CustomTimeFormat);
+            // The decimal format string (read only for the Decimal format) is built on each call from
+            // the current DecimalPlaces, so later changes are shown: 3 places give "0.000".
+            return UIUtility.DisplayValueAsText(value, ChartView.ValueDisplayFormat, "0." + new string('0', ChartView.DecimalPlaces), ChartView.CutoverToExpValue, ChartView.CustomTimeFormat);
         }
 
         /// <summary>
