@@ -91,6 +91,19 @@ namespace ObraTra.Client.Trend {
         }
 
         /// <summary>
+        /// After a poll request ends, finds no data or is refused, the poll timer starts again unless
+        /// the trend is pausing or paused or the display manager's polling loops are stopped.
+        /// </summary>
+        private void RestartPollAfterPollRequest() {
+            if (m_IHistoricalRequestType == HistoricalRequestType.HistoricalPollRequest &&
+                m_viewManager.Status != RuntimeMachineStatus.Paused &&
+                m_viewManager.Status != RuntimeMachineStatus.Pausing &&
+                m_currentDisplayManager.bPollingLoopsActive == true) {
+                m_tmrPollHistoricalData.Start();
+            }
+        }
+
+        /// <summary>
         /// Add historical data subscribtion to display check the historical penes.
         /// </summary>
         private void AddHisSubToDisplay() {
@@ -214,12 +227,7 @@ namespace ObraTra.Client.Trend {
                     // Polling resumes only when the runtime is not paused or pausing and the
                     // global polling loop is on; otherwise the loop stays stopped until
                     // StartGetPollHistoricalData.
-                    if (m_IHistoricalRequestType == HistoricalRequestType.HistoricalPollRequest &&
-                        m_viewManager.Status != RuntimeMachineStatus.Paused &&
-                        m_viewManager.Status != RuntimeMachineStatus.Pausing &&
-                        m_currentDisplayManager.bPollingLoopsActive == true) {
-                        m_tmrPollHistoricalData.Start();
-                    }
+                    RestartPollAfterPollRequest();
                 } else {
                     m_bIsHisRequestinProcess = false;
                     m_viewManager.HistoricalUpdateViewAndBar(false);
@@ -252,12 +260,7 @@ namespace ObraTra.Client.Trend {
                     // False means the last chunk has arrived; true means more chunks wait and
                     // another fetch is scheduled.
                     if (e.RequestFinishStatus == false) {
-                        if (m_IHistoricalRequestType == HistoricalRequestType.HistoricalPollRequest &&
-                            m_viewManager.Status != RuntimeMachineStatus.Paused &&
-                            m_viewManager.Status != RuntimeMachineStatus.Pausing &&
-                            m_currentDisplayManager.bPollingLoopsActive == true) {
-                            m_tmrPollHistoricalData.Start();
-                        }
+                        RestartPollAfterPollRequest();
 
                         // Only completing the initial load unlocks polling in
                         // PollHistoricalDataRequest_Tick.
@@ -409,12 +412,7 @@ namespace ObraTra.Client.Trend {
                 if (!bRequestReturnResult) {
                     m_bIsHisRequestinProcess = false;
                     m_viewManager.HistoricalUpdateViewAndBar(false);
-                    if (m_IHistoricalRequestType == HistoricalRequestType.HistoricalPollRequest &&
-                        m_viewManager.Status != RuntimeMachineStatus.Paused &&
-                        m_viewManager.Status != RuntimeMachineStatus.Pausing &&
-                        m_currentDisplayManager.bPollingLoopsActive == true) {
-                        m_tmrPollHistoricalData.Start();
-                    }
+                    RestartPollAfterPollRequest();
                 }
             } catch (Exception e) {
                 Trace.WriteLine("RequestManager:HistoricalRequest() meet a exception" + e.ToString());
