@@ -154,7 +154,7 @@ namespace ObraTra.Client.Framework
                            // A Path without a MatrixTransform gets one holding the same matrix
                            // (identity when there is none) so that it can be restored later.
                            transform = new MatrixTransform();
-                           Matrix firstMatrix = animationPath.Data.Transform != null ? animationPath.Data.Transform.Value : Matrix.Identity;
+                           Matrix firstMatrix = AnimateUtils.GetGeometryMatrix(animationPath.Data);
                            transform.Matrix = firstMatrix;
                            animationPath.Data.Transform = transform;
                        }
@@ -230,7 +230,7 @@ namespace ObraTra.Client.Framework
                     // the ISA geometry doesn't have its prefered values set. 
                     // so we need to assign a target.
                     transform = new MatrixTransform();
-                    Matrix firstMatrix = targetPath.Data.Transform != null ? targetPath.Data.Transform.Value : Matrix.Identity;
+                    Matrix firstMatrix = AnimateUtils.GetGeometryMatrix(targetPath.Data);
                     transform.Matrix = firstMatrix;
                     targetPath.Data.Transform = transform;
                     m_TargetMatrix = firstMatrix;

@@ -62,7 +62,7 @@ namespace ObraTra.Client.Framework
                 if (matTransform == null)
                 {
                     matTransform = new MatrixTransform();
-                    matTransform.Matrix = parentPath.Data.Transform != null ? parentPath.Data.Transform.Value : Matrix.Identity;
+                    matTransform.Matrix = AnimateUtils.GetGeometryMatrix(parentPath.Data);
                     parentPath.Data.Transform = matTransform;
                 }
                 var mat = matTransform.Matrix;

@@ -118,7 +118,7 @@ namespace ObraTra.Client.Framework
                 if (transform == null)
                 {
                     transform = new MatrixTransform();
-                    Matrix m = m_TargetPath.Data.Transform != null ? m_TargetPath.Data.Transform.Value : Matrix.Identity;
+                    Matrix m = AnimateUtils.GetGeometryMatrix(m_TargetPath.Data);
                     transform.Matrix = m;
                     m_TargetPath.Data.Transform = transform;
                 }

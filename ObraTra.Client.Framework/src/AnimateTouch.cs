@@ -300,7 +300,7 @@ namespace ObraTra.Client.Framework
                     if (matrixTransform == null)
                     {
                         matrixTransform = new MatrixTransform();
-                        matrixTransform.Matrix = path.Data.Transform != null ? path.Data.Transform.Value : Matrix.Identity;
+                        matrixTransform.Matrix = AnimateUtils.GetGeometryMatrix(path.Data);
                         path.Data.Transform = matrixTransform;
                     }
                     m_TargetCtrl.MouseEnter += (OnTargetCtrlMouseEnter);

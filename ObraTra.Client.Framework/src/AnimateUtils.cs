@@ -52,6 +52,15 @@ namespace ObraTra.Client.Framework
         }
 
         /// <summary>
+        /// The matrix of a geometry's own transform, whatever its kind (identity when it has none),
+        /// for the MatrixTransform an animation installs in its place.
+        /// </summary>
+        internal static System.Windows.Media.Matrix GetGeometryMatrix(System.Windows.Media.Geometry geometry)
+        {
+            return geometry.Transform != null ? geometry.Transform.Value : System.Windows.Media.Matrix.Identity;
+        }
+
+        /// <summary>
         /// Reads the tag's low and high engineering limits from its property bag, and only when
         /// quality is good and a bag is present; otherwise the range object is left untouched.
         /// </summary>

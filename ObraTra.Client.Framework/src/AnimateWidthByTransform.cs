@@ -181,7 +181,7 @@ namespace ObraTra.Client.Framework
                 if (mt == null)
                 {
                     mt = new MatrixTransform();
-                    mt.Matrix = path.Data.Transform != null ? path.Data.Transform.Value : Matrix.Identity;
+                    mt.Matrix = AnimateUtils.GetGeometryMatrix(path.Data);
                     path.Data.Transform = mt;
                 }
 
