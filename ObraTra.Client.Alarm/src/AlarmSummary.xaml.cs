@@ -417,15 +417,15 @@ namespace ObraTra.Client.Alarm
                             m_items[j].IsActive = false;
                         }
 
-                        // The InScope bit works in reverse: when it is set, the item is marked out
-                        // of scope. Out-of-scope items are removed in the sweep below.
+                        // An event without the InScope bit marks the item out of scope.
+                        // Out-of-scope items are removed in the sweep below.
                         if ((alarmEvents[i].State & (int)AlarmConditionState.InScope) != 0)
                         {
-                            m_items[j].IsInScope = false;
+                            m_items[j].IsInScope = true;
                         }
                         else
                         {
-                            m_items[j].IsInScope = true;
+                            m_items[j].IsInScope = false;
                         }
                         if (CheckItem(m_items[j]))
                         {
