@@ -121,6 +121,9 @@ namespace ObraTra.Client.Controls
             m_wireframeElement = (Rectangle)GetTemplateChild(PART_WIREFRAME_ELEMENT);
             UpdateTemplateProperties();
             HandleAppearing();
+            // A source enabled before the template changed only its flag, so the object's own
+            // source is enabled afresh to draw the outline.
+            m_objectWireframe = false;
             EnableWireframe(WireframeSource.ObjectConnectionWireframe);
         }
 
@@ -477,8 +480,6 @@ namespace ObraTra.Client.Controls
             // Three independent sources keep the wireframe on. Any one of them shows the outline,
             // and all must clear before the normal look returns. Enabling a source that is already
             // set returns early.
-            bool current = IsWireframed();
-
             if (wireframeSource == WireframeSource.ObjectConnectionWireframe)
             {
                 if (m_objectWireframe)
@@ -506,9 +507,9 @@ namespace ObraTra.Client.Controls
 
             //Hide fillpart and borderpart
             bool next = IsWireframed();
-            // The visuals change only on the transition from not wireframed to wireframed, so
-            // repeat enables from other sources do not touch them again.
-            if (null != m_rootElement && true == next && false == current)
+            // The visuals change only while the outline is not yet shown, so repeat enables from
+            // other sources do not touch them again.
+            if (null != m_rootElement && true == next && Visibility.Visible != m_wireframeElement.Visibility)
             {
                 m_wireframeElement.Visibility = Visibility.Visible;
                 m_wireframeElement.Stroke = new SolidColorBrush(Colors.Black);
@@ -610,9 +611,10 @@ namespace ObraTra.Client.Controls
                 return;
             }
             LinearGradientBrush linearGradientBrush = m_fillElement.Fill as LinearGradientBrush;
-            // The blink list comes from the last threshold setup, so its length follows the
-            // ThresholdBlinks text, not NumberOfThresholds.
-            int count = m_ThresholdBlinkArray.Length;
+            // The gradient holds two stops for each of NumberOfThresholds thresholds, so only
+            // that many blink entries have a band; later entries of the ThresholdBlinks text have
+            // none.
+            int count = NumberOfThresholds;
             for (int i = 0; i < count; i++)
             {
                 if (!string.IsNullOrEmpty(m_ThresholdBlinkArray[i]))
