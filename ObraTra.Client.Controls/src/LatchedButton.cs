@@ -141,15 +141,15 @@ namespace ObraTra.Client.Controls
     /// <param name="dataItems"></param>
     public override void OnValueChanged(List<ObraTraDataItem> dataItems)
     {
-      // Without a Handshake item in the batch, the whole batch, including Value and Indicator
-      // items, is dropped.
+      // Value and Indicator items are handled by the base class in every batch; the latching
+      // below runs only for a batch with a Handshake item.
       string handshakeString;
       double handshakeValue = double.NaN;
 
       ObraTraDataItem handshake = CommonClientAPIUtilities.GetDataItemForProperty(dataItems, HANDSHAKE_PROPERTY_NAME);
+      base.OnValueChanged(dataItems);
       if (handshake != null)
       {
-        base.OnValueChanged(dataItems);
         this.IsTagHandshakeAssigned = true;
 
         // The first update that has both a handshake and an assigned value shows the up state,
