@@ -172,8 +172,8 @@ namespace ObraTra.Client.Controls
         }
 
         /// <summary>
-        /// BorderStyle is registered with no default and is called without a null check. It must be
-        /// set before the template is applied, as must CaptionOnBorder.
+        /// BorderStyle is registered with no default; one that was never set counts as "none", as it
+        /// does for the border panel. CaptionOnBorder must be set before the template is applied.
         /// </summary>
         private void InitializeTemplateProperties()
         {
@@ -182,7 +182,7 @@ namespace ObraTra.Client.Controls
             // Every style except "none" (in any case) insets the text, unless the caption sits on
             // the border. The inset uses the bottom thickness on all four sides. For example,
             // Width 100, Height 40 and Bottom 3 give a 94 x 34 text area placed at (3, 3).
-            if (BorderStyle.Equals("none", StringComparison.InvariantCultureIgnoreCase) == false)
+            if (null != BorderStyle && BorderStyle.Equals("none", StringComparison.InvariantCultureIgnoreCase) == false)
             {
                 if (CaptionOnBorder == false)
                 {

@@ -295,10 +295,9 @@ namespace ObraTra.Client.Controls
 
         private void InitializeTemplateProperties()
         {
-            // BorderStyle is read without a null check, so it must be set before the template is
-            // applied.
+            // A BorderStyle that was never set counts as "none", as it does for the border panel.
             m_border.BorderStyle = BorderStyle;
-            if (!BorderStyle.Equals("none", StringComparison.OrdinalIgnoreCase))
+            if (null != BorderStyle && !BorderStyle.Equals("none", StringComparison.OrdinalIgnoreCase))
             {               
                 // The text area is inset on each side by the bottom border thickness. Example:
                 // Width 100 with thickness 2 gives text width 96 placed at left 2.

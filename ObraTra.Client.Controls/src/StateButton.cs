@@ -672,8 +672,8 @@ namespace ObraTra.Client.Controls
     private void InitializeTemplateProperties()
     {
       m_border.BorderStyle = this.BorderStyle;
-      // Throws if BorderStyle was never set, because the property has no default value.
-      if (!this.BorderStyle.Equals("none", StringComparison.OrdinalIgnoreCase))
+      // A BorderStyle that was never set counts as "none", as it does for the border panel.
+      if (null != this.BorderStyle && !this.BorderStyle.Equals("none", StringComparison.OrdinalIgnoreCase))
       {
         /// When it comes to cares of buttons, WallPaper == Read Only entirely!!!!
         /// pushbutton
