@@ -891,9 +891,10 @@ namespace ObraTra.Client.Controls
       for (; i >= 0; i--)
       {
         state = States[i];
-        // Convert.ToInt32 on a string accepts only integer text. A state value like "1.5" throws
-        // here, even though SendStateValue would accept it.
-        if (state.Value != null && Convert.ToInt32(state.Value, CultureInfo.InvariantCulture) == value)
+        // State values are read as SendStateValue writes them, so a state value like "1.5" is
+        // matched by no integer value instead of throwing.
+        double stateValue;
+        if (double.TryParse(state.Value, NumberStyles.Float, CultureInfo.InvariantCulture, out stateValue) && stateValue == value)
         {
           break;
         }
