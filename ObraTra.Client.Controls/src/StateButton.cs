@@ -160,6 +160,7 @@ namespace ObraTra.Client.Controls
     protected bool HasSetInitialState { get; set; }
     protected bool HasGoodQualityValueTag { get; set; }
     protected bool IsIndicatorControlled { get; set; }
+    private ObraTraDataItem m_pendingIndicatorItem;
 
     #endregion Pseudo Dependency Properties
 
@@ -247,8 +248,9 @@ namespace ObraTra.Client.Controls
     #region IObraTraDataItemUpdateSubscriber
 
     /// <summary>
-    /// Items are processed in list order, so an Indicator item that precedes the first Value item
-    /// in the same batch is ignored, because IsTagValueAssigned is still false.
+    /// Items are processed in list order. An Indicator item that arrives before the first Value
+    /// item, in an earlier batch or earlier in the same one, is kept and applied once the Value
+    /// item has been processed.
     /// </summary>
     public virtual void OnValueChanged(List<ObraTraDataItem> dataItems)
     {
@@ -314,6 +316,10 @@ namespace ObraTra.Client.Controls
               SetVisualState(ERROR_STATE_INDEX);
             }
           }
+          else
+          {
+            m_pendingIndicatorItem = dataItem;
+          }
         }
         else if (dataItem.PropertyName.Equals(VALUE_PROPERTY_NAME))
         {
@@ -338,6 +344,13 @@ namespace ObraTra.Client.Controls
             HasGoodQualityValueTag = false;
           }
         }
+      }
+
+      if (IsTagValueAssigned && m_pendingIndicatorItem != null)
+      {
+        List<ObraTraDataItem> pendingIndicator = new List<ObraTraDataItem> { m_pendingIndicatorItem };
+        m_pendingIndicatorItem = null;
+        OnValueChanged(pendingIndicator);
       }
     }
 
