@@ -59,7 +59,7 @@ namespace ObraTra.Client.Framework
 
         /// <summary>
         /// Adds pixelToMove to the current OffsetY, so repeated calls accumulate rather than set an
-        /// absolute position. The Path's Data.Transform must already be a MatrixTransform.
+        /// absolute position. InitializeTransform gave the Path's geometry a MatrixTransform.
         /// </summary>
         public void ApplyAnimation(double pixelToMove)
         {
@@ -100,7 +100,15 @@ namespace ObraTra.Client.Framework
 
         private void InitializeTransform()
         {
-
+            // A Path whose geometry has no MatrixTransform gets one holding the same matrix
+            // (identity when there is none), so ApplyAnimation always has one to move.
+            Path path = m_TargetCtrl as Path;
+            if (path != null && !(path.Data.Transform is MatrixTransform))
+            {
+                MatrixTransform matrixTransform = new MatrixTransform();
+                matrixTransform.Matrix = AnimateUtils.GetGeometryMatrix(path.Data);
+                path.Data.Transform = matrixTransform;
+            }
         }
 
         #endregion // Private helper methods

@@ -312,8 +312,7 @@ namespace ObraTra.Client.Framework
             Path path = m_TargetCtrl as Path;
             if (path != null)
             {
-                // Expects Path.Data.Transform to already be a MatrixTransform; this method does
-                // not create one.
+                // InitializeTransform gave the geometry a MatrixTransform.
                 MatrixTransform matrixTransform = path.Data.Transform as MatrixTransform;
                 Matrix finalMatrix = matrixTransform.Matrix;
                 finalMatrix.OffsetX += pixelToMove;
@@ -330,6 +329,15 @@ namespace ObraTra.Client.Framework
 
         private void InitializeTransform()
         {
+            // A Path whose geometry has no MatrixTransform gets one holding the same matrix
+            // (identity when there is none), so ApplyAnimation always has one to move.
+            Path path = m_TargetCtrl as Path;
+            if (path != null && !(path.Data.Transform is MatrixTransform))
+            {
+                MatrixTransform matrixTransform = new MatrixTransform();
+                matrixTransform.Matrix = AnimateUtils.GetGeometryMatrix(path.Data);
+                path.Data.Transform = matrixTransform;
+            }
         }
 
         public void OnValueChanged(List<ObraTraDataItem> dataItems)
