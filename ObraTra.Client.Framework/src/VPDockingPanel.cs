@@ -614,15 +614,19 @@ namespace ObraTra.Client.Framework
                 Panel p1 = (Panel)Children[0];
                 Panel p2 = (Panel)Children[2];
 
+                // The split keeps its length and is divided in the given ratio, as a splitter
+                // drop divides it: with p1 = 300 and p2 = 200, a ratio of 4 gives 400 and 100.
                 if (System.Windows.Controls.Orientation.Horizontal == Orientation)
                 {
-                    ShrinkPanel(p2, value, 1);
-                    ShrinkPanel(p1, value, 1);
+                    double first = (p1.Width + p2.Width) * value / (1 + value);
+                    ShrinkPanel(p2, (p2.Width + p1.Width - first) / p2.Width, 1);
+                    ShrinkPanel(p1, first / p1.Width, 1);
                 }
                 else
                 {
-                    ShrinkPanel(p2, 1, value);
-                    ShrinkPanel(p1, 1, value);
+                    double first = (p1.Height + p2.Height) * value / (1 + value);
+                    ShrinkPanel(p2, 1, (p2.Height + p1.Height - first) / p2.Height);
+                    ShrinkPanel(p1, 1, first / p1.Height);
                 }
                 
             }
