@@ -152,21 +152,22 @@ namespace ObraTra.Client.Framework
 						callInfo.callType = CallType.Shutdown;
 						m_operationQueue.AddShutdownOperation(callInfo);
 						// Waits up to 5 * 1000 = 5000 ms for the worker to reach the Shutdown
-						// entry. The statics below are cleared even if the worker is still running
-						// a call.
+						// entry. The thread and queue below are cleared even if the worker is still
+						// running a call.
 						bool bShutdownSucceeded = m_operationThread.Join(MAXIMUM_SHUTDOWN_RETRY_COUNT * 1000);
 
-						// The service is disposed once the worker has stopped using it; this stops its
-						// live-data polling and local message loading.
+						// The service is disposed and cleared once the worker has stopped using it;
+						// this stops its live-data polling and local message loading. A worker still
+						// running keeps it for the calls queued ahead of its Shutdown entry.
 						if (bShutdownSucceeded)
 						{
 							((System.IDisposable)m_iStringService).Dispose();
+							m_iStringService = null;
 						}
 
 						// Destroy the static variables when the last LocalStringServiceProxy instance is disposed
 						m_operationThread = null;
 						m_operationQueue = null;
-						m_iStringService = null;
 					}
 
 					m_nLocalStringServiceProxyInstances--;
