@@ -457,13 +457,10 @@ namespace ObraTra.Client.Framework
 				emvSubscribeDeferredAsyncCallInfo.strDisplayPath,
 				emvSubscribeDeferredAsyncCallInfo.strParameters,
 				displayStringIDs);
-			// If the service returns no per-ID status codes, no completion event is raised at all.
-			// The overall status code is discarded in that case.
-			if (displayStringIDStatusCodes == null)
-				return;
-
+			// An empty collection, rather than null, is passed to subscribers when the service
+			// returns no per-ID status codes, so the overall status code still reaches them.
 			ObservableCollection<Framework.ObraTraStringService.SC> obraTraStringServiceDisplayStringIDStatusCodes = new ObservableCollection<Framework.ObraTraStringService.SC>();
-			foreach (Client.StringServer.DisplayStringIDStatusCode displayStringIDStatusCode in displayStringIDStatusCodes)
+			foreach (Client.StringServer.DisplayStringIDStatusCode displayStringIDStatusCode in displayStringIDStatusCodes ?? new Client.StringServer.DisplayStringIDStatusCode[0])
 			{
 				// Each per-ID status code is cast directly between the two enum types. This relies
 				// on the two enums having matching underlying values.
