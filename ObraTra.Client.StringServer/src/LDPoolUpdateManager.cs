@@ -142,6 +142,7 @@ namespace ObraTra.Client.StringServer
             }
             m_UpdateThread.Join();
 
+            Dictionary<string, bool> collectionNames = new Dictionary<string, bool>();
             lock (m_synchronizationObject)
             {
                 m_ThreadStopEvent.Dispose();
@@ -150,15 +151,19 @@ namespace ObraTra.Client.StringServer
 
                 // The names are copied first because RemoveCollection removes entries from
                 // m_Table. Removing entries while enumerating m_Table directly would throw.
-                Dictionary<string, bool> collectionNames = new Dictionary<string, bool>();
                 foreach (KeyValuePair<string, DataItemTableInformation> kvp in m_Table)
                 {
                     collectionNames.Add(kvp.Key, true);
                 }
-                foreach (string strCollectionName in collectionNames.Keys)
-                {
-                    RemoveCollection(strCollectionName);
-                }
+            }
+            // RemoveCollection waits for a fetch that the bounded wait left running, and that
+            // fetch takes the lock to finish, so the collections are removed outside it.
+            foreach (string strCollectionName in collectionNames.Keys)
+            {
+                RemoveCollection(strCollectionName);
+            }
+            lock (m_synchronizationObject)
+            {
                 m_Table.Clear();
             }
 
