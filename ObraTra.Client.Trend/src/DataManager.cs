@@ -111,6 +111,7 @@ using ObraTra.Client.API;
                         if (!found) {
                             if (server == currentServer) {
                                 found = true;
+                                continue;
                             }
                             else {
                                 continue;
