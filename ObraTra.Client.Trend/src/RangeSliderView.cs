@@ -1068,9 +1068,8 @@ namespace ObraTra.Client.Trend
                         }
                     }
                 }
+                sliderProcessing = false;
             }
-            // Reset outside the guard, so a nested call also clears the flag for its caller.
-            sliderProcessing = false;
         } 
 		public override void Resize()
 		{
