@@ -149,10 +149,10 @@ namespace ObraTra.Client.Toolkit.Controls
         /// </summary>
         public Dock Dock { get; set; }
         /// <summary>
-        /// Replaced only through a constructor; the parameterless one gives an empty Display with
-        /// every path null.
+        /// The parameterless constructor gives an empty Display with every path null, so a thumb
+        /// created from markup sets its Display before it loads.
         /// </summary>
-        public Display Display { get; private set; }
+        public Display Display { get; set; }
 
         #endregion
 
