@@ -15,19 +15,26 @@ namespace ObraTra.Tests
     /// </summary>
     public sealed class LoopbackServer : IDisposable
     {
-        private readonly HttpListener m_listener = new HttpListener();
+        private readonly HttpListener m_listener;
         public readonly string Url;
         public readonly ConcurrentQueue<string> Requests = new ConcurrentQueue<string>();
 
         public LoopbackServer(Func<string, string, string, (int, string)> answer)
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            Url = "http://127.0.0.1:" + port + "/";
-            m_listener.Prefixes.Add(Url);
-            m_listener.Start();
+            // A free port found by one server may be taken by a server of a test running beside it
+            // before it listens; it then tries another.
+            while (true)
+            {
+                TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+                probe.Stop();
+                Url = "http://127.0.0.1:" + port + "/";
+                m_listener = new HttpListener();
+                m_listener.Prefixes.Add(Url);
+                try { m_listener.Start(); break; }
+                catch (HttpListenerException) { m_listener.Close(); }
+            }
             Task.Run(async () =>
             {
                 while (m_listener.IsListening)
