@@ -111,11 +111,8 @@ using ObraTra.Client.API;
                         if (!found) {
                             if (server == currentServer) {
                                 found = true;
-                                continue;
                             }
-                            else {
-                                continue;
-                            }
+                            continue;
                         }
                         if (retval == null) {
                             retval = server;
