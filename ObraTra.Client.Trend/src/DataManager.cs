@@ -1449,7 +1449,7 @@ using ObraTra.Client.API;
                                         }
                                         break;
                                     case TrendUpdateModes.Prepend:
-                                        int fromIndex = trendDataPoints[trendData.Id].Count - remove - 1;
+                                        int fromIndex = trendDataPoints[trendData.Id].Count - remove;
                                         trendDataPoints[trendData.Id].RemoveRange(fromIndex, remove);
 
                                         DataPoint newlast = trendDataPoints[trendData.Id][trendDataPoints[trendData.Id].Count - 1];
