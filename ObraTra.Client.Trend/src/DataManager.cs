@@ -1460,7 +1460,7 @@ using ObraTra.Client.API;
                                             TrendId = trendData.Id
                                         });
 
-                                        DataPoint dataMangersLast = this.AbsoluteLastDataPoint;
+                                        DataPoint dataMangersLast = this.AbsoluteFirstDataPoint;
                                         bool foundOldLast = true;
                                         int lasttIndex = 0;
                                         foreach (DataPoints dataList in trendDataPoints.Values) {
