@@ -167,6 +167,7 @@ using ObraTra.Client.API;
         /// </summary>
         public void AddDataPoints(List<PenDataItem> items, TrendData trend, TrendUpdateModes trendUpdateMode)
         {
+            _trendUpdateMode[trend.Id] = trendUpdateMode;
             // Holds the same lock as trimming and point insertion, so a timer trim cannot run in
             // the middle of a merge.
             lock (this)
@@ -1117,6 +1118,7 @@ using ObraTra.Client.API;
         }
 
         public void AddDataPoints(List<DataPointItem> items, TrendData trend, TrendUpdateModes trendUpdateMode) {
+            _trendUpdateMode[trend.Id] = trendUpdateMode;
             try {
                 DataPoint item = null;
                 foreach (DataPointItem pi in items) {
@@ -1407,9 +1409,7 @@ using ObraTra.Client.API;
                                 if (remove >= trendCount) {
                                     remove = trendCount - 1;
                                 }
-                                // The update mode is recorded only by AddDataPoint. A trend filled
-                                // only through other paths has no entry here, and the lookup
-                                // throws into the outer catch.
+                                // The update mode is recorded by AddDataPoint and AddDataPoints.
                                 switch (_trendUpdateMode[trendData.Id]) {
                                     case TrendUpdateModes.Append:
                                         trendDataPoints[trendData.Id].RemoveRange(0, remove);
