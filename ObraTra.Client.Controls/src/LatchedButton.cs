@@ -129,7 +129,7 @@ namespace ObraTra.Client.Controls
                                                       "- this control has an unassigned tag value\n  " +
                                                       "- the value tag has not been read yet");
       }
-      else if (LatchResetType.Equals(NON_ZERO_VALUE, StringComparison.OrdinalIgnoreCase) == false || HandshakeValue == 0)
+      else if (string.Equals(LatchResetType, NON_ZERO_VALUE, StringComparison.OrdinalIgnoreCase) == false || HandshakeValue == 0)
       {
         SendDownState();
       }
@@ -181,11 +181,11 @@ namespace ObraTra.Client.Controls
 
           if (!this.IsIndicatorControlled && this.IsTagValueAssigned)
           {
-            if (this.LatchResetType.Equals(NON_ZERO_VALUE, StringComparison.OrdinalIgnoreCase) && handshakeValue != 0)
+            if (string.Equals(this.LatchResetType, NON_ZERO_VALUE, StringComparison.OrdinalIgnoreCase) && handshakeValue != 0)
             {
               this.SetVisualState(UP_STATE_INDEX);
             }
-            else if (this.LatchResetType.Equals(ZERO_TO_NON_ZERO_TRANSITION, StringComparison.OrdinalIgnoreCase) && HandshakeValue == 0 && handshakeValue != 0)
+            else if (string.Equals(this.LatchResetType, ZERO_TO_NON_ZERO_TRANSITION, StringComparison.OrdinalIgnoreCase) && HandshakeValue == 0 && handshakeValue != 0)
             {
               this.SetVisualState(UP_STATE_INDEX);
             }
