@@ -192,8 +192,11 @@ namespace ObraTra.Client.Framework
                         // on a known offset.
                         m_MatrixTransform = new MatrixTransform();
                         Matrix mat = m_MatrixTransform.Matrix;
-                        mat.OffsetX = (double)m_TargetCtrl.GetValue(Canvas.LeftProperty);
-                        mat.OffsetY = (double)m_TargetCtrl.GetValue(Canvas.TopProperty);
+                        double canvasLeft = (double)m_TargetCtrl.GetValue(Canvas.LeftProperty);
+                        double canvasTop = (double)m_TargetCtrl.GetValue(Canvas.TopProperty);
+                        // An unset position reads NaN, and the element then sits at 0.
+                        mat.OffsetX = double.IsNaN(canvasLeft) ? 0.0 : canvasLeft;
+                        mat.OffsetY = double.IsNaN(canvasTop) ? 0.0 : canvasTop;
                         m_MatrixTransform.Matrix = mat;
                         m_TargetCtrl.SetValue(Canvas.LeftProperty, 0.0);
                         m_TargetCtrl.SetValue(Canvas.TopProperty, 0.0);
