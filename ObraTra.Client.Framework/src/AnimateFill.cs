@@ -160,11 +160,8 @@ namespace ObraTra.Client.Framework
                     {
                         m_MatrixTransform = new MatrixTransform();
                         Matrix mx = m_MatrixTransform.Matrix;
-                        double canvasLeft = (double)m_TargetCtrl.GetValue(Canvas.LeftProperty);
-                        double canvasTop = (double)m_TargetCtrl.GetValue(Canvas.TopProperty);
-                        // An unset position reads NaN, and the element then sits at 0.
-                        mx.OffsetX = double.IsNaN(canvasLeft) ? 0.0 : canvasLeft;
-                        mx.OffsetY = double.IsNaN(canvasTop) ? 0.0 : canvasTop;
+                        mx.OffsetX = AnimateUtils.GetCanvasPosition(m_TargetCtrl, Canvas.LeftProperty);
+                        mx.OffsetY = AnimateUtils.GetCanvasPosition(m_TargetCtrl, Canvas.TopProperty);
                         m_MatrixTransform.Matrix = mx;
                         m_TargetCtrl.SetValue(Canvas.LeftProperty, 0.0);
                         m_TargetCtrl.SetValue(Canvas.TopProperty, 0.0);

@@ -192,11 +192,8 @@ namespace ObraTra.Client.Framework
                         // on a known offset.
                         m_MatrixTransform = new MatrixTransform();
                         Matrix mat = m_MatrixTransform.Matrix;
-                        double canvasLeft = (double)m_TargetCtrl.GetValue(Canvas.LeftProperty);
-                        double canvasTop = (double)m_TargetCtrl.GetValue(Canvas.TopProperty);
-                        // An unset position reads NaN, and the element then sits at 0.
-                        mat.OffsetX = double.IsNaN(canvasLeft) ? 0.0 : canvasLeft;
-                        mat.OffsetY = double.IsNaN(canvasTop) ? 0.0 : canvasTop;
+                        mat.OffsetX = AnimateUtils.GetCanvasPosition(m_TargetCtrl, Canvas.LeftProperty);
+                        mat.OffsetY = AnimateUtils.GetCanvasPosition(m_TargetCtrl, Canvas.TopProperty);
                         m_MatrixTransform.Matrix = mat;
                         m_TargetCtrl.SetValue(Canvas.LeftProperty, 0.0);
                         m_TargetCtrl.SetValue(Canvas.TopProperty, 0.0);

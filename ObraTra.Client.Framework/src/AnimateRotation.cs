@@ -109,11 +109,8 @@ namespace ObraTra.Client.Framework
                         // reading them back afterwards gives 0.
                         m_MatrixTransform = new MatrixTransform();
                         Matrix matrix = m_MatrixTransform.Matrix;
-                        double canvasLeft = (double)m_TargetCtrl.GetValue(Canvas.LeftProperty);
-                        double canvasTop = (double)m_TargetCtrl.GetValue(Canvas.TopProperty);
-                        // An unset position reads NaN, and the element then sits at 0.
-                        matrix.OffsetX = double.IsNaN(canvasLeft) ? 0.0 : canvasLeft;
-                        matrix.OffsetY = double.IsNaN(canvasTop) ? 0.0 : canvasTop;
+                        matrix.OffsetX = AnimateUtils.GetCanvasPosition(m_TargetCtrl, Canvas.LeftProperty);
+                        matrix.OffsetY = AnimateUtils.GetCanvasPosition(m_TargetCtrl, Canvas.TopProperty);
                         m_MatrixTransform.Matrix = matrix;
                         m_TargetCtrl.SetValue(Canvas.LeftProperty, 0.0);
                         m_TargetCtrl.SetValue(Canvas.TopProperty, 0.0);

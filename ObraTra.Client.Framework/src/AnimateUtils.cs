@@ -61,6 +61,16 @@ namespace ObraTra.Client.Framework
         }
 
         /// <summary>
+        /// An element's Canvas.Left or Canvas.Top, for the matrix offset an animation moves it into.
+        /// An unset position reads NaN, and the element then sits at 0, so 0 is returned.
+        /// </summary>
+        internal static double GetCanvasPosition(System.Windows.UIElement element, System.Windows.DependencyProperty property)
+        {
+            double position = (double)element.GetValue(property);
+            return double.IsNaN(position) ? 0.0 : position;
+        }
+
+        /// <summary>
         /// Reads the tag's low and high engineering limits from its property bag, and only when
         /// quality is good and a bag is present; otherwise the range object is left untouched.
         /// </summary>

@@ -70,11 +70,8 @@ namespace ObraTra.Client.Framework
                         Matrix matrix = m_MatrixTransform.Matrix;
                         // Canvas.Left/Top are moved into the matrix offset and then zeroed. This
                         // lets the animation shift OffsetY without changing the placement.
-                        double canvasLeft = (double)m_TargetCtrl.GetValue(Canvas.LeftProperty);
-                        double canvasTop = (double)m_TargetCtrl.GetValue(Canvas.TopProperty);
-                        // An unset position reads NaN, and the element then sits at 0.
-                        matrix.OffsetX = double.IsNaN(canvasLeft) ? 0.0 : canvasLeft;
-                        matrix.OffsetY = double.IsNaN(canvasTop) ? 0.0 : canvasTop;
+                        matrix.OffsetX = AnimateUtils.GetCanvasPosition(m_TargetCtrl, Canvas.LeftProperty);
+                        matrix.OffsetY = AnimateUtils.GetCanvasPosition(m_TargetCtrl, Canvas.TopProperty);
                         m_MatrixTransform.Matrix = matrix;
                         m_TargetCtrl.SetValue(Canvas.LeftProperty, 0.0);
                         m_TargetCtrl.SetValue(Canvas.TopProperty, 0.0);

@@ -70,11 +70,8 @@ namespace ObraTra.Client.Framework
                         // zeroed, so the element stays where it was while the offset becomes the
                         // single place that holds its position. For example, Left 40 and Top 10
                         // become OffsetX 40 and OffsetY 10.
-                        double canvasLeft = (double)m_TargetCtrl.GetValue(Canvas.LeftProperty);
-                        double canvasTop = (double)m_TargetCtrl.GetValue(Canvas.TopProperty);
-                        // An unset position reads NaN, and the element then sits at 0.
-                        origMatrix.OffsetX = double.IsNaN(canvasLeft) ? 0.0 : canvasLeft;
-                        origMatrix.OffsetY = double.IsNaN(canvasTop) ? 0.0 : canvasTop;
+                        origMatrix.OffsetX = AnimateUtils.GetCanvasPosition(m_TargetCtrl, Canvas.LeftProperty);
+                        origMatrix.OffsetY = AnimateUtils.GetCanvasPosition(m_TargetCtrl, Canvas.TopProperty);
                         m_MatrixTransform.Matrix = origMatrix;
 
                         m_TargetCtrl.SetValue(Canvas.LeftProperty, 0.0);
